@@ -1,0 +1,74 @@
+using System;
+
+namespace PelraTor {
+	/// <summary>
+	/// Data record for one product review, tied to its product by ProductGuid. It holds values only
+	/// and does no range checks.
+	/// </summary>
+	public class ProductReview {
+	
+		private Guid productreviewguid;
+		private Guid productguid;
+		private bool productreviewactive;
+		private string productreviewname;
+		private string productreviewemail;
+		private string productreviewtext;
+		private DateTime productreviewdate;
+		private int productreviewrating;
+		private int productreviewrater;
+
+		public Guid ProductReviewGuid {
+			get { return productreviewguid; }
+			set { productreviewguid = value; }
+		}
+	
+		public Guid ProductGuid {
+			// The Guid round trip always succeeds and returns the stored value, which is
+			// Guid.Empty by default.
+			get {	Guid guid = Guid.Empty;return (Guid.TryParse(productguid.ToString(), out guid)) ? guid : Guid.Empty;	}
+			set { productguid = value; }
+		}
+	
+		public bool ProductReviewActive {
+			// The round trip through bool.TryParse returns the stored flag unchanged.
+			get {	bool active;return (bool.TryParse(productreviewactive.ToString(),out active)) ? active : false;	}
+			set { productreviewactive = value; }
+		}
+	
+		public string ProductReviewName {
+			get { return productreviewname; }
+			set { productreviewname  = value; }
+		}
+	
+		public string ProductReviewEmail {
+			get { return productreviewemail; }
+			set { productreviewemail  = value; }
+		}
+	
+		public string ProductReviewText {
+			get { return productreviewtext; }
+			set { productreviewtext  = value; }
+		}
+	
+		public DateTime ProductReviewDate {
+			get { return productreviewdate; }
+			set { productreviewdate = value; }
+		}
+	
+		/// <summary>
+		/// Reads and writes the productreviewrater field, not a field named for order.
+		/// </summary>
+		public int ProductReviewOrder {
+			get { return productreviewrater; }
+			set { productreviewrater  = value; }
+		}
+
+		/// <summary>
+		/// No range is enforced here, so any int is accepted as a rating.
+		/// </summary>
+		public int ProductReviewRating {
+			get { return productreviewrating; }
+			set { productreviewrating  = value; }
+		}
+	}
+}

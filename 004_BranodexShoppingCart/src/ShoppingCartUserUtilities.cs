@@ -1,0 +1,48 @@
+using System;
+using System.Web;
+
+namespace Branodex.ShoppingCart
+{
+    public class ShoppingCartUserUtilities
+    {
+        public static void LoadShoppingCartUserGuid()
+        {
+            HttpCookie CartCookie = HttpContext.Current.Request.Cookies["joopkcart"];
+            if (CartCookie != null)
+            {
+                // A cookie with no cartuserguid value leaves the session untouched and is not
+                // reissued; a value that is not a valid GUID makes the Guid constructor throw.
+                if (CartCookie["cartuserguid"] != null)
+                    HttpContext.Current.Session["UserGuid"] = new Guid(CartCookie["cartuserguid"].ToString());
+
+            }
+            else
+            {
+                CartCookie = new HttpCookie("joopkcart");
+                Guid UserGuid = Guid.NewGuid();
+                // An identifier already in the session wins over the fresh one, so a shopper whose
+                // cookie vanished keeps the same cart.
+                if (HttpContext.Current.Session["UserGuid"] != null)
+                {
+                    UserGuid = (Guid)HttpContext.Current.Session["UserGuid"];
+                }
+
+                CartCookie["cartuserguid"] = UserGuid.ToString();
+
+                CartCookie["cartcookieexpires"] = DateTime.Now.AddDays(365).ToString();
+                // Both expiry settings use one year from now.
+                CartCookie.Expires = DateTime.Now.AddDays(365);
+                CartCookie.HttpOnly = true;
+                // Secure follows the current request's scheme.
+                CartCookie.Secure = HttpContext.Current.Request.IsSecureConnection;
+
+                HttpContext.Current.Response.Cookies.Add(CartCookie);
+                HttpContext.Current.Session["UserGuid"] = UserGuid;
+
+            }
+
+        }
+
+    }
+
+}
