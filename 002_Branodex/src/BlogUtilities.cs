@@ -546,7 +546,7 @@ namespace Branodex
         /// <summary>
         /// This will replace all New Lines with the HTML <br/> - Break Tags so it shows up properly...
         /// </summary>
-        protected static String AddHtml(String Description)
+        internal static String AddHtml(String Description)
         {
             //We replace the new lines with breaks...
             Description = Description.Replace(Environment.NewLine, "<br />");

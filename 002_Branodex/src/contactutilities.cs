@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.XPath;
 using System.Xml.Linq;
-using StyleBuilderUtilities;
 
 namespace Branodex
 {

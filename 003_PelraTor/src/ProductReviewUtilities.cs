@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Web;
 using System.Xml.Linq;
+using Branodex;
 using System.Security.Cryptography;
 
 namespace PelraTor

@@ -1,6 +1,5 @@
 namespace PelraTor
 {
-    using Branodex.MasterDataAccess;
     using System;
     using System.Linq;
 

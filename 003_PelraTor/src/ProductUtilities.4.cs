@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Branodex;
-using Branodex.Database;
 
 namespace PelraTor {
     public partial class ProductUtilities {

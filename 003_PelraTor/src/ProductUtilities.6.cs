@@ -5,7 +5,6 @@ namespace PelraTor
 	using System.Linq;
 	using System.Web;
 	using System.Xml.Linq;
-	using Branodex.Core.Utilities;
 
 	public partial class ProductUtilities
 	{

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Xml.Linq;
@@ -7,6 +8,13 @@ namespace PelraTor
 {
     public partial class ProductUtilities
     {
+        #region Text Helpers
+        public static string SanitizeXmlString(string Text) { return Branodex.PageUtilities.SanitizeXmlString(Text); }
+        public static string AddCDATAElements(string Text) { return Branodex.PageUtilities.AddCDATAElements(Text); }
+        public static string RemoveCDATAElements(string Text) { return Branodex.PageUtilities.RemoveCDATAElements(Text); }
+        private static string AddHtml(string Description) { return Branodex.BlogUtilities.AddHtml(Description); }
+        #endregion
+
         #region Load Products
         /// <summary>
         /// Reads the whole catalogue from App_Data/products.xml under the application root. This
@@ -267,7 +275,30 @@ namespace PelraTor
             (
                 from xe in xdDocument.Descendants("product")
                 where (Guid)xe.Attribute("guid") == ProductGuid
-                select new Product
+                select ProductFromXElement(xe)
+            ).FirstOrDefault();
+            return product;
+        }
+        /// <summary>
+        /// Builds a Product from the first record whose productid attribute matches, or returns
+        /// null when no product matches.
+        /// </summary>
+        public static Product LoadSingleProduct(Int32 ProductID)
+        {
+            XDocument xdDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+            return xdDocument.Descendants("product").Where(xe => (Int32)xe.Attribute("productid") == ProductID).Select(ProductFromXElement).FirstOrDefault();
+        }
+        /// <summary>
+        /// Every product of products.xml, in file order.
+        /// </summary>
+        public static IEnumerable<Product> LoadAllProducts()
+        {
+            XDocument xdDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+            return xdDocument.Descendants("product").Select(ProductFromXElement).ToList();
+        }
+        private static Product ProductFromXElement(XElement xe)
+        {
+            return new Product
                 {
                     // The CDATA helpers are applied only to the description-style fields,
                     // mirroring how AddProduct wrote them. The meta, search and location fields
@@ -314,9 +345,7 @@ namespace PelraTor
                     ProductAddedDate = (DateTime)xe.Element("addeddate"),
                     ProductModifiedDate = (DateTime)xe.Element("modifieddate"),
                     ProductDeletedDate = (DateTime)xe.Element("deleteddate")
-                }
-            ).FirstOrDefault();
-            return product;
+                };
         }
         #endregion
     }

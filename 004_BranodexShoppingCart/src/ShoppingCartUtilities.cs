@@ -133,7 +133,7 @@ namespace Branodex.ShoppingCart
             {
                 // The product is loaded once per cart line; if LoadSingleProduct returns null for
                 // a removed product, the next line throws.
-                Products.Product P = ProductUtilities.LoadSingleProduct(ShoppingCartItem.ProductGuid);
+                Product P = ProductUtilities.LoadSingleProduct(ShoppingCartItem.ProductGuid);
                 // Each line adds price times quantity, e.g. a price of 12.50 with quantity 3 adds
                 // 37.50.
                 TotalDecimal = TotalDecimal + (P.ProductPrice * ShoppingCartItem.Quantity);
@@ -151,7 +151,7 @@ namespace Branodex.ShoppingCart
 
             foreach (ShoppingCartItem ShoppingCartItem in ShoppingCartItems)
             {
-                Products.Product P = ProductUtilities.LoadSingleProduct(ShoppingCartItem.ProductGuid);
+                Product P = ProductUtilities.LoadSingleProduct(ShoppingCartItem.ProductGuid);
                 TotalDecimal = TotalDecimal + (P.ProductPrice * ShoppingCartItem.Quantity);
             }
 

@@ -1,0 +1,164 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Web;
+using System.Web.Hosting;
+using System.Web.SessionState;
+
+namespace Branodex.Tests
+{
+    /// <summary>
+    /// A fresh temporary copy of site/ run as an ASP.NET application domain. Run makes one request
+    /// in it: HttpContext.Current from a SimpleWorkerRequest, a new session, and the cookies that
+    /// earlier requests set, carried as a browser carries them.
+    /// </summary>
+    public sealed class Site : IDisposable
+    {
+        private readonly SiteHost host;
+
+        public Site()
+        {
+            string testBin = AppDomain.CurrentDomain.BaseDirectory;
+            string source = testBin;
+            while (!Directory.Exists(Path.Combine(source, "site", "App_Data")))
+            {
+                source = Path.GetDirectoryName(source.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            Root = Path.Combine(Path.GetTempPath(), "branodex-site-" + Guid.NewGuid().ToString("N"));
+            Copy(Path.Combine(source, "site"), Root);
+            Copy(testBin, Path.Combine(Root, "bin"));
+            host = (SiteHost)ApplicationHost.CreateApplicationHost(typeof(SiteHost), "/", Root);
+        }
+
+        /// <summary>The physical folder of the site copy.</summary>
+        public string Root { get; private set; }
+
+        /// <summary>The Cookie header that the next request sends.</summary>
+        public string Cookies { get; set; }
+
+        public string AppData(string FileName)
+        {
+            return File.ReadAllText(Path.Combine(Root, "App_Data", FileName));
+        }
+
+        /// <summary>
+        /// Runs the call inside one request of the site. The call must capture nothing (it crosses
+        /// into the site's domain): what it needs it reads from App_Data, the session or cookies.
+        /// </summary>
+        public void Run(Action call)
+        {
+            string failure;
+            Cookies = host.Execute(call, Cookies, out failure);
+            if (failure != null)
+            {
+                throw new Exception("In the site: " + failure);
+            }
+        }
+
+        /// <summary>Runs a call inside one request and hands its result back.</summary>
+        public T Run<T>(Func<T> call)
+        {
+            string failure;
+            object result;
+            Cookies = host.Execute(call, Cookies, out result, out failure);
+            if (failure != null)
+            {
+                throw new Exception("In the site: " + failure);
+            }
+            return (T)result;
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(Root, true); } catch (IOException) { }
+        }
+
+        private static void Copy(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from))
+            {
+                File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
+            }
+            foreach (string dir in Directory.GetDirectories(from))
+            {
+                Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
+            }
+        }
+    }
+
+    /// <summary>Lives in the site's application domain and makes the requests there.</summary>
+    public sealed class SiteHost : MarshalByRefObject
+    {
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
+
+        public string Execute(Action call, string cookies, out string failure)
+        {
+            object result;
+            return Execute<object>(() => { call(); return null; }, cookies, out result, out failure);
+        }
+
+        public string Execute<T>(Func<T> call, string cookies, out object result, out string failure)
+        {
+            var context = new HttpContext(new Request(cookies));
+            var session = new HttpSessionStateContainer(Guid.NewGuid().ToString("N"), new SessionStateItemCollection(),
+                new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false);
+            SessionStateUtility.AddHttpSessionStateToContext(context, session);
+            HttpContext.Current = context;
+            result = null;
+            failure = null;
+            try
+            {
+                result = call();
+            }
+            catch (Exception e)
+            {
+                failure = e.ToString();
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+            return Carry(cookies, context.Response.Cookies);
+        }
+
+        /// <summary>The browser's cookie jar after the response: set cookies replace, expired ones go.</summary>
+        private static string Carry(string cookies, HttpCookieCollection set)
+        {
+            var jar = (cookies ?? "").Split(new[] { "; " }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(c => c.Split(new[] { '=' }, 2)).ToDictionary(c => c[0], c => c.Length > 1 ? c[1] : "");
+            foreach (string name in set.AllKeys)
+            {
+                HttpCookie cookie = set[name];
+                if (cookie.Expires != DateTime.MinValue && cookie.Expires < DateTime.Now)
+                {
+                    jar.Remove(name);
+                }
+                else
+                {
+                    jar[name] = cookie.Value;
+                }
+            }
+            return jar.Count == 0 ? null : string.Join("; ", jar.Select(c => c.Key + "=" + c.Value));
+        }
+
+        private sealed class Request : SimpleWorkerRequest
+        {
+            private readonly string cookies;
+
+            public Request(string cookies) : base("Default.aspx", "", new StringWriter())
+            {
+                this.cookies = cookies;
+            }
+
+            public override string GetKnownRequestHeader(int index)
+            {
+                return index == HeaderCookie ? cookies : base.GetKnownRequestHeader(index);
+            }
+        }
+    }
+}
