@@ -46,7 +46,11 @@ namespace Branodex
         /// </summary>
         public static string AddCDATAElements(string Text)
         {
-            return CDATAStart + (Text ?? "") + CDATAEnd;
+            if (Text == null)
+            {
+                return "";
+            }
+            return CDATAStart + Text + CDATAEnd;
         }
 
         /// <summary>
