@@ -35,8 +35,8 @@ namespace Branodex
                     guid = pressrelease.Attribute("guid").Value,
                     order = pressrelease.Attribute("order").Value,
                     active = pressrelease.Attribute("active").Value,
-                    question = pressrelease.Element("question").Value,
-                    answer = pressrelease.Element("answer").Value
+                    question = pressrelease.Element("title").Value,
+                    answer = pressrelease.Element("html").Value
                 });
 
                 // append pressreleases
@@ -145,9 +145,7 @@ namespace Branodex
                     PressReleaseElement.SetAttributeValue("date", PressReleaseDate.ToLower());
                     PressReleaseElement.SetElementValue("title", PressReleaseTitle.Replace(">", "&gt;").Replace("<", "&lt;"));
                     PressReleaseElement.SetElementValue("filelocation", PressReleaseFileLocation);
-                    // This writes "shortdescription", while AddPressRelease writes "description".
-                    // An entry can therefore end up holding both elements.
-                    PressReleaseElement.SetElementValue("shortdescription", PressReleaseShortDescription.Replace(">", "&gt;").Replace("<", "&lt;"));
+                    PressReleaseElement.SetElementValue("description", PressReleaseShortDescription.Replace(">", "&gt;").Replace("<", "&lt;"));
                     // The html passes through AddCDATAElements on both add and update.
                     PressReleaseElement.SetElementValue("html", PageUtilities.AddCDATAElements(PressReleaseHtml));
                 }
