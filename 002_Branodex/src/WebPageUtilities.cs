@@ -350,10 +350,9 @@ namespace Branodex
         {
             var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
 
-            // The argument is trimmed and lowercased, but the stored name is compared as it is. A
-            // page named "About" is found only by a stored "about". Pages without a name attribute
-            // are skipped.
-            var element = xmlDocument.Descendants("page").Where(n => n.Attribute("name") != null && n.Attribute("name").Value == PageName.Trim().ToLower() ).FirstOrDefault();
+            // The argument is trimmed, and both names are compared lowercased. Pages without a
+            // name attribute are skipped.
+            var element = xmlDocument.Descendants("page").Where(n => n.Attribute("name") != null && n.Attribute("name").Value.ToLower() == PageName.Trim().ToLower() ).FirstOrDefault();
 
 
             return element;
