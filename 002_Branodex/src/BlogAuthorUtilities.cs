@@ -206,8 +206,7 @@ namespace Branodex
         public static IEnumerable<BlogAuthor> LoadActiveAuthors()
         {
             XDocument xDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
-            // Entries lacking an active attribute are skipped here instead of throwing. The
-            // description keeps its CDATA markers, unlike LoadAuthors.
+            // Entries lacking an active attribute are skipped here instead of throwing.
             var authors = xDocument.Descendants("blogauthor").Where(c => c.Attribute("active")!=null && (bool)c.Attribute("active")).OrderBy(c => c.Attribute("name").Value)
                     .Select(c => new BlogAuthor
                     {
@@ -215,7 +214,7 @@ namespace Branodex
                         BlogAuthorName = (string)c.Attribute("name"),
                         BlogAuthorActive = (bool)c.Attribute("active"),
                         BlogAuthorAvatar = (string)c.Element("avatar"),
-                        BlogAuthorDescription = (string)c.Element("description")
+                        BlogAuthorDescription = PageUtilities.RemoveCDATAElements((string)c.Element("description"))
                     });
             return authors;
         }
@@ -223,8 +222,7 @@ namespace Branodex
         public static IEnumerable<BlogAuthor> LoadAllAuthors()
         {
             XDocument xDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
-            // Same as LoadAuthors except that the description is returned without removing CDATA
-            // markers.
+            // Same as LoadAuthors.
             var authors = xDocument.Descendants("blogauthor").OrderBy(c => c.Attribute("name").Value)
                     .Select(c => new BlogAuthor
                     {
@@ -232,7 +230,7 @@ namespace Branodex
                         BlogAuthorName = (string)c.Attribute("name"),
                         BlogAuthorActive = (bool)c.Attribute("active"),
                         BlogAuthorAvatar = (string)c.Element("avatar"),
-                        BlogAuthorDescription = (string)c.Element("description")
+                        BlogAuthorDescription = PageUtilities.RemoveCDATAElements((string)c.Element("description"))
                     });
             return authors;
         }

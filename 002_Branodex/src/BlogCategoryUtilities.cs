@@ -241,8 +241,7 @@ namespace Branodex
         /// <summary>
         /// The query is deferred. The file is read now, but parsing, sorting and the casts run only
         /// when the result is enumerated, so a malformed element throws at the caller's loop. Each
-        /// enumeration runs the whole query again over the same loaded document. The short
-        /// description is returned as stored, without RemoveCDATAElements.
+        /// enumeration runs the whole query again over the same loaded document.
         /// </summary>
         public static IEnumerable<BlogCategory> LoadCategories()
         {
@@ -259,7 +258,7 @@ namespace Branodex
                                     BlogCategoryIcon = (string)c.Element("icon"),
                                     BlogCategoryImage = (string)c.Element("image"),
                                     BlogCategoryLongDescription = PageUtilities.RemoveCDATAElements((string)c.Element("longdescription")),
-                                    BlogCategoryShortDescription = (string)c.Element("shortdescription")
+                                    BlogCategoryShortDescription = PageUtilities.RemoveCDATAElements((string)c.Element("shortdescription"))
                                 });
             return result;
         }
@@ -284,7 +283,7 @@ namespace Branodex
                                     BlogCategoryIcon = (string)c.Element("icon"),
                                     BlogCategoryImage = (string)c.Element("image"),
                                     BlogCategoryLongDescription = PageUtilities.RemoveCDATAElements((string)c.Element("longdescription")),
-                                    BlogCategoryShortDescription = (string)c.Element("shortdescription")
+                                    BlogCategoryShortDescription = PageUtilities.RemoveCDATAElements((string)c.Element("shortdescription"))
                                 });
             return result;
         }
@@ -337,7 +336,7 @@ namespace Branodex
                                     BlogCategoryIcon = (string)c.Element("icon"),
                                     BlogCategoryImage = (string)c.Element("image"),
                                     BlogCategoryLongDescription = PageUtilities.RemoveCDATAElements((string)c.Element("longdescription")),
-                                    BlogCategoryShortDescription = (string)c.Element("shortdescription")
+                                    BlogCategoryShortDescription = PageUtilities.RemoveCDATAElements((string)c.Element("shortdescription"))
                                 });
             return result;
         }
