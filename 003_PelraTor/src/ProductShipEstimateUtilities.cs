@@ -151,11 +151,10 @@ namespace PelraTor
                  orderby c.Attribute("name").Value
                  select new ProductShipEstimate
                 {
-                  // Lead days are not read here, so ProductShipEstimateLeadDays keeps its default
-                  // in the listed results.
                   ProductShipEstimateGuid = (Guid)c.Attribute("guid"),
                   ProductShipEstimateID = (int)c.Attribute("id"),
                   ProductShipEstimateName = (string)c.Attribute("name"),
+                  ProductShipEstimateLeadDays = (int)c.Attribute("leaddays"),
                   ProductShipEstimateDescription = (string)c.Element("description")
                 });
 
