@@ -119,9 +119,8 @@ namespace PelraTor
                 try
                 {
                     // SetElementValue creates an element that is missing and removes one when the
-                    // value is null. A null string property therefore deletes that element from
-                    // the record. LoadSingleProduct then reads it back as null, which is only a
-                    // problem for elements it casts to a value type.
+                    // value is null. Every string goes through SanitizeXmlString, which gives ""
+                    // for null, so a null string property stores an empty element.
                     selectproduct.SetAttributeValue("allowsale", product.ProductAllowSale);
                     selectproduct.SetElementValue("statusid", product.ProductStatusID);
                     selectproduct.SetElementValue("typeid", product.ProductTypeID);
@@ -129,14 +128,13 @@ namespace PelraTor
                     selectproduct.SetElementValue("sku", SanitizeXmlString(product.ProductSku));
                     selectproduct.SetElementValue("url", SanitizeXmlString(product.ProductUrl));
                     selectproduct.SetElementValue("name", SanitizeXmlString(product.ProductName));
-                    selectproduct.SetElementValue("upc", product.ProductUpc);
+                    selectproduct.SetElementValue("upc", SanitizeXmlString(product.ProductUpc));
                     selectproduct.SetElementValue("taxtypeid", product.ProductTaxTypeID);
                     selectproduct.SetElementValue("pricetypeid", product.ProductPriceTypeID);
                     selectproduct.SetElementValue("price", product.ProductPrice);
                     selectproduct.SetElementValue("retailprice", product.ProductRetailPrice);
-                    // Unlike AddProduct, these calls pass the value as given, without replacing
-                    // null with "". The long description, features and specs are not passed
-                    // through AddHtml here, so an update stores them differently from an add.
+                    // The long description, features and specs are not passed through AddHtml
+                    // here, so an update stores them differently from an add.
                     selectproduct.SetElementValue("shortdescription", AddCDATAElements(SanitizeXmlString(product.ProductShortDescription)));
                     selectproduct.SetElementValue("mediumdescription", AddCDATAElements(SanitizeXmlString(product.ProductMediumDescription)));
                     selectproduct.SetElementValue("longdescription", AddCDATAElements(SanitizeXmlString(product.ProductLongDescription)));
