@@ -16,6 +16,9 @@ namespace PelraTor {
             // tax type, price type, ship type or primary image row is dropped entirely, and a
             // product with two matching primary image rows appears twice. The query is deferred:
             // every enumeration of the result reloads all products and all lookup tables.
+            // CategoryIDs lists the guids of the product's categories (productincategories.xml),
+            // comma separated, or "0" when it sits in none.
+            IEnumerable<ProductInCategory> PicList = ProductInCategoryUtilities.LoadProductsInCategories().ToList();
             IEnumerable<ProductComplete> p = from product in LoadAllProducts()
                                              join se in ProductShipEstimateUtilities.LoadShipEstimates() on product.ProductShipEstimateID equals se.ProductShipEstimateID
                                              join st in ProductStatusCodeUtilities.LoadStatusCodes() on product.ProductStatusID equals st.ProductStatusCodeID
@@ -75,7 +78,8 @@ namespace PelraTor {
                 ProductAddedDate = product.ProductAddedDate,
                 ProductModifiedDate = product.ProductModifiedDate,
                 ProductDeletedDate = product.ProductDeletedDate,
-                ProductPrimaryImageLocation = pi.ProductImageLocation
+                ProductPrimaryImageLocation = pi.ProductImageLocation,
+                CategoryIDs = string.Join(",", PicList.Where(pic => pic.ProductGuid == product.ProductGuid).Select(pic => pic.ProductCategoryGuid.ToString()).DefaultIfEmpty("0"))
             };
             return p;
         }
@@ -152,18 +156,17 @@ namespace PelraTor {
         }
 
         /// <summary>
-        /// Returns active products that pass the category filter below, keeping every field except
-        /// ProductPrimaryImageLocation, which is left at the default value of ProductComplete.
+        /// Returns active products that sit in the category or one of its direct subcategories,
+        /// keeping every field except ProductPrimaryImageLocation, which is left at the default
+        /// value of ProductComplete.
         /// </summary>
         public static IEnumerable<ProductComplete> LoadActiveProductCompleteByCategoryandSub(Guid CategoryGuid) {
             IEnumerable<ProductCategory> CatList = ProductCategoryUtilities.LoadSubCategories(CategoryGuid);
-            // A product is kept only if some entry in CatList has a ProductCategoryGuid equal to
-            // the product's ProductGuid; the comparison is against the product's own Guid, not a
-            // category field on the product. CatList is re-enumerated for every product, so if
-            // LoadSubCategories returns a deferred query it may run once per product. An empty
-            // CatList yields no products. Results keep the ProductOrder order of
-            // LoadActiveProductComplete, since this query only filters it.
-            IEnumerable<ProductComplete> p = from c in LoadActiveProductComplete().Where(c => CatList.Where(catList => catList.ProductCategoryGuid == c.ProductGuid).Count() > 0) select new ProductComplete() {
+            // A product is kept when its CategoryIDs text contains the category's guid or the guid
+            // of an entry in CatList. CatList is re-enumerated for every product, so if
+            // LoadSubCategories returns a deferred query it may run once per product. Results keep
+            // the ProductOrder order of LoadActiveProductComplete, since this query only filters it.
+            IEnumerable<ProductComplete> p = from c in LoadActiveProductComplete().Where(c => c.CategoryIDs.Contains(CategoryGuid.ToString()) || CatList.Any(catList => c.CategoryIDs.Contains(catList.ProductCategoryGuid.ToString()))) select new ProductComplete() {
                 ProductGuid = c.ProductGuid,
                 ProductID = c.ProductID,
                 ProductStatusID = c.ProductStatusID,

@@ -177,13 +177,13 @@ namespace PelraTor
 			
 			var subs = ProductCategoryUtilities.LoadSubCategories(CategoryGuid);
 
-			// The category test is a substring match on the CategoryIDs text, so it depends on how
-			// the GUID is formatted in that text. ToString() gives the lowercase hyphenated form,
-			// so uppercase or differently formatted GUIDs in CategoryIDs will not match. A
-			// CategoryIDs value of exactly "0" counts as uncategorised and matches only when
-			// CategoryGuid is Guid.Empty.
+			// The category test is a substring match on the CategoryIDs text for the category and
+			// each of its subcategories, so it depends on how the GUID is formatted in that text.
+			// ToString() gives the lowercase hyphenated form, so uppercase or differently formatted
+			// GUIDs in CategoryIDs will not match. A CategoryIDs value of exactly "0" counts as
+			// uncategorised and matches only when CategoryGuid is Guid.Empty.
 			var products = from p in LoadActiveProductComplete()
-						   where p.CategoryIDs.Contains(CategoryGuid.ToString()) || (p.CategoryIDs == "0" && CategoryGuid == Guid.Empty)
+						   where p.CategoryIDs.Contains(CategoryGuid.ToString()) || subs.Any(s => p.CategoryIDs.Contains(s.ProductCategoryGuid.ToString())) || (p.CategoryIDs == "0" && CategoryGuid == Guid.Empty)
 						   select new ProductComplete
 						   {
 							   ProductGuid = p.ProductGuid,
