@@ -377,7 +377,7 @@ namespace Branodex
             try
             {
 
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/Gallery.xml"));
+                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
 
                 // If the gallery guid is not found, gall is null and the Add below throws. The
@@ -402,7 +402,7 @@ namespace Branodex
 
 
                 //save the file
-                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/Gallery.xml"));
+                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
                 rtn = true;
 
@@ -426,7 +426,7 @@ namespace Branodex
             try
             {
 
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/Gallery.xml"));
+                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
 
                 var gall = (from e in priXML.Descendants("subgallery")
@@ -447,7 +447,7 @@ namespace Branodex
                 }
 
                 //save the file
-                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/Gallery.xml"));
+                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
                 rtn = true;
 
@@ -468,7 +468,7 @@ namespace Branodex
 
             try
             {
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/Gallery.xml"));
+                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
                 var gall = (from e in priXML.Descendants("subgallery")
                             where (string)e.Attribute("guid") == SubGalleryGuid
                             select e).FirstOrDefault();
@@ -490,7 +490,7 @@ namespace Branodex
                 }
 
                 //save the file
-                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/Gallery.xml"));
+                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
                 rtn = true;
 
@@ -511,7 +511,7 @@ namespace Branodex
 
             try
             {
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/Gallery.xml"));
+                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
                 var gall = (from e in priXML.Descendants("subgallery")
                             where (string)e.Attribute("guid") == SubGalleryGuid
                             select e).FirstOrDefault();
@@ -523,7 +523,7 @@ namespace Branodex
                 }
 
                 //save the file
-                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/Gallery.xml"));
+                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
                 rtn = true;
 
@@ -544,7 +544,7 @@ namespace Branodex
 
             try
             {
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/Gallery.xml"));
+                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
 
                 //get the gallery
@@ -578,7 +578,7 @@ namespace Branodex
                 }
 
                 //save the file
-                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/Gallery.xml"));
+                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
                 rtn = true;
 
@@ -600,7 +600,7 @@ namespace Branodex
 
             try
             {
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/Gallery.xml"));
+                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
 
                 var gall = (from e in priXML.Descendants("subgallery")
@@ -615,7 +615,7 @@ namespace Branodex
                 }
 
                 //save the file
-                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/Gallery.xml"));
+                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
                 rtn = true;
 
@@ -633,9 +633,7 @@ namespace Branodex
         public static XElement LoadSingleSubGallery(String SubGalleryGuid)
         {
 
-            // This reads Gallery.xml, while the gallery methods read multigallery.xml. Subgallery
-            // lookups only see what is stored in Gallery.xml.
-            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/Gallery.xml"));
+            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
             XElement gall = ((from e in priXML.Descendants("subgallery")
                               where (string)e.Attribute("guid") == SubGalleryGuid
@@ -650,7 +648,7 @@ namespace Branodex
         public static XElement LoadSingleSubGalleryByName(String SubGalleryName)
         {
 
-            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/Gallery.xml"));
+            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
             // Same name rule as the gallery lookup: "-" becomes a space, then "_" becomes "-",
             // compared in lower case. For example, "Old-Town_East" matches a stored name of "old
@@ -668,7 +666,7 @@ namespace Branodex
         public static XElement LoadPrimarySubGallery(String GalleryGuid)
         {
 
-            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/Gallery.xml"));
+            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
             XElement gall = ((from e in priXML.Descendants("gallery")
                               where (string)e.Attribute("guid") == GalleryGuid
