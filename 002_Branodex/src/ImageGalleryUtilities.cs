@@ -549,7 +549,7 @@ namespace Branodex
             // first in document order.
             XElement xElementImage = xElementGallery.Descendants("image").Where(e => (string)e.Attribute("primary") == "true").FirstOrDefault();
 
-            return xElementGallery;
+            return xElementImage;
         }
     }
 }
