@@ -30,7 +30,7 @@ namespace Branodex {
                 var links = from link in xdoc.Descendants("link")
                             select new {
                                 guid = link.Attribute("guid").Value,
-                                title = link.Attribute("title").Value,
+                                title = link.Element("title").Value,
                                 url = link.Element("url").Value,
                                 tooltip = link.Element("tooltip").Value,
                                 html = link.Element("html").Value,
