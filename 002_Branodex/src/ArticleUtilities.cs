@@ -17,7 +17,7 @@ public class ArticleUtilities
     #region articleitems
 
     /// <summary>
-    /// Concatenates every entry's "question" and "answer" elements into one text block.
+    /// Concatenates every entry's "title" and "html" elements into one text block.
     /// </summary>
     public static string LoadAllArticles()
     {
@@ -34,8 +34,8 @@ public class ArticleUtilities
                                    id = articleitem.Attribute("guid").Value,
                                    order = articleitem.Attribute("order").Value,
                                    active = articleitem.Attribute("active").Value,
-                                   question = articleitem.Element("question").Value,
-                                   answer = articleitem.Element("answer").Value
+                                   question = articleitem.Element("title").Value,
+                                   answer = articleitem.Element("html").Value
                                };
 
             foreach (var i in articleitems)
