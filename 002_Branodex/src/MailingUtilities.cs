@@ -26,11 +26,10 @@ namespace Branodex
                     from style in mailingreqests.Descendants("mailingrequest")
                     select new
                     {
-                        // This expects a name attribute and a styledata element on each
-                        // mailingrequest. If any element lacks them, the whole call returns only
-                        // the error text.
-                        name = style.Attribute("name").Value,
-                        styledata = style.Element("styledata").Value
+                        // This expects name and message elements on each mailingrequest. If any
+                        // element lacks them, the error text is appended.
+                        name = style.Element("name").Value,
+                        styledata = style.Element("message").Value
 
                     };
 

@@ -18,9 +18,7 @@ namespace Branodex
     public class ContactUtilities
     {
         /// <summary>
-        /// Reads a name attribute and a styledata child from each contactrequest. AddContactRequest
-        /// writes neither of these, so an entry it created makes this throw and return "style load
-        /// error".
+        /// Reads the name and message children of each contactrequest.
         /// </summary>
         public static string LoadAllContactRequests()
         {
@@ -30,8 +28,8 @@ namespace Branodex
                 XDocument StyleXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
                 var StyleResult = from style in StyleXmlDoc.Descendants("contactrequest")
                                     select new {
-                                        name = style.Attribute("name").Value,
-                                        styledata = style.Element("styledata").Value
+                                        name = style.Element("name").Value,
+                                        styledata = style.Element("message").Value
                                     };
 
                 foreach (var item in StyleResult)
