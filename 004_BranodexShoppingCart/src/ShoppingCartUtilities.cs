@@ -161,8 +161,7 @@ namespace Branodex.ShoppingCart
         // Retrieve the cart total for the current user
         public static decimal GetCartTotal()
         {
-            // This always returns 0; no items, prices or charges are read.
-            decimal TotalDecimal = 0;
+            decimal TotalDecimal = GetCartTotal(GetCurrentUserGuid());
 
             return TotalDecimal;
 
@@ -171,8 +170,14 @@ namespace Branodex.ShoppingCart
         // Retrieve the cart total for a specific user
         public static decimal GetCartTotal(Guid UserGuid)
         {
-            // This always returns 0 whatever UserGuid is given.
-            decimal TotalDecimal = 0;
+            // The subtotal plus each line's ship price times its quantity; no tax rate is kept.
+            decimal TotalDecimal = GetCartSubtotal(UserGuid);
+
+            foreach (ShoppingCartItem ShoppingCartItem in ShoppingCartItemUtilities.LoadShoppingCartItemsByUserGuid(UserGuid))
+            {
+                Product P = ProductUtilities.LoadSingleProduct(ShoppingCartItem.ProductGuid);
+                TotalDecimal = TotalDecimal + (P.ProductShipPrice * ShoppingCartItem.Quantity);
+            }
 
             return TotalDecimal;
 
