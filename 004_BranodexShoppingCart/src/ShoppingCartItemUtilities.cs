@@ -82,7 +82,7 @@ namespace Branodex.ShoppingCart
                 // element.
                 doc.Element("shoppingcartitems").Add(
                     new XElement("shoppingcartitem",
-                      new XAttribute("guid", Guid.NewGuid().ToString()),
+                      new XAttribute("guid", ShoppingCartItem.ShoppingCartItemGuid.ToString()),
                       new XAttribute("productguid", ShoppingCartItem.ProductGuid),
                       new XAttribute("userguid", ShoppingCartItem.ShoppingCartUserGuid),
                       new XAttribute("cartguid", ShoppingCartItem.ShoppingCartGuid),
