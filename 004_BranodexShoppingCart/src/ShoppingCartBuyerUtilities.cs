@@ -374,8 +374,8 @@ namespace Branodex.ShoppingCart
             Guid BuyerGuid = new Guid();
             HttpCookie cartCookie = HttpContext.Current.Request.Cookies["joopkcart"];
             if ( cartCookie != null   ) {
-                if (  cartCookie["cartbuyerguid"] != null )
-                Guid.TryParse(cartCookie["cartbuyerguid"].ToString(), out BuyerGuid);
+                if (  cartCookie["buyerguid"] != null )
+                Guid.TryParse(cartCookie["buyerguid"].ToString(), out BuyerGuid);
             }
             return BuyerGuid;
          }
@@ -384,7 +384,7 @@ namespace Branodex.ShoppingCart
             HttpCookie cartCookie = HttpContext.Current.Request.Cookies["joopkcart"];
             if (cartCookie != null)
             {
-                cartCookie["cartbuyerguid"] = BuyerGuid.ToString();
+                cartCookie["buyerguid"] = BuyerGuid.ToString();
                 cartCookie["cartcookieexpires"] = DateTime.Now.AddDays(365).ToString();
                 cartCookie.Expires = DateTime.Now.AddDays(365);
                 HttpContext.Current.Response.Cookies.Add(cartCookie);
