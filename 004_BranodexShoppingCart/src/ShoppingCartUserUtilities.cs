@@ -37,6 +37,9 @@ namespace Branodex.ShoppingCart
                 CartCookie.Secure = HttpContext.Current.Request.IsSecureConnection;
 
                 HttpContext.Current.Response.Cookies.Add(CartCookie);
+                // Also in the request's cookies, so the buyer methods later in this request add to
+                // this cookie instead of issuing one without cartuserguid.
+                HttpContext.Current.Request.Cookies.Add(CartCookie);
                 HttpContext.Current.Session["UserGuid"] = UserGuid;
 
             }
