@@ -198,10 +198,11 @@ namespace Branodex
         public static IEnumerable<Events> LoadAllActiveEvents(DateTime EventDate, Guid EventTypeGuid)
         {
             XDocument xmlEvents = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
-            // An event matches if it starts no earlier than one day before EventDate and ends no
-            // later than one day after it, or if it starts exactly at EventDate. Example:
+            // An event of the running type EventTypeGuid matches if it starts no earlier than one
+            // day before EventDate and ends no later than one day after it, or if it starts exactly
+            // at EventDate. Example:
             // EventDate 10 Mar 00:00 matches an event from 9 Mar 00:00 to 11 Mar 00:00.
-            IEnumerable<Events> allEvents = xmlEvents.Descendants("event").Where(ev => (ev.Attribute("active") != null) && (bool)ev.Attribute("active") && ((GetDate(ev.Element("startdate").Value) >= EventDate.AddDays(-1) && GetDate(ev.Element("enddate").Value) <= EventDate.AddDays(1)) || GetDate(ev.Element("startdate").Value) == EventDate)).OrderByDescending(ev => GetDate(ev.Element("startdate").Value)).Select(ev => new Events
+            IEnumerable<Events> allEvents = xmlEvents.Descendants("event").Where(ev => (ev.Attribute("active") != null) && (bool)ev.Attribute("active") && (Guid)ev.Attribute("runningtype") == EventTypeGuid && ((GetDate(ev.Element("startdate").Value) >= EventDate.AddDays(-1) && GetDate(ev.Element("enddate").Value) <= EventDate.AddDays(1)) || GetDate(ev.Element("startdate").Value) == EventDate)).OrderByDescending(ev => GetDate(ev.Element("startdate").Value)).Select(ev => new Events
             {
                 EventGuid = (Guid)ev.Attribute("guid"),
                 EventActive = (bool)ev.Attribute("active"),
