@@ -126,21 +126,24 @@ namespace Branodex.Tests
             return Carry(cookies, context.Response.Cookies);
         }
 
-        /// <summary>The browser's cookie jar after the response: set cookies replace, expired ones go.</summary>
+        /// <summary>
+        /// The browser's cookie jar after the response: set cookies replace (the last of one name
+        /// wins), expired ones go.
+        /// </summary>
         private static string Carry(string cookies, HttpCookieCollection set)
         {
             var jar = (cookies ?? "").Split(new[] { "; " }, StringSplitOptions.RemoveEmptyEntries)
                 .Select(c => c.Split(new[] { '=' }, 2)).ToDictionary(c => c[0], c => c.Length > 1 ? c[1] : "");
-            foreach (string name in set.AllKeys)
+            for (int i = 0; i < set.Count; i++)
             {
-                HttpCookie cookie = set[name];
+                HttpCookie cookie = set[i];
                 if (cookie.Expires != DateTime.MinValue && cookie.Expires < DateTime.Now)
                 {
-                    jar.Remove(name);
+                    jar.Remove(cookie.Name);
                 }
                 else
                 {
-                    jar[name] = cookie.Value;
+                    jar[cookie.Name] = cookie.Value;
                 }
             }
             return jar.Count == 0 ? null : string.Join("; ", jar.Select(c => c.Key + "=" + c.Value));
