@@ -59,9 +59,24 @@ namespace Branodex.Tests
         /// <summary>Runs a call inside one request and hands its result back.</summary>
         public T Run<T>(Func<T> call)
         {
+            return Run(host, call);
+        }
+
+        /// <summary>
+        /// Saving Web.config restarts an ASP.NET application, and the site's settings are read once
+        /// per application domain: this runs the call in a new domain over the same site copy, as
+        /// the restarted application would.
+        /// </summary>
+        public T RunRestarted<T>(Func<T> call)
+        {
+            return Run((SiteHost)ApplicationHost.CreateApplicationHost(typeof(SiteHost), "/", Root), call);
+        }
+
+        private T Run<T>(SiteHost on, Func<T> call)
+        {
             string failure;
             object result;
-            Cookies = host.Execute(call, Cookies, out result, out failure);
+            Cookies = on.Execute(call, Cookies, out result, out failure);
             if (failure != null)
             {
                 throw new Exception("In the site: " + failure);

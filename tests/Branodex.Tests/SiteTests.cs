@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Web;
-using System.Web.Hosting;
 using System.Web.Routing;
 using System.Web.UI;
 using System.Xml.Linq;
@@ -12,24 +11,6 @@ namespace Branodex.Tests
 {
     public class SiteTests
     {
-        /// <summary>
-        /// Saving Web.config restarts an ASP.NET application, and the site's settings are read once
-        /// per application domain. This makes the request in a new domain over the same site copy,
-        /// as the restarted application would.
-        /// </summary>
-        private static T RunRestarted<T>(Site site, Func<T> call)
-        {
-            var host = (SiteHost)ApplicationHost.CreateApplicationHost(typeof(SiteHost), "/", site.Root);
-            object result;
-            string failure;
-            host.Execute(call, site.Cookies, out result, out failure);
-            if (failure != null)
-            {
-                throw new Exception("In the site: " + failure);
-            }
-            return (T)result;
-        }
-
         private static XElement WebConfig(Site site)
         {
             return XDocument.Load(Path.Combine(site.Root, "Web.config")).Root;
@@ -57,7 +38,7 @@ namespace Branodex.Tests
                 Assert.Equal(new[] { "Main", "Text" }, XDocument.Parse(site.AppData("styles.xml")).Root.Elements("style").Select(s => (string)s.Attribute("name")));
 
                 Assert.True(site.Run(() => SiteConfiguration.AddSetApplicationSetting("compresscss", "True")));
-                Assert.Equal("/*Main*/ body { color: blue; } /*Text*/ p {} ", RunRestarted(site, () => StyleManager.LoadAllStyles()));
+                Assert.Equal("/*Main*/ body { color: blue; } /*Text*/ p {} ", site.RunRestarted(() => StyleManager.LoadAllStyles()));
             }
         }
 
@@ -74,7 +55,7 @@ namespace Branodex.Tests
                     Assert.True(SiteConfiguration.SetConnectionString("Main", "Data Source=two"));
                     Assert.True(SiteConfiguration.AddSetConnectionString("Shop", "Data Source=shop2"));
                 });
-                Assert.True(RunRestarted(site, () =>
+                Assert.True(site.RunRestarted(() =>
                 {
                     Assert.True(SiteConfiguration.AddSetApplicationSetting("compresscss", "true"));
                     return SiteConfiguration.AddSetApplicationSetting("sitename", "Branodex");
@@ -85,7 +66,7 @@ namespace Branodex.Tests
                 Assert.Equal(new[] { "compresscss=true", "sitename=Branodex" },
                     config.Element("appSettings").Elements("add").Select(a => (string)a.Attribute("key") + "=" + (string)a.Attribute("value")));
                 Assert.Equal("InProc", (string)config.Element("system.web").Element("sessionState").Attribute("mode"));
-                Assert.Equal("Branodex", RunRestarted(site, () => SettingsUtilities.GetSettingValue("sitename")));
+                Assert.Equal("Branodex", site.RunRestarted(() => SettingsUtilities.GetSettingValue("sitename")));
             }
         }
 
