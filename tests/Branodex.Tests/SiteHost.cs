@@ -15,6 +15,9 @@ namespace Branodex.Tests
     /// </summary>
     public sealed class Site : IDisposable
     {
+        /// <summary>Under Mono, application domains created from several threads at once race.</summary>
+        private static readonly object Creating = new object();
+
         private readonly SiteHost host;
 
         public Site()
@@ -28,7 +31,7 @@ namespace Branodex.Tests
             Root = Path.Combine(Path.GetTempPath(), "branodex-site-" + Guid.NewGuid().ToString("N"));
             Copy(Path.Combine(source, "site"), Root);
             Copy(testBin, Path.Combine(Root, "bin"));
-            host = (SiteHost)ApplicationHost.CreateApplicationHost(typeof(SiteHost), "/", Root);
+            host = CreateHost();
         }
 
         /// <summary>The physical folder of the site copy.</summary>
@@ -69,7 +72,15 @@ namespace Branodex.Tests
         /// </summary>
         public T RunRestarted<T>(Func<T> call)
         {
-            return Run((SiteHost)ApplicationHost.CreateApplicationHost(typeof(SiteHost), "/", Root), call);
+            return Run(CreateHost(), call);
+        }
+
+        private SiteHost CreateHost()
+        {
+            lock (Creating)
+            {
+                return (SiteHost)ApplicationHost.CreateApplicationHost(typeof(SiteHost), "/", Root);
+            }
         }
 
         private T Run<T>(SiteHost on, Func<T> call)
