@@ -14,8 +14,8 @@ namespace Branodex
     public class AdUtilities
     {
         /// <summary>
-        /// Returns an empty string on success and "ad load error" if the file cannot be loaded. The
-        /// query result is never returned, so callers only get this status text.
+        /// Lists every ad as its name in a comment followed by its description; "ad load error" is
+        /// appended if the file cannot be loaded.
         /// </summary>
         public static string LoadAllAds()
         {
@@ -26,6 +26,11 @@ namespace Branodex
             {
                 objXDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
                 var objQuery1 = from ad in objXDoc.Descendants("ad") select new { guid = ad.Attribute("guid").Value, active = ad.Attribute("active").Value, order = ad.Attribute("order").Value, name = ad.Element("name").Value, businessid = ad.Element("businessid").Value, title = ad.Element("title").Value, description = ad.Element("description").Value, image = ad.Element("image").Value };
+
+                foreach (var ad in objQuery1)
+                {
+                    sFeedback += "/*" + ad.name + "*/" + Environment.NewLine + ad.description + Environment.NewLine;
+                }
             }
             catch (Exception e)
             {

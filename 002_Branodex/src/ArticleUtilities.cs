@@ -40,7 +40,7 @@ public class ArticleUtilities
 
             foreach (var i in articleitems)
             {
-                sb = sb + "/*" + i.question + "*/" + Environment.NewLine + i.answer + Environment.NewLine;
+                sb = sb + "/*" + i.question + "*/" + Environment.NewLine + PageUtilities.RemoveCDATAElements(i.answer) + Environment.NewLine;
             }
         }
         catch (Exception)

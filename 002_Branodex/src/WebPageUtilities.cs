@@ -52,7 +52,7 @@ namespace Branodex
 
                 foreach (var item in xmlPages)
                 {
-                    html += "/*" + item.name + "*/" + Environment.NewLine + item.html + Environment.NewLine;
+                    html += "/*" + item.name + "*/" + Environment.NewLine + PageUtilities.RemoveCDATAElements(item.html) + Environment.NewLine;
                 }
             }
             catch (Exception e)

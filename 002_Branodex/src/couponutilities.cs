@@ -42,6 +42,11 @@ namespace Branodex
                     Image = coupon.Element("image").Value
                 });
 
+                // append coupons
+                foreach (var coupon in coupons)
+                {
+                    sText += "/*" + coupon.Name + "*/" + Environment.NewLine + coupon.Description + Environment.NewLine;
+                }
             }
             catch (Exception e)
             {

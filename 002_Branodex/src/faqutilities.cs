@@ -39,7 +39,7 @@ namespace Branodex
                 {
                     // String concatenation in a loop copies the whole string each time, so the
                     // cost grows with the square of the number of entries.
-                    FaqString += "/*" + item.question + "*/" + Environment.NewLine + item.answer + Environment.NewLine;
+                    FaqString += "/*" + item.question + "*/" + Environment.NewLine + PageUtilities.RemoveCDATAElements(item.answer) + Environment.NewLine;
                 }
             }
             catch (Exception)

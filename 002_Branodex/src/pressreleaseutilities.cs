@@ -42,7 +42,7 @@ namespace Branodex
                 // append pressreleases
                 foreach (var pressrelease in questionsanswers)
                 {
-                    sText += "/*" + pressrelease.question + "*/" + Environment.NewLine + pressrelease.answer + Environment.NewLine;
+                    sText += "/*" + pressrelease.question + "*/" + Environment.NewLine + PageUtilities.RemoveCDATAElements(pressrelease.answer) + Environment.NewLine;
                 }
 
             }

@@ -455,11 +455,9 @@ namespace PelraTor
         {
             XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
 
-            // orderby on .Value sorts the order numbers as text. For example, orders 1, 2 and 10
-            // come out as 1, 10, 2. Every list method in this class sorts this way.
             IEnumerable<ProductCategory> AllProductCategories = from c in doc.Descendants("category")
                                                                 where c.Attribute("active") != null && (bool)c.Attribute("active") && c.Attribute("parentguid").Value == "bb3c0eca-cfc1-497b-aa7a-076bbd1230d3"
-                                                                orderby c.Attribute("order").Value
+                                                                orderby (int)c.Attribute("order")
                                                                 select new ProductCategory
                                                                 {
                                                                     ProductCategoryGuid = (Guid)c.Attribute("guid"),
@@ -491,7 +489,7 @@ namespace PelraTor
 
             IEnumerable<ProductCategory> AllProductCategories = from c in doc.Descendants("category")
                                                                 where (Guid)c.Attribute("parentguid") == ParentCategoryGuid
-                                                                orderby c.Attribute("order").Value
+                                                                orderby (int)c.Attribute("order")
                                                                 select new ProductCategory
                                                                 {
                                                                     ProductCategoryGuid = (Guid)c.Attribute("guid"),
@@ -520,7 +518,7 @@ namespace PelraTor
             // throws when it is missing.
             IEnumerable<ProductCategory> AllProductCategories = from c in doc.Descendants("category")
                                                                 where c.Attribute("active") != null && (bool)c.Attribute("active") && (Guid)c.Attribute("parentguid") == ParentCategoryGuid
-                                                                orderby c.Attribute("order").Value
+                                                                orderby (int)c.Attribute("order")
                                                                 select new ProductCategory
                                                                 {
                                                                     ProductCategoryGuid = (Guid)c.Attribute("guid"),
@@ -542,7 +540,7 @@ namespace PelraTor
 
         /// <summary>
         /// Returns the category itself, whatever its active flag, together with its active
-        /// children, all in one list sorted by order text. The category therefore need not come
+        /// children, all in one list sorted by order. The category therefore need not come
         /// first.
         /// </summary>
         public static IEnumerable<ProductCategory> LoadSubCategoriesandCategory(Guid CategoryGuid)
@@ -551,7 +549,7 @@ namespace PelraTor
 
             IEnumerable<ProductCategory> AllProductCategories = from c in doc.Descendants("category")
                                                                 where ((c.Attribute("active") != null && (bool)c.Attribute("active") && (Guid)c.Attribute("parentguid") == CategoryGuid) || (Guid)c.Attribute("guid") == CategoryGuid)
-                                                                orderby c.Attribute("order").Value
+                                                                orderby (int)c.Attribute("order")
                                                                 select new ProductCategory
                                                                 {
                                                                     ProductCategoryGuid = (Guid)c.Attribute("guid"),
@@ -582,7 +580,7 @@ namespace PelraTor
             // Grab all categories sort by ascending order and are also flagged as active.
             IEnumerable<ProductCategory> AllProductCategories = from c in doc.Descendants("category")
                                                                 where c.Attribute("active") != null && (bool)c.Attribute("active")
-                                                                orderby c.Attribute("order").Value
+                                                                orderby (int)c.Attribute("order")
                                                                 select new ProductCategory
                                                                 {
                                                                     ProductCategoryGuid = (Guid)c.Attribute("guid"),
@@ -612,7 +610,7 @@ namespace PelraTor
 
             // Grab all categories sorted by ascending order.
             IEnumerable<ProductCategory> AllProductCategories = from c in doc.Descendants("category")
-                                                                orderby c.Attribute("order").Value
+                                                                orderby (int)c.Attribute("order")
                                                                 select new ProductCategory
                                                                 {
                                                                     ProductCategoryGuid = (Guid)c.Attribute("guid"),
@@ -643,7 +641,7 @@ namespace PelraTor
             // Grab all categories sort by ascending order and are also flagged as active.
             IEnumerable<ProductCategory> AllProductCategories = from c in doc.Descendants("category")
                                                                 where c.Attribute("active") != null && (bool)c.Attribute("active") && c.Attribute("parentguid").Value == MainCategoryGuid
-                                                                orderby c.Attribute("order").Value
+                                                                orderby (int)c.Attribute("order")
                                                                 select new ProductCategory
                                                                 {
                                                                     ProductCategoryGuid = (Guid)c.Attribute("guid"),
@@ -674,7 +672,7 @@ namespace PelraTor
             // Grab all top level categories sorted by ascending order.
             IEnumerable<ProductCategory> AllProductCategories = from c in doc.Descendants("category")
                                                                 where (Guid)c.Attribute("parentguid") == Guid.Empty
-                                                                orderby c.Attribute("order").Value
+                                                                orderby (int)c.Attribute("order")
                                                                 select new ProductCategory
                                                                 {
                                                                     ProductCategoryGuid = (Guid)c.Attribute("guid"),
@@ -701,7 +699,7 @@ namespace PelraTor
             // Grab all categories sort by ascending order and are also flagged as active.
             IEnumerable<ProductCategory> AllProductCategories = from c in doc.Descendants("category")
                                                                 where c.Attribute("active") != null && (bool)c.Attribute("active") && (Guid)c.Attribute("parentguid") == Guid.Empty
-                                                                orderby c.Attribute("order").Value
+                                                                orderby (int)c.Attribute("order")
                                                                 select new ProductCategory
                                                                 {
                                                                     ProductCategoryGuid = (Guid)c.Attribute("guid"),

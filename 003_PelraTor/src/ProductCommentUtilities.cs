@@ -220,12 +220,11 @@ namespace PelraTor
 			// Load XML Document
 			XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
 
-			// Sorting uses the text of the "order" attribute, not its number, so orders 2, 10 and
-			// 1 come back as 1, 10, 2. The query is deferred: the file is read here, but the casts
+			// Sorting uses the number of the "order" attribute. The query is deferred: the file is read here, but the casts
 			// run only when the result is enumerated. That is where a missing or malformed
 			// attribute will throw. Each enumeration builds new ProductComment objects.
 			IEnumerable<ProductComment> comments = from c in doc.Descendants("comment")
-											orderby c.Attribute("order").Value
+											orderby (int)c.Attribute("order")
 											select new ProductComment
 											{
 												ProductCommentGuid = (Guid)c.Attribute("guid"),
@@ -249,7 +248,7 @@ namespace PelraTor
 			// The null check runs first and && short-circuits, so comments without a "productguid"
 			// attribute are skipped instead of failing the Guid cast.
 			IEnumerable<ProductComment> comments = from c in doc.Descendants("comment").Where(c => c.Attribute("productguid") != null && (Guid)c.Attribute("productguid") == ProductGuid)
-												   orderby c.Attribute("order").Value
+												   orderby (int)c.Attribute("order")
 												   select new ProductComment
 												   {
 													   ProductCommentGuid = (Guid)c.Attribute("guid"),
@@ -273,7 +272,7 @@ namespace PelraTor
 			// The null check guards the bool cast, so comments without an "active" attribute are
 			// left out rather than throwing.
 			IEnumerable<ProductComment> comments = from c in doc.Descendants("comment").Where(c => c.Attribute("active") != null && (bool)c.Attribute("active") == true)
-												   orderby c.Attribute("order").Value
+												   orderby (int)c.Attribute("order")
 												   select new ProductComment
 												   {
 													   ProductCommentGuid = (Guid)c.Attribute("guid"),
@@ -295,10 +294,10 @@ namespace PelraTor
 			XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
 
 			// Both attributes are null-checked before their casts. Only comments that are active
-			// and belong to ProductGuid pass. Sorting is by the order text, as in the other
+			// and belong to ProductGuid pass. Sorting is by the order number, as in the other
 			// loaders.
 			IEnumerable<ProductComment> comments = from c in doc.Descendants("comment").Where(c => c.Attribute("active") != null && (bool)c.Attribute("active") == true && c.Attribute("productguid") != null && (Guid)c.Attribute("productguid") == ProductGuid)
-												   orderby c.Attribute("order").Value
+												   orderby (int)c.Attribute("order")
 												   select new ProductComment
 												   {
 													   ProductCommentGuid = (Guid)c.Attribute("guid"),

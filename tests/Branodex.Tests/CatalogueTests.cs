@@ -135,20 +135,22 @@ namespace Branodex.Tests
                 site.Run(() =>
                 {
                     BuildCatalogue();
+                    AddCategory("Paint", Guid.Empty, 10);
                     Guid tools = Category("Tools");
-                    Assert.Equal("Tools,Garden", Names(ProductCategoryUtilities.LoadAllParentCategories()));
+                    // Orders 1, 2 and 10 sort as numbers.
+                    Assert.Equal("Tools,Garden,Paint", Names(ProductCategoryUtilities.LoadAllParentCategories()));
                     Assert.Equal("Saws", Names(ProductCategoryUtilities.LoadSubCategories(tools)));
                     Assert.Equal("Tools", ProductCategoryUtilities.GetParentCategoryName(Category("Saws")));
 
                     Assert.True(ProductCategoryUtilities.UpdateProductCategoryOrder(Category("Garden"), 0));
-                    Assert.Equal("Garden,Tools", Names(ProductCategoryUtilities.LoadAllParentCategories()));
+                    Assert.Equal("Garden,Tools,Paint", Names(ProductCategoryUtilities.LoadAllParentCategories()));
 
                     Assert.True(ProductCategoryUtilities.UpdateProductCategoryActiveState(tools));
-                    Assert.Equal("Garden", Names(ProductCategoryUtilities.LoadAllActiveParentCategories()));
-                    Assert.Equal("Garden,Saws", Names(ProductCategoryUtilities.LoadActiveCategories()));
-                    Assert.Equal("Garden,Tools,Saws", Names(ProductCategoryUtilities.LoadAllCategories()));
+                    Assert.Equal("Garden,Paint", Names(ProductCategoryUtilities.LoadAllActiveParentCategories()));
+                    Assert.Equal("Garden,Saws,Paint", Names(ProductCategoryUtilities.LoadActiveCategories()));
+                    Assert.Equal("Garden,Tools,Saws,Paint", Names(ProductCategoryUtilities.LoadAllCategories()));
                     Assert.True(ProductCategoryUtilities.UpdateProductCategoryActiveState(tools));
-                    Assert.Equal("Garden,Tools", Names(ProductCategoryUtilities.LoadAllActiveParentCategories()));
+                    Assert.Equal("Garden,Tools,Paint", Names(ProductCategoryUtilities.LoadAllActiveParentCategories()));
 
                     Assert.Equal("Tools,Garden", Names(ProductCategoryUtilities.LoadCategoriesByProduct(Hammer)));
                     Assert.Empty(ProductCategoryUtilities.LoadCategoriesByProduct(Rake));

@@ -39,7 +39,8 @@ namespace Branodex.Tests
                     Assert.Equal("9", (string)first.Element("businessid"));
                     Assert.Equal("New title", (string)first.Element("title"));
                     Assert.Equal("c.png", (string)first.Element("image"));
-                    Assert.Equal("", AdUtilities.LoadAllAds());
+                    Assert.Equal("/*Changed*/" + Environment.NewLine + "New desc" + Environment.NewLine
+                        + "/*Second*/" + Environment.NewLine + "D2" + Environment.NewLine, AdUtilities.LoadAllAds());
                     Assert.True(AdUtilities.DeleteAd(guids[0]));
                     Assert.Null(AdUtilities.LoadSingleAd(guids[0]));
                 });
@@ -89,9 +90,8 @@ namespace Branodex.Tests
                     Assert.Equal("<![CDATA[<p>New</p>]]>", (string)first.Element("html"));
                     Assert.Equal(guids[0], (string)ArticleUtilities.LoadSingleArticleItemByTitle("  CHANGED ").Attribute("guid"));
                     string all = ArticleUtilities.LoadAllArticles();
-                    Assert.Contains("/*Changed*/" + Environment.NewLine + "<![CDATA[<p>New</p>]]>", all);
-                    Assert.Contains("/*Second*/", all);
-                    Assert.DoesNotContain("load error", all);
+                    Assert.Equal("/*Changed*/" + Environment.NewLine + "<p>New</p>" + Environment.NewLine
+                        + "/*Second*/" + Environment.NewLine + "<p>Two</p>" + Environment.NewLine, all);
                     Assert.True(ArticleUtilities.DeleteArticleItem(guids[0]));
                     Assert.Null(ArticleUtilities.LoadSingleArticleItem(guids[0]));
                 });
@@ -191,7 +191,8 @@ namespace Branodex.Tests
                     Assert.Equal("false", (string)first.Attribute("active"));
                     Assert.Equal("Half off", (string)first.Element("title"));
                     Assert.Equal("5", (string)first.Element("businessid"));
-                    Assert.Equal("", CouponUtilities.LoadAllCoupons());
+                    Assert.Equal("/*Changed*/" + Environment.NewLine + "New desc" + Environment.NewLine
+                        + "/*Second*/" + Environment.NewLine + "D2" + Environment.NewLine, CouponUtilities.LoadAllCoupons());
                     Assert.True(CouponUtilities.DeleteCoupon(guids[0]));
                     Assert.Null(CouponUtilities.LoadSingleCoupon(guids[0]));
                 });

@@ -76,7 +76,7 @@ namespace Branodex.Tests
                     Assert.Equal("Second news", (string)second.Element("title"));
                     Assert.True(PressReleaseUtilities.DeletePressRelease(guids[0]));
                     Assert.Null(PressReleaseUtilities.LoadSinglePressRelease(guids[0]));
-                    Assert.Equal("/*Second news*/" + Environment.NewLine + "<![CDATA[<p>New</p>]]>" + Environment.NewLine,
+                    Assert.Equal("/*Second news*/" + Environment.NewLine + "<p>New</p>" + Environment.NewLine,
                         PressReleaseUtilities.LoadAllPressReleases());
                 });
                 XElement stored = XDocument.Parse(site.AppData("pressreleases.xml")).Root.Elements("pressrelease").Single();
@@ -306,7 +306,7 @@ namespace Branodex.Tests
                     Assert.Equal("start", (string)first.Attribute("name"));
                     Assert.Equal("false", (string)first.Attribute("active"));
                     Assert.Equal("<![CDATA[<p>New</p>]]>", (string)first.Element("html"));
-                    Assert.Equal("/*start*/" + Environment.NewLine + "<![CDATA[<p>New</p>]]>" + Environment.NewLine + "/*contact*/" + Environment.NewLine + "<![CDATA[<p>Mail</p>]]>" + Environment.NewLine,
+                    Assert.Equal("/*start*/" + Environment.NewLine + "<p>New</p>" + Environment.NewLine + "/*contact*/" + Environment.NewLine + "<p>Mail</p>" + Environment.NewLine,
                         WebPageUtilities.LoadAllPage());
                     Assert.True(WebPageUtilities.DeletePage(guids[1]));
                     Assert.Equal(1, WebPageUtilities.GetElementCount());

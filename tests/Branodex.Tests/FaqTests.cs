@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Xml.Linq;
 using Xunit;
@@ -24,7 +25,8 @@ namespace Branodex.Tests
                     Assert.Equal("Changed?", (string)first.Element("question"));
                     Assert.Equal("<![CDATA[New answer]]>", (string)first.Element("answer"));
                     Assert.Equal("false", (string)FaqUtilities.LoadSingleFaq(guids[1]).Attribute("active"));
-                    Assert.Contains("/*Changed?*/", FaqUtilities.LoadAllFaqs());
+                    Assert.Equal("/*Changed?*/" + Environment.NewLine + "New answer" + Environment.NewLine
+                        + "/*Second?*/" + Environment.NewLine + "Yes" + Environment.NewLine, FaqUtilities.LoadAllFaqs());
                     Assert.True(FaqUtilities.DeleteFaq(guids[0]));
                     Assert.Null(FaqUtilities.LoadSingleFaq(guids[0]));
                 });

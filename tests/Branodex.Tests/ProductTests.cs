@@ -124,8 +124,10 @@ namespace Branodex.Tests
                     Assert.Equal(new[] { "Good <b>stuff</b>" }, ProductCommentUtilities.LoadAllActiveProductComments(product).Select(c => c.ProductCommentText));
 
                     ProductCommentUtilities.SwitchCommentStatus(waiting.ProductCommentGuid);
-                    ProductCommentUtilities.UpdateCommentOrder(waiting.ProductCommentGuid, 0);
-                    Assert.Equal(new[] { "Waiting", "Good <b>stuff</b>" }, ProductCommentUtilities.LoadAllActiveProductComments(product).Select(c => c.ProductCommentText));
+                    ProductCommentUtilities.UpdateCommentOrder(waiting.ProductCommentGuid, 10);
+                    Assert.True(ProductCommentUtilities.AddComment(Comment(product, true, 2, "Second")));
+                    // Orders 1, 2 and 10 sort as numbers.
+                    Assert.Equal(new[] { "Good <b>stuff</b>", "Second", "Waiting" }, ProductCommentUtilities.LoadAllActiveProductComments(product).Select(c => c.ProductCommentText));
                     Assert.Equal(new DateTime(2021, 3, 4), ProductCommentUtilities.LoadSingleComment(first.ProductCommentGuid).ProductCommentDate);
 
                     Assert.True(ProductCommentUtilities.DeleteProductComments(product));
