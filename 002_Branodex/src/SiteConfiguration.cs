@@ -25,7 +25,7 @@ namespace Branodex
         {
             bool IsSetConnectionString = false;
             // Opening the configuration sits outside the try, so errors from it reach the caller.
-            Configuration cfg = WebConfigurationManager.OpenWebConfiguration("~");
+            Configuration cfg = OpenSiteWebConfiguration();
             ConnectionStringSettingsCollection settings = cfg.ConnectionStrings.ConnectionStrings;
             try
             {
@@ -57,7 +57,7 @@ namespace Branodex
         public static bool AddSetConnectionString(string Name, string Value)
         {
             bool IsSetConnectionString = false;
-            Configuration cfg = WebConfigurationManager.OpenWebConfiguration("~");
+            Configuration cfg = OpenSiteWebConfiguration();
             ConnectionStringSettingsCollection settings = cfg.ConnectionStrings.ConnectionStrings;
             try
             {
@@ -92,7 +92,7 @@ namespace Branodex
             bool IsSetApplicationSetting = false;
             try
             {
-                Configuration cfg = WebConfigurationManager.OpenWebConfiguration("~");
+                Configuration cfg = OpenSiteWebConfiguration();
                 KeyValueConfigurationCollection settings = cfg.AppSettings.Settings;
 
                 try
@@ -124,6 +124,18 @@ namespace Branodex
             }
 
             return IsSetApplicationSetting;
+        }
+
+        /// <summary>
+        /// Opens the site's root Web.config as a Configuration of its own. Mono's
+        /// OpenWebConfiguration hands back one cached object per path, whose next save writes only
+        /// the section changed last and drops the others.
+        /// </summary>
+        private static Configuration OpenSiteWebConfiguration()
+        {
+            WebConfigurationFileMap map = new WebConfigurationFileMap();
+            map.VirtualDirectories.Add(HttpRuntime.AppDomainAppVirtualPath, new VirtualDirectoryMapping(HttpRuntime.AppDomainAppPath, true));
+            return WebConfigurationManager.OpenMappedWebConfiguration(map, HttpRuntime.AppDomainAppVirtualPath);
         }
     }
 

@@ -47,19 +47,15 @@ namespace Branodex.Tests
         {
             using (var site = new Site())
             {
-                site.Run(() =>
-                {
-                    Assert.False(SiteConfiguration.SetConnectionString("Main", "Data Source=none"));
-                    Assert.True(SiteConfiguration.AddSetConnectionString("Main", "Data Source=one"));
-                    Assert.True(SiteConfiguration.AddSetConnectionString("Shop", "Data Source=shop"));
-                    Assert.True(SiteConfiguration.SetConnectionString("Main", "Data Source=two"));
-                    Assert.True(SiteConfiguration.AddSetConnectionString("Shop", "Data Source=shop2"));
-                });
-                Assert.True(site.RunRestarted(() =>
-                {
-                    Assert.True(SiteConfiguration.AddSetApplicationSetting("compresscss", "true"));
-                    return SiteConfiguration.AddSetApplicationSetting("sitename", "Branodex");
-                }));
+                // Both kinds of setting, one request each, in one application domain: no save drops
+                // the section that another saved.
+                Assert.False(site.Run(() => SiteConfiguration.SetConnectionString("Main", "Data Source=none")));
+                Assert.True(site.Run(() => SiteConfiguration.AddSetConnectionString("Main", "Data Source=one")));
+                Assert.True(site.Run(() => SiteConfiguration.AddSetConnectionString("Shop", "Data Source=shop")));
+                Assert.True(site.Run(() => SiteConfiguration.SetConnectionString("Main", "Data Source=two")));
+                Assert.True(site.Run(() => SiteConfiguration.AddSetApplicationSetting("compresscss", "true")));
+                Assert.True(site.Run(() => SiteConfiguration.AddSetConnectionString("Shop", "Data Source=shop2")));
+                Assert.True(site.Run(() => SiteConfiguration.AddSetApplicationSetting("sitename", "Branodex")));
                 XElement config = WebConfig(site);
                 Assert.Equal(new[] { "Main=Data Source=two", "Shop=Data Source=shop2" },
                     config.Element("connectionStrings").Elements("add").Select(a => (string)a.Attribute("name") + "=" + (string)a.Attribute("connectionString")));
