@@ -303,71 +303,57 @@ namespace Branodex.ShoppingCart
 
         public static void LoadShoppingCartBuyerInfoFromCookie() {
            
-            HttpCookie cartCookie = HttpContext.Current.Request.Cookies["joopkcart"];
-            if (cartCookie != null)
+            HttpCookie cartCookie = LoadCartCookie();
+            if (cartCookie["buyerguid"] != null)
             {
-                if (cartCookie["buyerguid"] != null)
-                {
 
-                    HttpContext.Current.Session["BuyerGuid"] = Guid.Parse(cartCookie["buyerguid"].ToString());
-                }
-                else if (HttpContext.Current.Session["BuyerGuid"] != null)
-                {
-                    cartCookie["buyerguid"] = HttpContext.Current.Session["BuyerGuid"].ToString();
-                    cartCookie["cartcookieexpires"] = DateTime.Now.AddDays(365).ToString();
-                    cartCookie.Expires = DateTime.Now.AddDays(365);
-                    HttpContext.Current.Response.Cookies.Remove("joopkcart");
-                    HttpContext.Current.Response.Cookies.Add(cartCookie);
-
-                }
-                else
-
-                {
-                    Guid cartGuid = Guid.NewGuid();
-                    cartCookie["buyerguid"] = cartGuid.ToString();
-                    cartCookie["cartcookieexpires"] = DateTime.Now.AddDays(365).ToString();
-                    cartCookie.Expires = DateTime.Now.AddDays(365);
-                    HttpContext.Current.Response.Cookies.Remove("joopkcart");
-                    HttpContext.Current.Response.Cookies.Add(cartCookie);
-                    HttpContext.Current.Session["BuyerGuid"] = cartGuid;
-                }
+                HttpContext.Current.Session["BuyerGuid"] = Guid.Parse(cartCookie["buyerguid"].ToString());
             }
-            else
+            else if (HttpContext.Current.Session["BuyerGuid"] != null)
             {
-                cartCookie = new HttpCookie("joopkcart");
-                if (HttpContext.Current.Session["BuyerGuid"] != null)
-                {
-                    cartCookie["buyerguid"] = HttpContext.Current.Session["BuyerGuid"].ToString();
-                }
+                cartCookie["buyerguid"] = HttpContext.Current.Session["BuyerGuid"].ToString();
                 cartCookie["cartcookieexpires"] = DateTime.Now.AddDays(365).ToString();
                 cartCookie.Expires = DateTime.Now.AddDays(365);
                 HttpContext.Current.Response.Cookies.Remove("joopkcart");
                 HttpContext.Current.Response.Cookies.Add(cartCookie);
-                
+
+            }
+            else
+
+            {
+                Guid cartGuid = Guid.NewGuid();
+                cartCookie["buyerguid"] = cartGuid.ToString();
+                cartCookie["cartcookieexpires"] = DateTime.Now.AddDays(365).ToString();
+                cartCookie.Expires = DateTime.Now.AddDays(365);
+                HttpContext.Current.Response.Cookies.Remove("joopkcart");
+                HttpContext.Current.Response.Cookies.Add(cartCookie);
+                HttpContext.Current.Session["BuyerGuid"] = cartGuid;
             }
             
         }
         public static void WriteShoppingCartBuyerGuidToCookie(Guid ShoppingCartBuyerGuid)
         {
-            HttpCookie cartCookie = HttpContext.Current.Request.Cookies["joopkcart"];
-            if (cartCookie != null)
+            HttpCookie cartCookie = LoadCartCookie();
+            cartCookie["buyerguid"] = ShoppingCartBuyerGuid.ToString();
+            HttpContext.Current.Session["BuyerGuid"] = ShoppingCartBuyerGuid;
+            cartCookie["cartcookieexpires"] = DateTime.Now.AddDays(365).ToString();
+            cartCookie.Expires = DateTime.Now.AddDays(365);
+            HttpContext.Current.Response.Cookies.Remove("joopkcart");
+            HttpContext.Current.Response.Cookies.Add(cartCookie);
+
+        }
+
+        /// <summary>
+        /// The request's joopkcart cookie; without one, the user's cookie that
+        /// ShoppingCartUserUtilities issues, so the buyer's guid is added beside cartuserguid.
+        /// </summary>
+        private static HttpCookie LoadCartCookie()
+        {
+            if (HttpContext.Current.Request.Cookies["joopkcart"] == null)
             {
-                cartCookie["buyerguid"] = ShoppingCartBuyerGuid.ToString();
-                HttpContext.Current.Session["BuyerGuid"] = ShoppingCartBuyerGuid;
-                cartCookie["cartcookieexpires"] = DateTime.Now.AddDays(365).ToString();
-                cartCookie.Expires = DateTime.Now.AddDays(365);
-                HttpContext.Current.Response.Cookies.Remove("joopkcart");
-                HttpContext.Current.Response.Cookies.Add(cartCookie);
-            } else {
-                cartCookie = new HttpCookie("joopkcart");
-                cartCookie["buyerguid"] = ShoppingCartBuyerGuid.ToString();
-                cartCookie["cartcookieexpires"] = DateTime.Now.AddDays(365).ToString();
-                cartCookie.Expires = DateTime.Now.AddDays(365);
-                HttpContext.Current.Response.Cookies.Add(cartCookie);
-                 HttpContext.Current.Session["BuyerGuid"] = ShoppingCartBuyerGuid;
-
+                ShoppingCartUserUtilities.LoadShoppingCartUserGuid();
             }
-
+            return HttpContext.Current.Request.Cookies["joopkcart"];
         }
 
         public static Guid GetBuyerGuidFromCookie() {

@@ -283,6 +283,32 @@ namespace Branodex.Tests
         }
 
         [Fact]
+        public void BuyerMethodsWithoutACookieIssueOneThatKeepsTheUser()
+        {
+            using (var site = new Site())
+            {
+                // A new visitor whose first page asks for the buyer from the cookie.
+                Guid[] first = site.Run(() =>
+                {
+                    ShoppingCartBuyerUtilities.LoadShoppingCartBuyerInfoFromCookie();
+                    return new[] { (Guid)HttpContext.Current.Session["UserGuid"], (Guid)HttpContext.Current.Session["BuyerGuid"] };
+                });
+                Assert.Equal(first, site.Run(() => new[] { ShoppingCartUtilities.GetCurrentUserGuid(), ShoppingCartBuyerUtilities.GetBuyerGuidFromCookie() }));
+
+                // A visitor whose cookie is gone while the session still holds the user.
+                site.Cookies = null;
+                Guid[] second = site.Run(() =>
+                {
+                    Guid user = Guid.NewGuid();
+                    HttpContext.Current.Session["UserGuid"] = user;
+                    return new[] { user, ShoppingCartBuyerUtilities.CreateEmptyBuyer(user).ShoppingCartBuyerGuid };
+                });
+                Assert.Equal(second, site.Run(() => new[] { ShoppingCartUtilities.GetCurrentUserGuid(),
+                    ShoppingCartBuyerUtilities.LoadShoppingCartBuyer(ShoppingCartBuyerUtilities.GetBuyerGuidFromCookie()).ShoppingCartBuyerGuid }));
+            }
+        }
+
+        [Fact]
         public void CartLookupsMakeOneCartAndTotalsCountOnlyTheUsersLines()
         {
             using (var site = new Site())
