@@ -14,6 +14,8 @@ namespace Branodex.ShoppingCart
     /// </summary>
     public class ShoppingCartUtilities
     {
+        // Held by each write to shoppingcarts.xml from its load to its save.
+        private static readonly object FileLock = new object();
 
         // Add a new shopping cart record.
         public static bool AddShoppingCart(ShoppingCart ShoppingCart)
@@ -22,18 +24,21 @@ namespace Branodex.ShoppingCart
 
             try
             {
-                // The file is read, changed in memory and written back whole, so two requests
-                // adding at once can each save a copy missing the other's cart.
-                XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcarts.xml"));
-                // The root element must be named shoppingcarts; if it is missing, Element returns
-                // null and the Add throws, which the catch turns into false.
-                xd.Element("shoppingcarts").Add(new XElement("shoppingcart",
-                        new XAttribute("guid", ShoppingCart.ShoppingCartGuid),
-                        new XAttribute("userguid", ShoppingCart.ShoppingCartUserGuid),
-                        new XAttribute("completed", ShoppingCart.ShoppingCartOrderCompleted),
-                        new XElement("datecreated", ShoppingCart.ShoppingCartDateCreated),
-                        new XElement("datemodified", ShoppingCart.ShoppingCartDateModified)));
-                xd.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcarts.xml"));
+                // The file is read, changed in memory and written back whole: one request at a
+                // time, so that none saves a copy missing another's cart.
+                lock (FileLock)
+                {
+                    XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcarts.xml"));
+                    // The root element must be named shoppingcarts; if it is missing, Element returns
+                    // null and the Add throws, which the catch turns into false.
+                    xd.Element("shoppingcarts").Add(new XElement("shoppingcart",
+                            new XAttribute("guid", ShoppingCart.ShoppingCartGuid),
+                            new XAttribute("userguid", ShoppingCart.ShoppingCartUserGuid),
+                            new XAttribute("completed", ShoppingCart.ShoppingCartOrderCompleted),
+                            new XElement("datecreated", ShoppingCart.ShoppingCartDateCreated),
+                            new XElement("datemodified", ShoppingCart.ShoppingCartDateModified)));
+                    xd.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcarts.xml"));
+                }
                 success = true;
             }
             catch (Exception)

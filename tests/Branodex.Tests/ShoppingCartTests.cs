@@ -105,6 +105,22 @@ namespace Branodex.Tests
         }
 
         [Fact]
+        public void CartsCreatedAtOnceAreAllKept()
+        {
+            using (var site = new Site())
+            {
+                site.RunAtOnce(8, () =>
+                {
+                    for (int i = 0; i < 10; i++)
+                    {
+                        ShoppingCartUtilities.CreateShoppingCart(Guid.NewGuid());
+                    }
+                });
+                Assert.Equal(80, XDocument.Parse(site.AppData("shoppingcarts.xml")).Root.Elements().Count());
+            }
+        }
+
+        [Fact]
         public void CartItemGuidFindsUpdatesAndDeletesTheStoredLine()
         {
             using (var site = new Site())

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using System.Web;
 using System.Web.Hosting;
 using System.Web.SessionState;
@@ -56,6 +57,23 @@ namespace Branodex.Tests
             if (failure != null)
             {
                 throw new Exception("In the site: " + failure);
+            }
+        }
+
+        /// <summary>
+        /// Runs the call in several requests at once, each on its own thread, as requests of many
+        /// visitors reach the site together.
+        /// </summary>
+        public void RunAtOnce(int requests, Action call)
+        {
+            string cookies = Cookies;
+            var failures = new string[requests];
+            var threads = Enumerable.Range(0, requests).Select(i => new Thread(() => host.Execute(call, cookies, out failures[i]))).ToList();
+            threads.ForEach(t => t.Start());
+            threads.ForEach(t => t.Join());
+            if (failures.Any(f => f != null))
+            {
+                throw new Exception("In the site: " + failures.First(f => f != null));
             }
         }
 
