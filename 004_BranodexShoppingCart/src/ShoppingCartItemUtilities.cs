@@ -16,6 +16,9 @@ namespace Branodex.ShoppingCart
     /// </summary>
     public class ShoppingCartItemUtilities
     {
+        // Held by each write to shoppingcartitems.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         /// <summary>
         /// Returns a freshly loaded copy of the whole file. Changes made to it are not written back
         /// unless the caller saves it.
@@ -34,37 +37,36 @@ namespace Branodex.ShoppingCart
         /// </summary>
         public static ShoppingCartItem CreateNewShoppingCartItem(Guid ShoppingCartGuid, Guid ShoppingCartUserGuid, Guid ProductGuid, Int32 Quantity)
         {
-            // A match is by cart and product only, so the user guid passed in does not take part
-            // in finding an existing line.
-            ShoppingCartItem existingItem = LoadShoppingCartItemByShoppingCartGuidandProductGuid(ShoppingCartGuid,
-                ProductGuid);
-            if (existingItem != null)
+            lock (FileLock)
             {
-                // The cart and product guids are written back unchanged here. The existing line
-                // keeps its stored user guid.
-                existingItem.ShoppingCartGuid = ShoppingCartGuid;
-                existingItem.ProductGuid = ProductGuid;
-                // The new quantity is not checked, so a negative Quantity lowers the stored
-                // amount.
-                existingItem.Quantity = existingItem.Quantity + Quantity;
-                // The Boolean from the save is ignored, so the item is returned even if writing
-                // the file failed.
-                UpdateShoppingCartItem(existingItem);
-                return existingItem;
-            }
-            else
-            {
-                ShoppingCartItem si = new ShoppingCartItem();
-                si.ShoppingCartGuid = ShoppingCartGuid;
-                si.ShoppingCartItemGuid = Guid.NewGuid();
+                // A match is by cart and product only, so the user guid passed in does not take part
+                // in finding an existing line.
+                ShoppingCartItem existingItem = LoadShoppingCartItemByShoppingCartGuidandProductGuid(ShoppingCartGuid,
+                    ProductGuid);
+                if (existingItem != null)
+                {
+                    // The cart and product guids are written back unchanged here. The existing line
+                    // keeps its stored user guid.
+                    existingItem.ShoppingCartGuid = ShoppingCartGuid;
+                    existingItem.ProductGuid = ProductGuid;
+                    // The new quantity is not checked, so a negative Quantity lowers the stored
+                    // amount.
+                    existingItem.Quantity = existingItem.Quantity + Quantity;
+                    // Null when writing the file failed.
+                    return UpdateShoppingCartItem(existingItem) ? existingItem : null;
+                }
+                else
+                {
+                    ShoppingCartItem si = new ShoppingCartItem();
+                    si.ShoppingCartGuid = ShoppingCartGuid;
+                    si.ShoppingCartItemGuid = Guid.NewGuid();
                 
-                si.ShoppingCartUserGuid = ShoppingCartUserGuid;
-                si.ProductGuid = ProductGuid;
-                si.Quantity = Quantity;
-                // As with the update branch, the returned item does not show whether the add was
-                // saved.
-                AddShoppingCartItem(si);
-                return si;
+                    si.ShoppingCartUserGuid = ShoppingCartUserGuid;
+                    si.ProductGuid = ProductGuid;
+                    si.Quantity = Quantity;
+                    // As with the update branch, null when the add was not saved.
+                    return AddShoppingCartItem(si) ? si : null;
+                }
             }
         }
 
@@ -77,17 +79,20 @@ namespace Branodex.ShoppingCart
             Boolean result = false;
             try
             {
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
-                // Throws, and so returns false, if the file has no "shoppingcartitems" root
-                // element.
-                doc.Element("shoppingcartitems").Add(
-                    new XElement("shoppingcartitem",
-                      new XAttribute("guid", ShoppingCartItem.ShoppingCartItemGuid.ToString()),
-                      new XAttribute("productguid", ShoppingCartItem.ProductGuid),
-                      new XAttribute("userguid", ShoppingCartItem.ShoppingCartUserGuid),
-                      new XAttribute("cartguid", ShoppingCartItem.ShoppingCartGuid),
-                      new XAttribute("quantity", ShoppingCartItem.Quantity)));
-                doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                lock (FileLock)
+                {
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                    // Throws, and so returns false, if the file has no "shoppingcartitems" root
+                    // element.
+                    doc.Element("shoppingcartitems").Add(
+                        new XElement("shoppingcartitem",
+                          new XAttribute("guid", ShoppingCartItem.ShoppingCartItemGuid.ToString()),
+                          new XAttribute("productguid", ShoppingCartItem.ProductGuid),
+                          new XAttribute("userguid", ShoppingCartItem.ShoppingCartUserGuid),
+                          new XAttribute("cartguid", ShoppingCartItem.ShoppingCartGuid),
+                          new XAttribute("quantity", ShoppingCartItem.Quantity)));
+                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                }
                 result = true;
             }
             catch (Exception ex)
@@ -108,23 +113,26 @@ namespace Branodex.ShoppingCart
             Boolean result = false;
             try
             {
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
-                // The (Guid) cast throws if any line before the match lacks a guid attribute or
-                // holds an invalid one, which makes the method return false.
-                var shoppingcartitem = doc.Descendants("shoppingcartitem")
-                        .Where(e => (Guid)e.Attribute("guid") == ShoppingCartItem.ShoppingCartItemGuid)
-                        .FirstOrDefault();
-
-                if (shoppingcartitem != null)
+                lock (FileLock)
                 {
-                    shoppingcartitem.SetAttributeValue("cartguid", ShoppingCartItem.ShoppingCartGuid);
-                    shoppingcartitem.SetAttributeValue("quantity", ShoppingCartItem.Quantity);
-                    shoppingcartitem.SetAttributeValue("productguid", ShoppingCartItem.ProductGuid);
-                    shoppingcartitem.SetAttributeValue("userguid", ShoppingCartItem.ShoppingCartUserGuid);
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                    // The (Guid) cast throws if any line before the match lacks a guid attribute or
+                    // holds an invalid one, which makes the method return false.
+                    var shoppingcartitem = doc.Descendants("shoppingcartitem")
+                            .Where(e => (Guid)e.Attribute("guid") == ShoppingCartItem.ShoppingCartItemGuid)
+                            .FirstOrDefault();
 
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                    if (shoppingcartitem != null)
+                    {
+                        shoppingcartitem.SetAttributeValue("cartguid", ShoppingCartItem.ShoppingCartGuid);
+                        shoppingcartitem.SetAttributeValue("quantity", ShoppingCartItem.Quantity);
+                        shoppingcartitem.SetAttributeValue("productguid", ShoppingCartItem.ProductGuid);
+                        shoppingcartitem.SetAttributeValue("userguid", ShoppingCartItem.ShoppingCartUserGuid);
 
-                    result = true;
+                        doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+
+                        result = true;
+                    }
                 }
             }
             catch (Exception ex)
@@ -144,18 +152,21 @@ namespace Branodex.ShoppingCart
             Boolean result = false;
             try
             {
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
-                var shoppingcartitem = doc.Descendants("shoppingcartitem")
-                        .Where(e => (Guid)e.Attribute("guid") == ShoppingCartItemGuid)
-                        .FirstOrDefault();
-
-                if (shoppingcartitem != null)
+                lock (FileLock)
                 {
-                    shoppingcartitem.SetAttributeValue("quantity", Quantity);
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                    var shoppingcartitem = doc.Descendants("shoppingcartitem")
+                            .Where(e => (Guid)e.Attribute("guid") == ShoppingCartItemGuid)
+                            .FirstOrDefault();
 
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                    if (shoppingcartitem != null)
+                    {
+                        shoppingcartitem.SetAttributeValue("quantity", Quantity);
 
-                    result = true;
+                        doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+
+                        result = true;
+                    }
                 }
             }
             catch (Exception ex)
@@ -175,17 +186,20 @@ namespace Branodex.ShoppingCart
             Boolean result = false;
             try
             {
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
-                var shoppingcartitem = doc.Descendants("shoppingcartitem")
-                        .Where(e => (Guid)e.Attribute("guid") == ShoppingCartItemGuid)
-                        .FirstOrDefault();
-
-                if (shoppingcartitem != null)
+                lock (FileLock)
                 {
-                    shoppingcartitem.Remove();
-                }
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                    var shoppingcartitem = doc.Descendants("shoppingcartitem")
+                            .Where(e => (Guid)e.Attribute("guid") == ShoppingCartItemGuid)
+                            .FirstOrDefault();
 
-                doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                    if (shoppingcartitem != null)
+                    {
+                        shoppingcartitem.Remove();
+                    }
+
+                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                }
 
                 result = true;
             }
@@ -206,17 +220,20 @@ namespace Branodex.ShoppingCart
             Boolean result = false;
             try
             {
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
-                var shoppingcartitem = doc.Descendants("shoppingcartitem")
-                        .Where(e => (Guid)e.Attribute("productguid") == ProductGuid && (Guid)e.Attribute("userguid") == UserGuid)
-                        .FirstOrDefault();
-
-                if (shoppingcartitem != null)
+                lock (FileLock)
                 {
-                    shoppingcartitem.Remove();
-                }
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                    var shoppingcartitem = doc.Descendants("shoppingcartitem")
+                            .Where(e => (Guid)e.Attribute("productguid") == ProductGuid && (Guid)e.Attribute("userguid") == UserGuid)
+                            .FirstOrDefault();
 
-                doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                    if (shoppingcartitem != null)
+                    {
+                        shoppingcartitem.Remove();
+                    }
+
+                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                }
 
                 result = true;
             }
@@ -499,26 +516,29 @@ namespace Branodex.ShoppingCart
                 Guid UserGuid = (Guid)HttpContext.Current.Session["UserGuid"];
                 try
                 {
-                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
-                    // The deferred sequence reads a separate document loaded inside the called
-                    // method. Removing elements from doc therefore does not disturb the
-                    // enumeration.
-                    var shoppingcartitems = LoadShoppingCartItemsByUserGuid(UserGuid);
-
-                    foreach (ShoppingCartItem sci in shoppingcartitems)
+                    lock (FileLock)
                     {
-                        var shoppingcartitem = doc.Descendants("shoppingcartitem")
-                                              .Where(e => (Guid)e.Attribute("guid") == sci.ShoppingCartItemGuid)
-                                                .FirstOrDefault();
+                        XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                        // The deferred sequence reads a separate document loaded inside the called
+                        // method. Removing elements from doc therefore does not disturb the
+                        // enumeration.
+                        var shoppingcartitems = LoadShoppingCartItemsByUserGuid(UserGuid);
 
-                        if (shoppingcartitem != null)
+                        foreach (ShoppingCartItem sci in shoppingcartitems)
                         {
-                            shoppingcartitem.Remove();
-                        }
+                            var shoppingcartitem = doc.Descendants("shoppingcartitem")
+                                                  .Where(e => (Guid)e.Attribute("guid") == sci.ShoppingCartItemGuid)
+                                                    .FirstOrDefault();
 
+                            if (shoppingcartitem != null)
+                            {
+                                shoppingcartitem.Remove();
+                            }
+
+                        }
+                        // A single save after all removals, so the file is written once per call.
+                        doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
                     }
-                    // A single save after all removals, so the file is written once per call.
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
 
                     result = true;
                 }
@@ -537,22 +557,25 @@ namespace Branodex.ShoppingCart
                 Guid UserGuid = ShoppingCartUserGuid;
                 try
                 {
-                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
-                    var shoppingcartitems = LoadShoppingCartItemsByUserGuid(UserGuid);
-
-                    foreach (ShoppingCartItem sci in shoppingcartitems)
+                    lock (FileLock)
                     {
-                        var shoppingcartitem = doc.Descendants("shoppingcartitem")
-                                              .Where(e => (Guid)e.Attribute("guid") == sci.ShoppingCartItemGuid)
-                                                .FirstOrDefault();
+                        XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                        var shoppingcartitems = LoadShoppingCartItemsByUserGuid(UserGuid);
 
-                        if (shoppingcartitem != null)
+                        foreach (ShoppingCartItem sci in shoppingcartitems)
                         {
-                            shoppingcartitem.Remove();
-                        }
+                            var shoppingcartitem = doc.Descendants("shoppingcartitem")
+                                                  .Where(e => (Guid)e.Attribute("guid") == sci.ShoppingCartItemGuid)
+                                                    .FirstOrDefault();
 
+                            if (shoppingcartitem != null)
+                            {
+                                shoppingcartitem.Remove();
+                            }
+
+                        }
+                        doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
                     }
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
 
                     result = true;
                 }
@@ -569,24 +592,27 @@ namespace Branodex.ShoppingCart
             Boolean result = false;
                 try
                 {
-                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
-                    // Enumerates a separately loaded document, for the same reason as in the user
-                    // version.
-                    var shoppingcartitems = LoadShoppingCartItemsByShoppingCartGuid(ShoppingCartGuid);
-
-                    foreach (ShoppingCartItem sci in shoppingcartitems)
+                    lock (FileLock)
                     {
-                        var shoppingcartitem = doc.Descendants("shoppingcartitem")
-                                              .Where(e => (Guid)e.Attribute("guid") == sci.ShoppingCartItemGuid)
-                                                .FirstOrDefault();
+                        XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                        // Enumerates a separately loaded document, for the same reason as in the user
+                        // version.
+                        var shoppingcartitems = LoadShoppingCartItemsByShoppingCartGuid(ShoppingCartGuid);
 
-                        if (shoppingcartitem != null)
+                        foreach (ShoppingCartItem sci in shoppingcartitems)
                         {
-                            shoppingcartitem.Remove();
-                        }
+                            var shoppingcartitem = doc.Descendants("shoppingcartitem")
+                                                  .Where(e => (Guid)e.Attribute("guid") == sci.ShoppingCartItemGuid)
+                                                    .FirstOrDefault();
 
+                            if (shoppingcartitem != null)
+                            {
+                                shoppingcartitem.Remove();
+                            }
+
+                        }
+                        doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
                     }
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
 
                     result = true;
                 }

@@ -64,11 +64,8 @@ namespace Branodex.ShoppingCart
             ShoppingCart.ShoppingCartOrderCompleted = false;
             ShoppingCart.ShoppingCartUserGuid = ShoppingCartUserGuid;
 
-            // The result of AddShoppingCart is ignored, so the cart is returned even when it was
-            // never written to the file.
-            AddShoppingCart(ShoppingCart);
-
-            return ShoppingCart;
+            // Null when the cart was not written to the file.
+            return AddShoppingCart(ShoppingCart) ? ShoppingCart : null;
         }
 
         // Create a new shopping cart;
@@ -82,9 +79,12 @@ namespace Branodex.ShoppingCart
             ShoppingCart.ShoppingCartOrderCompleted = false;
             ShoppingCart.ShoppingCartUserGuid = ShoppingCartUserGuid;
 
-            // As in CreateNewShoppingCart, a failed save still yields a cart; the detailed copy
-            // gets no items and its ShoppingCartItems stays null.
-            AddShoppingCart(ShoppingCart);
+            // As in CreateNewShoppingCart, a failed save yields null; the detailed copy gets no
+            // items and its ShoppingCartItems stays null.
+            if (!AddShoppingCart(ShoppingCart))
+            {
+                return null;
+            }
 
             ShoppingCartDetailed ShoppingCartDetailed = new ShoppingCartDetailed();
             ShoppingCartDetailed.ShoppingCartDateCreated = ShoppingCart.ShoppingCartDateCreated;
@@ -107,10 +107,8 @@ namespace Branodex.ShoppingCart
             ShoppingCart.ShoppingCartOrderCompleted = false;
             ShoppingCart.ShoppingCartUserGuid = ShoppingCartUserGuid;
 
-            // The new cart guid is returned whether or not the save succeeded.
-            AddShoppingCart(ShoppingCart);
-
-            return ShoppingCart.ShoppingCartGuid;
+            // The new cart guid, or Guid.Empty (no cart) when the save failed.
+            return AddShoppingCart(ShoppingCart) ? ShoppingCart.ShoppingCartGuid : new Guid();
         }
 
         // Retrieve a cart item count

@@ -121,6 +121,41 @@ namespace Branodex.Tests
         }
 
         [Fact]
+        public void CartNotWrittenIsNotHandedBack()
+        {
+            using (var site = new Site())
+            {
+                System.IO.File.Delete(System.IO.Path.Combine(site.Root, "App_Data", "shoppingcarts.xml"));
+                site.Run(() =>
+                {
+                    Assert.Equal(Guid.Empty, ShoppingCartUtilities.CreateShoppingCart(Guid.NewGuid()));
+                    Assert.Null(ShoppingCartUtilities.CreateNewShoppingCart(Guid.NewGuid()));
+                    Assert.Null(ShoppingCartUtilities.CreateNewDetailedShoppingCart(Guid.NewGuid()));
+                });
+            }
+        }
+
+        [Fact]
+        public void CartLinesAddedAtOnceAreAllKept()
+        {
+            using (var site = new Site())
+            {
+                site.RunAtOnce(8, () =>
+                {
+                    Guid cart = new Guid("11111111-1111-1111-1111-111111111111"), shared = new Guid("22222222-2222-2222-2222-222222222222");
+                    for (int i = 0; i < 10; i++)
+                    {
+                        ShoppingCartItemUtilities.CreateNewShoppingCartItem(cart, Guid.NewGuid(), Guid.NewGuid(), 1);
+                        ShoppingCartItemUtilities.CreateNewShoppingCartItem(cart, Guid.NewGuid(), shared, 1);
+                    }
+                });
+                var lines = XDocument.Parse(site.AppData("shoppingcartitems.xml")).Root.Elements().ToList();
+                Assert.Equal(81, lines.Count);
+                Assert.Equal("80", lines.Single(l => (string)l.Attribute("productguid") == "22222222-2222-2222-2222-222222222222").Attribute("quantity").Value);
+            }
+        }
+
+        [Fact]
         public void CartItemGuidFindsUpdatesAndDeletesTheStoredLine()
         {
             using (var site = new Site())
