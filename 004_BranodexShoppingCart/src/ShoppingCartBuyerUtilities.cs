@@ -15,6 +15,8 @@ namespace Branodex.ShoppingCart
 {
     public class ShoppingCartBuyerUtilities
     {
+        // Held by each write to shoppingcartbuyers.xml from its load to its save.
+        private static readonly object FileLock = new object();
      
 
       
@@ -29,39 +31,42 @@ namespace Branodex.ShoppingCart
             bool isSucess = false;
             try
             {
-                XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
-                doc.Element("shoppingcartbuyers").Add(
-                          new XElement("shoppingcartbuyer",
-                          new XAttribute("guid", shoppingcartbuyer.ShoppingCartBuyerGuid),
-                          new XAttribute("userguid", shoppingcartbuyer.ShoppingCartBuyerUserGuid),
+                lock (FileLock)
+                {
+                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+                    doc.Element("shoppingcartbuyers").Add(
+                              new XElement("shoppingcartbuyer",
+                              new XAttribute("guid", shoppingcartbuyer.ShoppingCartBuyerGuid),
+                              new XAttribute("userguid", shoppingcartbuyer.ShoppingCartBuyerUserGuid),
 
-                          new XElement("billfirstname", shoppingcartbuyer.ShoppingCartBuyerBillFirstName),
-                          new XElement("billlastname", shoppingcartbuyer.ShoppingCartBuyerBillLastName),
-                          new XElement("billaddress", shoppingcartbuyer.ShoppingCartBuyerBillAddress),
-                          new XElement("billaddress2", shoppingcartbuyer.ShoppingCartBuyerBillAddress2),
-                          new XElement("billcity", shoppingcartbuyer.ShoppingCartBuyerBillCity),
-                          new XElement("billstate", shoppingcartbuyer.ShoppingCartBuyerBillState),
-                          new XElement("billzip", shoppingcartbuyer.ShoppingCartBuyerBillZip),
-                          new XElement("billcountry", shoppingcartbuyer.ShoppingCartBuyerBillCountry),
-                          new XElement("billcompany", shoppingcartbuyer.ShoppingCartBuyerBillCompany),
-                          new XElement("phone", shoppingcartbuyer.ShoppingCartBuyerPhone),
-                          new XElement("email", shoppingcartbuyer.ShoppingCartBuyerEmail),
+                              new XElement("billfirstname", shoppingcartbuyer.ShoppingCartBuyerBillFirstName),
+                              new XElement("billlastname", shoppingcartbuyer.ShoppingCartBuyerBillLastName),
+                              new XElement("billaddress", shoppingcartbuyer.ShoppingCartBuyerBillAddress),
+                              new XElement("billaddress2", shoppingcartbuyer.ShoppingCartBuyerBillAddress2),
+                              new XElement("billcity", shoppingcartbuyer.ShoppingCartBuyerBillCity),
+                              new XElement("billstate", shoppingcartbuyer.ShoppingCartBuyerBillState),
+                              new XElement("billzip", shoppingcartbuyer.ShoppingCartBuyerBillZip),
+                              new XElement("billcountry", shoppingcartbuyer.ShoppingCartBuyerBillCountry),
+                              new XElement("billcompany", shoppingcartbuyer.ShoppingCartBuyerBillCompany),
+                              new XElement("phone", shoppingcartbuyer.ShoppingCartBuyerPhone),
+                              new XElement("email", shoppingcartbuyer.ShoppingCartBuyerEmail),
 
-                          new XElement("shipfirstname", shoppingcartbuyer.ShoppingCartBuyerShipFirstName),
-                          new XElement("shiplastname", shoppingcartbuyer.ShoppingCartBuyerShipLastName),
-                          new XElement("shipaddress", shoppingcartbuyer.ShoppingCartBuyerShipAddress),
-                          new XElement("shipaddress2", shoppingcartbuyer.ShoppingCartBuyerShipAddress2),
-                          new XElement("shipcity", shoppingcartbuyer.ShoppingCartBuyerShipCity),
-                          new XElement("shipstate", shoppingcartbuyer.ShoppingCartBuyerShipState),
-                          new XElement("shipzip", shoppingcartbuyer.ShoppingCartBuyerShipZip),
-                          new XElement("shipcountry", shoppingcartbuyer.ShoppingCartBuyerShipCountry),
-                          new XElement("shipcompany", shoppingcartbuyer.ShoppingCartBuyerShipCompany)
+                              new XElement("shipfirstname", shoppingcartbuyer.ShoppingCartBuyerShipFirstName),
+                              new XElement("shiplastname", shoppingcartbuyer.ShoppingCartBuyerShipLastName),
+                              new XElement("shipaddress", shoppingcartbuyer.ShoppingCartBuyerShipAddress),
+                              new XElement("shipaddress2", shoppingcartbuyer.ShoppingCartBuyerShipAddress2),
+                              new XElement("shipcity", shoppingcartbuyer.ShoppingCartBuyerShipCity),
+                              new XElement("shipstate", shoppingcartbuyer.ShoppingCartBuyerShipState),
+                              new XElement("shipzip", shoppingcartbuyer.ShoppingCartBuyerShipZip),
+                              new XElement("shipcountry", shoppingcartbuyer.ShoppingCartBuyerShipCountry),
+                              new XElement("shipcompany", shoppingcartbuyer.ShoppingCartBuyerShipCompany)
 
 
-                           )
-                         );
+                               )
+                             );
                       
-                doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+                    doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+                }
                 isSucess = true;
             }
             catch (Exception e)
@@ -73,37 +78,40 @@ namespace Branodex.ShoppingCart
 
         public static ShoppingCartBuyer CreateEmptyBuyer(Guid UserGuid)
         {
-            XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
             Guid g = Guid.NewGuid();
-            doc.Element("shoppingcartbuyers").Add(
-                      new XElement("shoppingcartbuyer",
-                      new XAttribute("guid", g),
-                      new XAttribute("userguid", UserGuid),
-                          new XElement("billfirstname", ""),
-                          new XElement("billlastname", ""),
-                          new XElement("billaddress", ""),
-                          new XElement("billaddress2", ""),
-                          new XElement("billcity", ""),
-                          new XElement("billstate", ""),
-                          new XElement("billzip", ""),
-                          new XElement("billcountry", ""),
-                          new XElement("billcompany", ""),
-                          new XElement("phone", ""),
-                          new XElement("email", ""),
+            lock (FileLock)
+            {
+                XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+                doc.Element("shoppingcartbuyers").Add(
+                          new XElement("shoppingcartbuyer",
+                          new XAttribute("guid", g),
+                          new XAttribute("userguid", UserGuid),
+                              new XElement("billfirstname", ""),
+                              new XElement("billlastname", ""),
+                              new XElement("billaddress", ""),
+                              new XElement("billaddress2", ""),
+                              new XElement("billcity", ""),
+                              new XElement("billstate", ""),
+                              new XElement("billzip", ""),
+                              new XElement("billcountry", ""),
+                              new XElement("billcompany", ""),
+                              new XElement("phone", ""),
+                              new XElement("email", ""),
 
-                          new XElement("shipfirstname", ""),
-                          new XElement("shiplastname", ""),
-                          new XElement("shipaddress", ""),
-                          new XElement("shipaddress2", ""),
-                          new XElement("shipcity", ""),
-                          new XElement("shipstate", ""),
-                          new XElement("shipzip", ""),
-                          new XElement("shipcountry", ""),
-                          new XElement("shipcompany", "")
+                              new XElement("shipfirstname", ""),
+                              new XElement("shiplastname", ""),
+                              new XElement("shipaddress", ""),
+                              new XElement("shipaddress2", ""),
+                              new XElement("shipcity", ""),
+                              new XElement("shipstate", ""),
+                              new XElement("shipzip", ""),
+                              new XElement("shipcountry", ""),
+                              new XElement("shipcompany", "")
 
-                      )
-                     );
-            doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+                          )
+                         );
+                doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+            }
             WriteShoppingCartBuyerGuidToCookie(g);
             return LoadShoppingCartBuyer(g);
         }
@@ -113,17 +121,20 @@ namespace Branodex.ShoppingCart
             bool isSucess = false;
             try
             {
-                XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+                lock (FileLock)
+                {
+                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
 
-                var vd = (from e in doc.Descendants("shoppingcartbuyer")
-                          where (string)e.Attribute("guid") == ShoppingCartBuyerGuid
-                          select e).FirstOrDefault();
-                if (vd !=null ) {
-                vd.Remove();
-                }
+                    var vd = (from e in doc.Descendants("shoppingcartbuyer")
+                              where (string)e.Attribute("guid") == ShoppingCartBuyerGuid
+                              select e).FirstOrDefault();
+                    if (vd !=null ) {
+                    vd.Remove();
+                    }
 
               
-                doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+                    doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+                }
                 isSucess = true;
             }
             catch (Exception e)
@@ -239,58 +250,61 @@ namespace Branodex.ShoppingCart
             bool isSucess = false;
             try
             {
-                XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+                lock (FileLock)
+                {
+                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
 
-                var bd = (from e in doc.Descendants("shoppingcartbuyer")
-                          where (Guid)e.Attribute("guid") == ShoppingCartBuyer.ShoppingCartBuyerGuid
-                          select e).FirstOrDefault();
-                if (bd != null) {
+                    var bd = (from e in doc.Descendants("shoppingcartbuyer")
+                              where (Guid)e.Attribute("guid") == ShoppingCartBuyer.ShoppingCartBuyerGuid
+                              select e).FirstOrDefault();
+                    if (bd != null) {
 
-                    bd.SetElementValue("billfirstname",
-                                          ShoppingCartBuyer.ShoppingCartBuyerBillFirstName);
-                          bd.SetElementValue("billlastname",
-                              ShoppingCartBuyer.ShoppingCartBuyerBillLastName);
-                          bd.SetElementValue("billaddress",
-                              ShoppingCartBuyer.ShoppingCartBuyerBillAddress);
-                          bd.SetElementValue("billaddress2",
-                              ShoppingCartBuyer.ShoppingCartBuyerBillAddress2);
-                          bd.SetElementValue("billcity",
-                              ShoppingCartBuyer.ShoppingCartBuyerBillCity);
-                          bd.SetElementValue("billstate",
-                              ShoppingCartBuyer.ShoppingCartBuyerBillState);
-                          bd.SetElementValue("billzip",
-                              ShoppingCartBuyer.ShoppingCartBuyerBillZip);
-                          bd.SetElementValue("billcountry",
-                              ShoppingCartBuyer.ShoppingCartBuyerBillCountry);
-                          bd.SetElementValue("billcompany",
-                              ShoppingCartBuyer.ShoppingCartBuyerBillCompany);
-                          bd.SetElementValue("phone",
-                             ShoppingCartBuyer.ShoppingCartBuyerPhone);
-                          bd.SetElementValue("email",
-                              ShoppingCartBuyer.ShoppingCartBuyerEmail);
+                        bd.SetElementValue("billfirstname",
+                                              ShoppingCartBuyer.ShoppingCartBuyerBillFirstName);
+                              bd.SetElementValue("billlastname",
+                                  ShoppingCartBuyer.ShoppingCartBuyerBillLastName);
+                              bd.SetElementValue("billaddress",
+                                  ShoppingCartBuyer.ShoppingCartBuyerBillAddress);
+                              bd.SetElementValue("billaddress2",
+                                  ShoppingCartBuyer.ShoppingCartBuyerBillAddress2);
+                              bd.SetElementValue("billcity",
+                                  ShoppingCartBuyer.ShoppingCartBuyerBillCity);
+                              bd.SetElementValue("billstate",
+                                  ShoppingCartBuyer.ShoppingCartBuyerBillState);
+                              bd.SetElementValue("billzip",
+                                  ShoppingCartBuyer.ShoppingCartBuyerBillZip);
+                              bd.SetElementValue("billcountry",
+                                  ShoppingCartBuyer.ShoppingCartBuyerBillCountry);
+                              bd.SetElementValue("billcompany",
+                                  ShoppingCartBuyer.ShoppingCartBuyerBillCompany);
+                              bd.SetElementValue("phone",
+                                 ShoppingCartBuyer.ShoppingCartBuyerPhone);
+                              bd.SetElementValue("email",
+                                  ShoppingCartBuyer.ShoppingCartBuyerEmail);
 
-                          bd.SetElementValue("shipfirstname",
-                              ShoppingCartBuyer.ShoppingCartBuyerShipFirstName);
-                          bd.SetElementValue("shiplastname",
-                              ShoppingCartBuyer.ShoppingCartBuyerShipLastName);
-                          bd.SetElementValue("shipaddress",
-                              ShoppingCartBuyer.ShoppingCartBuyerShipAddress);
-                          bd.SetElementValue("shipaddress2",
-                              ShoppingCartBuyer.ShoppingCartBuyerShipAddress2);
-                          bd.SetElementValue("shipcity",
-                              ShoppingCartBuyer.ShoppingCartBuyerShipCity);
-                          bd.SetElementValue("shipstate",
-                              ShoppingCartBuyer.ShoppingCartBuyerShipState);
-                          bd.SetElementValue("shipzip",
-                              ShoppingCartBuyer.ShoppingCartBuyerShipZip);
-                          bd.SetElementValue("shipcountry",
-                              ShoppingCartBuyer.ShoppingCartBuyerShipCountry);
-                          bd.SetElementValue("shipcompany",
-                              ShoppingCartBuyer.ShoppingCartBuyerShipCompany);
+                              bd.SetElementValue("shipfirstname",
+                                  ShoppingCartBuyer.ShoppingCartBuyerShipFirstName);
+                              bd.SetElementValue("shiplastname",
+                                  ShoppingCartBuyer.ShoppingCartBuyerShipLastName);
+                              bd.SetElementValue("shipaddress",
+                                  ShoppingCartBuyer.ShoppingCartBuyerShipAddress);
+                              bd.SetElementValue("shipaddress2",
+                                  ShoppingCartBuyer.ShoppingCartBuyerShipAddress2);
+                              bd.SetElementValue("shipcity",
+                                  ShoppingCartBuyer.ShoppingCartBuyerShipCity);
+                              bd.SetElementValue("shipstate",
+                                  ShoppingCartBuyer.ShoppingCartBuyerShipState);
+                              bd.SetElementValue("shipzip",
+                                  ShoppingCartBuyer.ShoppingCartBuyerShipZip);
+                              bd.SetElementValue("shipcountry",
+                                  ShoppingCartBuyer.ShoppingCartBuyerShipCountry);
+                              bd.SetElementValue("shipcompany",
+                                  ShoppingCartBuyer.ShoppingCartBuyerShipCompany);
+                    }
+
+                    doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+                    isSucess = bd != null;
                 }
-
-                doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
-                isSucess = true;
             }
             catch (Exception e)
             {
@@ -304,10 +318,11 @@ namespace Branodex.ShoppingCart
         public static void LoadShoppingCartBuyerInfoFromCookie() {
            
             HttpCookie cartCookie = LoadCartCookie();
-            if (cartCookie["buyerguid"] != null)
+            Guid CookieBuyerGuid;
+            if (cartCookie["buyerguid"] != null && Guid.TryParse(cartCookie["buyerguid"], out CookieBuyerGuid))
             {
 
-                HttpContext.Current.Session["BuyerGuid"] = Guid.Parse(cartCookie["buyerguid"].ToString());
+                HttpContext.Current.Session["BuyerGuid"] = CookieBuyerGuid;
             }
             else if (HttpContext.Current.Session["BuyerGuid"] != null)
             {

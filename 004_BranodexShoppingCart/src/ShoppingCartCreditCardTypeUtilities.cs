@@ -12,6 +12,9 @@ namespace Branodex.ShoppingCart
     /// </summary>
     public class ShoppingCartCreditCardTypeUtilities
     {
+        // Held by each write to shoppingcartcreditcardtypes.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         // Retrieve the credit card types XML document
         public static XDocument GetCategoriesXmlDocument()
         {
@@ -26,11 +29,14 @@ namespace Branodex.ShoppingCart
 
             try
             {
-                XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
-                xd.Element("shoppingcartcreditcardtypes").Add(new XElement("shoppingcartcreditcardtype",
-                        new XAttribute("guid", shoppingcartcreditcardtype.ShoppingCartCreditCardTypeGuid),
-                        new XAttribute("description", PageUtilities.SanitizeXmlString(shoppingcartcreditcardtype.ShoppingCartCreditCardTypeDescription))));
-                xd.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
+                lock (FileLock)
+                {
+                    XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
+                    xd.Element("shoppingcartcreditcardtypes").Add(new XElement("shoppingcartcreditcardtype",
+                            new XAttribute("guid", shoppingcartcreditcardtype.ShoppingCartCreditCardTypeGuid),
+                            new XAttribute("description", PageUtilities.SanitizeXmlString(shoppingcartcreditcardtype.ShoppingCartCreditCardTypeDescription))));
+                    xd.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
+                }
                 success = true;
             }
             catch (Exception)
@@ -48,18 +54,21 @@ namespace Branodex.ShoppingCart
 
             try
             {
-                XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
-                // The guid is matched as a string here, so a caller's string must match the stored
-                // attribute text exactly, letter case and braces included.
-                XElement ShoppingCartCreditCardTypes = xd.Descendants("shoppingcartcreditcardtype").Where(e => (string)e.Attribute("guid") == ShoppingCartCreditCardTypeGuid).FirstOrDefault();
-                if (ShoppingCartCreditCardTypes != null)
+                lock (FileLock)
                 {
-                    ShoppingCartCreditCardTypes.Remove();
-                }
+                    XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
+                    // The guid is matched as a string here, so a caller's string must match the stored
+                    // attribute text exactly, letter case and braces included.
+                    XElement ShoppingCartCreditCardTypes = xd.Descendants("shoppingcartcreditcardtype").Where(e => (string)e.Attribute("guid") == ShoppingCartCreditCardTypeGuid).FirstOrDefault();
+                    if (ShoppingCartCreditCardTypes != null)
+                    {
+                        ShoppingCartCreditCardTypes.Remove();
+                    }
 
-                // The file is saved and true returned even when no element matched, so true does
-                // not mean anything was deleted.
-                xd.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
+                    // The file is saved and true returned even when no element matched, so true does
+                    // not mean anything was deleted.
+                    xd.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
+                }
                 success = true;
             }
             catch (Exception)
@@ -144,21 +153,24 @@ namespace Branodex.ShoppingCart
 
             try
             {
-                XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
-
-                XElement ShoppingCartCreditCardTypes = xd.Descendants("shoppingcartcreditcardtype").Where(e => (Guid)e.Attribute("guid") == ShoppingCartCreditCardType.ShoppingCartCreditCardTypeGuid).FirstOrDefault();
-                if (ShoppingCartCreditCardTypes != null)
+                lock (FileLock)
                 {
-                    // SetAttributeValue with a null description removes the attribute, which later
-                    // makes the sorted listing throw.
-                    ShoppingCartCreditCardTypes.SetAttributeValue("description", ShoppingCartCreditCardType.ShoppingCartCreditCardTypeDescription);
+                    XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
+
+                    XElement ShoppingCartCreditCardTypes = xd.Descendants("shoppingcartcreditcardtype").Where(e => (Guid)e.Attribute("guid") == ShoppingCartCreditCardType.ShoppingCartCreditCardTypeGuid).FirstOrDefault();
+                    if (ShoppingCartCreditCardTypes != null)
+                    {
+                        // SetAttributeValue with a null description removes the attribute, which later
+                        // makes the sorted listing throw.
+                        ShoppingCartCreditCardTypes.SetAttributeValue("description", ShoppingCartCreditCardType.ShoppingCartCreditCardTypeDescription);
+                    }
+
+
+                    // As with delete, the file is saved even when no card type matched the guid;
+                    // true only when one did.
+                    xd.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
+                    success = ShoppingCartCreditCardTypes != null;
                 }
-
-
-                // As with delete, the file is saved and true returned even when no card type
-                // matched the guid.
-                xd.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
-                success = true;
             }
             catch (Exception)
             {

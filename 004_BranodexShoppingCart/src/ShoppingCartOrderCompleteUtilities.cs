@@ -10,6 +10,9 @@ namespace Branodex.ShoppingCart
 
   public class ShoppingCartOrderCompleteUtilities
   {
+    // Held by each write to shoppingcartordercomplete.xml from its load to its save.
+    private static readonly object FileLock = new object();
+
     public static XDocument GetCategoriesXmlDocument()
 		{
 			XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
@@ -22,60 +25,63 @@ namespace Branodex.ShoppingCart
       bool added = false;
       try
       {
-        XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-          "/App_Data/shoppingcartordercomplete.xml"));
-        xml.Element("shoppingcartordercomplete")
-          .Add(new XElement("order",
-          new XAttribute("guid", shoppingcartordercomplete.ShoppingCartOrderCompleteGuid),
-          new XAttribute("userguid", shoppingcartordercomplete.ShoppingCartBuyerUserGuid),
-          new XElement("billfirstname", shoppingcartordercomplete.ShoppingCartBuyerBillFirstName),
-          new XElement("billlastname", shoppingcartordercomplete.ShoppingCartBuyerBillLastName),
-          new XElement("billaddress", shoppingcartordercomplete.ShoppingCartBuyerBillAddress),
-          new XElement("billaddress2", shoppingcartordercomplete.ShoppingCartBuyerBillAddress2),
-          new XElement("billcity", shoppingcartordercomplete.ShoppingCartBuyerBillCity),
-          new XElement("billstate", shoppingcartordercomplete.ShoppingCartBuyerBillState),
-          new XElement("billzip", shoppingcartordercomplete.ShoppingCartBuyerBillZip),
-          new XElement("billcountry", shoppingcartordercomplete.ShoppingCartBuyerBillCountry),
-          new XElement("billcompany", shoppingcartordercomplete.ShoppingCartBuyerBillCompany),
-          new XElement("phone", shoppingcartordercomplete.ShoppingCartBuyerPhone),
-          new XElement("email", shoppingcartordercomplete.ShoppingCartBuyerEmail),
-          new XElement("shipfirstname", shoppingcartordercomplete.ShoppingCartBuyerShipFirstName),
-          new XElement("shiplastname", shoppingcartordercomplete.ShoppingCartBuyerShipLastName),
-          new XElement("shipaddress", shoppingcartordercomplete.ShoppingCartBuyerShipAddress),
-          new XElement("shipaddress2", shoppingcartordercomplete.ShoppingCartBuyerShipAddress2),
-          new XElement("shipcity", shoppingcartordercomplete.ShoppingCartBuyerShipCity),
-          new XElement("shipstate", shoppingcartordercomplete.ShoppingCartBuyerShipState),
-          new XElement("shipzip", shoppingcartordercomplete.ShoppingCartBuyerShipZip),
-          new XElement("shipcountry", shoppingcartordercomplete.ShoppingCartBuyerShipCountry),
-          new XElement("shipcompany", shoppingcartordercomplete.ShoppingCartBuyerShipCompany),
-          new XAttribute("cartguid", shoppingcartordercomplete.CartGuid),
-          new XAttribute("buyerguid", shoppingcartordercomplete.ShoppingCartBuyerGuid),
-          new XElement("nameoncard", shoppingcartordercomplete.ShoppingCartOrderNameOnCard),
-          new XElement("cardnumber", shoppingcartordercomplete.ShoppingCartOrderCardNumber),
-          new XElement("expirationmonth", shoppingcartordercomplete.ShoppingCartOrderExpirationMonth),
-          new XElement("expirationyear", shoppingcartordercomplete.ShoppingCartOrderExpirationYear),
-          new XElement("cvv", shoppingcartordercomplete.ShoppingCartOrderCVV),
-          new XElement("cardtypeguid", shoppingcartordercomplete.ShoppingCartOrderCardTypeGuid),
-          new XElement("total", shoppingcartordercomplete.ShoppingCartOrderTotal),
-          new XElement("shippingtotal", shoppingcartordercomplete.ShoppingCartOrderShippingTotal),
-          new XElement("taxtotal", shoppingcartordercomplete.ShoppingCartOrderTaxTotal),
-          new XElement("subtotal", shoppingcartordercomplete.ShoppingCartOrderSubTotal),
-          new XElement("totalitems", shoppingcartordercomplete.ShoppingCartOrderTotalItems),
-          new XElement("date", shoppingcartordercomplete.ShoppingCartOrderDate),
-          new XElement("paymentreference", shoppingcartordercomplete.ShoppingCartOrderPaymentReference),
-          new XElement("paymentdate", shoppingcartordercomplete.ShoppingCartOrderPaymentDate),
-          new XElement("paymentamount", shoppingcartordercomplete.ShoppingCartOrderPaymentAmount),
-          new XElement("paymentacknowledgement", shoppingcartordercomplete.ShoppingCartOrderPaymentAcknowledgement),
-          new XElement("paymenttypeid", shoppingcartordercomplete.ShoppingCartOrderPaymentTypeID),
-          new XElement("statusid", shoppingcartordercomplete.ShoppingCartOrderStatusID),
-          new XElement("paymentstatusid", shoppingcartordercomplete.ShoppingCartOrderPaymentStatusID),
-          new XElement("notes", shoppingcartordercomplete.ShoppingCartOrderCompleteNotes),
-          new XElement("shiptypeid", shoppingcartordercomplete.ShoppingCartOrderCompleteShipTypeID),
-          new XElement("shiptypedescription", shoppingcartordercomplete.ShoppingCartOrderCompleteShipTypeDescription)
-          )
-          );
-        xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-          "/App_Data/shoppingcartordercomplete.xml"));
+        lock (FileLock)
+        {
+          XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
+            "/App_Data/shoppingcartordercomplete.xml"));
+          xml.Element("shoppingcartordercomplete")
+            .Add(new XElement("order",
+            new XAttribute("guid", shoppingcartordercomplete.ShoppingCartOrderCompleteGuid),
+            new XAttribute("userguid", shoppingcartordercomplete.ShoppingCartBuyerUserGuid),
+            new XElement("billfirstname", shoppingcartordercomplete.ShoppingCartBuyerBillFirstName),
+            new XElement("billlastname", shoppingcartordercomplete.ShoppingCartBuyerBillLastName),
+            new XElement("billaddress", shoppingcartordercomplete.ShoppingCartBuyerBillAddress),
+            new XElement("billaddress2", shoppingcartordercomplete.ShoppingCartBuyerBillAddress2),
+            new XElement("billcity", shoppingcartordercomplete.ShoppingCartBuyerBillCity),
+            new XElement("billstate", shoppingcartordercomplete.ShoppingCartBuyerBillState),
+            new XElement("billzip", shoppingcartordercomplete.ShoppingCartBuyerBillZip),
+            new XElement("billcountry", shoppingcartordercomplete.ShoppingCartBuyerBillCountry),
+            new XElement("billcompany", shoppingcartordercomplete.ShoppingCartBuyerBillCompany),
+            new XElement("phone", shoppingcartordercomplete.ShoppingCartBuyerPhone),
+            new XElement("email", shoppingcartordercomplete.ShoppingCartBuyerEmail),
+            new XElement("shipfirstname", shoppingcartordercomplete.ShoppingCartBuyerShipFirstName),
+            new XElement("shiplastname", shoppingcartordercomplete.ShoppingCartBuyerShipLastName),
+            new XElement("shipaddress", shoppingcartordercomplete.ShoppingCartBuyerShipAddress),
+            new XElement("shipaddress2", shoppingcartordercomplete.ShoppingCartBuyerShipAddress2),
+            new XElement("shipcity", shoppingcartordercomplete.ShoppingCartBuyerShipCity),
+            new XElement("shipstate", shoppingcartordercomplete.ShoppingCartBuyerShipState),
+            new XElement("shipzip", shoppingcartordercomplete.ShoppingCartBuyerShipZip),
+            new XElement("shipcountry", shoppingcartordercomplete.ShoppingCartBuyerShipCountry),
+            new XElement("shipcompany", shoppingcartordercomplete.ShoppingCartBuyerShipCompany),
+            new XAttribute("cartguid", shoppingcartordercomplete.CartGuid),
+            new XAttribute("buyerguid", shoppingcartordercomplete.ShoppingCartBuyerGuid),
+            new XElement("nameoncard", shoppingcartordercomplete.ShoppingCartOrderNameOnCard),
+            new XElement("cardnumber", ShoppingCartOrderUtilities.MaskCardNumber(shoppingcartordercomplete.ShoppingCartOrderCardNumber)),
+            new XElement("expirationmonth", shoppingcartordercomplete.ShoppingCartOrderExpirationMonth),
+            new XElement("expirationyear", shoppingcartordercomplete.ShoppingCartOrderExpirationYear),
+            new XElement("cvv", 0),
+            new XElement("cardtypeguid", shoppingcartordercomplete.ShoppingCartOrderCardTypeGuid),
+            new XElement("total", shoppingcartordercomplete.ShoppingCartOrderTotal),
+            new XElement("shippingtotal", shoppingcartordercomplete.ShoppingCartOrderShippingTotal),
+            new XElement("taxtotal", shoppingcartordercomplete.ShoppingCartOrderTaxTotal),
+            new XElement("subtotal", shoppingcartordercomplete.ShoppingCartOrderSubTotal),
+            new XElement("totalitems", shoppingcartordercomplete.ShoppingCartOrderTotalItems),
+            new XElement("date", shoppingcartordercomplete.ShoppingCartOrderDate),
+            new XElement("paymentreference", shoppingcartordercomplete.ShoppingCartOrderPaymentReference),
+            new XElement("paymentdate", shoppingcartordercomplete.ShoppingCartOrderPaymentDate),
+            new XElement("paymentamount", shoppingcartordercomplete.ShoppingCartOrderPaymentAmount),
+            new XElement("paymentacknowledgement", shoppingcartordercomplete.ShoppingCartOrderPaymentAcknowledgement),
+            new XElement("paymenttypeid", shoppingcartordercomplete.ShoppingCartOrderPaymentTypeID),
+            new XElement("statusid", shoppingcartordercomplete.ShoppingCartOrderStatusID),
+            new XElement("paymentstatusid", shoppingcartordercomplete.ShoppingCartOrderPaymentStatusID),
+            new XElement("notes", shoppingcartordercomplete.ShoppingCartOrderCompleteNotes),
+            new XElement("shiptypeid", shoppingcartordercomplete.ShoppingCartOrderCompleteShipTypeID),
+            new XElement("shiptypedescription", shoppingcartordercomplete.ShoppingCartOrderCompleteShipTypeDescription)
+            )
+            );
+          xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
+            "/App_Data/shoppingcartordercomplete.xml"));
+        }
         added = true;
       }
       catch (Exception)
@@ -92,20 +98,23 @@ namespace Branodex.ShoppingCart
       bool deleted = false;
       try
       {
-        XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-          "/App_Data/shoppingcartordercomplete.xml"));
-        XElement xe =
-          xml.Descendants("order")
-          .Where(e => (string)e.Attribute("guid") == ShoppingCartOrderCompleteGuid)
-          .FirstOrDefault();
-
-        if (xe != null)
+        lock (FileLock)
         {
-          xe.Remove();
-        }
+          XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
+            "/App_Data/shoppingcartordercomplete.xml"));
+          XElement xe =
+            xml.Descendants("order")
+            .Where(e => (string)e.Attribute("guid") == ShoppingCartOrderCompleteGuid)
+            .FirstOrDefault();
 
-        xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-        "/App_Data/shoppingcartordercomplete.xml"));
+          if (xe != null)
+          {
+            xe.Remove();
+          }
+
+          xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
+          "/App_Data/shoppingcartordercomplete.xml"));
+        }
 
         deleted = true;
       }
@@ -281,66 +290,69 @@ namespace Branodex.ShoppingCart
       bool updated = false;
       try
       {
-        XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-          "/App_Data/shoppingcartordercomplete.xml"));
-        XElement xe =
-          xml.Descendants("order")
-              .Where(e => (Guid)e.Attribute("guid") == ShoppingCartOrderComplete.ShoppingCartOrderCompleteGuid)
-              .FirstOrDefault();
-
-        if (xe != null)
+        lock (FileLock)
         {
-          xe.SetAttributeValue("guid", ShoppingCartOrderComplete.ShoppingCartOrderCompleteGuid);
-          xe.SetAttributeValue("userguid", ShoppingCartOrderComplete.ShoppingCartBuyerUserGuid);
-          xe.SetElementValue("billfirstname", ShoppingCartOrderComplete.ShoppingCartBuyerBillFirstName);
-          xe.SetElementValue("billlastname", ShoppingCartOrderComplete.ShoppingCartBuyerBillLastName);
-          xe.SetElementValue("billaddress", ShoppingCartOrderComplete.ShoppingCartBuyerBillAddress);
-          xe.SetElementValue("billaddress2", ShoppingCartOrderComplete.ShoppingCartBuyerBillAddress2);
-          xe.SetElementValue("billcity", ShoppingCartOrderComplete.ShoppingCartBuyerBillCity);
-          xe.SetElementValue("billstate", ShoppingCartOrderComplete.ShoppingCartBuyerBillState);
-          xe.SetElementValue("billzip", ShoppingCartOrderComplete.ShoppingCartBuyerBillZip);
-          xe.SetElementValue("billcountry", ShoppingCartOrderComplete.ShoppingCartBuyerBillCountry);
-          xe.SetElementValue("billcompany", ShoppingCartOrderComplete.ShoppingCartBuyerBillCompany);
-          xe.SetElementValue("phone", ShoppingCartOrderComplete.ShoppingCartBuyerPhone);
-          xe.SetElementValue("email", ShoppingCartOrderComplete.ShoppingCartBuyerEmail);
-          xe.SetElementValue("shipfirstname", ShoppingCartOrderComplete.ShoppingCartBuyerShipFirstName);
-          xe.SetElementValue("shiplastname", ShoppingCartOrderComplete.ShoppingCartBuyerShipLastName);
-          xe.SetElementValue("shipaddress", ShoppingCartOrderComplete.ShoppingCartBuyerShipAddress);
-          xe.SetElementValue("shipaddress2", ShoppingCartOrderComplete.ShoppingCartBuyerShipAddress2);
-          xe.SetElementValue("shipcity", ShoppingCartOrderComplete.ShoppingCartBuyerShipCity);
-          xe.SetElementValue("shipstate", ShoppingCartOrderComplete.ShoppingCartBuyerShipState);
-          xe.SetElementValue("shipzip", ShoppingCartOrderComplete.ShoppingCartBuyerShipZip);
-          xe.SetElementValue("shipcountry", ShoppingCartOrderComplete.ShoppingCartBuyerShipCountry);
-          xe.SetElementValue("shipcompany", ShoppingCartOrderComplete.ShoppingCartBuyerShipCompany);
-          xe.SetElementValue("shiptypeid", ShoppingCartOrderComplete.ShoppingCartOrderCompleteShipTypeID);
-          xe.SetElementValue("shiptypedescription", ShoppingCartOrderComplete.ShoppingCartOrderCompleteShipTypeDescription);
-          xe.SetAttributeValue("cartguid", ShoppingCartOrderComplete.CartGuid);
-          xe.SetElementValue("nameoncard", ShoppingCartOrderComplete.ShoppingCartOrderNameOnCard);
-          xe.SetElementValue("cardnumber", ShoppingCartOrderComplete.ShoppingCartOrderCardNumber);
-          xe.SetElementValue("expirationmonth", ShoppingCartOrderComplete.ShoppingCartOrderExpirationMonth);
-          xe.SetElementValue("expirationyear", ShoppingCartOrderComplete.ShoppingCartOrderExpirationYear);
-          xe.SetElementValue("cvv", ShoppingCartOrderComplete.ShoppingCartOrderCVV);
-          xe.SetElementValue("cardtypeguid", ShoppingCartOrderComplete.ShoppingCartOrderCardTypeGuid);
-          xe.SetElementValue("total", ShoppingCartOrderComplete.ShoppingCartOrderTotal);
-          xe.SetElementValue("shippingtotal", ShoppingCartOrderComplete.ShoppingCartOrderShippingTotal);
-          xe.SetElementValue("taxtotal", ShoppingCartOrderComplete.ShoppingCartOrderTaxTotal);
-          xe.SetElementValue("subtotal", ShoppingCartOrderComplete.ShoppingCartOrderSubTotal);
-          xe.SetElementValue("totalitems", ShoppingCartOrderComplete.ShoppingCartOrderTotalItems);
-          xe.SetElementValue("date", ShoppingCartOrderComplete.ShoppingCartOrderDate);
-          xe.SetElementValue("paymentreference", ShoppingCartOrderComplete.ShoppingCartOrderPaymentReference);
-          xe.SetElementValue("paymentdate", ShoppingCartOrderComplete.ShoppingCartOrderPaymentDate);
-          xe.SetElementValue("paymentamount", ShoppingCartOrderComplete.ShoppingCartOrderPaymentAmount);
-          xe.SetElementValue("paymentacknowledgement", ShoppingCartOrderComplete.ShoppingCartOrderPaymentAcknowledgement);
-          xe.SetElementValue("paymenttypeid", ShoppingCartOrderComplete.ShoppingCartOrderPaymentTypeID);
-          xe.SetElementValue("statusid", ShoppingCartOrderComplete.ShoppingCartOrderStatusID);
-          xe.SetElementValue("paymentstatusid", ShoppingCartOrderComplete.ShoppingCartOrderPaymentStatusID);
-          xe.SetElementValue("notes", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(ShoppingCartOrderComplete.ShoppingCartOrderCompleteNotes)));
-        }
-
-        xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
+          XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
             "/App_Data/shoppingcartordercomplete.xml"));
+          XElement xe =
+            xml.Descendants("order")
+                .Where(e => (Guid)e.Attribute("guid") == ShoppingCartOrderComplete.ShoppingCartOrderCompleteGuid)
+                .FirstOrDefault();
 
-        updated = true;
+          if (xe != null)
+          {
+            xe.SetAttributeValue("guid", ShoppingCartOrderComplete.ShoppingCartOrderCompleteGuid);
+            xe.SetAttributeValue("userguid", ShoppingCartOrderComplete.ShoppingCartBuyerUserGuid);
+            xe.SetElementValue("billfirstname", ShoppingCartOrderComplete.ShoppingCartBuyerBillFirstName);
+            xe.SetElementValue("billlastname", ShoppingCartOrderComplete.ShoppingCartBuyerBillLastName);
+            xe.SetElementValue("billaddress", ShoppingCartOrderComplete.ShoppingCartBuyerBillAddress);
+            xe.SetElementValue("billaddress2", ShoppingCartOrderComplete.ShoppingCartBuyerBillAddress2);
+            xe.SetElementValue("billcity", ShoppingCartOrderComplete.ShoppingCartBuyerBillCity);
+            xe.SetElementValue("billstate", ShoppingCartOrderComplete.ShoppingCartBuyerBillState);
+            xe.SetElementValue("billzip", ShoppingCartOrderComplete.ShoppingCartBuyerBillZip);
+            xe.SetElementValue("billcountry", ShoppingCartOrderComplete.ShoppingCartBuyerBillCountry);
+            xe.SetElementValue("billcompany", ShoppingCartOrderComplete.ShoppingCartBuyerBillCompany);
+            xe.SetElementValue("phone", ShoppingCartOrderComplete.ShoppingCartBuyerPhone);
+            xe.SetElementValue("email", ShoppingCartOrderComplete.ShoppingCartBuyerEmail);
+            xe.SetElementValue("shipfirstname", ShoppingCartOrderComplete.ShoppingCartBuyerShipFirstName);
+            xe.SetElementValue("shiplastname", ShoppingCartOrderComplete.ShoppingCartBuyerShipLastName);
+            xe.SetElementValue("shipaddress", ShoppingCartOrderComplete.ShoppingCartBuyerShipAddress);
+            xe.SetElementValue("shipaddress2", ShoppingCartOrderComplete.ShoppingCartBuyerShipAddress2);
+            xe.SetElementValue("shipcity", ShoppingCartOrderComplete.ShoppingCartBuyerShipCity);
+            xe.SetElementValue("shipstate", ShoppingCartOrderComplete.ShoppingCartBuyerShipState);
+            xe.SetElementValue("shipzip", ShoppingCartOrderComplete.ShoppingCartBuyerShipZip);
+            xe.SetElementValue("shipcountry", ShoppingCartOrderComplete.ShoppingCartBuyerShipCountry);
+            xe.SetElementValue("shipcompany", ShoppingCartOrderComplete.ShoppingCartBuyerShipCompany);
+            xe.SetElementValue("shiptypeid", ShoppingCartOrderComplete.ShoppingCartOrderCompleteShipTypeID);
+            xe.SetElementValue("shiptypedescription", ShoppingCartOrderComplete.ShoppingCartOrderCompleteShipTypeDescription);
+            xe.SetAttributeValue("cartguid", ShoppingCartOrderComplete.CartGuid);
+            xe.SetElementValue("nameoncard", ShoppingCartOrderComplete.ShoppingCartOrderNameOnCard);
+            xe.SetElementValue("cardnumber", ShoppingCartOrderUtilities.MaskCardNumber(ShoppingCartOrderComplete.ShoppingCartOrderCardNumber));
+            xe.SetElementValue("expirationmonth", ShoppingCartOrderComplete.ShoppingCartOrderExpirationMonth);
+            xe.SetElementValue("expirationyear", ShoppingCartOrderComplete.ShoppingCartOrderExpirationYear);
+            xe.SetElementValue("cvv", 0);
+            xe.SetElementValue("cardtypeguid", ShoppingCartOrderComplete.ShoppingCartOrderCardTypeGuid);
+            xe.SetElementValue("total", ShoppingCartOrderComplete.ShoppingCartOrderTotal);
+            xe.SetElementValue("shippingtotal", ShoppingCartOrderComplete.ShoppingCartOrderShippingTotal);
+            xe.SetElementValue("taxtotal", ShoppingCartOrderComplete.ShoppingCartOrderTaxTotal);
+            xe.SetElementValue("subtotal", ShoppingCartOrderComplete.ShoppingCartOrderSubTotal);
+            xe.SetElementValue("totalitems", ShoppingCartOrderComplete.ShoppingCartOrderTotalItems);
+            xe.SetElementValue("date", ShoppingCartOrderComplete.ShoppingCartOrderDate);
+            xe.SetElementValue("paymentreference", ShoppingCartOrderComplete.ShoppingCartOrderPaymentReference);
+            xe.SetElementValue("paymentdate", ShoppingCartOrderComplete.ShoppingCartOrderPaymentDate);
+            xe.SetElementValue("paymentamount", ShoppingCartOrderComplete.ShoppingCartOrderPaymentAmount);
+            xe.SetElementValue("paymentacknowledgement", ShoppingCartOrderComplete.ShoppingCartOrderPaymentAcknowledgement);
+            xe.SetElementValue("paymenttypeid", ShoppingCartOrderComplete.ShoppingCartOrderPaymentTypeID);
+            xe.SetElementValue("statusid", ShoppingCartOrderComplete.ShoppingCartOrderStatusID);
+            xe.SetElementValue("paymentstatusid", ShoppingCartOrderComplete.ShoppingCartOrderPaymentStatusID);
+            xe.SetElementValue("notes", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(ShoppingCartOrderComplete.ShoppingCartOrderCompleteNotes)));
+          }
+
+          xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
+              "/App_Data/shoppingcartordercomplete.xml"));
+
+          updated = xe != null;
+        }
       }
       catch (Exception)
       {
@@ -355,25 +367,28 @@ namespace Branodex.ShoppingCart
       bool added = false;
       try
       {
-        XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-          "/App_Data/shoppingcartordercomplete.xml"));
-        XElement xe =
-          xml.Descendants("order")
-          .Where(e => (Guid)e.Attribute("guid") == ShoppingCartOrderCompleteGuid)
-          .FirstOrDefault();
-
-        if (xe != null)
+        lock (FileLock)
         {
-          xe.Add(new XElement("item",
-          new XAttribute("productguid", ProductGuid),
-          new XAttribute("quantity", Quantity),
-          new XAttribute("productprice", OrderProductPrice),
-          new XAttribute("productname", ProductName)));
-        }
+          XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
+            "/App_Data/shoppingcartordercomplete.xml"));
+          XElement xe =
+            xml.Descendants("order")
+            .Where(e => (Guid)e.Attribute("guid") == ShoppingCartOrderCompleteGuid)
+            .FirstOrDefault();
 
-        xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-          "/App_Data/shoppingcartordercomplete.xml"));
-        added = true;
+          if (xe != null)
+          {
+            xe.Add(new XElement("item",
+            new XAttribute("productguid", ProductGuid),
+            new XAttribute("quantity", Quantity),
+            new XAttribute("productprice", OrderProductPrice),
+            new XAttribute("productname", ProductName)));
+          }
+
+          xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
+            "/App_Data/shoppingcartordercomplete.xml"));
+          added = xe != null;
+        }
 
       }
       catch (Exception)

@@ -3,6 +3,9 @@ using System.Xml.Linq;
 
 namespace Branodex.ShoppingCart {
     public class ShoppingCartOrderUtilities {
+        // Held by each write to shoppingcartorders.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         #region XML UTILITIES
         public static XDocument GetCategoriesXmlDocument() {
             XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
@@ -10,39 +13,46 @@ namespace Branodex.ShoppingCart {
             return doc;
         }
 
+        // Only the last four digits of a card number are stored, and never its security code.
+        internal static string MaskCardNumber(string CardNumber) {
+            return CardNumber == null || CardNumber.Length <= 4 ? CardNumber : new string('*', CardNumber.Length - 4) + CardNumber.Substring(CardNumber.Length - 4);
+        }
+
         public static bool AddShoppingCartOrder(ShoppingCartOrder shoppingcartorder) {
 
             bool bError = false;
 
             try {
-                XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                lock (FileLock) {
+                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
 
-                doc.Element("shoppingcartorders").Add(new XElement("shoppingcartorder",
-                    new XAttribute("guid", shoppingcartorder.ShoppingCartOrderGuid),
-                    new XAttribute("cartguid", shoppingcartorder.CartGuid),
-                    new XAttribute("buyerguid", shoppingcartorder.ShoppingCartBuyerGuid),
-                    new XElement("nameoncard", shoppingcartorder.ShoppingCartOrderNameOnCard),
-                    new XElement("cardnumber", shoppingcartorder.ShoppingCartOrderCardNumber),
-                    new XElement("expirationmonth", shoppingcartorder.ShoppingCartOrderExpirationMonth),
-                    new XElement("expirationyear", shoppingcartorder.ShoppingCartOrderExpirationYear),
-                    new XElement("cvv", shoppingcartorder.ShoppingCartOrderCVV),
-                    new XElement("cardtypeguid", shoppingcartorder.ShoppingCartOrderCardTypeGuid),
-                    new XElement("total", shoppingcartorder.ShoppingCartOrderTotal),
-                    new XElement("shippingtotal", shoppingcartorder.ShoppingCartOrderShippingTotal),
-                    new XElement("taxtotal", shoppingcartorder.ShoppingCartOrderTaxTotal),
-                    new XElement("subtotal", shoppingcartorder.ShoppingCartOrderSubTotal),
-                    new XElement("totalitems", shoppingcartorder.ShoppingCartOrderTotalItems),
-                    new XElement("date", shoppingcartorder.ShoppingCartOrderDate),
-                    new XElement("paymentreference", shoppingcartorder.ShoppingCartOrderPaymentReference),
-                    new XElement("paymentdate", shoppingcartorder.ShoppingCartOrderPaymentDate),
-                    new XElement("paymentamount", shoppingcartorder.ShoppingCartOrderPaymentAmount),
-                    new XElement("paymentacknowledgement", shoppingcartorder.ShoppingCartOrderPaymentAcknowledgement),
-                    new XElement("paymenttypeid", shoppingcartorder.ShoppingCartOrderPaymentTypeID),
-                    new XElement("statusid", shoppingcartorder.ShoppingCartOrderStatusID),
-                    new XElement("paymentstatusid", shoppingcartorder.ShoppingCartOrderPaymentStatusID)
-                ));
+                    doc.Element("shoppingcartorders").Add(new XElement("shoppingcartorder",
+                        new XAttribute("guid", shoppingcartorder.ShoppingCartOrderGuid),
+                        new XAttribute("cartguid", shoppingcartorder.CartGuid),
+                        new XAttribute("buyerguid", shoppingcartorder.ShoppingCartBuyerGuid),
+                        new XElement("nameoncard", shoppingcartorder.ShoppingCartOrderNameOnCard),
+                        new XElement("cardnumber", MaskCardNumber(shoppingcartorder.ShoppingCartOrderCardNumber)),
+                        new XElement("expirationmonth", shoppingcartorder.ShoppingCartOrderExpirationMonth),
+                        new XElement("expirationyear", shoppingcartorder.ShoppingCartOrderExpirationYear),
+                        new XElement("cvv", 0),
+                        new XElement("cardtypeguid", shoppingcartorder.ShoppingCartOrderCardTypeGuid),
+                        new XElement("total", shoppingcartorder.ShoppingCartOrderTotal),
+                        new XElement("shippingtotal", shoppingcartorder.ShoppingCartOrderShippingTotal),
+                        new XElement("taxtotal", shoppingcartorder.ShoppingCartOrderTaxTotal),
+                        new XElement("subtotal", shoppingcartorder.ShoppingCartOrderSubTotal),
+                        new XElement("totalitems", shoppingcartorder.ShoppingCartOrderTotalItems),
+                        new XElement("date", shoppingcartorder.ShoppingCartOrderDate),
+                        new XElement("paymentreference", shoppingcartorder.ShoppingCartOrderPaymentReference),
+                        new XElement("paymentdate", shoppingcartorder.ShoppingCartOrderPaymentDate),
+                        new XElement("paymentamount", shoppingcartorder.ShoppingCartOrderPaymentAmount),
+                        new XElement("paymentacknowledgement", shoppingcartorder.ShoppingCartOrderPaymentAcknowledgement),
+                        new XElement("paymenttypeid", shoppingcartorder.ShoppingCartOrderPaymentTypeID),
+                        new XElement("statusid", shoppingcartorder.ShoppingCartOrderStatusID),
+                        new XElement("paymentstatusid", shoppingcartorder.ShoppingCartOrderPaymentStatusID)
+                    ));
 
-                doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                    doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                }
                 bError = true;
             } catch (System.Exception) {
                 bError = false;
@@ -55,15 +65,17 @@ namespace Branodex.ShoppingCart {
             bool bError = false;
 
             try {
-                XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                lock (FileLock) {
+                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
 
-                XElement ShoppingCartOrder = doc.Descendants("shoppingcartorder").Where(e => (string)e.Attribute("guid") == ShoppingCartOrderGuid).FirstOrDefault();
+                    XElement ShoppingCartOrder = doc.Descendants("shoppingcartorder").Where(e => (string)e.Attribute("guid") == ShoppingCartOrderGuid).FirstOrDefault();
 
-                if (ShoppingCartOrder != null) {
-                    ShoppingCartOrder.Remove();
+                    if (ShoppingCartOrder != null) {
+                        ShoppingCartOrder.Remove();
+                    }
+
+                    doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
                 }
-
-                doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
                 bError = true;
             } catch (System.Exception) {
                 bError = false;
@@ -159,36 +171,38 @@ namespace Branodex.ShoppingCart {
             bool bError = false;
 
             try {
-                XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                lock (FileLock) {
+                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
 
-                XElement xShoppingCartOrder = doc.Descendants("shoppingcartorder").Where(e => (System.Guid)e.Attribute("guid") == ShoppingCartOrder.ShoppingCartOrderGuid).FirstOrDefault();
+                    XElement xShoppingCartOrder = doc.Descendants("shoppingcartorder").Where(e => (System.Guid)e.Attribute("guid") == ShoppingCartOrder.ShoppingCartOrderGuid).FirstOrDefault();
 
-                if (xShoppingCartOrder != null) {
-                    xShoppingCartOrder.SetAttributeValue("cartguid", ShoppingCartOrder.CartGuid);
-                    xShoppingCartOrder.SetAttributeValue("buyerguid", ShoppingCartOrder.ShoppingCartBuyerGuid);
-                    xShoppingCartOrder.SetElementValue("nameoncard", ShoppingCartOrder.ShoppingCartOrderNameOnCard);
-                    xShoppingCartOrder.SetElementValue("cardnumber", ShoppingCartOrder.ShoppingCartOrderCardNumber);
-                    xShoppingCartOrder.SetElementValue("expirationmonth", ShoppingCartOrder.ShoppingCartOrderExpirationMonth);
-                    xShoppingCartOrder.SetElementValue("expirationyear", ShoppingCartOrder.ShoppingCartOrderExpirationYear);
-                    xShoppingCartOrder.SetElementValue("cvv", ShoppingCartOrder.ShoppingCartOrderCVV);
-                    xShoppingCartOrder.SetElementValue("cardtypeguid", ShoppingCartOrder.ShoppingCartOrderCardTypeGuid);
-                    xShoppingCartOrder.SetElementValue("total", ShoppingCartOrder.ShoppingCartOrderTotal);
-                    xShoppingCartOrder.SetElementValue("shippingtotal", ShoppingCartOrder.ShoppingCartOrderShippingTotal);
-                    xShoppingCartOrder.SetElementValue("taxtotal", ShoppingCartOrder.ShoppingCartOrderTaxTotal);
-                    xShoppingCartOrder.SetElementValue("subtotal", ShoppingCartOrder.ShoppingCartOrderSubTotal);
-                    xShoppingCartOrder.SetElementValue("totalitems", ShoppingCartOrder.ShoppingCartOrderTotalItems);
-                    xShoppingCartOrder.SetElementValue("date", ShoppingCartOrder.ShoppingCartOrderDate);
-                    xShoppingCartOrder.SetElementValue("paymentreference", ShoppingCartOrder.ShoppingCartOrderPaymentReference);
-                    xShoppingCartOrder.SetElementValue("paymentdate", ShoppingCartOrder.ShoppingCartOrderPaymentDate);
-                    xShoppingCartOrder.SetElementValue("paymentamount", ShoppingCartOrder.ShoppingCartOrderPaymentAmount);
-                    xShoppingCartOrder.SetElementValue("paymentacknowledgement", ShoppingCartOrder.ShoppingCartOrderPaymentAcknowledgement);
-                    xShoppingCartOrder.SetElementValue("paymenttypeid", ShoppingCartOrder.ShoppingCartOrderPaymentTypeID);
-                    xShoppingCartOrder.SetElementValue("statusid", ShoppingCartOrder.ShoppingCartOrderStatusID);
-                    xShoppingCartOrder.SetElementValue("paymentstatusid", ShoppingCartOrder.ShoppingCartOrderPaymentStatusID);
+                    if (xShoppingCartOrder != null) {
+                        xShoppingCartOrder.SetAttributeValue("cartguid", ShoppingCartOrder.CartGuid);
+                        xShoppingCartOrder.SetAttributeValue("buyerguid", ShoppingCartOrder.ShoppingCartBuyerGuid);
+                        xShoppingCartOrder.SetElementValue("nameoncard", ShoppingCartOrder.ShoppingCartOrderNameOnCard);
+                        xShoppingCartOrder.SetElementValue("cardnumber", MaskCardNumber(ShoppingCartOrder.ShoppingCartOrderCardNumber));
+                        xShoppingCartOrder.SetElementValue("expirationmonth", ShoppingCartOrder.ShoppingCartOrderExpirationMonth);
+                        xShoppingCartOrder.SetElementValue("expirationyear", ShoppingCartOrder.ShoppingCartOrderExpirationYear);
+                        xShoppingCartOrder.SetElementValue("cvv", 0);
+                        xShoppingCartOrder.SetElementValue("cardtypeguid", ShoppingCartOrder.ShoppingCartOrderCardTypeGuid);
+                        xShoppingCartOrder.SetElementValue("total", ShoppingCartOrder.ShoppingCartOrderTotal);
+                        xShoppingCartOrder.SetElementValue("shippingtotal", ShoppingCartOrder.ShoppingCartOrderShippingTotal);
+                        xShoppingCartOrder.SetElementValue("taxtotal", ShoppingCartOrder.ShoppingCartOrderTaxTotal);
+                        xShoppingCartOrder.SetElementValue("subtotal", ShoppingCartOrder.ShoppingCartOrderSubTotal);
+                        xShoppingCartOrder.SetElementValue("totalitems", ShoppingCartOrder.ShoppingCartOrderTotalItems);
+                        xShoppingCartOrder.SetElementValue("date", ShoppingCartOrder.ShoppingCartOrderDate);
+                        xShoppingCartOrder.SetElementValue("paymentreference", ShoppingCartOrder.ShoppingCartOrderPaymentReference);
+                        xShoppingCartOrder.SetElementValue("paymentdate", ShoppingCartOrder.ShoppingCartOrderPaymentDate);
+                        xShoppingCartOrder.SetElementValue("paymentamount", ShoppingCartOrder.ShoppingCartOrderPaymentAmount);
+                        xShoppingCartOrder.SetElementValue("paymentacknowledgement", ShoppingCartOrder.ShoppingCartOrderPaymentAcknowledgement);
+                        xShoppingCartOrder.SetElementValue("paymenttypeid", ShoppingCartOrder.ShoppingCartOrderPaymentTypeID);
+                        xShoppingCartOrder.SetElementValue("statusid", ShoppingCartOrder.ShoppingCartOrderStatusID);
+                        xShoppingCartOrder.SetElementValue("paymentstatusid", ShoppingCartOrder.ShoppingCartOrderPaymentStatusID);
+                    }
+
+                    doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                    bError = xShoppingCartOrder != null;
                 }
-
-                doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
-                bError = true;
             } catch (System.Exception) {
                 bError = false;
             }
@@ -200,16 +214,18 @@ namespace Branodex.ShoppingCart {
             bool bError = false;
 
             try {
-                XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                lock (FileLock) {
+                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
 
-                XElement shoppingcartorder = doc.Descendants("shoppingcartorder").Where(e => (System.Guid)e.Attribute("guid") == ShoppingCartOrderGuid).FirstOrDefault();
+                    XElement shoppingcartorder = doc.Descendants("shoppingcartorder").Where(e => (System.Guid)e.Attribute("guid") == ShoppingCartOrderGuid).FirstOrDefault();
 
-                if (shoppingcartorder != null) {
-                    shoppingcartorder.SetElementValue("paymenttypeid", PaymentTypeID);
+                    if (shoppingcartorder != null) {
+                        shoppingcartorder.SetElementValue("paymenttypeid", PaymentTypeID);
+                    }
+
+                    doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                    bError = shoppingcartorder != null;
                 }
-
-                doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
-                bError = true;
             } catch (System.Exception) {
                 bError = false;
             }
@@ -221,16 +237,18 @@ namespace Branodex.ShoppingCart {
             bool bError = false;
 
             try {
-                XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                lock (FileLock) {
+                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
 
-                XElement shoppingcartorder = doc.Descendants("shoppingcartorder").Where(e => (System.Guid)e.Attribute("guid") == ShoppingCartOrderGuid).FirstOrDefault();
+                    XElement shoppingcartorder = doc.Descendants("shoppingcartorder").Where(e => (System.Guid)e.Attribute("guid") == ShoppingCartOrderGuid).FirstOrDefault();
 
-                if (shoppingcartorder != null) {
-                    shoppingcartorder.SetElementValue("paymentstatusid", PaymentStatusID);
+                    if (shoppingcartorder != null) {
+                        shoppingcartorder.SetElementValue("paymentstatusid", PaymentStatusID);
+                    }
+
+                    doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                    bError = shoppingcartorder != null;
                 }
-
-                doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
-                bError = true;
             } catch (System.Exception) {
                 bError = false;
             }
@@ -242,16 +260,18 @@ namespace Branodex.ShoppingCart {
             bool bError = false;
 
             try {
-                XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                lock (FileLock) {
+                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
 
-                XElement shoppingcartorder = doc.Descendants("shoppingcartorder").Where(e => (System.Guid)e.Attribute("guid") == ShoppingCartOrderGuid).FirstOrDefault();
+                    XElement shoppingcartorder = doc.Descendants("shoppingcartorder").Where(e => (System.Guid)e.Attribute("guid") == ShoppingCartOrderGuid).FirstOrDefault();
 
-                if (shoppingcartorder != null) {
-                    shoppingcartorder.SetElementValue("statusid", StatusID);
+                    if (shoppingcartorder != null) {
+                        shoppingcartorder.SetElementValue("statusid", StatusID);
+                    }
+
+                    doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                    bError = shoppingcartorder != null;
                 }
-
-                doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
-                bError = true;
             } catch (System.Exception) {
                 bError = false;
             }

@@ -8,10 +8,12 @@ namespace Branodex.ShoppingCart
         public static void LoadShoppingCartUserGuid()
         {
             HttpCookie CartCookie = HttpContext.Current.Request.Cookies["joopkcart"];
-            if (CartCookie != null)
+            Guid CookieUserGuid;
+            // A cookie whose cartuserguid is not a valid GUID is issued afresh, as if missing.
+            if (CartCookie != null && (CartCookie["cartuserguid"] == null || Guid.TryParse(CartCookie["cartuserguid"], out CookieUserGuid)))
             {
                 // A cookie with no cartuserguid value leaves the session untouched and is not
-                // reissued; a value that is not a valid GUID makes the Guid constructor throw.
+                // reissued.
                 if (CartCookie["cartuserguid"] != null)
                     HttpContext.Current.Session["UserGuid"] = new Guid(CartCookie["cartuserguid"].ToString());
 
@@ -39,7 +41,7 @@ namespace Branodex.ShoppingCart
                 HttpContext.Current.Response.Cookies.Add(CartCookie);
                 // Also in the request's cookies, so the buyer methods later in this request add to
                 // this cookie instead of issuing one without cartuserguid.
-                HttpContext.Current.Request.Cookies.Add(CartCookie);
+                HttpContext.Current.Request.Cookies.Set(CartCookie);
                 HttpContext.Current.Session["UserGuid"] = UserGuid;
 
             }

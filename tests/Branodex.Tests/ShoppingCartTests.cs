@@ -64,6 +64,15 @@ namespace Branodex.Tests
                 });
                 Assert.NotEqual(Guid.Empty, user);
                 Assert.Equal(user, site.Run(() => ShoppingCartUtilities.GetCurrentUserGuid()));
+                // A cookie whose user guid is not a GUID is issued afresh.
+                site.Cookies = "joopkcart=cartuserguid=not-a-guid&buyerguid=not-a-guid";
+                Guid reissued = site.Run(() =>
+                {
+                    ShoppingCartBuyerUtilities.LoadShoppingCartBuyerInfoFromCookie();
+                    return ShoppingCartUtilities.GetCurrentUserGuid();
+                });
+                Assert.NotEqual(Guid.Empty, reissued);
+                Assert.Equal(reissued, site.Run(() => ShoppingCartUtilities.GetCurrentUserGuid()));
             }
         }
 
@@ -105,18 +114,27 @@ namespace Branodex.Tests
         }
 
         [Fact]
-        public void CartsCreatedAtOnceAreAllKept()
+        public void CartRecordsWrittenAtOnceAreAllKept()
         {
             using (var site = new Site())
             {
                 site.RunAtOnce(8, () =>
                 {
+                    Guid cart = new Guid("11111111-1111-1111-1111-111111111111"), shared = new Guid("22222222-2222-2222-2222-222222222222");
                     for (int i = 0; i < 10; i++)
                     {
                         ShoppingCartUtilities.CreateShoppingCart(Guid.NewGuid());
+                        ShoppingCartItemUtilities.CreateNewShoppingCartItem(cart, Guid.NewGuid(), Guid.NewGuid(), 1);
+                        ShoppingCartItemUtilities.CreateNewShoppingCartItem(cart, Guid.NewGuid(), shared, 1);
+                        ShoppingCartBuyerUtilities.AddShoppingCartBuyer(new ShoppingCartBuyer { ShoppingCartBuyerGuid = Guid.NewGuid() });
+                        ShoppingCartOrderUtilities.AddShoppingCartOrder(new ShoppingCartOrder { ShoppingCartOrderGuid = Guid.NewGuid() });
+                        ShoppingCartOrderCompleteUtilities.AddShoppingCartOrderComplete(new ShoppingCartOrderComplete { ShoppingCartOrderCompleteGuid = Guid.NewGuid() });
                     }
                 });
-                Assert.Equal(80, XDocument.Parse(site.AppData("shoppingcarts.xml")).Root.Elements().Count());
+                Func<string, int> count = file => XDocument.Parse(site.AppData(file)).Root.Elements().Count();
+                Assert.Equal(new[] { 80, 81, 80, 80, 80 }, new[] { "shoppingcarts.xml", "shoppingcartitems.xml", "shoppingcartbuyers.xml", "shoppingcartorders.xml", "shoppingcartordercomplete.xml" }.Select(count));
+                Assert.Equal("80", XDocument.Parse(site.AppData("shoppingcartitems.xml")).Root.Elements()
+                    .Single(l => (string)l.Attribute("productguid") == "22222222-2222-2222-2222-222222222222").Attribute("quantity").Value);
             }
         }
 
@@ -132,26 +150,6 @@ namespace Branodex.Tests
                     Assert.Null(ShoppingCartUtilities.CreateNewShoppingCart(Guid.NewGuid()));
                     Assert.Null(ShoppingCartUtilities.CreateNewDetailedShoppingCart(Guid.NewGuid()));
                 });
-            }
-        }
-
-        [Fact]
-        public void CartLinesAddedAtOnceAreAllKept()
-        {
-            using (var site = new Site())
-            {
-                site.RunAtOnce(8, () =>
-                {
-                    Guid cart = new Guid("11111111-1111-1111-1111-111111111111"), shared = new Guid("22222222-2222-2222-2222-222222222222");
-                    for (int i = 0; i < 10; i++)
-                    {
-                        ShoppingCartItemUtilities.CreateNewShoppingCartItem(cart, Guid.NewGuid(), Guid.NewGuid(), 1);
-                        ShoppingCartItemUtilities.CreateNewShoppingCartItem(cart, Guid.NewGuid(), shared, 1);
-                    }
-                });
-                var lines = XDocument.Parse(site.AppData("shoppingcartitems.xml")).Root.Elements().ToList();
-                Assert.Equal(81, lines.Count);
-                Assert.Equal("80", lines.Single(l => (string)l.Attribute("productguid") == "22222222-2222-2222-2222-222222222222").Attribute("quantity").Value);
             }
         }
 
@@ -251,8 +249,9 @@ namespace Branodex.Tests
                     Assert.True(ShoppingCartOrderUtilities.UpdateShoppingCartOrderPaymentStatus(g, ShoppingCartOrderPaymentStatus.Paid));
                     Assert.True(ShoppingCartOrderUtilities.UpdateShoppingCartOrderPaymentType(g, ShoppingCartOrderPaymentType.Paypal));
                     ShoppingCartOrder o = ShoppingCartOrderUtilities.LoadShoppingCartOrder(g);
-                    Assert.Equal(new object[] { ShoppingCartOrderStatus.Shipped, ShoppingCartOrderPaymentStatus.Paid, ShoppingCartOrderPaymentType.Paypal, Total, "4111111111111111" },
-                        new object[] { o.ShoppingCartOrderStatusID, o.ShoppingCartOrderPaymentStatusID, o.ShoppingCartOrderPaymentTypeID, o.ShoppingCartOrderTotal, o.ShoppingCartOrderCardNumber });
+                    // Only the card's last four digits are kept, and no security code.
+                    Assert.Equal(new object[] { ShoppingCartOrderStatus.Shipped, ShoppingCartOrderPaymentStatus.Paid, ShoppingCartOrderPaymentType.Paypal, Total, "************1111", 0 },
+                        new object[] { o.ShoppingCartOrderStatusID, o.ShoppingCartOrderPaymentStatusID, o.ShoppingCartOrderPaymentTypeID, o.ShoppingCartOrderTotal, o.ShoppingCartOrderCardNumber, o.ShoppingCartOrderCVV });
                     o.ShoppingCartOrderPaymentReference = "REF-1";
                     Assert.True(ShoppingCartOrderUtilities.UpdateShoppingCartOrder(o));
                     Assert.Equal("REF-1", ShoppingCartOrderUtilities.LoadAllShoppingCartOrders().Single().ShoppingCartOrderPaymentReference);
@@ -275,15 +274,16 @@ namespace Branodex.Tests
                         ShoppingCartOrderCompleteGuid = g, CartGuid = Guid.NewGuid(), ShoppingCartBuyerGuid = Guid.NewGuid(), ShoppingCartBuyerUserGuid = Guid.NewGuid(),
                         ShoppingCartBuyerBillLastName = "Smith", ShoppingCartBuyerShipCity = "Leeds", ShoppingCartOrderSubTotal = Subtotal, ShoppingCartOrderTotal = Total,
                         ShoppingCartOrderDate = DateTime.Now, ShoppingCartOrderPaymentDate = DateTime.Now, ShoppingCartOrderStatusID = ShoppingCartOrderStatus.Active,
-                        ShoppingCartOrderCompleteShipTypeID = 1, ShoppingCartOrderCompleteShipTypeDescription = "NORMAL", ShoppingCartOrderCompleteNotes = "Leave at door"
+                        ShoppingCartOrderCompleteShipTypeID = 1, ShoppingCartOrderCompleteShipTypeDescription = "NORMAL", ShoppingCartOrderCompleteNotes = "Leave at door",
+                        ShoppingCartOrderCardNumber = "4111111111111111", ShoppingCartOrderCVV = 123
                     }));
                     Assert.True(ShoppingCartOrderCompleteUtilities.InsertShoppingCartItem(g, Guid.NewGuid(), 3, 10.50m, "Lamp"));
                     Assert.True(ShoppingCartOrderCompleteUtilities.InsertShoppingCartItem(g, Guid.NewGuid(), 2, 100m, "Desk"));
                     ShoppingCartOrderComplete o = ShoppingCartOrderCompleteUtilities.LoadShoppingCartOrderComplete(g);
                     Assert.Equal(new[] { "Lamp", "Desk" }, o.ShoppingCartOrderCompleteItems.Select(i => i.ProductName));
                     Assert.Equal(Subtotal, o.ShoppingCartOrderCompleteItems.Sum(i => i.OrderProductPrice * i.Quantity));
-                    Assert.Equal(new[] { "Smith", "Leeds", "NORMAL", "Leave at door" },
-                        new[] { o.ShoppingCartBuyerBillLastName, o.ShoppingCartBuyerShipCity, o.ShoppingCartOrderCompleteShipTypeDescription, o.ShoppingCartOrderCompleteNotes });
+                    Assert.Equal(new[] { "Smith", "Leeds", "NORMAL", "Leave at door", "************1111", "0" },
+                        new[] { o.ShoppingCartBuyerBillLastName, o.ShoppingCartBuyerShipCity, o.ShoppingCartOrderCompleteShipTypeDescription, o.ShoppingCartOrderCompleteNotes, o.ShoppingCartOrderCardNumber, o.ShoppingCartOrderCVV.ToString() });
                     o.ShoppingCartOrderCompleteNotes = "Sent <fast>";
                     Assert.True(ShoppingCartOrderCompleteUtilities.UpdateShoppingCartOrderComplete(o));
                     ShoppingCartOrderComplete again = ShoppingCartOrderCompleteUtilities.LoadShoppingCartOrderCompleteByGuid(g).Single();
