@@ -13,6 +13,9 @@ namespace Branodex
     /// </summary>
     public class BlogCommentUtilities
     {
+        // Held by each write to blogcomments.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         /// <summary>
         /// This method is used to return the BlogComment.xml 
         /// XML document.
@@ -44,23 +47,26 @@ namespace Branodex
             // wrapper text.
             try
             {
-                //Open the XML file.
-                XDocument xmlCommentFile = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+                lock (FileLock)
+                {
+                    //Open the XML file.
+                    XDocument xmlCommentFile = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
 
-                //Add the new comment.
-                xmlCommentFile.Element("blogcomments").Add(new XElement("blogcomment",
-                    new XAttribute("guid", comment.BlogCommentGuid),
-                    new XAttribute("blogguid", comment.BlogGuid),
-                    new XAttribute("active", comment.BlogCommentActive),
-                    new XElement("name", PageUtilities.SanitizeXmlString(PageUtilities.CheckForBadness(comment.BlogCommentName))),
-                    new XElement("email", PageUtilities.SanitizeXmlString(comment.BlogCommentEmail)),
-                    new XElement("text", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(PageUtilities.CheckForBadness(comment.BlogCommentText)))),
-                    new XElement("date", comment.BlogCommentDate),
-                    new XElement("website", PageUtilities.SanitizeXmlString(PageUtilities.CheckForBadness(comment.BlogCommentWebsite)))
-                    ));
+                    //Add the new comment.
+                    xmlCommentFile.Element("blogcomments").Add(new XElement("blogcomment",
+                        new XAttribute("guid", comment.BlogCommentGuid),
+                        new XAttribute("blogguid", comment.BlogGuid),
+                        new XAttribute("active", comment.BlogCommentActive),
+                        new XElement("name", PageUtilities.SanitizeXmlString(PageUtilities.CheckForBadness(comment.BlogCommentName))),
+                        new XElement("email", PageUtilities.SanitizeXmlString(comment.BlogCommentEmail)),
+                        new XElement("text", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(PageUtilities.CheckForBadness(comment.BlogCommentText)))),
+                        new XElement("date", comment.BlogCommentDate),
+                        new XElement("website", PageUtilities.SanitizeXmlString(PageUtilities.CheckForBadness(comment.BlogCommentWebsite)))
+                        ));
 
-                //Save the file.
-                xmlCommentFile.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+                    //Save the file.
+                    xmlCommentFile.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+                }
                 // Set only after Save returns, so true means the file on disk now holds the new
                 // element.
                 success = true;
@@ -89,21 +95,24 @@ namespace Branodex
             // malformed one. The catch below turns that into false.
             try
             {
-                //Load the Data Document.
-                XDocument xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
-
-                //Select the from the document.
-                XElement comment = xmlDoc.Descendants("blogcomment").Where(e => (Guid)e.Attribute("guid") == CommentGuid).FirstOrDefault();
-
-                //Make sure that path is not null.
-                if (comment != null)
+                lock (FileLock)
                 {
-                    //Delete the node from the document.
-                    comment.Remove();
-                }
+                    //Load the Data Document.
+                    XDocument xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
 
-                //Save the document.
-                xmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+                    //Select the from the document.
+                    XElement comment = xmlDoc.Descendants("blogcomment").Where(e => (Guid)e.Attribute("guid") == CommentGuid).FirstOrDefault();
+
+                    //Make sure that path is not null.
+                    if (comment != null)
+                    {
+                        //Delete the node from the document.
+                        comment.Remove();
+                    }
+
+                    //Save the document.
+                    xmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+                }
                 // Reached even when no element matched, so the document is saved unchanged.
                 success = true;
             }
@@ -132,28 +141,31 @@ namespace Branodex
             // copy that gets saved.
             try
             {
-                //Load the Data Document.
-                XDocument xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
-
-                //Load the comments from the specified blog.
-                IEnumerable<BlogComment> comments = LoadAllBlogComments(BlogGuid);
-
-                //Loop through the comments.
-                foreach (BlogComment c in comments)
+                lock (FileLock)
                 {
-                    //Select the from the document.
-                    XElement comment = xmlDoc.Descendants("blogcomment").Where(e => (Guid)e.Attribute("guid") == c.BlogCommentGuid).FirstOrDefault();
+                    //Load the Data Document.
+                    XDocument xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
 
-                    //Make sure that path is not null.
-                    if (comment != null)
+                    //Load the comments from the specified blog.
+                    IEnumerable<BlogComment> comments = LoadAllBlogComments(BlogGuid);
+
+                    //Loop through the comments.
+                    foreach (BlogComment c in comments)
                     {
-                        //Delete the node from the document.
-                        comment.Remove();
-                    }
-                }
+                        //Select the from the document.
+                        XElement comment = xmlDoc.Descendants("blogcomment").Where(e => (Guid)e.Attribute("guid") == c.BlogCommentGuid).FirstOrDefault();
 
-                //Save the document.
-                xmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+                        //Make sure that path is not null.
+                        if (comment != null)
+                        {
+                            //Delete the node from the document.
+                            comment.Remove();
+                        }
+                    }
+
+                    //Save the document.
+                    xmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+                }
                 // Every matched comment is removed from the in-memory document before this single
                 // save, so the file is written once per call.
                 success = true;
@@ -546,32 +558,35 @@ namespace Branodex
         {
             // Unlike AddComment and DeleteComment, exceptions from load, the guid cast or save are
             // not caught here and reach the caller.
-            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
-            XElement comment = xmlCommentsFile.Descendants("blogcomment").Where(e => (Guid)e.Attribute("guid") == CommentGuid).FirstOrDefault();
-
-            if (comment != null)
+            lock (FileLock)
             {
-                // Throws when the matched comment has no active attribute.
-                bool status = (bool)comment.Attribute("active");
-                if (status == true)
+                XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+                XElement comment = xmlCommentsFile.Descendants("blogcomment").Where(e => (Guid)e.Attribute("guid") == CommentGuid).FirstOrDefault();
+
+                if (comment != null)
                 {
-                    // bool.ToString writes "False". The XAttribute bool cast reads it back
-                    // regardless of letter case.
-                    comment.SetAttributeValue("active", false.ToString());
+                    // Throws when the matched comment has no active attribute.
+                    bool status = (bool)comment.Attribute("active");
+                    if (status == true)
+                    {
+                        // bool.ToString writes "False". The XAttribute bool cast reads it back
+                        // regardless of letter case.
+                        comment.SetAttributeValue("active", false.ToString());
+                    }
+                    else
+                    {
+                        comment.SetAttributeValue("active", true.ToString());
+                    }
+
+                    //Save the file.
+                    xmlCommentsFile.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+                    // True means the flipped value was saved. False means no comment had this guid,
+                    // and the file was not written.
+                    return true;
                 }
                 else
-                {
-                    comment.SetAttributeValue("active", true.ToString());
-                }
-
-                //Save the file.
-                xmlCommentsFile.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
-                // True means the flipped value was saved. False means no comment had this guid,
-                // and the file was not written.
-                return true;
+                    return false;
             }
-            else
-                return false;
         }
 
         /// <summary>
@@ -592,36 +607,39 @@ namespace Branodex
         /// </summary>
         public static bool UpdateComment(BlogComment Comment)
         {
-            //Load the XML document.
-            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
-
-            //This is where we will save the data.
-            XElement comment = xmlCommentsFile.Descendants("blogcomment").Where(e => (Guid)e.Attribute("guid") == Comment.BlogCommentGuid).FirstOrDefault();
-
-            // False means no comment had this guid and nothing was saved. Exceptions from load or
-            // save propagate to the caller.
-            if (comment != null)
+            lock (FileLock)
             {
-                // SetAttributeValue converts the Guid and bool to their XML text forms, matching
-                // what the read-side casts expect.
-                comment.SetAttributeValue("blogguid", Comment.BlogGuid);
-                comment.SetAttributeValue("active", Comment.BlogCommentActive);
-                comment.SetElementValue("name", PageUtilities.SanitizeXmlString(Comment.BlogCommentName));
-                comment.SetElementValue("email", Comment.BlogCommentEmail);
-                comment.SetElementValue("text", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(PageUtilities.CheckForBadness(Comment.BlogCommentText))));
-                // SetElementValue stores the DateTime in XML date form. The list sorts compare
-                // this text directly, so the stored format decides their order.
-                comment.SetElementValue("date", Comment.BlogCommentDate);
-                comment.SetElementValue("website", PageUtilities.SanitizeXmlString(PageUtilities.CheckForBadness(Comment.BlogCommentWebsite)));
+                //Load the XML document.
+                XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
 
-                //Save the file.
-                xmlCommentsFile.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
-                // Every field on the element is replaced from Comment. Values the caller did not
-                // fill in overwrite the stored ones.
-                return true;
+                //This is where we will save the data.
+                XElement comment = xmlCommentsFile.Descendants("blogcomment").Where(e => (Guid)e.Attribute("guid") == Comment.BlogCommentGuid).FirstOrDefault();
+
+                // False means no comment had this guid and nothing was saved. Exceptions from load or
+                // save propagate to the caller.
+                if (comment != null)
+                {
+                    // SetAttributeValue converts the Guid and bool to their XML text forms, matching
+                    // what the read-side casts expect.
+                    comment.SetAttributeValue("blogguid", Comment.BlogGuid);
+                    comment.SetAttributeValue("active", Comment.BlogCommentActive);
+                    comment.SetElementValue("name", PageUtilities.SanitizeXmlString(Comment.BlogCommentName));
+                    comment.SetElementValue("email", Comment.BlogCommentEmail);
+                    comment.SetElementValue("text", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(PageUtilities.CheckForBadness(Comment.BlogCommentText))));
+                    // SetElementValue stores the DateTime in XML date form. The list sorts compare
+                    // this text directly, so the stored format decides their order.
+                    comment.SetElementValue("date", Comment.BlogCommentDate);
+                    comment.SetElementValue("website", PageUtilities.SanitizeXmlString(PageUtilities.CheckForBadness(Comment.BlogCommentWebsite)));
+
+                    //Save the file.
+                    xmlCommentsFile.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+                    // Every field on the element is replaced from Comment. Values the caller did not
+                    // fill in overwrite the stored ones.
+                    return true;
+                }
+                else
+                    return false;
             }
-            else
-                return false;
         }
     }
 }

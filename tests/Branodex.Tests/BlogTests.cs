@@ -213,6 +213,22 @@ namespace Branodex.Tests
         }
 
         [Fact]
+        public void CommentsPostedAtOnceAreAllKept()
+        {
+            using (var site = new Site())
+            {
+                site.RunAtOnce(8, () =>
+                {
+                    for (int i = 0; i < 10; i++)
+                    {
+                        Comment(Guid.NewGuid(), 1, true, "at once");
+                    }
+                });
+                Assert.Equal(80, XDocument.Parse(site.AppData("blogcomments.xml")).Root.Elements().Count());
+            }
+        }
+
+        [Fact]
         public void LinkCheckAndUnlinkBlogsInCategories()
         {
             using (var site = new Site())
