@@ -247,7 +247,11 @@ namespace Branodex
             // The date is parsed with DateTime.TryParse under the current culture, so the stored
             // text must be readable in that culture to keep its value.
             DateTime commentDate = new DateTime(1977, 7, 15);
-            DateTime.TryParse((string)Comment.Element("date"), out commentDate);
+            DateTime parsedDate;
+            if (DateTime.TryParse((string)Comment.Element("date"), out parsedDate))
+            {
+                commentDate = parsedDate;
+            }
             bc.BlogCommentDate = commentDate;
 
             return bc;
@@ -598,7 +602,11 @@ namespace Branodex
             DateTime CommentDate = new DateTime(1977, 7, 15);
             // Culture-dependent parse of whatever text the element held. It is used for display
             // values only, never for ordering.
-            DateTime.TryParse(Date, out CommentDate);
+            DateTime parsedDate;
+            if (DateTime.TryParse(Date, out parsedDate))
+            {
+                CommentDate = parsedDate;
+            }
             return CommentDate;
         }
 

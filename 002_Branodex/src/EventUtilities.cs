@@ -268,13 +268,16 @@ namespace Branodex
         }
 
         /// <summary>
-        /// When the text cannot be parsed, TryParse sets the out value to DateTime.MinValue, so
-        /// unreadable dates come back as MinValue.
+        /// When the text cannot be parsed, the date comes back as 15 Jul 1977.
         /// </summary>
         public static DateTime GetDate(string Date)
         {
             DateTime dtEvent = new DateTime(1977, 07, 15);
-            DateTime.TryParse(Date, out dtEvent);
+            DateTime parsedDate;
+            if (DateTime.TryParse(Date, out parsedDate))
+            {
+                dtEvent = parsedDate;
+            }
             return dtEvent;
         }
 
@@ -372,13 +375,16 @@ namespace Branodex
         }
 
         /// <summary>
-        /// Unparseable text returns DateTime.MinValue, because TryParse overwrites the initial
-        /// value.
+        /// Unparseable text returns 1 Jan 2001.
         /// </summary>
         public static DateTime GetDateFromString(string DateToConvert)
         {
             DateTime returnDate = new DateTime(2001, 01, 01);
-            DateTime.TryParse(DateToConvert, out returnDate);
+            DateTime parsedDate;
+            if (DateTime.TryParse(DateToConvert, out parsedDate))
+            {
+                returnDate = parsedDate;
+            }
             return Convert.ToDateTime(returnDate);
         }
 
