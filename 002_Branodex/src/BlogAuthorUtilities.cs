@@ -9,6 +9,9 @@ namespace Branodex
 {
     public class BlogAuthorUtilities
     {
+        // Held by each write to blogauthors.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         #region Public Methods
 
         public static XDocument GetAuthorsXmlDocument()
@@ -25,20 +28,23 @@ namespace Branodex
 
             try
             {
-                XDocument blogXmldoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+                lock (FileLock)
+                {
+                    XDocument blogXmldoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
 
-                // Assumes the root element is named blogauthors; if it is missing, Element returns
-                // null and the resulting exception makes the method return false. No duplicate
-                // check is made, so adding the same guid twice stores two entries.
-                blogXmldoc.Element("blogauthors").Add(new XElement("blogauthor",
-                    new XAttribute("guid", author.BlogAuthorGuid),
-                    new XAttribute("name", PageUtilities.SanitizeXmlString(author.BlogAuthorName)),
-                    new XAttribute("active", author.BlogAuthorActive),
-                    new XElement("description", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(author.BlogAuthorDescription))),
-                    new XElement("avatar", PageUtilities.SanitizeXmlString(author.BlogAuthorAvatar))
-                    ));
+                    // Assumes the root element is named blogauthors; if it is missing, Element returns
+                    // null and the resulting exception makes the method return false. No duplicate
+                    // check is made, so adding the same guid twice stores two entries.
+                    blogXmldoc.Element("blogauthors").Add(new XElement("blogauthor",
+                        new XAttribute("guid", author.BlogAuthorGuid),
+                        new XAttribute("name", PageUtilities.SanitizeXmlString(author.BlogAuthorName)),
+                        new XAttribute("active", author.BlogAuthorActive),
+                        new XElement("description", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(author.BlogAuthorDescription))),
+                        new XElement("avatar", PageUtilities.SanitizeXmlString(author.BlogAuthorAvatar))
+                        ));
 
-                blogXmldoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+                    blogXmldoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+                }
 
                 result = true;
 
@@ -57,21 +63,24 @@ namespace Branodex
 
             try
             {
-                XDocument blogXmldoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
-
-                // Compares the guid attribute as a string, so the caller's text must match the
-                // stored format exactly, including case and hyphens.
-                XElement element = blogXmldoc.Descendants("blogauthor")
-                    .Where(e => (string)e.Attribute("guid") == AuthorGuid)
-                    .FirstOrDefault();
-
-                if (element != null)
+                lock (FileLock)
                 {
-                    element.Remove();
+                    XDocument blogXmldoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+
+                    // Compares the guid attribute as a string, so the caller's text must match the
+                    // stored format exactly, including case and hyphens.
+                    XElement element = blogXmldoc.Descendants("blogauthor")
+                        .Where(e => (string)e.Attribute("guid") == AuthorGuid)
+                        .FirstOrDefault();
+
+                    if (element != null)
+                    {
+                        element.Remove();
+                    }
+                    // The file is saved and true returned even when no author matched, so true does
+                    // not mean anything was removed.
+                    blogXmldoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
                 }
-                // The file is saved and true returned even when no author matched, so true does
-                // not mean anything was removed.
-                blogXmldoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
                 result = true;
             }
             catch (Exception ex)
@@ -240,23 +249,26 @@ namespace Branodex
             bool result = false;
             try
             {
-                XDocument blogXmldoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
-
-                XElement element = blogXmldoc.Descendants("blogauthor")
-                .Where(e => (Guid)e.Attribute("guid") == Author.BlogAuthorGuid)
-                .FirstOrDefault();
-
-                // An unknown guid changes nothing, yet the file is still saved and the method
-                // returns true. The guid itself is never rewritten.
-                if (element != null)
+                lock (FileLock)
                 {
-                    element.SetAttributeValue("active", Author.BlogAuthorActive);
-                    element.SetAttributeValue("name", PageUtilities.SanitizeXmlString(Author.BlogAuthorName));
-                    element.SetElementValue("description", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(Author.BlogAuthorDescription)));
-                    element.SetElementValue("avatar", PageUtilities.SanitizeXmlString(Author.BlogAuthorAvatar));
-                }
+                    XDocument blogXmldoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
 
-                blogXmldoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+                    XElement element = blogXmldoc.Descendants("blogauthor")
+                    .Where(e => (Guid)e.Attribute("guid") == Author.BlogAuthorGuid)
+                    .FirstOrDefault();
+
+                    // An unknown guid changes nothing, yet the file is still saved and the method
+                    // returns true. The guid itself is never rewritten.
+                    if (element != null)
+                    {
+                        element.SetAttributeValue("active", Author.BlogAuthorActive);
+                        element.SetAttributeValue("name", PageUtilities.SanitizeXmlString(Author.BlogAuthorName));
+                        element.SetElementValue("description", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(Author.BlogAuthorDescription)));
+                        element.SetElementValue("avatar", PageUtilities.SanitizeXmlString(Author.BlogAuthorAvatar));
+                    }
+
+                    blogXmldoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+                }
                 result = true;
             }
             catch (Exception ex)
@@ -271,27 +283,30 @@ namespace Branodex
             bool result;
             try
             {
-                XDocument blogXmldoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
-
-                XElement element = blogXmldoc.Descendants("blogauthor")
-                .Where(e => (Guid)e.Attribute("guid") == AuthorGuid)
-                .FirstOrDefault();
-
-                if (element != null)
+                lock (FileLock)
                 {
-                    // Throws if the active attribute is missing, which makes the method return
-                    // false without saving.
-                    if ((bool)element.Attribute("active") == true)
-                    {
-                        element.SetAttributeValue("active", "false");
-                    }
-                    else
-                    {
-                        element.SetAttributeValue("active", "true");
-                    }
-                }
+                    XDocument blogXmldoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
 
-                blogXmldoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+                    XElement element = blogXmldoc.Descendants("blogauthor")
+                    .Where(e => (Guid)e.Attribute("guid") == AuthorGuid)
+                    .FirstOrDefault();
+
+                    if (element != null)
+                    {
+                        // Throws if the active attribute is missing, which makes the method return
+                        // false without saving.
+                        if ((bool)element.Attribute("active") == true)
+                        {
+                            element.SetAttributeValue("active", "false");
+                        }
+                        else
+                        {
+                            element.SetAttributeValue("active", "true");
+                        }
+                    }
+
+                    blogXmldoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+                }
                 result = true;
             }
             catch (Exception ex)

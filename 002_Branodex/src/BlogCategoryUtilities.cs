@@ -13,6 +13,9 @@ namespace Branodex
     /// </summary>
     public class BlogCategoryUtilities
     {
+        // Held by each write to blogcategories.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         /// <summary>
         /// Returns the whole document for the caller to query. A missing or malformed file throws
         /// here, because there is no catch.
@@ -33,21 +36,24 @@ namespace Branodex
             Boolean result = false;
             try
             {
-                XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
-                // The Boolean and int values are written through XAttribute, which stores them in
-                // XML form, for example "true" and "5". The (Boolean) and (int) casts in the
-                // readers parse that form back.
-                xdoc.Element("blogcategories").Add(new XElement("blogcategory",
-                    new XAttribute("guid", category.BlogCategoryGuid),
-                    new XAttribute("name", PageUtilities.SanitizeXmlString(category.BlogCategoryName)),
-                    new XAttribute("active", category.BlogCategoryActive),
-                    new XAttribute("order", category.BlogCategoryOrder),
-                    new XElement("shortdescription", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(category.BlogCategoryShortDescription))),
-                    new XElement("longdescription", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(category.BlogCategoryLongDescription))),
-                    new XElement("image", PageUtilities.SanitizeXmlString(category.BlogCategoryImage)),
-                    new XElement("icon", PageUtilities.SanitizeXmlString(category.BlogCategoryIcon))
-                    ));
-                xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+                lock (FileLock)
+                {
+                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+                    // The Boolean and int values are written through XAttribute, which stores them in
+                    // XML form, for example "true" and "5". The (Boolean) and (int) casts in the
+                    // readers parse that form back.
+                    xdoc.Element("blogcategories").Add(new XElement("blogcategory",
+                        new XAttribute("guid", category.BlogCategoryGuid),
+                        new XAttribute("name", PageUtilities.SanitizeXmlString(category.BlogCategoryName)),
+                        new XAttribute("active", category.BlogCategoryActive),
+                        new XAttribute("order", category.BlogCategoryOrder),
+                        new XElement("shortdescription", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(category.BlogCategoryShortDescription))),
+                        new XElement("longdescription", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(category.BlogCategoryLongDescription))),
+                        new XElement("image", PageUtilities.SanitizeXmlString(category.BlogCategoryImage)),
+                        new XElement("icon", PageUtilities.SanitizeXmlString(category.BlogCategoryIcon))
+                        ));
+                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+                }
                 result = true;
             }
             catch (Exception)
@@ -66,16 +72,19 @@ namespace Branodex
             Boolean result = false;
             try
             {
-                XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
-                IEnumerable<XElement> xelem1 = xdoc.Descendants("blogcategory");
-                // This is an ordinal, case-sensitive string match on the stored attribute. A guid
-                // written in different letter case or format does not match.
-                XElement xelem2 = xelem1.Where(e => (string)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
-                if (xelem2 != null)
+                lock (FileLock)
                 {
-                    xelem2.Remove();
+                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+                    IEnumerable<XElement> xelem1 = xdoc.Descendants("blogcategory");
+                    // This is an ordinal, case-sensitive string match on the stored attribute. A guid
+                    // written in different letter case or format does not match.
+                    XElement xelem2 = xelem1.Where(e => (string)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
+                    if (xelem2 != null)
+                    {
+                        xelem2.Remove();
+                    }
+                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
                 }
-                xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
                 result = true;
             }
             catch (Exception)
@@ -351,22 +360,25 @@ namespace Branodex
             Boolean result = false;
             try
             {
-                XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
-                IEnumerable<XElement> xelem1 = xdoc.Descendants("blogcategory");
-                XElement xelem2 = xelem1.Where(e => (Guid)e.Attribute("guid") == Category.BlogCategoryGuid).FirstOrDefault();
-                if (xelem2 != null)
+                lock (FileLock)
                 {
-                    xelem2.SetAttributeValue("active", Category.BlogCategoryActive);
-                    xelem2.SetAttributeValue("order", Category.BlogCategoryOrder);
-                    xelem2.SetAttributeValue("name", PageUtilities.SanitizeXmlString(Category.BlogCategoryName));
-                    // SetElementValue creates the element if it is missing, so older entries
-                    // without description, icon or image elements gain them here.
-                    xelem2.SetElementValue("shortdescription", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(Category.BlogCategoryShortDescription)));
-                    xelem2.SetElementValue("longdescription", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(Category.BlogCategoryLongDescription)));
-                    xelem2.SetElementValue("icon", PageUtilities.SanitizeXmlString(Category.BlogCategoryIcon));
-                    xelem2.SetElementValue("image", PageUtilities.SanitizeXmlString(Category.BlogCategoryImage));
+                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+                    IEnumerable<XElement> xelem1 = xdoc.Descendants("blogcategory");
+                    XElement xelem2 = xelem1.Where(e => (Guid)e.Attribute("guid") == Category.BlogCategoryGuid).FirstOrDefault();
+                    if (xelem2 != null)
+                    {
+                        xelem2.SetAttributeValue("active", Category.BlogCategoryActive);
+                        xelem2.SetAttributeValue("order", Category.BlogCategoryOrder);
+                        xelem2.SetAttributeValue("name", PageUtilities.SanitizeXmlString(Category.BlogCategoryName));
+                        // SetElementValue creates the element if it is missing, so older entries
+                        // without description, icon or image elements gain them here.
+                        xelem2.SetElementValue("shortdescription", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(Category.BlogCategoryShortDescription)));
+                        xelem2.SetElementValue("longdescription", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(Category.BlogCategoryLongDescription)));
+                        xelem2.SetElementValue("icon", PageUtilities.SanitizeXmlString(Category.BlogCategoryIcon));
+                        xelem2.SetElementValue("image", PageUtilities.SanitizeXmlString(Category.BlogCategoryImage));
+                    }
+                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
                 }
-                xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
                 result = true;
             }
             catch (Exception)
@@ -385,14 +397,17 @@ namespace Branodex
             Boolean result = false;
             try
             {
-                XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
-                IEnumerable<XElement> xelem1 = xdoc.Descendants("blogcategory");
-                XElement xelem2 = xelem1.Where(e => (string)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
-                if (xelem2 != null)
+                lock (FileLock)
                 {
-                    xelem2.SetAttributeValue("order", CategoryOrder);
+                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+                    IEnumerable<XElement> xelem1 = xdoc.Descendants("blogcategory");
+                    XElement xelem2 = xelem1.Where(e => (string)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
+                    if (xelem2 != null)
+                    {
+                        xelem2.SetAttributeValue("order", CategoryOrder);
+                    }
+                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
                 }
-                xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
                 result = true;
             }
             catch (Exception)
@@ -412,23 +427,26 @@ namespace Branodex
             Boolean result = false;
             try
             {
-                XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
-                IEnumerable<XElement> xelem1 = xdoc.Descendants("blogcategory");
-                XElement xelem2 = xelem1.Where(e => (string)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
-                if (xelem2 != null)
+                lock (FileLock)
                 {
-                    if ((Boolean)xelem2.Attribute("active") == true)
+                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+                    IEnumerable<XElement> xelem1 = xdoc.Descendants("blogcategory");
+                    XElement xelem2 = xelem1.Where(e => (string)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
+                    if (xelem2 != null)
                     {
-                        // Writes the same lowercase form that the (Boolean) cast and AddCategory
-                        // use.
-                        xelem2.SetAttributeValue("active", "false");
+                        if ((Boolean)xelem2.Attribute("active") == true)
+                        {
+                            // Writes the same lowercase form that the (Boolean) cast and AddCategory
+                            // use.
+                            xelem2.SetAttributeValue("active", "false");
+                        }
+                        else
+                        {
+                            xelem2.SetAttributeValue("active", "true");
+                        }
                     }
-                    else
-                    {
-                        xelem2.SetAttributeValue("active", "true");
-                    }
+                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
                 }
-                xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
                 result = true;
             }
             catch (Exception)

@@ -18,6 +18,9 @@ namespace Branodex
     /// </summary>
     public class BlogInCategoryUtilities
     {
+        // Held by each write to blogincategories.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         /// <summary>
         /// Loads the xml file into an xmldocument
         /// </summary>
@@ -46,17 +49,20 @@ namespace Branodex
             bool retval = false;
             try
             {
-                XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
-                // The root element must be "blogincategories". If it is missing, Element returns
-                // null, the Add throws, and the catch makes the method return false. No check is
-                // made for an existing identical blog/category pair, so duplicates can be stored.
-                blogincategoriesdoc.Element("blogincategories").Add(
-                new XElement("blogincategory",
-                    new XAttribute("guid", blogincategory.BlogInCategoryGuid),
-                    new XAttribute("blogcategoryguid", blogincategory.BlogCategoryGuid),
-                    new XAttribute("blogguid", blogincategory.BlogGuid)));
-                // The whole document is written back, replacing the file.
-                blogincategoriesdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
+                lock (FileLock)
+                {
+                    XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
+                    // The root element must be "blogincategories". If it is missing, Element returns
+                    // null, the Add throws, and the catch makes the method return false. No check is
+                    // made for an existing identical blog/category pair, so duplicates can be stored.
+                    blogincategoriesdoc.Element("blogincategories").Add(
+                    new XElement("blogincategory",
+                        new XAttribute("guid", blogincategory.BlogInCategoryGuid),
+                        new XAttribute("blogcategoryguid", blogincategory.BlogCategoryGuid),
+                        new XAttribute("blogguid", blogincategory.BlogGuid)));
+                    // The whole document is written back, replacing the file.
+                    blogincategoriesdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
+                }
                 retval = true;
             }
             catch (Exception GenEx)
@@ -77,18 +83,21 @@ namespace Branodex
             bool retval = false;
             try
             {
-                XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
-                // The (Guid) cast throws on an element with no readable guid attribute, and the
-                // method then returns false.
-                XElement blogincategory = blogincategoriesdoc.Descendants("blogincategory")
-                    .Where(e => (Guid)e.Attribute("guid") == BlogInCategoryGuid).FirstOrDefault();
-                if (blogincategory != null)
+                lock (FileLock)
                 {
-                    blogincategory.Remove();
+                    XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
+                    // The (Guid) cast throws on an element with no readable guid attribute, and the
+                    // method then returns false.
+                    XElement blogincategory = blogincategoriesdoc.Descendants("blogincategory")
+                        .Where(e => (Guid)e.Attribute("guid") == BlogInCategoryGuid).FirstOrDefault();
+                    if (blogincategory != null)
+                    {
+                        blogincategory.Remove();
+                    }
+                    // The file is saved and true is returned even when no element matched. So true
+                    // means "no such link remains", not "a link was deleted".
+                    blogincategoriesdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
                 }
-                // The file is saved and true is returned even when no element matched. So true
-                // means "no such link remains", not "a link was deleted".
-                blogincategoriesdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
                 retval = true;
             }
             catch (Exception GenEx)
@@ -178,24 +187,27 @@ namespace Branodex
             bool retval = false;
             try
             {
-                XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
-                // The links are listed from a second, separate load of the file. Removing elements
-                // from blogincategoriesdoc therefore does not disturb this enumeration.
-                IEnumerable<BlogInCategory> bicl = LoadBlogsInCategoriesByBlogGuid(BlogGuid);
-                XElement blogincategory;
-                foreach (BlogInCategory bic in bicl)
+                lock (FileLock)
                 {
-                    // Each listed link is matched by its own guid in the document that will be
-                    // saved. Every link of the blog is removed, not just the first.
-                    blogincategory = blogincategoriesdoc.Descendants("blogincategory")
-                    .Where(e => (Guid)e.Attribute("guid") == bic.BlogInCategoryGuid).FirstOrDefault();
-                    if (blogincategory != null)
+                    XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
+                    // The links are listed from a second, separate load of the file. Removing elements
+                    // from blogincategoriesdoc therefore does not disturb this enumeration.
+                    IEnumerable<BlogInCategory> bicl = LoadBlogsInCategoriesByBlogGuid(BlogGuid);
+                    XElement blogincategory;
+                    foreach (BlogInCategory bic in bicl)
                     {
-                        blogincategory.Remove();
+                        // Each listed link is matched by its own guid in the document that will be
+                        // saved. Every link of the blog is removed, not just the first.
+                        blogincategory = blogincategoriesdoc.Descendants("blogincategory")
+                        .Where(e => (Guid)e.Attribute("guid") == bic.BlogInCategoryGuid).FirstOrDefault();
+                        if (blogincategory != null)
+                        {
+                            blogincategory.Remove();
+                        }
                     }
+                    // The file is saved even when the blog had no links, and true is still returned.
+                    blogincategoriesdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
                 }
-                // The file is saved even when the blog had no links, and true is still returned.
-                blogincategoriesdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
                 retval = true;
             }
             catch
@@ -208,17 +220,20 @@ namespace Branodex
             bool retval = false;
             try
             {
-                XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
-                // Only the first matching link is removed. If the pair was added twice,
-                // CheckBlogInCategory still returns true afterwards.
-                XElement blogincategory = blogincategoriesdoc.Descendants("blogincategory")
-                    .Where(e => (Guid)e.Attribute("blogguid") == BlogGuid
-                         && (Guid)e.Attribute("blogcategoryguid") == CategoryGuid).FirstOrDefault();
-                if (blogincategory != null)
+                lock (FileLock)
                 {
-                    blogincategory.Remove();
+                    XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
+                    // Only the first matching link is removed. If the pair was added twice,
+                    // CheckBlogInCategory still returns true afterwards.
+                    XElement blogincategory = blogincategoriesdoc.Descendants("blogincategory")
+                        .Where(e => (Guid)e.Attribute("blogguid") == BlogGuid
+                             && (Guid)e.Attribute("blogcategoryguid") == CategoryGuid).FirstOrDefault();
+                    if (blogincategory != null)
+                    {
+                        blogincategory.Remove();
+                    }
+                    blogincategoriesdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
                 }
-                blogincategoriesdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
                 retval = true;
             }
             catch

@@ -13,6 +13,9 @@ namespace Branodex
     /// </summary>
     public class EventUtilities
     {
+        // Held by each write to events.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         public static XDocument GetEventsXmlDocument()
         {
             // The path is built from the current request, so this only works while an HttpContext
@@ -30,22 +33,25 @@ namespace Branodex
             bool success = false;
             try
             {
-                XDocument xEvent = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
-                // Text fields are sanitized first, and only then is the html wrapped in CDATA, so
-                // the wrapping is not altered by the sanitizing.
-                xEvent.Element("events").Add(new XElement("event",
-                                new XAttribute("guid", eventitem.EventGuid),
-                                new XAttribute("active", eventitem.EventActive),
-                                new XAttribute("runningtype", eventitem.EventRunningTypeGuid),
-                                new XElement("name", PageUtilities.SanitizeXmlString(eventitem.EventName)),
-                                new XElement("html", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(eventitem.EventHtml))),
-                                new XElement("startdate", eventitem.EventStartDateTime),
-                                new XElement("enddate", eventitem.EventEndDateTime),
-                                new XElement("shortdescription", PageUtilities.SanitizeXmlString(eventitem.EventShortDescription)),
-                                new XElement("time", PageUtilities.SanitizeXmlString(eventitem.EventTime))
-                                ));
+                lock (FileLock)
+                {
+                    XDocument xEvent = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+                    // Text fields are sanitized first, and only then is the html wrapped in CDATA, so
+                    // the wrapping is not altered by the sanitizing.
+                    xEvent.Element("events").Add(new XElement("event",
+                                    new XAttribute("guid", eventitem.EventGuid),
+                                    new XAttribute("active", eventitem.EventActive),
+                                    new XAttribute("runningtype", eventitem.EventRunningTypeGuid),
+                                    new XElement("name", PageUtilities.SanitizeXmlString(eventitem.EventName)),
+                                    new XElement("html", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(eventitem.EventHtml))),
+                                    new XElement("startdate", eventitem.EventStartDateTime),
+                                    new XElement("enddate", eventitem.EventEndDateTime),
+                                    new XElement("shortdescription", PageUtilities.SanitizeXmlString(eventitem.EventShortDescription)),
+                                    new XElement("time", PageUtilities.SanitizeXmlString(eventitem.EventTime))
+                                    ));
 
-                xEvent.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+                    xEvent.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+                }
                 success = true;
             }
             catch (Exception ex)
@@ -64,16 +70,19 @@ namespace Branodex
             bool IsDeleted = false;
             try
             {
-                XDocument xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
-                // The Guid cast throws if an event has no guid attribute, and the catch turns that
-                // into false.
-                XElement itemR = xmlDoc.Descendants("event").Where(e => (Guid)e.Attribute("guid") == EventGuid).FirstOrDefault();
-
-                if (itemR != null)
+                lock (FileLock)
                 {
-                    itemR.Remove();
+                    XDocument xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+                    // The Guid cast throws if an event has no guid attribute, and the catch turns that
+                    // into false.
+                    XElement itemR = xmlDoc.Descendants("event").Where(e => (Guid)e.Attribute("guid") == EventGuid).FirstOrDefault();
+
+                    if (itemR != null)
+                    {
+                        itemR.Remove();
+                    }
+                    xmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
                 }
-                xmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
                 IsDeleted = true;
             }
             catch (Exception ex)
@@ -246,23 +255,26 @@ namespace Branodex
         /// </summary>
         public static void SwitchEventStatus(Guid EventGuid)
         {
-            XDocument xmlEvents = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
-            XElement itemR = xmlEvents.Descendants("event").Where(e => (Guid)e.Attribute("guid") == EventGuid).FirstOrDefault();
-
-            if (itemR != null)
+            lock (FileLock)
             {
-                bool EventStatus = (bool)itemR.Attribute("active");
-                if (EventStatus)
+                XDocument xmlEvents = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+                XElement itemR = xmlEvents.Descendants("event").Where(e => (Guid)e.Attribute("guid") == EventGuid).FirstOrDefault();
+
+                if (itemR != null)
                 {
-                    // Writes "False" or "True". The XAttribute bool cast reads these back without
-                    // regard to case.
-                    itemR.SetAttributeValue("active", false.ToString());
+                    bool EventStatus = (bool)itemR.Attribute("active");
+                    if (EventStatus)
+                    {
+                        // Writes "False" or "True". The XAttribute bool cast reads these back without
+                        // regard to case.
+                        itemR.SetAttributeValue("active", false.ToString());
+                    }
+                    else
+                    {
+                        itemR.SetAttributeValue("active", true.ToString());
+                    }
+                    xmlEvents.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
                 }
-                else
-                {
-                    itemR.SetAttributeValue("active", true.ToString());
-                }
-                xmlEvents.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
             }
 
         }
@@ -283,22 +295,25 @@ namespace Branodex
 
         public static void UpdateEvent(Events EventItem)
         {
-            XDocument xEvent = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
-            XElement itemR = xEvent.Descendants("event").Where(e => (Guid)e.Attribute("guid") == EventItem.EventGuid).FirstOrDefault();
-
-            if (itemR != null)
+            lock (FileLock)
             {
-                // The guid is never changed, so an event keeps its identity across edits. Nothing
-                // is saved when no event matches.
-                itemR.SetAttributeValue("active", EventItem.EventActive);
-                itemR.SetAttributeValue("runningtype", EventItem.EventRunningTypeGuid);
-                itemR.SetElementValue("name", PageUtilities.SanitizeXmlString(EventItem.EventName));
-                itemR.SetElementValue("shortdescription", PageUtilities.SanitizeXmlString(EventItem.EventShortDescription));
-                itemR.SetElementValue("time", PageUtilities.SanitizeXmlString(EventItem.EventTime));
-                itemR.SetElementValue("startdate", EventItem.EventStartDateTime);
-                itemR.SetElementValue("enddate", EventItem.EventEndDateTime);
-                itemR.SetElementValue("html", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(EventItem.EventHtml)));
-                xEvent.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+                XDocument xEvent = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+                XElement itemR = xEvent.Descendants("event").Where(e => (Guid)e.Attribute("guid") == EventItem.EventGuid).FirstOrDefault();
+
+                if (itemR != null)
+                {
+                    // The guid is never changed, so an event keeps its identity across edits. Nothing
+                    // is saved when no event matches.
+                    itemR.SetAttributeValue("active", EventItem.EventActive);
+                    itemR.SetAttributeValue("runningtype", EventItem.EventRunningTypeGuid);
+                    itemR.SetElementValue("name", PageUtilities.SanitizeXmlString(EventItem.EventName));
+                    itemR.SetElementValue("shortdescription", PageUtilities.SanitizeXmlString(EventItem.EventShortDescription));
+                    itemR.SetElementValue("time", PageUtilities.SanitizeXmlString(EventItem.EventTime));
+                    itemR.SetElementValue("startdate", EventItem.EventStartDateTime);
+                    itemR.SetElementValue("enddate", EventItem.EventEndDateTime);
+                    itemR.SetElementValue("html", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(EventItem.EventHtml)));
+                    xEvent.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+                }
             }
         }
 
