@@ -13,6 +13,9 @@ namespace Branodex
     /// </summary>
     public class BlogUtilities
     {
+        // Held by each write to blogs.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         public static XDocument GetBlogXmlDocument()
         {
             var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
@@ -29,28 +32,31 @@ namespace Branodex
 
             try
             {
-                var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                lock (FileLock)
+                {
+                    var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
 
-                // XAttribute and XElement write bool, int, Guid and DateTime in XML form. This is
-                // what lets the explicit casts in the Load methods read the values back.
-                xml.Element("blogs").Add(
-                    new XElement("blog",
-                            new XAttribute("guid", blog.BlogGuid),
-                            new XAttribute("active", blog.BlogActive),
-                            new XAttribute("order", blog.BlogOrder),
-                            new XElement("date", blog.BlogDate),
-                            new XElement("title", PageUtilities.SanitizeXmlString(blog.BlogTitle)),
-                            new XElement("author", blog.BlogAuthorGuid),
-                            new XElement("description", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(blog.BlogShortDescription ?? ""))),
-                            new XElement("html", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(blog.BlogHtml ?? ""))),
-                            new XElement("tags", PageUtilities.SanitizeXmlString(blog.BlogTags ?? "")),
-                            new XElement("views", blog.BlogViews),
-                            new XElement("metatitle", PageUtilities.SanitizeXmlString(blog.BlogMetaTitle ?? "")),
-                            new XElement("metadescription", PageUtilities.SanitizeXmlString(blog.BlogMetaDescription ?? "")),
-                            new XElement("metakeywords", PageUtilities.SanitizeXmlString(blog.BlogMetaKeywords ?? ""))
-                        ));
+                    // XAttribute and XElement write bool, int, Guid and DateTime in XML form. This is
+                    // what lets the explicit casts in the Load methods read the values back.
+                    xml.Element("blogs").Add(
+                        new XElement("blog",
+                                new XAttribute("guid", blog.BlogGuid),
+                                new XAttribute("active", blog.BlogActive),
+                                new XAttribute("order", blog.BlogOrder),
+                                new XElement("date", blog.BlogDate),
+                                new XElement("title", PageUtilities.SanitizeXmlString(blog.BlogTitle)),
+                                new XElement("author", blog.BlogAuthorGuid),
+                                new XElement("description", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(blog.BlogShortDescription ?? ""))),
+                                new XElement("html", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(blog.BlogHtml ?? ""))),
+                                new XElement("tags", PageUtilities.SanitizeXmlString(blog.BlogTags ?? "")),
+                                new XElement("views", blog.BlogViews),
+                                new XElement("metatitle", PageUtilities.SanitizeXmlString(blog.BlogMetaTitle ?? "")),
+                                new XElement("metadescription", PageUtilities.SanitizeXmlString(blog.BlogMetaDescription ?? "")),
+                                new XElement("metakeywords", PageUtilities.SanitizeXmlString(blog.BlogMetaKeywords ?? ""))
+                            ));
 
-                xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                    xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                }
                 isSuccess = true;
             }
             catch (Exception ex)
@@ -70,17 +76,20 @@ namespace Branodex
 
             try
             {
-                var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
-
-                var blog = xml.Descendants("blog").Where(e => (Guid)e.Attribute("guid") == BlogGuid).FirstOrDefault();
-                if (blog != null)
+                lock (FileLock)
                 {
-                    blog.Remove();
-                }
+                    var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
 
-                // The file is saved even when no blog has the given guid, so an unknown guid still
-                // returns true.
-                xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                    var blog = xml.Descendants("blog").Where(e => (Guid)e.Attribute("guid") == BlogGuid).FirstOrDefault();
+                    if (blog != null)
+                    {
+                        blog.Remove();
+                    }
+
+                    // The file is saved even when no blog has the given guid, so an unknown guid still
+                    // returns true.
+                    xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                }
                 isSuccess = true;
             }
             catch (Exception ex)
@@ -130,29 +139,32 @@ namespace Branodex
             // The load and lookup sit outside the try block, so a missing or malformed file, or a
             // blog without a valid guid attribute, throws to the caller instead of returning
             // false.
-            var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
-
-            var blog = xml.Descendants("blog").Where(e => (Guid)e.Attribute("guid") == BlogGuid).FirstOrDefault();
-
-            if (blog != null)
+            lock (FileLock)
             {
-                try
-                {
-                    int views = 0;
-                    // If the stored views value does not parse as an int, the file is not saved
-                    // and false is returned. A missing views element throws a
-                    // NullReferenceException, which is caught.
-                    if (int.TryParse(blog.Element("views").Value.ToString(), out views))
-                    {
-                        blog.SetElementValue("views", views + 1);
+                var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
 
-                        xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
-                        isSuccess = true;
-                    }
-                }
-                catch (Exception ex)
+                var blog = xml.Descendants("blog").Where(e => (Guid)e.Attribute("guid") == BlogGuid).FirstOrDefault();
+
+                if (blog != null)
                 {
-                    isSuccess = false;
+                    try
+                    {
+                        int views = 0;
+                        // If the stored views value does not parse as an int, the file is not saved
+                        // and false is returned. A missing views element throws a
+                        // NullReferenceException, which is caught.
+                        if (int.TryParse(blog.Element("views").Value.ToString(), out views))
+                        {
+                            blog.SetElementValue("views", views + 1);
+
+                            xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                            isSuccess = true;
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        isSuccess = false;
+                    }
                 }
             }
 
@@ -165,34 +177,37 @@ namespace Branodex
 
             // The load is outside the try block, so file or guid errors propagate. The guid
             // attribute itself is never rewritten.
-            var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
-
-            var b = xml.Descendants("blog").Where(e => (Guid)e.Attribute("guid") == blog.BlogGuid).FirstOrDefault();
-            if (b != null)
+            lock (FileLock)
             {
-                try
-                {
-                    // SetAttributeValue and SetElementValue create the node if it is missing and
-                    // remove it when given null.
-                    b.SetAttributeValue("active", blog.BlogActive);
-                    b.SetAttributeValue("order", blog.BlogOrder);
-                    b.SetElementValue("date", blog.BlogDate);
-                    b.SetElementValue("title", PageUtilities.SanitizeXmlString(blog.BlogTitle));
-                    b.SetElementValue("author", blog.BlogAuthorGuid);
-                    b.SetElementValue("description", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(blog.BlogShortDescription ?? "")));
-                    b.SetElementValue("html", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(blog.BlogHtml ?? "")));
-                    b.SetElementValue("views", blog.BlogViews);
-                    b.SetElementValue("tags", blog.BlogTags);
-                    b.SetElementValue("metatitle", PageUtilities.SanitizeXmlString(blog.BlogMetaTitle));
-                    b.SetElementValue("metadescription", PageUtilities.SanitizeXmlString(blog.BlogMetaDescription));
-                    b.SetElementValue("metakeywords", PageUtilities.SanitizeXmlString(blog.BlogMetaKeywords));
+                var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
 
-                    xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
-                    isSuccess = true;
-                }
-                catch (Exception ex)
+                var b = xml.Descendants("blog").Where(e => (Guid)e.Attribute("guid") == blog.BlogGuid).FirstOrDefault();
+                if (b != null)
                 {
-                    isSuccess = false;
+                    try
+                    {
+                        // SetAttributeValue and SetElementValue create the node if it is missing and
+                        // remove it when given null.
+                        b.SetAttributeValue("active", blog.BlogActive);
+                        b.SetAttributeValue("order", blog.BlogOrder);
+                        b.SetElementValue("date", blog.BlogDate);
+                        b.SetElementValue("title", PageUtilities.SanitizeXmlString(blog.BlogTitle));
+                        b.SetElementValue("author", blog.BlogAuthorGuid);
+                        b.SetElementValue("description", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(blog.BlogShortDescription ?? "")));
+                        b.SetElementValue("html", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(blog.BlogHtml ?? "")));
+                        b.SetElementValue("views", blog.BlogViews);
+                        b.SetElementValue("tags", blog.BlogTags);
+                        b.SetElementValue("metatitle", PageUtilities.SanitizeXmlString(blog.BlogMetaTitle));
+                        b.SetElementValue("metadescription", PageUtilities.SanitizeXmlString(blog.BlogMetaDescription));
+                        b.SetElementValue("metakeywords", PageUtilities.SanitizeXmlString(blog.BlogMetaKeywords));
+
+                        xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                        isSuccess = true;
+                    }
+                    catch (Exception ex)
+                    {
+                        isSuccess = false;
+                    }
                 }
             }
 
@@ -203,21 +218,24 @@ namespace Branodex
         {
             bool isSuccess = false;
 
-            var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
-
-            var blog = xml.Descendants("blog").Where(e => (Guid)e.Attribute("guid") == BlogGuid).FirstOrDefault();
-            if (blog != null)
+            lock (FileLock)
             {
-                try
-                {
-                    blog.SetAttributeValue("active", BlogActive);
+                var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
 
-                    xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
-                    isSuccess = true;
-                }
-                catch (Exception ex)
+                var blog = xml.Descendants("blog").Where(e => (Guid)e.Attribute("guid") == BlogGuid).FirstOrDefault();
+                if (blog != null)
                 {
-                    isSuccess = false;
+                    try
+                    {
+                        blog.SetAttributeValue("active", BlogActive);
+
+                        xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                        isSuccess = true;
+                    }
+                    catch (Exception ex)
+                    {
+                        isSuccess = false;
+                    }
                 }
             }
 
@@ -230,16 +248,19 @@ namespace Branodex
 
             try
             {
-                var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
-
-                var blog = xml.Descendants("blog").Where(e => (Guid)e.Attribute("guid") == BlogGuid).FirstOrDefault();
-                if (blog != null)
+                lock (FileLock)
                 {
-                    blog.SetAttributeValue("order", BlogOrder);
-                }
+                    var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
 
-                // As in DeleteBlog, an unknown guid still saves the file and returns true.
-                xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                    var blog = xml.Descendants("blog").Where(e => (Guid)e.Attribute("guid") == BlogGuid).FirstOrDefault();
+                    if (blog != null)
+                    {
+                        blog.SetAttributeValue("order", BlogOrder);
+                    }
+
+                    // As in DeleteBlog, an unknown guid still saves the file and returns true.
+                    xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                }
                 isSuccess = true;
             }
             catch (Exception ex)
@@ -254,30 +275,33 @@ namespace Branodex
         {
             bool isSuccess = false;
 
-            var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
-
-            var blog = xml.Descendants("blog").Where(e => (Guid)e.Attribute("guid") == BlogGuid).FirstOrDefault();
-            if (blog != null)
+            lock (FileLock)
             {
-                try
-                {
-                    // The explicit bool cast throws when the attribute is missing or not
-                    // "true"/"false". That exception is caught and false is returned.
-                    if ((bool)blog.Attribute("active"))
-                    {
-                        blog.SetAttributeValue("active", false);
-                    }
-                    else
-                    {
-                        blog.SetAttributeValue("active", true);
-                    }
+                var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
 
-                    xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
-                    isSuccess = true;
-                }
-                catch (Exception ex)
+                var blog = xml.Descendants("blog").Where(e => (Guid)e.Attribute("guid") == BlogGuid).FirstOrDefault();
+                if (blog != null)
                 {
-                    isSuccess = false;
+                    try
+                    {
+                        // The explicit bool cast throws when the attribute is missing or not
+                        // "true"/"false". That exception is caught and false is returned.
+                        if ((bool)blog.Attribute("active"))
+                        {
+                            blog.SetAttributeValue("active", false);
+                        }
+                        else
+                        {
+                            blog.SetAttributeValue("active", true);
+                        }
+
+                        xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                        isSuccess = true;
+                    }
+                    catch (Exception ex)
+                    {
+                        isSuccess = false;
+                    }
                 }
             }
 
