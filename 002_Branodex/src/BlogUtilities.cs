@@ -108,21 +108,21 @@ namespace Branodex
             {
                 //Gets All blogs this author created...
                 var blogs = BlogUtilities.LoadBlogsByAuthor(BlogAuthorGuid);
+                bool allDeleted = true;
                 // LoadBlogsByAuthor reads the file once when it is called, and this loop walks
                 // that in-memory copy. The saves made by DeleteBlog inside the loop do not change
                 // what is enumerated.
                 foreach (var blog in blogs)
                 {
                     //We need to remove the blog from all categories first!
-                    BlogInCategoryUtilities.RemoveBlogFromAllCategories(blog.BlogGuid);
+                    allDeleted &= BlogInCategoryUtilities.RemoveBlogFromAllCategories(blog.BlogGuid);
 
                     //Now delete the blog itself...
-                    BlogUtilities.DeleteBlog(blog.BlogGuid);
+                    allDeleted &= BlogUtilities.DeleteBlog(blog.BlogGuid);
                 }
 
-                // The results of RemoveBlogFromAllCategories and DeleteBlog are not checked. True
-                // here only means that no exception reached this method.
-                isSuccess = true;
+                // True only when every blog was unlinked from its categories and deleted.
+                isSuccess = allDeleted;
             }
             catch (Exception ex)
             {
