@@ -18,6 +18,9 @@ namespace Branodex
     /// </summary>
     public class NavigationUtilities
     {
+        // Held by each write to navigation.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         //returns xmldocument read from navigation.xml
         public static XDocument GetNavigationXmlDocument()
         {
@@ -36,19 +39,21 @@ namespace Branodex
             // into a false result, and the exception is discarded.
             try
             {
-                // Each write method loads, changes and saves the whole file on its own. Two
-                // requests writing at the same time each save their own copy, and the last save
-                // wins.
-                XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                lock (FileLock)
+                {
+                    // Each write method loads, changes and saves the whole file, one request at a
+                    // time.
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
 
-                //new navigation category
-                xDoc.Element("navigation").Add(new XElement("navcategory",
-                    new XAttribute("guid", Guid.NewGuid().ToString()),
-                    new XAttribute("name", NavCategoryName),
-                    new XAttribute("active", NavCategoryActive)
-                    ));
+                    //new navigation category
+                    xDoc.Element("navigation").Add(new XElement("navcategory",
+                        new XAttribute("guid", Guid.NewGuid().ToString()),
+                        new XAttribute("name", NavCategoryName),
+                        new XAttribute("active", NavCategoryActive)
+                        ));
 
-                xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                }
 
                 success = true;
             }
@@ -67,36 +72,39 @@ namespace Branodex
 
             try
             {
-                XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                lock (FileLock)
+                {
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
 
                 
-                //navcategory element
-                XElement cat = xDoc.Descendants("navcategory").Where(e => (string)e.Attribute("guid") == NavCategoryGuid).FirstOrDefault();
+                    //navcategory element
+                    XElement cat = xDoc.Descendants("navcategory").Where(e => (string)e.Attribute("guid") == NavCategoryGuid).FirstOrDefault();
 
-                // The file is only rewritten when the category exists; otherwise the method
-                // returns false without touching it.
-                if (cat != null)
-                {
-                    //new parent
-                    cat.Add(new XElement("navparent",
-                        new XAttribute("guid", Guid.NewGuid().ToString()),
-                        new XAttribute("order", "1000"),
-                        new XAttribute("active", NavParentActive),
-                        new XAttribute("name", NavParentName),
-                        new XAttribute("class", NavParentClass),
+                    // The file is only rewritten when the category exists; otherwise the method
+                    // returns false without touching it.
+                    if (cat != null)
+                    {
+                        //new parent
+                        cat.Add(new XElement("navparent",
+                            new XAttribute("guid", Guid.NewGuid().ToString()),
+                            new XAttribute("order", "1000"),
+                            new XAttribute("active", NavParentActive),
+                            new XAttribute("name", NavParentName),
+                            new XAttribute("class", NavParentClass),
 
-                        new XElement("title", NavParentTitle),
-                        new XElement("target", NavParentTarget),
-                        new XElement("text", NavParentText),
-                        new XElement("url", NavParentUrl),
-                        new XElement("image", NavParentImage,new XAttribute("class",NavParentImageClass))
+                            new XElement("title", NavParentTitle),
+                            new XElement("target", NavParentTarget),
+                            new XElement("text", NavParentText),
+                            new XElement("url", NavParentUrl),
+                            new XElement("image", NavParentImage,new XAttribute("class",NavParentImageClass))
 
-                        ));
+                            ));
 
 
-                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                        xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
 
-                    success = true;
+                        success = true;
+                    }
                 }
             }
             catch (Exception)
@@ -114,33 +122,36 @@ namespace Branodex
 
             try
             {
-                XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
-
-                //navparent element
-                XElement cat = xDoc.Descendants("navcategory").Where(e => (string)e.Attribute("guid") == NavCategoryGuid).Descendants("navparent").Where(e => (string)e.Attribute("guid") == NavParentGuid).FirstOrDefault();
-
-                if (cat != null)
+                lock (FileLock)
                 {
-                    //new child
-                    cat.Add(new XElement("navchild",
-                        new XAttribute("guid", Guid.NewGuid().ToString()),
-                        new XAttribute("order", "1000"),
-                        new XAttribute("active", NavChildActive),
-                        new XAttribute("name", NavChildName),
-                        new XAttribute("class", NavChildClass),
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
 
-                        new XElement("title", NavChildTitle),
-                        new XElement("target", NavChildTarget),
-                        new XElement("text", NavChildText),
-                        new XElement("url", NavChildUrl),
-                        new XElement("image", NavChildImage, new XAttribute("class",NavChildImageClass))
+                    //navparent element
+                    XElement cat = xDoc.Descendants("navcategory").Where(e => (string)e.Attribute("guid") == NavCategoryGuid).Descendants("navparent").Where(e => (string)e.Attribute("guid") == NavParentGuid).FirstOrDefault();
 
-                        ));
+                    if (cat != null)
+                    {
+                        //new child
+                        cat.Add(new XElement("navchild",
+                            new XAttribute("guid", Guid.NewGuid().ToString()),
+                            new XAttribute("order", "1000"),
+                            new XAttribute("active", NavChildActive),
+                            new XAttribute("name", NavChildName),
+                            new XAttribute("class", NavChildClass),
+
+                            new XElement("title", NavChildTitle),
+                            new XElement("target", NavChildTarget),
+                            new XElement("text", NavChildText),
+                            new XElement("url", NavChildUrl),
+                            new XElement("image", NavChildImage, new XAttribute("class",NavChildImageClass))
+
+                            ));
 
 
-                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                        xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
 
-                    success = true;
+                        success = true;
+                    }
                 }
             }
             catch (Exception)
@@ -158,20 +169,23 @@ namespace Branodex
 
             try
             {
-                XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
-
-                //navcategory element
-                XElement cat = xDoc.Descendants("navcategory").Where(e => (string)e.Attribute("guid") == NavCategoryGuid).FirstOrDefault();
-
-                if (cat != null)
+                lock (FileLock)
                 {
-                    // Removing the category also drops every navparent and navchild beneath it.
-                    cat.Remove();
-                }
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
 
-                // Saves and reports success even when no category matched the guid. A true result
-                // therefore does not prove anything was removed.
-                xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    //navcategory element
+                    XElement cat = xDoc.Descendants("navcategory").Where(e => (string)e.Attribute("guid") == NavCategoryGuid).FirstOrDefault();
+
+                    if (cat != null)
+                    {
+                        // Removing the category also drops every navparent and navchild beneath it.
+                        cat.Remove();
+                    }
+
+                    // Saves and reports success even when no category matched the guid. A true result
+                    // therefore does not prove anything was removed.
+                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                }
 
                 success = true;
             }
@@ -190,19 +204,22 @@ namespace Branodex
 
             try
             {
-                XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
-
-                //navparent element
-                XElement parent = xDoc.Descendants("navcategory").Descendants("navparent").Where(e => (string)e.Attribute("guid") == NavParentGuid).FirstOrDefault();
-
-                if (parent != null)
+                lock (FileLock)
                 {
-                    // Removing the parent also drops all of its navchild elements.
-                    parent.Remove();
-                }
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
 
-                // Saves and reports success even when no parent matched the guid.
-                xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    //navparent element
+                    XElement parent = xDoc.Descendants("navcategory").Descendants("navparent").Where(e => (string)e.Attribute("guid") == NavParentGuid).FirstOrDefault();
+
+                    if (parent != null)
+                    {
+                        // Removing the parent also drops all of its navchild elements.
+                        parent.Remove();
+                    }
+
+                    // Saves and reports success even when no parent matched the guid.
+                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                }
 
                 success = true;
             }
@@ -221,18 +238,21 @@ namespace Branodex
 
             try
             {
-                XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
-
-                //navchild element
-                XElement child = xDoc.Descendants("navcategory").Descendants("navparent").Descendants("navchild").Where(e => (string)e.Attribute("guid") == NavChildGuid).FirstOrDefault();
-
-                if (child != null)
+                lock (FileLock)
                 {
-                    child.Remove();
-                }
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
 
-                // Saves and reports success even when no child matched the guid.
-                xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    //navchild element
+                    XElement child = xDoc.Descendants("navcategory").Descendants("navparent").Descendants("navchild").Where(e => (string)e.Attribute("guid") == NavChildGuid).FirstOrDefault();
+
+                    if (child != null)
+                    {
+                        child.Remove();
+                    }
+
+                    // Saves and reports success even when no child matched the guid.
+                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                }
 
                 success = true;
             }
@@ -251,25 +271,28 @@ namespace Branodex
 
             try
             {
-                XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
-
-                //navcategory element
-                XElement cat = xDoc.Descendants("navcategory").Where(e => (string)e.Attribute("guid") == NavCategoryGuid).FirstOrDefault();
-
-                if (cat != null)
+                lock (FileLock)
                 {
-                    //update navigation category
-                    cat.SetAttributeValue("active", NavCategoryActive.ToLower());
-                    // The category name is stored in lower case, unlike the original name given to
-                    // AddNavCategory. Name lookups still find it because they compare in lower
-                    // case.
-                    cat.SetAttributeValue("name", NavCategoryName.ToLower());
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+
+                    //navcategory element
+                    XElement cat = xDoc.Descendants("navcategory").Where(e => (string)e.Attribute("guid") == NavCategoryGuid).FirstOrDefault();
+
+                    if (cat != null)
+                    {
+                        //update navigation category
+                        cat.SetAttributeValue("active", NavCategoryActive.ToLower());
+                        // The category name is stored in lower case, unlike the original name given to
+                        // AddNavCategory. Name lookups still find it because they compare in lower
+                        // case.
+                        cat.SetAttributeValue("name", NavCategoryName.ToLower());
+                    }
+
+
+                    // Success is reported even when no category matched, because the save happens
+                    // outside the null check.
+                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
                 }
-
-
-                // Success is reported even when no category matched, because the save happens
-                // outside the null check.
-                xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
 
                 success = true;
             }
@@ -288,34 +311,37 @@ namespace Branodex
 
             try
             {
-                XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
-
-                //navparent element
-                XElement parent = xDoc.Descendants("navcategory").Descendants("navparent").Where(e => (string)e.Attribute("guid") == NavParentGuid).FirstOrDefault();
-                if (parent != null)
+                lock (FileLock)
                 {
-                    //update navigation parent
-                    parent.SetAttributeValue("active", NavParentActive.ToLower());
-                    // Unlike the category update, parent names keep their case; only the active
-                    // flag is lowered.
-                    parent.SetAttributeValue("name", NavParentName);
-                    parent.SetAttributeValue("class", NavParentClass);
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
 
-                    parent.SetElementValue("title", NavParentTitle);
-                    parent.SetElementValue("target", NavParentTarget);
-                    parent.SetElementValue("text", NavParentText);
-                    parent.SetElementValue("url", NavParentUrl);
-                    parent.SetElementValue("image", NavParentImage);
-                    // Element("image") must exist here. A parent created by AddNavParent always
-                    // has it, because SetElementValue on the previous line removes the element
-                    // when NavParentImage is null, and this line would then throw and return
-                    // false.
-                    parent.Element("image").SetAttributeValue("class",NavParentImageClass);
+                    //navparent element
+                    XElement parent = xDoc.Descendants("navcategory").Descendants("navparent").Where(e => (string)e.Attribute("guid") == NavParentGuid).FirstOrDefault();
+                    if (parent != null)
+                    {
+                        //update navigation parent
+                        parent.SetAttributeValue("active", NavParentActive.ToLower());
+                        // Unlike the category update, parent names keep their case; only the active
+                        // flag is lowered.
+                        parent.SetAttributeValue("name", NavParentName);
+                        parent.SetAttributeValue("class", NavParentClass);
+
+                        parent.SetElementValue("title", NavParentTitle);
+                        parent.SetElementValue("target", NavParentTarget);
+                        parent.SetElementValue("text", NavParentText);
+                        parent.SetElementValue("url", NavParentUrl);
+                        parent.SetElementValue("image", NavParentImage);
+                        // Element("image") must exist here. A parent created by AddNavParent always
+                        // has it, because SetElementValue on the previous line removes the element
+                        // when NavParentImage is null, and this line would then throw and return
+                        // false.
+                        parent.Element("image").SetAttributeValue("class",NavParentImageClass);
+                    }
+
+                    // Success is reported even when no parent matched, because the save runs outside
+                    // the null check.
+                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
                 }
-
-                // Success is reported even when no parent matched, because the save runs outside
-                // the null check.
-                xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
 
                 success = true;
             }
@@ -334,30 +360,33 @@ namespace Branodex
 
             try
             {
-                XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
-
-                //navchild element
-                XElement child = xDoc.Descendants("navcategory").Descendants("navparent").Descendants("navchild").Where(e => (string)e.Attribute("guid") == NavChildGuid).FirstOrDefault();
-                if (child != null)
+                lock (FileLock)
                 {
-                    //update navigation child
-                    child.SetAttributeValue("active", NavChildActive.ToLower());
-                    child.SetAttributeValue("name", NavChildName);
-                    child.SetAttributeValue("class", NavChildClass);
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
 
-                    child.SetElementValue("title", NavChildTitle);
-                    child.SetElementValue("target", NavChildTarget);
-                    child.SetElementValue("text", NavChildText);
-                    child.SetElementValue("url", NavChildUrl);
-                    child.SetElementValue("image", NavChildImage);
-                    // Element("image") must exist here. A null NavChildImage makes SetElementValue
-                    // remove the element, so this line throws and the method returns false.
-                    child.Element("image").SetAttributeValue("class", NavChildImageClass);
+                    //navchild element
+                    XElement child = xDoc.Descendants("navcategory").Descendants("navparent").Descendants("navchild").Where(e => (string)e.Attribute("guid") == NavChildGuid).FirstOrDefault();
+                    if (child != null)
+                    {
+                        //update navigation child
+                        child.SetAttributeValue("active", NavChildActive.ToLower());
+                        child.SetAttributeValue("name", NavChildName);
+                        child.SetAttributeValue("class", NavChildClass);
+
+                        child.SetElementValue("title", NavChildTitle);
+                        child.SetElementValue("target", NavChildTarget);
+                        child.SetElementValue("text", NavChildText);
+                        child.SetElementValue("url", NavChildUrl);
+                        child.SetElementValue("image", NavChildImage);
+                        // Element("image") must exist here. A null NavChildImage makes SetElementValue
+                        // remove the element, so this line throws and the method returns false.
+                        child.Element("image").SetAttributeValue("class", NavChildImageClass);
+                    }
+
+                    // Success is reported even when no child matched, because the save runs outside
+                    // the null check.
+                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
                 }
-
-                // Success is reported even when no child matched, because the save runs outside
-                // the null check.
-                xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
 
                 success = true;
             }
@@ -376,28 +405,31 @@ namespace Branodex
 
             try
             {
-                XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
-
-                //navcategory element
-                XElement cat = xDoc.Descendants("navcategory").Where(e => (string)e.Attribute("guid") == NavCategoryGuid).FirstOrDefault();
-
-                if (cat != null)
+                lock (FileLock)
                 {
-                    // Only the exact lower-case string "true" counts as active. Any other value,
-                    // including "True", flips to "true". A missing active attribute throws and the
-                    // method returns false.
-                    if (cat.Attribute("active").Value == "true")
-                    {
-                        cat.SetAttributeValue("active", "false");
-                    }
-                    else
-                    {
-                        cat.SetAttributeValue("active", "true");
-                    }
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
 
-                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    //navcategory element
+                    XElement cat = xDoc.Descendants("navcategory").Where(e => (string)e.Attribute("guid") == NavCategoryGuid).FirstOrDefault();
 
-                    success = true;
+                    if (cat != null)
+                    {
+                        // Only the exact lower-case string "true" counts as active. Any other value,
+                        // including "True", flips to "true". A missing active attribute throws and the
+                        // method returns false.
+                        if (cat.Attribute("active").Value == "true")
+                        {
+                            cat.SetAttributeValue("active", "false");
+                        }
+                        else
+                        {
+                            cat.SetAttributeValue("active", "true");
+                        }
+
+                        xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+
+                        success = true;
+                    }
                 }
 
             }
@@ -416,27 +448,30 @@ namespace Branodex
 
             try
             {
-                XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
-
-                //navparent element
-                XElement parent = xDoc.Descendants("navcategory").Descendants("navparent").Where(e => (string)e.Attribute("guid") == NavParentGuid).FirstOrDefault();
-
-                if (parent != null)
+                lock (FileLock)
                 {
-                    // Only the exact string "true" is treated as active, so any other stored value
-                    // becomes "true" on toggle.
-                    if (parent.Attribute("active").Value == "true")
-                    {
-                        parent.SetAttributeValue("active", "false");
-                    }
-                    else
-                    {
-                        parent.SetAttributeValue("active", "true");
-                    }
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
 
-                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    //navparent element
+                    XElement parent = xDoc.Descendants("navcategory").Descendants("navparent").Where(e => (string)e.Attribute("guid") == NavParentGuid).FirstOrDefault();
 
-                    success = true;
+                    if (parent != null)
+                    {
+                        // Only the exact string "true" is treated as active, so any other stored value
+                        // becomes "true" on toggle.
+                        if (parent.Attribute("active").Value == "true")
+                        {
+                            parent.SetAttributeValue("active", "false");
+                        }
+                        else
+                        {
+                            parent.SetAttributeValue("active", "true");
+                        }
+
+                        xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+
+                        success = true;
+                    }
                 }
 
             }
@@ -455,27 +490,30 @@ namespace Branodex
 
             try
             {
-                XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
-
-                //navchild element
-                XElement child = xDoc.Descendants("navcategory").Descendants("navparent").Descendants("navchild").Where(e => (string)e.Attribute("guid") == NavChildGuid).FirstOrDefault();
-
-                if (child != null)
+                lock (FileLock)
                 {
-                    // Only the exact string "true" is treated as active, so any other stored value
-                    // becomes "true" on toggle.
-                    if (child.Attribute("active").Value == "true")
-                    {
-                        child.SetAttributeValue("active", "false");
-                    }
-                    else
-                    {
-                        child.SetAttributeValue("active", "true");
-                    }
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
 
-                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    //navchild element
+                    XElement child = xDoc.Descendants("navcategory").Descendants("navparent").Descendants("navchild").Where(e => (string)e.Attribute("guid") == NavChildGuid).FirstOrDefault();
 
-                    success = true;
+                    if (child != null)
+                    {
+                        // Only the exact string "true" is treated as active, so any other stored value
+                        // becomes "true" on toggle.
+                        if (child.Attribute("active").Value == "true")
+                        {
+                            child.SetAttributeValue("active", "false");
+                        }
+                        else
+                        {
+                            child.SetAttributeValue("active", "true");
+                        }
+
+                        xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+
+                        success = true;
+                    }
                 }
 
             }
@@ -494,21 +532,24 @@ namespace Branodex
 
             try
             {
-                XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
-
-                //navcategory element
-                XElement cat = xDoc.Descendants("navcategory").Where(e => (string)e.Attribute("guid") == NavCategoryGuid).FirstOrDefault();
-
-                if (cat != null)
+                lock (FileLock)
                 {
-                    // The int is stored as its decimal string, for example 5 becomes "5". Any
-                    // sorting by this attribute must parse it as a number, or "1000" would sort
-                    // before "5".
-                    cat.SetAttributeValue("order", NavCategoryOrder.ToString());
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
 
-                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    //navcategory element
+                    XElement cat = xDoc.Descendants("navcategory").Where(e => (string)e.Attribute("guid") == NavCategoryGuid).FirstOrDefault();
 
-                    success = true;
+                    if (cat != null)
+                    {
+                        // The int is stored as its decimal string, for example 5 becomes "5". Any
+                        // sorting by this attribute must parse it as a number, or "1000" would sort
+                        // before "5".
+                        cat.SetAttributeValue("order", NavCategoryOrder.ToString());
+
+                        xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+
+                        success = true;
+                    }
                 }
 
             }
@@ -527,19 +568,22 @@ namespace Branodex
 
             try
             {
-                XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
-
-                //navparent element
-                XElement parent = xDoc.Descendants("navcategory").Descendants("navparent").Where(e => (string)e.Attribute("guid") == NavParentGuid).FirstOrDefault();
-
-                if (parent != null)
+                lock (FileLock)
                 {
-                    // Stored as a decimal string; new parents hold "1000" until changed here.
-                    parent.SetAttributeValue("order", NavParentOrder.ToString());
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
 
-                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    //navparent element
+                    XElement parent = xDoc.Descendants("navcategory").Descendants("navparent").Where(e => (string)e.Attribute("guid") == NavParentGuid).FirstOrDefault();
 
-                    success = true;
+                    if (parent != null)
+                    {
+                        // Stored as a decimal string; new parents hold "1000" until changed here.
+                        parent.SetAttributeValue("order", NavParentOrder.ToString());
+
+                        xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+
+                        success = true;
+                    }
                 }
 
             }
@@ -558,19 +602,22 @@ namespace Branodex
 
             try
             {
-                XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
-
-                //navchild element
-                XElement child = xDoc.Descendants("navcategory").Descendants("navparent").Descendants("navchild").Where(e => (string)e.Attribute("guid") == NavChildGuid).FirstOrDefault();
-
-                if (child != null)
+                lock (FileLock)
                 {
-                    // Stored as a decimal string; new children hold "1000" until changed here.
-                    child.SetAttributeValue("order", NavChildOrder.ToString());
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
 
-                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    //navchild element
+                    XElement child = xDoc.Descendants("navcategory").Descendants("navparent").Descendants("navchild").Where(e => (string)e.Attribute("guid") == NavChildGuid).FirstOrDefault();
 
-                    success = true;
+                    if (child != null)
+                    {
+                        // Stored as a decimal string; new children hold "1000" until changed here.
+                        child.SetAttributeValue("order", NavChildOrder.ToString());
+
+                        xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+
+                        success = true;
+                    }
                 }
 
             }
@@ -622,32 +669,35 @@ namespace Branodex
         //create setup categories if they dont exist
         public static void CreateNavCategories()
         {
-            // Each check and each add loads the file separately. The names match
-            // case-insensitively, so an existing "top" counts as "Top".
-            if (!DoesNavCategoryExist("Top"))
-                AddNavCategory("true", "Top");
+            lock (FileLock)
+            {
+                // Each check and each add loads the file separately. The names match
+                // case-insensitively, so an existing "top" counts as "Top".
+                if (!DoesNavCategoryExist("Top"))
+                    AddNavCategory("true", "Top");
 
-            if (!DoesNavCategoryExist("Header"))
-                AddNavCategory("true", "Header");
+                if (!DoesNavCategoryExist("Header"))
+                    AddNavCategory("true", "Header");
 
-            if (!DoesNavCategoryExist("Left"))
-                AddNavCategory("true", "Left");
+                if (!DoesNavCategoryExist("Left"))
+                    AddNavCategory("true", "Left");
 
-            if (!DoesNavCategoryExist("CenterTop"))
-                AddNavCategory("true", "CenterTop");
+                if (!DoesNavCategoryExist("CenterTop"))
+                    AddNavCategory("true", "CenterTop");
 
-            if (!DoesNavCategoryExist("CenterBottom"))
-                AddNavCategory("true", "CenterBottom");
+                if (!DoesNavCategoryExist("CenterBottom"))
+                    AddNavCategory("true", "CenterBottom");
 
-            if (!DoesNavCategoryExist("Right"))
-                AddNavCategory("true", "Right");
+                if (!DoesNavCategoryExist("Right"))
+                    AddNavCategory("true", "Right");
 
-            if (!DoesNavCategoryExist("Footer"))
-                AddNavCategory("true", "Footer");
+                if (!DoesNavCategoryExist("Footer"))
+                    AddNavCategory("true", "Footer");
 
-            if (!DoesNavCategoryExist("Bottom"))
-                AddNavCategory("true", "Bottom");
-        }
+                if (!DoesNavCategoryExist("Bottom"))
+                    AddNavCategory("true", "Bottom");
+            }
+            }
 
         //determine whether a navcategory exists by name or GUID
         public static bool DoesNavCategoryExist(string NavCategoryNameOrGuid)

@@ -11,10 +11,13 @@ namespace Branodex
 {
     /// <summary>
     /// Static helpers over App_Data/testimonials.xml. Like the video helpers, each write reloads
-    /// the file, changes it and saves it whole, with no locking between requests.
+    /// the file, changes it and saves it whole, one request at a time.
     /// </summary>
     public class TestimonialUtilities
     {
+        // Held by each write to testimonials.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         public static string LoadAllTestimonials()
         {
             string Testimonials = "";
@@ -66,23 +69,26 @@ namespace Branodex
             bool IsSaved = false;
             try
             {
-                XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
-                // Here order is a child element, not an attribute as in videos.xml, and new
-                // entries start at "100".
-                testimonialsDoc.Element("testimonials").Add(
-                    new XElement("testimonial",
-                        new XAttribute("guid", Guid.NewGuid().ToString()),
-                        new XAttribute("date", TestimonialDate),
-                        new XElement("location", TestimonialLocation.Replace(">", "&gt;").Replace("<", "&lt;")),
-                        new XElement("writer", TestimonialWriter.Replace(">", "&gt;").Replace("<", "&lt;")),
-                        new XElement("email", TestimonialEmail.Replace(">", "&gt;").Replace("<", "&lt;")),
-                        new XElement("quote", TestimonialQuote.Replace(">", "&gt;").Replace("<", "&lt;")),
-                        new XElement("heading", TestimonialHeading.Replace(">", "&gt;").Replace("<", "&lt;")),
-                        new XElement("approved", TestimonialApproved.Replace(">", "&gt;").Replace("<", "&lt;")),
-                        new XElement("avatar", TestimonialAvatar.Replace(">", "&gt;").Replace("<", "&lt;")),
-                        new XElement("order", "100")
-                ));
-                testimonialsDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
+                lock (FileLock)
+                {
+                    XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
+                    // Here order is a child element, not an attribute as in videos.xml, and new
+                    // entries start at "100".
+                    testimonialsDoc.Element("testimonials").Add(
+                        new XElement("testimonial",
+                            new XAttribute("guid", Guid.NewGuid().ToString()),
+                            new XAttribute("date", TestimonialDate),
+                            new XElement("location", TestimonialLocation.Replace(">", "&gt;").Replace("<", "&lt;")),
+                            new XElement("writer", TestimonialWriter.Replace(">", "&gt;").Replace("<", "&lt;")),
+                            new XElement("email", TestimonialEmail.Replace(">", "&gt;").Replace("<", "&lt;")),
+                            new XElement("quote", TestimonialQuote.Replace(">", "&gt;").Replace("<", "&lt;")),
+                            new XElement("heading", TestimonialHeading.Replace(">", "&gt;").Replace("<", "&lt;")),
+                            new XElement("approved", TestimonialApproved.Replace(">", "&gt;").Replace("<", "&lt;")),
+                            new XElement("avatar", TestimonialAvatar.Replace(">", "&gt;").Replace("<", "&lt;")),
+                            new XElement("order", "100")
+                    ));
+                    testimonialsDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
+                }
                 IsSaved = true;
             }
             catch (Exception)
@@ -102,14 +108,16 @@ namespace Branodex
             bool IsSaved = false;
             try
             {
-                XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
-                var testimonial = testimonialsDoc.Descendants("testimonial").Where(e => (string)e.Attribute("guid") == TestimonialGuid).FirstOrDefault();
-
-                if (testimonial != null)
+                lock (FileLock)
                 {
-                    // The date has its angle brackets removed, while the text fields below have
-                    // them replaced with entity text.
-                    testimonial.SetAttributeValue("date", TestimonialDate.Replace(">", "").Replace("<", ""));
+                    XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
+                    var testimonial = testimonialsDoc.Descendants("testimonial").Where(e => (string)e.Attribute("guid") == TestimonialGuid).FirstOrDefault();
+
+                    if (testimonial != null)
+                    {
+                        // The date has its angle brackets removed, while the text fields below have
+                        // them replaced with entity text.
+                        testimonial.SetAttributeValue("date", TestimonialDate.Replace(">", "").Replace("<", ""));
 			            testimonial.SetElementValue("location", TestimonialLocation.Replace(">", "&gt;").Replace("<", "&lt;"));
 			            testimonial.SetElementValue("writer", TestimonialWriter.Replace(">", "&gt;").Replace("<", "&lt;"));
 			            testimonial.SetElementValue("email", TestimonialEmail.Replace(">", "&gt;").Replace("<", "&lt;"));
@@ -119,8 +127,9 @@ namespace Branodex
 			            // UpdateTestimonialApproved stores its value raw.
 			            testimonial.SetElementValue("approved", TestimonialApproved.Replace(">", "&gt;").Replace("<", "&lt;"));
 			            testimonial.SetElementValue("avatar", TestimonialAvatar.Replace(">", "&gt;").Replace("<", "&lt;"));
+                    }
+                    testimonialsDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
                 }
-                testimonialsDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
                 IsSaved = true;
             }
             catch (Exception)
@@ -138,14 +147,17 @@ namespace Branodex
             bool IsSaved = false;
             try
             {
-                XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
-                var testimonial = testimonialsDoc.Descendants("testimonial").Where(e => (string)e.Attribute("guid") == TestimonialGuid).FirstOrDefault();
-
-                if (testimonial != null)
+                lock (FileLock)
                 {
-                    testimonial.SetElementValue("approved", TestimonialApproved);
+                    XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
+                    var testimonial = testimonialsDoc.Descendants("testimonial").Where(e => (string)e.Attribute("guid") == TestimonialGuid).FirstOrDefault();
+
+                    if (testimonial != null)
+                    {
+                        testimonial.SetElementValue("approved", TestimonialApproved);
+                    }
+                    testimonialsDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
                 }
-                testimonialsDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
                 IsSaved = true;
             }
             catch (Exception)
@@ -161,13 +173,16 @@ namespace Branodex
         public static bool UpdateTestimonialOrder(string TestimonialGuid, int TestimonialOrder){
             bool IsSaved = false;
             try{
-                XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
-                var testimonial = testimonialsDoc.Descendants("testimonial").Where(e => (string)e.Attribute("guid") == TestimonialGuid).FirstOrDefault();
+                lock (FileLock)
+                {
+                    XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
+                    var testimonial = testimonialsDoc.Descendants("testimonial").Where(e => (string)e.Attribute("guid") == TestimonialGuid).FirstOrDefault();
 
-                if (testimonial != null){
-                    testimonial.SetElementValue("order", TestimonialOrder.ToString());
+                    if (testimonial != null){
+                        testimonial.SetElementValue("order", TestimonialOrder.ToString());
+                    }
+                    testimonialsDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
                 }
-                testimonialsDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
                 IsSaved = true;
             }
             catch (Exception){
@@ -184,14 +199,17 @@ namespace Branodex
             bool IsDeleted = false;
             try
             {
-                XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
-                var testimonial = testimonialsDoc.Descendants("testimonial").Where(e => (string)e.Attribute("guid") == TestimonialGuid).FirstOrDefault();
-
-                if (testimonial != null)
+                lock (FileLock)
                 {
-                    testimonial.Remove();
+                    XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
+                    var testimonial = testimonialsDoc.Descendants("testimonial").Where(e => (string)e.Attribute("guid") == TestimonialGuid).FirstOrDefault();
+
+                    if (testimonial != null)
+                    {
+                        testimonial.Remove();
+                    }
+                    testimonialsDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
                 }
-                testimonialsDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
                 IsDeleted = true;
             }
             catch (Exception)

@@ -10,11 +10,13 @@ namespace Branodex
 {
     /// <summary>
     /// Static helpers over App_Data/videos.xml. Every write reloads the whole file, changes it in
-    /// memory and saves all of it back, so two requests that overlap can overwrite each other's
-    /// change.
+    /// memory and saves all of it back, one request at a time.
     /// </summary>
     public class VideosUtilities
     {
+        // Held by each write to videos.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         public static string LoadAllVideos()
         {
             string Videos = "";
@@ -68,21 +70,24 @@ namespace Branodex
             bool IsSaved = false;
             try
             {
-                XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
-                // New videos always start with order 1000 and main "false". The active value is
-                // stored exactly as passed, without the lowercasing the update methods apply.
-                VideoDoc.Element("videos").Add(
-                    new XElement("video",
-                        new XAttribute("guid", Guid.NewGuid().ToString()),
-                        new XAttribute("order", "1000"),
-                        new XAttribute("active", VideoActive),
-                        new XAttribute("main", "false"),
-                        new XElement("title", VideoTitle),
-                        new XElement("description", VideoDescription),
-                        new XElement("videoid", VideoID),
-                        new XElement("image", VideoImage)
-                ));
-                VideoDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                lock (FileLock)
+                {
+                    XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                    // New videos always start with order 1000 and main "false". The active value is
+                    // stored exactly as passed, without the lowercasing the update methods apply.
+                    VideoDoc.Element("videos").Add(
+                        new XElement("video",
+                            new XAttribute("guid", Guid.NewGuid().ToString()),
+                            new XAttribute("order", "1000"),
+                            new XAttribute("active", VideoActive),
+                            new XAttribute("main", "false"),
+                            new XElement("title", VideoTitle),
+                            new XElement("description", VideoDescription),
+                            new XElement("videoid", VideoID),
+                            new XElement("image", VideoImage)
+                    ));
+                    VideoDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                }
                 IsSaved = true;
             }
             catch (Exception)
@@ -101,25 +106,28 @@ namespace Branodex
             bool IsSaved = false;
             try
             {
-                XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
-                var Video = VideoDoc.Descendants("video").Where(e => (string)e.Attribute("guid") == VideoGuid).FirstOrDefault();
-
-                if (Video != null)
+                lock (FileLock)
                 {
-                    // A null active value throws here, which the catch turns into false, and
-                    // nothing is saved.
-                    Video.SetAttributeValue("active", VideoActive.ToLower());
-                    Video.SetElementValue("title", VideoTitle);
-                    Video.SetElementValue("description", VideoDescription);
-                    Video.SetElementValue("videoid", VideoID);
-                    // An empty image keeps the stored one, so a form can omit a new upload without
-                    // clearing the image. A null image is not empty, so it passes this check.
-                    if (VideoImage != "")
+                    XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                    var Video = VideoDoc.Descendants("video").Where(e => (string)e.Attribute("guid") == VideoGuid).FirstOrDefault();
+
+                    if (Video != null)
                     {
-                        Video.SetElementValue("image", VideoImage);
+                        // A null active value throws here, which the catch turns into false, and
+                        // nothing is saved.
+                        Video.SetAttributeValue("active", VideoActive.ToLower());
+                        Video.SetElementValue("title", VideoTitle);
+                        Video.SetElementValue("description", VideoDescription);
+                        Video.SetElementValue("videoid", VideoID);
+                        // An empty image keeps the stored one, so a form can omit a new upload without
+                        // clearing the image. A null image is not empty, so it passes this check.
+                        if (VideoImage != "")
+                        {
+                            Video.SetElementValue("image", VideoImage);
+                        }
                     }
+                    VideoDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
                 }
-                VideoDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
                 IsSaved = true;
             }
             catch (Exception)
@@ -133,14 +141,17 @@ namespace Branodex
             bool IsSaved = false;
             try
             {
-                XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
-                var Video = VideoDoc.Descendants("video").Where(e => (string)e.Attribute("guid") == VideoGuid).FirstOrDefault();
-
-                if (Video != null)
+                lock (FileLock)
                 {
-                    Video.SetAttributeValue("active", VideoActive.ToLower());
+                    XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                    var Video = VideoDoc.Descendants("video").Where(e => (string)e.Attribute("guid") == VideoGuid).FirstOrDefault();
+
+                    if (Video != null)
+                    {
+                        Video.SetAttributeValue("active", VideoActive.ToLower());
+                    }
+                    VideoDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
                 }
-                VideoDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
                 IsSaved = true;
             }
             catch (Exception)
@@ -159,23 +170,26 @@ namespace Branodex
             bool IsSaved = false;
             try
             {
-                XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
-                var Video = VideoDoc.Descendants("video").Where(e => (string)e.Attribute("guid") == VideoGuid).FirstOrDefault();
-
-                if (Video != null)
+                lock (FileLock)
                 {
-                    // The comparison is case-sensitive, which is why the other writers lowercase
-                    // the value before storing it.
-                    if (Video.Attribute("active").Value == "true")
+                    XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                    var Video = VideoDoc.Descendants("video").Where(e => (string)e.Attribute("guid") == VideoGuid).FirstOrDefault();
+
+                    if (Video != null)
                     {
-                        Video.SetAttributeValue("active", "false");
+                        // The comparison is case-sensitive, which is why the other writers lowercase
+                        // the value before storing it.
+                        if (Video.Attribute("active").Value == "true")
+                        {
+                            Video.SetAttributeValue("active", "false");
+                        }
+                        else
+                        {
+                            Video.SetAttributeValue("active", "true");
+                        }
                     }
-                    else
-                    {
-                        Video.SetAttributeValue("active", "true");
-                    }
+                    VideoDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
                 }
-                VideoDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
                 IsSaved = true;
             }
             catch (Exception)
@@ -193,14 +207,17 @@ namespace Branodex
             bool IsSaved = false;
             try
             {
-                XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
-                var Video = VideoDoc.Descendants("video").Where(e => (string)e.Attribute("guid") == VideoGuid).FirstOrDefault();
-
-                if (Video != null)
+                lock (FileLock)
                 {
-                    Video.SetAttributeValue("order", VideoOrder.ToString());
+                    XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                    var Video = VideoDoc.Descendants("video").Where(e => (string)e.Attribute("guid") == VideoGuid).FirstOrDefault();
+
+                    if (Video != null)
+                    {
+                        Video.SetAttributeValue("order", VideoOrder.ToString());
+                    }
+                    VideoDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
                 }
-                VideoDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
                 IsSaved = true;
             }
             catch (Exception)
@@ -214,14 +231,17 @@ namespace Branodex
             bool IsDeleted = false;
             try
             {
-                XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
-                var Video = VideoDoc.Descendants("video").Where(e => (string)e.Attribute("guid") == VideoGuid).FirstOrDefault();
-
-                if (Video != null)
+                lock (FileLock)
                 {
-                    Video.Remove();
+                    XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                    var Video = VideoDoc.Descendants("video").Where(e => (string)e.Attribute("guid") == VideoGuid).FirstOrDefault();
+
+                    if (Video != null)
+                    {
+                        Video.Remove();
+                    }
+                    VideoDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
                 }
-                VideoDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
                 IsDeleted = true;
             }
             catch (Exception)
@@ -255,25 +275,28 @@ namespace Branodex
             bool IsSaved = false;
             try
             {
-                XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
-                var Video = VideoDoc.Descendants("video").Where(e => (string)e.Attribute("guid") == VideoGuid).FirstOrDefault();
-
-                if (Video != null)
+                lock (FileLock)
                 {
-                    // Every video is cleared first, so at most one ends up marked main.
-                    IEnumerable<XElement> Videos = VideoDoc.Descendants("video");
-                    foreach (var c in Videos)
-                    {
-                        c.SetAttributeValue("main", "false");
-                    }
+                    XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                    var Video = VideoDoc.Descendants("video").Where(e => (string)e.Attribute("guid") == VideoGuid).FirstOrDefault();
 
-                    // Unlike the other writers, this one saves only when the guid is found, so an
-                    // unknown guid returns false.
                     if (Video != null)
                     {
-                        Video.SetAttributeValue("main", "true");
-                        VideoDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
-                        IsSaved = true;
+                        // Every video is cleared first, so at most one ends up marked main.
+                        IEnumerable<XElement> Videos = VideoDoc.Descendants("video");
+                        foreach (var c in Videos)
+                        {
+                            c.SetAttributeValue("main", "false");
+                        }
+
+                        // Unlike the other writers, this one saves only when the guid is found, so an
+                        // unknown guid returns false.
+                        if (Video != null)
+                        {
+                            Video.SetAttributeValue("main", "true");
+                            VideoDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                            IsSaved = true;
+                        }
                     }
                 }
             }
