@@ -10,6 +10,9 @@ namespace Branodex
 {
     public class RedirectUtilities
     {
+        // Held by each write to redirects.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         /// <summary>
         /// Typed copy of one redirect element, filled in by LoadRedirect.
         /// </summary>
@@ -115,17 +118,19 @@ namespace Branodex
 
             try
             {
-                // Every call reads and rewrites the whole file. Two requests writing at the same
-                // moment can overwrite each other's changes.
-                XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
-                redirects.Element("redirects").Add(new XElement("redirect",
-                     new XAttribute("guid", Guid.NewGuid().ToString()),
-                     new XAttribute("active", RedirectActive),
-                     new XElement("oldlocation", RedirectOld),
-                     new XElement("newlocation", RedirectNew),
-                     new XElement("description", RedirectDescription),
-                     new XElement("code", RedirectCode)));
-                redirects.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+                lock (FileLock)
+                {
+                    // Every call reads and rewrites the whole file, one request at a time.
+                    XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+                    redirects.Element("redirects").Add(new XElement("redirect",
+                         new XAttribute("guid", Guid.NewGuid().ToString()),
+                         new XAttribute("active", RedirectActive),
+                         new XElement("oldlocation", RedirectOld),
+                         new XElement("newlocation", RedirectNew),
+                         new XElement("description", RedirectDescription),
+                         new XElement("code", RedirectCode)));
+                    redirects.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+                }
                 result = true;
             }
             catch (Exception)
@@ -142,24 +147,27 @@ namespace Branodex
 
             try
             {
-                XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
-                XElement OldRedirectElement = redirects.Descendants("redirect").Where(e => (string)e.Attribute("guid") == RedirectGuid).FirstOrDefault();
-
-                if (OldRedirectElement != null)
+                lock (FileLock)
                 {
-                    // The active flag is lowercased so CheckRedirect, LoadRedirect and the boolean
-                    // cast in LoadRedirect all read it consistently.
-                    OldRedirectElement.SetAttributeValue("active", RedirectActive.ToLower());
-                    OldRedirectElement.SetElementValue("oldlocation", RedirectOld);
-                    OldRedirectElement.SetElementValue("newlocation", RedirectNew);
-                    OldRedirectElement.SetElementValue("code", RedirectCode);
-                    OldRedirectElement.SetElementValue("description", RedirectDescription);
-                }
+                    XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+                    XElement OldRedirectElement = redirects.Descendants("redirect").Where(e => (string)e.Attribute("guid") == RedirectGuid).FirstOrDefault();
 
-                 // The file is saved and true is returned even when no redirect had the given
-                 // guid, so true does not mean a record was changed.
-                 redirects.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
-                 result = true;
+                    if (OldRedirectElement != null)
+                    {
+                        // The active flag is lowercased so CheckRedirect, LoadRedirect and the boolean
+                        // cast in LoadRedirect all read it consistently.
+                        OldRedirectElement.SetAttributeValue("active", RedirectActive.ToLower());
+                        OldRedirectElement.SetElementValue("oldlocation", RedirectOld);
+                        OldRedirectElement.SetElementValue("newlocation", RedirectNew);
+                        OldRedirectElement.SetElementValue("code", RedirectCode);
+                        OldRedirectElement.SetElementValue("description", RedirectDescription);
+                    }
+
+                    // The file is saved and true is returned even when no redirect had the given
+                    // guid, so true does not mean a record was changed.
+                    redirects.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+                }
+                result = true;
             }
             catch (Exception)
             {
@@ -175,16 +183,19 @@ namespace Branodex
 
             try
             {
-                XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
-                XElement OldRedirectElement = redirects.Descendants("redirect").Where(e => (string)e.Attribute("guid") == RedirectGuid).FirstOrDefault();
-
-                if (OldRedirectElement != null)
+                lock (FileLock)
                 {
-                    OldRedirectElement.SetAttributeValue("active", RedirectActive.ToLower());
+                    XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+                    XElement OldRedirectElement = redirects.Descendants("redirect").Where(e => (string)e.Attribute("guid") == RedirectGuid).FirstOrDefault();
+
+                    if (OldRedirectElement != null)
+                    {
+                        OldRedirectElement.SetAttributeValue("active", RedirectActive.ToLower());
+                    }
+
+
+                    redirects.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
                 }
-
-
-                redirects.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
                 result = true;
             }
             catch (Exception)
@@ -205,25 +216,28 @@ namespace Branodex
 
             try
             {
-                XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
-                XElement OldRedirectElement = redirects.Descendants("redirect").Where(e => (string)e.Attribute("guid") == RedirectGuid).FirstOrDefault();
-
-                if (OldRedirectElement != null)
+                lock (FileLock)
                 {
-                    // This is an exact comparison, so a stored "True" counts as not "true" and is
-                    // set to "true" rather than toggled off.
-                    if (OldRedirectElement.Attribute("active").Value == "true")
+                    XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+                    XElement OldRedirectElement = redirects.Descendants("redirect").Where(e => (string)e.Attribute("guid") == RedirectGuid).FirstOrDefault();
+
+                    if (OldRedirectElement != null)
                     {
-                        OldRedirectElement.SetAttributeValue("active", "false");
+                        // This is an exact comparison, so a stored "True" counts as not "true" and is
+                        // set to "true" rather than toggled off.
+                        if (OldRedirectElement.Attribute("active").Value == "true")
+                        {
+                            OldRedirectElement.SetAttributeValue("active", "false");
+                        }
+                        else
+                        {
+                            OldRedirectElement.SetAttributeValue("active", "true");
+                        }
                     }
-                    else
-                    {
-                        OldRedirectElement.SetAttributeValue("active", "true");
-                    }
+
+
+                    redirects.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
                 }
-
-
-                redirects.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
                 result = true;
             }
             catch (Exception)
@@ -240,15 +254,18 @@ namespace Branodex
 
             try
             {
-                XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
-                XElement RedirectToDelete = redirects.Descendants("redirect").Where(e => (string)e.Attribute("guid") == RedirectGuid).FirstOrDefault();
-
-                if (RedirectToDelete != null)
+                lock (FileLock)
                 {
-                    RedirectToDelete.Remove();
-                }
+                    XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+                    XElement RedirectToDelete = redirects.Descendants("redirect").Where(e => (string)e.Attribute("guid") == RedirectGuid).FirstOrDefault();
+
+                    if (RedirectToDelete != null)
+                    {
+                        RedirectToDelete.Remove();
+                    }
           
-                redirects.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+                    redirects.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+                }
                 result = true;
             }
             catch (Exception)

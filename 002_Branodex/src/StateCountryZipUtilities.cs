@@ -15,6 +15,8 @@ namespace Branodex {
     /// each identified by a name attribute.
     /// </summary>
     public class StateCountryZipUtilities {
+        // Held by each write to orderedcountries.xml from its load to its save.
+        private static readonly object FileLock = new object();
 
         public static XDocument GetCountriesXmlDocument() {
             XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/countries.xml"));
@@ -28,28 +30,30 @@ namespace Branodex {
         /// </summary>
         public static void ReorderCountries() {
 
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/countries.xml"));
-            XDocument xdoc2 = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/orderedcountries.xml"));
+            lock (FileLock) {
+                XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/countries.xml"));
+                XDocument xdoc2 = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/orderedcountries.xml"));
 
-            // Countries without a name attribute are filtered out here, so the orderby cannot hit
-            // a null.
-            var OrderedCountries = from country in xdoc.Descendants("country")
-                    where country.Attribute("name") != null 
-                    orderby country.Attribute("name").Value
-                    select country;
+                // Countries without a name attribute are filtered out here, so the orderby cannot hit
+                // a null.
+                var OrderedCountries = from country in xdoc.Descendants("country")
+                        where country.Attribute("name") != null 
+                        orderby country.Attribute("name").Value
+                        select country;
 
-            foreach (var c in OrderedCountries) {
+                foreach (var c in OrderedCountries) {
 
-                    // Exceptions from a single Add are swallowed so one failure does not stop the
-                    // rest.
-                    try {
-                        xdoc2.Element("countries").Add(c);
-                    } catch (Exception ex) { 
-                    }
+                        // Exceptions from a single Add are swallowed so one failure does not stop the
+                        // rest.
+                        try {
+                            xdoc2.Element("countries").Add(c);
+                        } catch (Exception ex) { 
+                        }
 
+                }
+
+                xdoc2.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/orderedcountries.xml"));
             }
-
-            xdoc2.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/orderedcountries.xml"));
 
         }
 

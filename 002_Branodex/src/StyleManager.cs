@@ -11,6 +11,9 @@ namespace Branodex
     /// </summary>
     public class StyleManager
     {
+        // Held by each write to styles.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         private StyleManager()
         {
 
@@ -59,14 +62,17 @@ namespace Branodex
 
             try
             {
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/styles.xml"));
-                // Needs a root "styles" element; without it this throws and the method returns
-                // false.
-                doc.Element("styles").Add(new XElement("style",
-                    new XAttribute("guid", Guid.NewGuid().ToString()),
-                    new XAttribute("name", StyleName),
-                    new XElement("styledata", StyleData)));
-                doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/styles.xml"));
+                lock (FileLock)
+                {
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/styles.xml"));
+                    // Needs a root "styles" element; without it this throws and the method returns
+                    // false.
+                    doc.Element("styles").Add(new XElement("style",
+                        new XAttribute("guid", Guid.NewGuid().ToString()),
+                        new XAttribute("name", StyleName),
+                        new XElement("styledata", StyleData)));
+                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/styles.xml"));
+                }
                 RetVal = true;
             }
             catch (Exception)
@@ -81,17 +87,20 @@ namespace Branodex
             bool RetVal = false;
             try
             {
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/styles.xml"));
-                // Styles with no guid attribute compare as null and never match a non-null
-                // identifier.
-                XElement style = doc.Descendants("style").Where(e => (string)e.Attribute("guid") == StyleGuid).FirstOrDefault();
-                if (style != null)
+                lock (FileLock)
                 {
-                    style.SetElementValue("styledata", StyleData);
-                    style.SetAttributeValue("name", StyleName);
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/styles.xml"));
+                    // Styles with no guid attribute compare as null and never match a non-null
+                    // identifier.
+                    XElement style = doc.Descendants("style").Where(e => (string)e.Attribute("guid") == StyleGuid).FirstOrDefault();
+                    if (style != null)
+                    {
+                        style.SetElementValue("styledata", StyleData);
+                        style.SetAttributeValue("name", StyleName);
+                    }
+                    // Saves even when no style matched, so an unknown identifier still returns true.
+                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/styles.xml"));
                 }
-                // Saves even when no style matched, so an unknown identifier still returns true.
-                doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/styles.xml"));
                 RetVal = true;
             }
             catch (Exception)
@@ -106,15 +115,18 @@ namespace Branodex
             bool RetVal = false;
             try
             {
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/styles.xml"));
-                XElement style = doc.Descendants("style").Where(e => (string)e.Attribute("guid") == StyleGuid).FirstOrDefault();
-                if (style != null)
+                lock (FileLock)
                 {
-                    style.Remove();
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/styles.xml"));
+                    XElement style = doc.Descendants("style").Where(e => (string)e.Attribute("guid") == StyleGuid).FirstOrDefault();
+                    if (style != null)
+                    {
+                        style.Remove();
+                    }
+                    // As with update, returns true whether or not a style with that identifier
+                    // existed.
+                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/styles.xml"));
                 }
-                // As with update, returns true whether or not a style with that identifier
-                // existed.
-                doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/styles.xml"));
                 RetVal = true;
             }
             catch (Exception)
