@@ -64,9 +64,9 @@ namespace Branodex
                 XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
                 Guid newGuid = Guid.NewGuid();
 
-                // New galleries always start active with order 1000 and primary false, so adding
-                // one never changes which gallery is primary.
-                xDocument.Element("galleries").Add(new XElement("gallery", new XAttribute("guid", newGuid.ToString()), new XAttribute("name", GalleryName), new XAttribute("active", "true"), new XAttribute("order", "1000"), new XAttribute("primary", "false"), new XAttribute("title", GalleryTitle), new XElement("description", GalleryDescription)));
+                // New galleries start with order 1000 and primary false, so adding one never
+                // changes which gallery is primary.
+                xDocument.Element("galleries").Add(new XElement("gallery", new XAttribute("guid", newGuid.ToString()), new XAttribute("name", GalleryName), new XAttribute("active", GalleryActive), new XAttribute("order", "1000"), new XAttribute("primary", "false"), new XAttribute("title", GalleryTitle), new XElement("description", GalleryDescription)));
                 xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
 
                 result = true;
@@ -200,8 +200,8 @@ namespace Branodex
                 //based on logic that a single guid is unique
                 IEnumerable<XElement> xElements = xDocument.Descendants("gallery");
 
-                //set all galleries to not primary
-                if (xElements != null)
+                //set all galleries to not primary, only when the guid names one
+                if (xElement != null)
                 {
                     // Descendants finds galleries at any depth, not only direct children of the
                     // galleries root.

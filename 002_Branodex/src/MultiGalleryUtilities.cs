@@ -86,7 +86,7 @@ namespace Branodex
                 priXML.Element("galleries").Add(new XElement("gallery",
                         new XAttribute("guid", g.ToString() ),
                         new XAttribute("name", GalleryName ),
-                        new XAttribute("active", "true" ),
+                        new XAttribute("active", GalleryActive ),
                         new XAttribute("order", "1000" ),
                         new XAttribute("primary", "false" ),
                         new XAttribute("title", GalleryTitle ),
@@ -244,10 +244,10 @@ namespace Branodex
 
 
                 // All galleries are cleared first, then one is marked, so at most one gallery is
-                // primary. If the guid matches nothing, the cleared flags are still saved and the
-                // method still returns true, which leaves no primary gallery.
+                // primary. If the guid matches nothing, no flag changes, though the file is still
+                // saved and the method still returns true.
                 IEnumerable<XElement> galls = priXML.Descendants("gallery");
-                if (galls != null)
+                if (gall != null)
                 {
                     foreach (XElement galle in galls)
                     {
@@ -392,7 +392,7 @@ namespace Branodex
                 gall.Add(new XElement("subgallery",
                         new XAttribute("guid", g.ToString()),
                         new XAttribute("name", SubGalleryName),
-                        new XAttribute("active", "true"),
+                        new XAttribute("active", SubGalleryActive),
                         new XAttribute("order", "1000"),
                         new XAttribute("primary", "false"),
                         new XAttribute("title", SubGalleryTitle),
@@ -559,10 +559,10 @@ namespace Branodex
 
 
                 // Clears only the subgalleries of this gallery, so each gallery keeps its own
-                // primary subgallery. If the subgallery guid is not under this gallery, all are
-                // cleared, saved, and true is returned.
+                // primary subgallery. If the subgallery guid is not under this gallery, no flag
+                // changes, though the file is still saved and true is returned.
                 IEnumerable<XElement> subGalls = gall.Descendants("subgallery");
-                if (subGalls != null)
+                if (subGall != null)
                 {
                     foreach (XElement subGale in subGalls)
                     {
