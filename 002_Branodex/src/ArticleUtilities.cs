@@ -78,12 +78,11 @@ public class ArticleUtilities
 
 
             // New entries always get order 1000, so they sort after entries whose order is set
-            // lower until they are reordered. Unlike UpdateArticleItem, this path doesn't
-            // lower-case "active".
+            // lower until they are reordered.
             xml.Element("articles").Add(new XElement("articleitem",
                                                             new XAttribute("guid", Guid.NewGuid().ToString()),
                                                             new XAttribute("order", "1000"),
-                                                            new XAttribute("active", ArticleItemActive),
+                                                            new XAttribute("active", ArticleItemActive.ToLower()),
                                                             new XAttribute("date", ArticleItemDate.ToShortDateString()),
                                                             new XElement("title", ArticleItemTitle.Replace(">","&gt;").Replace("<", "&lt;")),
                                                             new XElement("shortdescription", ArticleItemShortDescription.Replace(">", "&gt;").Replace("<","&lt;")),

@@ -104,7 +104,7 @@ namespace Branodex
                     new XElement("page",
                         new XAttribute("guid", Guid.NewGuid().ToString()),
                         new XAttribute("name", PageName),
-                        new XAttribute("active", PageActive), 
+                        new XAttribute("active", PageActive.ToLower()),
                         new XAttribute("admin", PageAdmin),
                         new XAttribute("sitemap", PageSiteMapped),
                         new XAttribute("deletable", PageDeletable),
@@ -116,7 +116,6 @@ namespace Branodex
                         new XElement("metarobots", PageUtilities.ConvertTextForXml(PageMetaRobots)),
                         new XElement("metagooglebot", PageUtilities.ConvertTextForXml(PageMetaGooglebot)),
                         new XElement("searchterms", PageUtilities.ConvertTextForXml(PageSearchTerms)),
-                        new XElement("title", PageUtilities.ConvertTextForXml(PageTitle)),
                         new XElement("html", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(PageHtml))),
                         new XElement("datecreated", PageUtilities.ConvertTextForXml(PageDateCreated)),
                         new XElement("datemodified", PageUtilities.ConvertTextForXml(PageDateModified))

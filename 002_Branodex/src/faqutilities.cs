@@ -77,7 +77,7 @@ namespace Branodex
                     new XElement("faq",
                         new XAttribute("guid", Guid.NewGuid().ToString()),
                         new XAttribute("order", "1000"),
-                        new XAttribute("active", FaqActive),
+                        new XAttribute("active", FaqActive.ToLower()),
                         new XElement("question", FaqQuestion.Replace(">", "&gt;").Replace("<", "&lt;")),
                         new XElement("answer", PageUtilities.AddCDATAElements(FaqAnswer))
                         ));

@@ -92,7 +92,7 @@ namespace Branodex
                     new XElement("pressrelease",
                     new XAttribute("guid", Guid.NewGuid().ToString()),
                     new XAttribute("order", "1000"),
-                    new XAttribute("active", PressReleaseActive),
+                    new XAttribute("active", PressReleaseActive.ToLower()),
                     new XAttribute("date", PressReleaseDate),
                     new XElement("title", PressReleaseTitle.Replace(">", "&gt;").Replace("<", "&lt;")),
                     new XElement("filelocation", PressReleaseFileLocation),
@@ -137,8 +137,7 @@ namespace Branodex
                 // Only the first element in document order with the guid is updated.
                 if (PressReleaseElement != null)
                 {
-                    // The active value is lowercased here but written as given by AddPressRelease,
-                    // so "True" from an add stays "True" until an update.
+                    // The active value is lowercased, as in AddPressRelease.
                     PressReleaseElement.SetAttributeValue("active", PressReleaseActive.ToLower());
                     // The date is lowercased too, so month names such as "Jan" are stored as
                     // "jan".

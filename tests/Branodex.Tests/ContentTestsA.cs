@@ -103,7 +103,7 @@ namespace Branodex.Tests
         }
 
         [Fact]
-        public void ArticleActiveToggleMatchesOnlyLowerCaseTrueAndNullTitleFails()
+        public void ArticleAddStoresActiveLowerCasedForTheToggleAndNullTitleFails()
         {
             using (var site = new Site())
             {
@@ -112,11 +112,11 @@ namespace Branodex.Tests
                     Assert.True(ArticleUtilities.AddArticleItem("True", DateTime.Today, "A", "S", "H"));
                     Assert.False(ArticleUtilities.AddArticleItem("true", DateTime.Today, null, "S", "H"));
                     string guid = (string)ArticleUtilities.GetArticleItemXmlDocument().Descendants("articleitem").Single().Attribute("guid");
-                    Assert.Equal("True", (string)ArticleUtilities.LoadSingleArticleItem(guid).Attribute("active"));
-                    Assert.True(ArticleUtilities.UpdateSetActiveState(guid));
                     Assert.Equal("true", (string)ArticleUtilities.LoadSingleArticleItem(guid).Attribute("active"));
                     Assert.True(ArticleUtilities.UpdateSetActiveState(guid));
                     Assert.Equal("false", (string)ArticleUtilities.LoadSingleArticleItem(guid).Attribute("active"));
+                    Assert.True(ArticleUtilities.UpdateSetActiveState(guid));
+                    Assert.Equal("true", (string)ArticleUtilities.LoadSingleArticleItem(guid).Attribute("active"));
                 });
             }
         }
