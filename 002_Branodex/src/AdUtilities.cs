@@ -13,6 +13,9 @@ namespace Branodex
     /// </summary>
     public class AdUtilities
     {
+        // Held by each write to ads.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         /// <summary>
         /// Lists every ad as its name in a comment followed by its description; "ad load error" is
         /// appended if the file cannot be loaded.
@@ -60,22 +63,25 @@ namespace Branodex
              bool result = false;
             try
             {
-                XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
-                // Escaping ">" before "<" keeps the inserted "&gt;" from being escaped twice. LINQ
-                // to XML escapes "&" again on save, so the file holds "&amp;lt;" and reading the
-                // element back gives "&lt;", not "<". The image value is stored without escaping.
-                xdoc.Element("ads").Add(new XElement("ad",
-                new XAttribute("guid", Guid.NewGuid().ToString()),
-                new XAttribute("active", AdActive.ToString().ToLower()),
-                new XAttribute("order", "10000"),
-                new XElement("businessid", AdBusinessID.ToString()),
-                new XElement("name", AdName.Replace(">", "&gt;").Replace("<", "&lt;")),
-                new XElement("title", AdTitle.Replace(">", "&gt;").Replace("<", "&lt;")),
-                new XElement("description", AdDescription.Replace(">", "&gt;").Replace("<", "&lt;")),
-                new XElement("image", AdImage)
-                ));
+                lock (FileLock)
+                {
+                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                    // Escaping ">" before "<" keeps the inserted "&gt;" from being escaped twice. LINQ
+                    // to XML escapes "&" again on save, so the file holds "&amp;lt;" and reading the
+                    // element back gives "&lt;", not "<". The image value is stored without escaping.
+                    xdoc.Element("ads").Add(new XElement("ad",
+                    new XAttribute("guid", Guid.NewGuid().ToString()),
+                    new XAttribute("active", AdActive.ToString().ToLower()),
+                    new XAttribute("order", "10000"),
+                    new XElement("businessid", AdBusinessID.ToString()),
+                    new XElement("name", AdName.Replace(">", "&gt;").Replace("<", "&lt;")),
+                    new XElement("title", AdTitle.Replace(">", "&gt;").Replace("<", "&lt;")),
+                    new XElement("description", AdDescription.Replace(">", "&gt;").Replace("<", "&lt;")),
+                    new XElement("image", AdImage)
+                    ));
 
-                xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                }
                 result = true;
             }
                catch (Exception e)
@@ -92,28 +98,31 @@ namespace Branodex
              bool result = false;
              try
              {
-                 XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                 lock (FileLock)
+                 {
+                     XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
 
-                // If several ads share a guid, only the first one in document order is changed.
-                XElement objxe = xdoc.Descendants("ad").Where(e => (string)e.Attribute("guid") == AdGuid).FirstOrDefault();
+                    // If several ads share a guid, only the first one in document order is changed.
+                    XElement objxe = xdoc.Descendants("ad").Where(e => (string)e.Attribute("guid") == AdGuid).FirstOrDefault();
 
-                // An unknown guid changes nothing, but the file is still saved and the method
-                // returns true.
-                if (objxe != null)
-                {
-                    objxe.SetAttributeValue("active", AdActive.ToString().ToLower());
+                    // An unknown guid changes nothing, but the file is still saved and the method
+                    // returns true.
+                    if (objxe != null)
+                    {
+                        objxe.SetAttributeValue("active", AdActive.ToString().ToLower());
 
-                    // SetElementValue creates the child element if it is missing. Unlike AddAd,
-                    // this path also passes the text through PageUtilities.SanitizeXmlString after
-                    // the angle brackets are replaced.
-                    objxe.SetElementValue("name", PageUtilities.SanitizeXmlString(AdName.Replace(">", "&gt;").Replace("<", "&lt;")));
-                    objxe.SetElementValue("businessid", AdBusinessID.ToString());
-                    objxe.SetElementValue("title", PageUtilities.SanitizeXmlString(AdTitle.Replace(">", "&gt;").Replace("<", "&lt;")));
-                    objxe.SetElementValue("description", PageUtilities.SanitizeXmlString(AdDescription.Replace(">", "&gt;").Replace("<", "&lt;")));
-                    objxe.SetElementValue("image", AdImage);
-                }
+                        // SetElementValue creates the child element if it is missing. Unlike AddAd,
+                        // this path also passes the text through PageUtilities.SanitizeXmlString after
+                        // the angle brackets are replaced.
+                        objxe.SetElementValue("name", PageUtilities.SanitizeXmlString(AdName.Replace(">", "&gt;").Replace("<", "&lt;")));
+                        objxe.SetElementValue("businessid", AdBusinessID.ToString());
+                        objxe.SetElementValue("title", PageUtilities.SanitizeXmlString(AdTitle.Replace(">", "&gt;").Replace("<", "&lt;")));
+                        objxe.SetElementValue("description", PageUtilities.SanitizeXmlString(AdDescription.Replace(">", "&gt;").Replace("<", "&lt;")));
+                        objxe.SetElementValue("image", AdImage);
+                    }
 
-                xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                 }
 
                 result = true;
              }
@@ -130,18 +139,21 @@ namespace Branodex
              bool result = false;
              try
              {
-                 XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
-
-                 // An unknown guid leaves the file unchanged in content, and the method still
-                 // returns true.
-                 XElement objxe = xdoc.Descendants("ad").Where(e => (string)e.Attribute("guid") == AdGuid).FirstOrDefault();
-
-                 if (objxe != null)
+                 lock (FileLock)
                  {
-                     objxe.SetAttributeValue("active", AdActive.ToString().ToLower());
-                 }
+                     XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
 
-                xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                     // An unknown guid leaves the file unchanged in content, and the method still
+                     // returns true.
+                     XElement objxe = xdoc.Descendants("ad").Where(e => (string)e.Attribute("guid") == AdGuid).FirstOrDefault();
+
+                     if (objxe != null)
+                     {
+                         objxe.SetAttributeValue("active", AdActive.ToString().ToLower());
+                     }
+
+                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                 }
 
                 result = true;
              }
@@ -159,18 +171,21 @@ namespace Branodex
              bool result = false;
              try
              {
-                 XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
-
-                 XElement objxe = xdoc.Descendants("ad").Where(e => (string)e.Attribute("guid") == AdGuid).FirstOrDefault();
-
-                 if (objxe != null)
+                 lock (FileLock)
                  {
-                     // The order is stored as decimal text. Nothing here checks for duplicate or
-                     // negative values.
-                     objxe.SetAttributeValue("order", AdOrder.ToString());
-                 }
+                     XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
 
-                 xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                     XElement objxe = xdoc.Descendants("ad").Where(e => (string)e.Attribute("guid") == AdGuid).FirstOrDefault();
+
+                     if (objxe != null)
+                     {
+                         // The order is stored as decimal text. Nothing here checks for duplicate or
+                         // negative values.
+                         objxe.SetAttributeValue("order", AdOrder.ToString());
+                     }
+
+                     xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                 }
 
                  result = true;
              }
@@ -188,18 +203,21 @@ namespace Branodex
              bool result = false;
              try
              {
-                 XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
-
-                 // Only the first ad with a matching guid is removed. The method returns true even
-                 // if no ad matched.
-                 XElement objxe = xdoc.Descendants("ad").Where(e => (string)e.Attribute("guid") == AdGuid).FirstOrDefault();
-
-                 if (objxe != null)
+                 lock (FileLock)
                  {
-                     objxe.Remove();
-                 }
+                     XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
 
-                 xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                     // Only the first ad with a matching guid is removed. The method returns true even
+                     // if no ad matched.
+                     XElement objxe = xdoc.Descendants("ad").Where(e => (string)e.Attribute("guid") == AdGuid).FirstOrDefault();
+
+                     if (objxe != null)
+                     {
+                         objxe.Remove();
+                     }
+
+                     xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                 }
 
                  result = true;
              }

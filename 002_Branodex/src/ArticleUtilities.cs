@@ -9,10 +9,12 @@ namespace Branodex
 {
 /// <summary>
 /// Static helpers over App_Data/articles.xml. Every call loads the whole file again, and each write
-/// saves the whole file, so two requests writing at once can overwrite each other's changes.
+/// saves the whole file, one write at a time.
 /// </summary>
 public class ArticleUtilities
 {
+    // Held by each write to articles.xml from its load to its save.
+    private static readonly object FileLock = new object();
 
     #region articleitems
 
@@ -74,22 +76,25 @@ public class ArticleUtilities
 
         try
         {
-            XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+            lock (FileLock)
+            {
+                XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
 
 
-            // New entries always get order 1000, so they sort after entries whose order is set
-            // lower until they are reordered.
-            xml.Element("articles").Add(new XElement("articleitem",
-                                                            new XAttribute("guid", Guid.NewGuid().ToString()),
-                                                            new XAttribute("order", "1000"),
-                                                            new XAttribute("active", ArticleItemActive.ToLower()),
-                                                            new XAttribute("date", ArticleItemDate.ToShortDateString()),
-                                                            new XElement("title", ArticleItemTitle.Replace(">","&gt;").Replace("<", "&lt;")),
-                                                            new XElement("shortdescription", ArticleItemShortDescription.Replace(">", "&gt;").Replace("<","&lt;")),
-                                                            new XElement("html", PageUtilities.AddCDATAElements(ArticleItemHtml))
-                                                           ));
+                // New entries always get order 1000, so they sort after entries whose order is set
+                // lower until they are reordered.
+                xml.Element("articles").Add(new XElement("articleitem",
+                                                                new XAttribute("guid", Guid.NewGuid().ToString()),
+                                                                new XAttribute("order", "1000"),
+                                                                new XAttribute("active", ArticleItemActive.ToLower()),
+                                                                new XAttribute("date", ArticleItemDate.ToShortDateString()),
+                                                                new XElement("title", ArticleItemTitle.Replace(">","&gt;").Replace("<", "&lt;")),
+                                                                new XElement("shortdescription", ArticleItemShortDescription.Replace(">", "&gt;").Replace("<","&lt;")),
+                                                                new XElement("html", PageUtilities.AddCDATAElements(ArticleItemHtml))
+                                                               ));
 
-            xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+                xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+            }
 
             Result = true;
         }
@@ -112,24 +117,27 @@ public class ArticleUtilities
 
         try
         {
-            XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
-
-            var currentitem = xml.Descendants("articleitem")
-                                 .Where(e => (string)e.Attribute("guid") == ArticleItemGuid)
-                                 .FirstOrDefault();
-
-            if (currentitem != null)
+            lock (FileLock)
             {
-                // Stored lower-cased so the "true" comparison in UpdateSetActiveState matches
-                // input like "True".
-                currentitem.SetAttributeValue("active", ArticleItemActive.ToLower());
-                currentitem.SetAttributeValue("date", ArticleItemDate.ToShortDateString());
-                currentitem.SetElementValue("title", ArticleItemTitle.Replace(">", "&gt;").Replace("<","&lt;"));
-                currentitem.SetElementValue("shortdescription", ArticleItemShortDescription.Replace(">", "&gt;").Replace("<","&lt;"));
-                currentitem.SetElementValue("html", PageUtilities.AddCDATAElements(ArticleItemHtml));
-            }
+                XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
 
-            xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+                var currentitem = xml.Descendants("articleitem")
+                                     .Where(e => (string)e.Attribute("guid") == ArticleItemGuid)
+                                     .FirstOrDefault();
+
+                if (currentitem != null)
+                {
+                    // Stored lower-cased so the "true" comparison in UpdateSetActiveState matches
+                    // input like "True".
+                    currentitem.SetAttributeValue("active", ArticleItemActive.ToLower());
+                    currentitem.SetAttributeValue("date", ArticleItemDate.ToShortDateString());
+                    currentitem.SetElementValue("title", ArticleItemTitle.Replace(">", "&gt;").Replace("<","&lt;"));
+                    currentitem.SetElementValue("shortdescription", ArticleItemShortDescription.Replace(">", "&gt;").Replace("<","&lt;"));
+                    currentitem.SetElementValue("html", PageUtilities.AddCDATAElements(ArticleItemHtml));
+                }
+
+                xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+            }
 
             Result = true;
         }
@@ -151,17 +159,20 @@ public class ArticleUtilities
 
         try
         {
-            XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
-
-            var currentitem = xml.Descendants("articleitem")
-                                 .Where(e => (string)e.Attribute("guid") == ArticleItemGuid)
-                                 .FirstOrDefault();
-
-            if (currentitem != null)
+            lock (FileLock)
             {
-                currentitem.SetAttributeValue("active", ArticleItemActive.ToLower());
+                XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+
+                var currentitem = xml.Descendants("articleitem")
+                                     .Where(e => (string)e.Attribute("guid") == ArticleItemGuid)
+                                     .FirstOrDefault();
+
+                if (currentitem != null)
+                {
+                    currentitem.SetAttributeValue("active", ArticleItemActive.ToLower());
+                }
+                xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
             }
-            xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
 
             Result = true;
         }
@@ -184,26 +195,29 @@ public class ArticleUtilities
 
         try
         {
-            XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
-
-            var currentitem = xml.Descendants("articleitem")
-                                 .Where(e => (string)e.Attribute("guid") == ArticleItemGuid)
-                                 .FirstOrDefault();
-
-            if (currentitem != null)
+            lock (FileLock)
             {
-                // Throws, and so returns false, if the entry has no "active" attribute.
-                if (currentitem.Attribute("active").Value == "true")
-                {
-                    currentitem.SetAttributeValue("active", "false");
-                }
-                else
-                {
-                    currentitem.SetAttributeValue("active", "true");
-                }
-            }
+                XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
 
-            xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+                var currentitem = xml.Descendants("articleitem")
+                                     .Where(e => (string)e.Attribute("guid") == ArticleItemGuid)
+                                     .FirstOrDefault();
+
+                if (currentitem != null)
+                {
+                    // Throws, and so returns false, if the entry has no "active" attribute.
+                    if (currentitem.Attribute("active").Value == "true")
+                    {
+                        currentitem.SetAttributeValue("active", "false");
+                    }
+                    else
+                    {
+                        currentitem.SetAttributeValue("active", "true");
+                    }
+                }
+
+                xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+            }
 
             Result = true;
         }
@@ -226,17 +240,20 @@ public class ArticleUtilities
 
         try
         {
-            XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
-
-            var currentitem = xml.Descendants("articleitem")
-                                 .Where(e => (string)e.Attribute("guid") == ArticleItemGuid)
-                                 .FirstOrDefault();
-
-            if (currentitem != null)
+            lock (FileLock)
             {
-                currentitem.SetAttributeValue("order", ArticleItemOrder.ToString());
+                XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+
+                var currentitem = xml.Descendants("articleitem")
+                                     .Where(e => (string)e.Attribute("guid") == ArticleItemGuid)
+                                     .FirstOrDefault();
+
+                if (currentitem != null)
+                {
+                    currentitem.SetAttributeValue("order", ArticleItemOrder.ToString());
+                }
+                xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
             }
-            xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
 
             Result = true;
         }
@@ -259,18 +276,21 @@ public class ArticleUtilities
 
         try
         {
-            XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
-
-            var currentitem = xml.Descendants("articleitem")
-                                 .Where(e => (string)e.Attribute("guid") == ArticleItemGuid)
-                                 .FirstOrDefault();
-
-            if (currentitem != null)
+            lock (FileLock)
             {
-                currentitem.Remove();
-            }
+                XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
 
-            xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+                var currentitem = xml.Descendants("articleitem")
+                                     .Where(e => (string)e.Attribute("guid") == ArticleItemGuid)
+                                     .FirstOrDefault();
+
+                if (currentitem != null)
+                {
+                    currentitem.Remove();
+                }
+
+                xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+            }
 
             Result = true;
         }

@@ -16,6 +16,9 @@ namespace Branodex
     /// </summary>
     public class ImageGalleryUtilities
     {
+        // Held by each write to gallery.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         public static string LoadAllGalleries()
         {
             string CssText = "";
@@ -61,13 +64,16 @@ namespace Branodex
             try
             {
 
-                XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
-                Guid newGuid = Guid.NewGuid();
+                lock (FileLock)
+                {
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    Guid newGuid = Guid.NewGuid();
 
-                // New galleries start with order 1000 and primary false, so adding one never
-                // changes which gallery is primary.
-                xDocument.Element("galleries").Add(new XElement("gallery", new XAttribute("guid", newGuid.ToString()), new XAttribute("name", GalleryName), new XAttribute("active", GalleryActive), new XAttribute("order", "1000"), new XAttribute("primary", "false"), new XAttribute("title", GalleryTitle), new XElement("description", GalleryDescription)));
-                xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    // New galleries start with order 1000 and primary false, so adding one never
+                    // changes which gallery is primary.
+                    xDocument.Element("galleries").Add(new XElement("gallery", new XAttribute("guid", newGuid.ToString()), new XAttribute("name", GalleryName), new XAttribute("active", GalleryActive), new XAttribute("order", "1000"), new XAttribute("primary", "false"), new XAttribute("title", GalleryTitle), new XElement("description", GalleryDescription)));
+                    xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                }
 
                 result = true;
             }
@@ -87,23 +93,26 @@ namespace Branodex
             try
             {
 
-                XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
-
-                // The string cast yields null for a gallery without a guid attribute, so such
-                // elements are skipped instead of throwing.
-                XElement xElement = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
-
-                if (xElement != null)
+                lock (FileLock)
                 {
-                    xElement.SetAttributeValue("name", GalleryName);
-                    xElement.SetAttributeValue("active", GalleryActive);
-                    xElement.SetAttributeValue("title", GalleryTitle);
-                    xElement.SetElementValue("description", GalleryDescription);
-                }
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
 
-                // The file is saved and true is returned even when no gallery matched the guid, so
-                // true does not mean a gallery was changed.
-                xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    // The string cast yields null for a gallery without a guid attribute, so such
+                    // elements are skipped instead of throwing.
+                    XElement xElement = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
+
+                    if (xElement != null)
+                    {
+                        xElement.SetAttributeValue("name", GalleryName);
+                        xElement.SetAttributeValue("active", GalleryActive);
+                        xElement.SetAttributeValue("title", GalleryTitle);
+                        xElement.SetElementValue("description", GalleryDescription);
+                    }
+
+                    // The file is saved and true is returned even when no gallery matched the guid, so
+                    // true does not mean a gallery was changed.
+                    xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                }
 
                 result = true;
             }
@@ -123,26 +132,29 @@ namespace Branodex
             try
             {
 
-                XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
-
-                XElement xElement = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
-
-                if (xElement != null)
+                lock (FileLock)
                 {
-                    // Any value other than "true", including "True", counts as off, so the toggle
-                    // writes "true". A missing active attribute throws, and the method returns
-                    // false.
-                    if (xElement.Attribute("active").Value == "true")
-                    {
-                        xElement.SetAttributeValue("active", "false");
-                    }
-                    else
-                    {
-                        xElement.SetAttributeValue("active", "true");
-                    }
-                }
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
 
-                xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    XElement xElement = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
+
+                    if (xElement != null)
+                    {
+                        // Any value other than "true", including "True", counts as off, so the toggle
+                        // writes "true". A missing active attribute throws, and the method returns
+                        // false.
+                        if (xElement.Attribute("active").Value == "true")
+                        {
+                            xElement.SetAttributeValue("active", "false");
+                        }
+                        else
+                        {
+                            xElement.SetAttributeValue("active", "true");
+                        }
+                    }
+
+                    xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                }
 
                 result = true;
             }
@@ -162,18 +174,21 @@ namespace Branodex
             try
             {
 
-                XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
-
-                XElement xElement = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
-
-                if (xElement != null)
+                lock (FileLock)
                 {
-                    // The order is stored as the int's decimal text, so readers have to parse it
-                    // as a number to sort it.
-                    xElement.SetAttributeValue("order", GalleryOrder.ToString());
-                }
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
 
-                xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    XElement xElement = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
+
+                    if (xElement != null)
+                    {
+                        // The order is stored as the int's decimal text, so readers have to parse it
+                        // as a number to sort it.
+                        xElement.SetAttributeValue("order", GalleryOrder.ToString());
+                    }
+
+                    xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                }
 
                 result = true;
             }
@@ -193,31 +208,34 @@ namespace Branodex
             try
             {
 
-                XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
-
-                XElement xElement = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
-
-                //based on logic that a single guid is unique
-                IEnumerable<XElement> xElements = xDocument.Descendants("gallery");
-
-                //set all galleries to not primary, only when the guid names one
-                if (xElement != null)
+                lock (FileLock)
                 {
-                    // Descendants finds galleries at any depth, not only direct children of the
-                    // galleries root.
-                    foreach (XElement ex in xElements)
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+
+                    XElement xElement = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
+
+                    //based on logic that a single guid is unique
+                    IEnumerable<XElement> xElements = xDocument.Descendants("gallery");
+
+                    //set all galleries to not primary, only when the guid names one
+                    if (xElement != null)
                     {
-                        ex.SetAttributeValue("primary", "false");
+                        // Descendants finds galleries at any depth, not only direct children of the
+                        // galleries root.
+                        foreach (XElement ex in xElements)
+                        {
+                            ex.SetAttributeValue("primary", "false");
+                        }
                     }
-                }
 
-                //set the appropriate gallery to primary
-                if (xElement != null)
-                {
-                    xElement.SetAttributeValue("primary", "true");
-                }
+                    //set the appropriate gallery to primary
+                    if (xElement != null)
+                    {
+                        xElement.SetAttributeValue("primary", "true");
+                    }
 
-                xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                }
 
                 result = true;
             }
@@ -237,18 +255,21 @@ namespace Branodex
             try
             {
 
-                XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
-
-                XElement xElement = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
-
-                if (xElement != null)
+                lock (FileLock)
                 {
-                    // Removing the gallery element also removes all of its images, because they
-                    // are stored as its children.
-                    xElement.Remove();
-                }
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
 
-                xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    XElement xElement = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
+
+                    if (xElement != null)
+                    {
+                        // Removing the gallery element also removes all of its images, because they
+                        // are stored as its children.
+                        xElement.Remove();
+                    }
+
+                    xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                }
 
                 result = true;
             }
@@ -298,23 +319,26 @@ namespace Branodex
             try
             {
 
-                XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                lock (FileLock)
+                {
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
 
-                XElement xElement = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
+                    XElement xElement = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
 
-                // When the guid matches no gallery, xElement is null and Add throws. The catch
-                // then returns false and nothing is saved.
-                xElement.Add(new XElement("image",
-                                        new XElement("location", ImageLocation),
-                                        new XAttribute("guid", Guid.NewGuid().ToString()),
-                                        new XAttribute("name", ImageName),
-                                        new XAttribute("active", ImageActive),
-                                        new XAttribute("order", "10000"),
-                                        new XElement("alt", ImageAlt),
-                                        new XElement("description", ImageDescription),
-                                        new XAttribute("primary", "false")));
+                    // When the guid matches no gallery, xElement is null and Add throws. The catch
+                    // then returns false and nothing is saved.
+                    xElement.Add(new XElement("image",
+                                            new XElement("location", ImageLocation),
+                                            new XAttribute("guid", Guid.NewGuid().ToString()),
+                                            new XAttribute("name", ImageName),
+                                            new XAttribute("active", ImageActive),
+                                            new XAttribute("order", "10000"),
+                                            new XElement("alt", ImageAlt),
+                                            new XElement("description", ImageDescription),
+                                            new XAttribute("primary", "false")));
 
-                xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                }
 
                 result = true;
             }
@@ -334,26 +358,29 @@ namespace Branodex
             try
             {
 
-                XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
-
-                XElement xElementGallery = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
-                // A gallery guid with no match throws here and ends in false. An image that is not
-                // found also returns false, without saving.
-                XElement xElementImage = xElementGallery.Descendants("image").Where(e => (string)e.Attribute("guid") == ImageGuid).FirstOrDefault();
-
-                if (xElementImage != null)
+                lock (FileLock)
                 {
-                    xElementImage.SetAttributeValue("name", ImageName);
-                    xElementImage.SetAttributeValue("active", ImageActive);
-                    xElementImage.SetElementValue("alt", ImageAlt);
-                    xElementImage.SetElementValue("description", ImageDescription);
-                    xElementImage.SetElementValue("location", ImageLocation);
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
 
-                    // The save runs only after the image is found, so a false result means the
-                    // file was not rewritten.
-                    xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    XElement xElementGallery = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
+                    // A gallery guid with no match throws here and ends in false. An image that is not
+                    // found also returns false, without saving.
+                    XElement xElementImage = xElementGallery.Descendants("image").Where(e => (string)e.Attribute("guid") == ImageGuid).FirstOrDefault();
 
-                    result = true;
+                    if (xElementImage != null)
+                    {
+                        xElementImage.SetAttributeValue("name", ImageName);
+                        xElementImage.SetAttributeValue("active", ImageActive);
+                        xElementImage.SetElementValue("alt", ImageAlt);
+                        xElementImage.SetElementValue("description", ImageDescription);
+                        xElementImage.SetElementValue("location", ImageLocation);
+
+                        // The save runs only after the image is found, so a false result means the
+                        // file was not rewritten.
+                        xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+
+                        result = true;
+                    }
                 }
             }
             catch (Exception ex)
@@ -372,29 +399,32 @@ namespace Branodex
             try
             {
 
-                XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
-
-                XElement xElementGallery = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
-                if (xElementGallery != null)
+                lock (FileLock)
                 {
-                    XElement xElementImage = xElementGallery.Descendants("image").Where(e => (string)e.Attribute("guid") == ImageGuid).FirstOrDefault();
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
 
-                    if (xElementImage != null)
+                    XElement xElementGallery = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
+                    if (xElementGallery != null)
                     {
-                        // The same rule applies as for galleries: only the exact text "true" is
-                        // switched off, and any other value becomes "true".
-                        if (xElementImage.Attribute("active").Value == "true")
-                        {
-                            xElementImage.SetAttributeValue("active", "false");
-                        }
-                        else
-                        {
-                            xElementImage.SetAttributeValue("active", "true");
-                        }
+                        XElement xElementImage = xElementGallery.Descendants("image").Where(e => (string)e.Attribute("guid") == ImageGuid).FirstOrDefault();
 
-                        xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                        if (xElementImage != null)
+                        {
+                            // The same rule applies as for galleries: only the exact text "true" is
+                            // switched off, and any other value becomes "true".
+                            if (xElementImage.Attribute("active").Value == "true")
+                            {
+                                xElementImage.SetAttributeValue("active", "false");
+                            }
+                            else
+                            {
+                                xElementImage.SetAttributeValue("active", "true");
+                            }
 
-                        result = true;
+                            xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+
+                            result = true;
+                        }
                     }
                 }
             }
@@ -414,22 +444,25 @@ namespace Branodex
             try
             {
 
-                XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
-
-                XElement xElementGallery = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
-                if (xElementGallery != null)
+                lock (FileLock)
                 {
-                    XElement xElementImage = xElementGallery.Descendants("image").Where(e => (string)e.Attribute("guid") == ImageGuid).FirstOrDefault();
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
 
-                    if (xElementImage != null)
+                    XElement xElementGallery = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
+                    if (xElementGallery != null)
                     {
-                        // Order values are not checked, so duplicates or negatives are stored as
-                        // given.
-                        xElementImage.SetAttributeValue("order", ImageOrder.ToString());
+                        XElement xElementImage = xElementGallery.Descendants("image").Where(e => (string)e.Attribute("guid") == ImageGuid).FirstOrDefault();
 
-                        xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                        if (xElementImage != null)
+                        {
+                            // Order values are not checked, so duplicates or negatives are stored as
+                            // given.
+                            xElementImage.SetAttributeValue("order", ImageOrder.ToString());
 
-                        result = true;
+                            xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+
+                            result = true;
+                        }
                     }
                 }
             }
@@ -449,38 +482,41 @@ namespace Branodex
             try
             {
 
-                XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
-
-                XElement xElementGallery = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
-
-                if (xElementGallery != null)
+                lock (FileLock)
                 {
-                    //set all images within the gallery to primary = false
-                    IEnumerable<XElement> xElementImages = xElementGallery.Descendants("image");
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
 
-                    // The flags are reset before the target is looked up, which is only safe
-                    // because the save below is skipped when the target is missing.
-                    foreach (XElement x in xElementImages)
-                    {
-                        x.SetAttributeValue("primary", "false");
-                    }
-
-                    //set the appropriate image to primary true
-                    XElement xElementImage = xElementGallery.Descendants("image").Where(e => (string)e.Attribute("guid") == ImageGuid).FirstOrDefault();
+                    XElement xElementGallery = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
 
                     if (xElementGallery != null)
                     {
+                        //set all images within the gallery to primary = false
+                        IEnumerable<XElement> xElementImages = xElementGallery.Descendants("image");
 
-
-                        if (xElementImage != null)
+                        // The flags are reset before the target is looked up, which is only safe
+                        // because the save below is skipped when the target is missing.
+                        foreach (XElement x in xElementImages)
                         {
-                            xElementImage.SetAttributeValue("primary", "true");
+                            x.SetAttributeValue("primary", "false");
+                        }
 
-                            // The save happens only when the image is found. An unknown image guid
-                            // leaves the file untouched, with every flag still in memory only.
-                            xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                        //set the appropriate image to primary true
+                        XElement xElementImage = xElementGallery.Descendants("image").Where(e => (string)e.Attribute("guid") == ImageGuid).FirstOrDefault();
 
-                            result = true;
+                        if (xElementGallery != null)
+                        {
+
+
+                            if (xElementImage != null)
+                            {
+                                xElementImage.SetAttributeValue("primary", "true");
+
+                                // The save happens only when the image is found. An unknown image guid
+                                // leaves the file untouched, with every flag still in memory only.
+                                xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+
+                                result = true;
+                            }
                         }
                     }
                 }
@@ -501,22 +537,25 @@ namespace Branodex
             try
             {
 
-                XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
-
-                XElement xElementGallery = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
-                if (xElementGallery != null)
+                lock (FileLock)
                 {
-                    XElement xElementImage = xElementGallery.Descendants("image").Where(e => (string)e.Attribute("guid") == ImageGuid).FirstOrDefault();
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
 
-                    if (xElementImage != null)
+                    XElement xElementGallery = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
+                    if (xElementGallery != null)
                     {
-                        // Only the matching image is removed, and its siblings keep their order
-                        // values.
-                        xElementImage.Remove();
+                        XElement xElementImage = xElementGallery.Descendants("image").Where(e => (string)e.Attribute("guid") == ImageGuid).FirstOrDefault();
 
-                        xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                        if (xElementImage != null)
+                        {
+                            // Only the matching image is removed, and its siblings keep their order
+                            // values.
+                            xElementImage.Remove();
 
-                        result = true;
+                            xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+
+                            result = true;
+                        }
                     }
                 }
             }

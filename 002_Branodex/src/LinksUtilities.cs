@@ -15,6 +15,8 @@ namespace Branodex {
     /// no cached copy to keep in step.
     /// </summary>
     public class LinksUtilities {
+        // Held by each write to links.xml from its load to its save.
+        private static readonly object FileLock = new object();
 
         public static string LoadAllLinks() {
 
@@ -66,23 +68,25 @@ namespace Branodex {
   
             try {
 
-                XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
+                lock (FileLock) {
+                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
 
-                // Requires a root element named links; if it is missing, Element returns null and
-                // Add throws, so nothing is saved.
-                xdoc.Element("links").Add(new XElement("link",
-                    new XAttribute("guid", Guid.NewGuid().ToString()),
-                    new XElement("title", LinkTitle.Replace(">", "&gt;").Replace("<", "&lt;")),
-                    new XElement("url", LinkUrl.Replace(">", "&gt;").Replace("<", "&lt;")),
-                    new XElement("tooltip", LinkTooltip.Replace(">", "&gt;").Replace("<", "&lt;")),
-                    new XElement("html", LinkHtml),
-                    new XElement("order", "0"),
-                    new XElement("active", LinkActive.Replace(">", "&gt;").Replace("<", "&lt;")),
-                    new XElement("target", LinkTarget.Replace(">", "&gt;").Replace("<", "&lt;")),
-                    new XElement("rel", LinkRel.Replace(">", "&gt;").Replace("<", "&lt;"))
-                    ));
+                    // Requires a root element named links; if it is missing, Element returns null and
+                    // Add throws, so nothing is saved.
+                    xdoc.Element("links").Add(new XElement("link",
+                        new XAttribute("guid", Guid.NewGuid().ToString()),
+                        new XElement("title", LinkTitle.Replace(">", "&gt;").Replace("<", "&lt;")),
+                        new XElement("url", LinkUrl.Replace(">", "&gt;").Replace("<", "&lt;")),
+                        new XElement("tooltip", LinkTooltip.Replace(">", "&gt;").Replace("<", "&lt;")),
+                        new XElement("html", LinkHtml),
+                        new XElement("order", "0"),
+                        new XElement("active", LinkActive.Replace(">", "&gt;").Replace("<", "&lt;")),
+                        new XElement("target", LinkTarget.Replace(">", "&gt;").Replace("<", "&lt;")),
+                        new XElement("rel", LinkRel.Replace(">", "&gt;").Replace("<", "&lt;"))
+                        ));
                 
-                xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
+                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
+                }
 
                 ret = true;
 
@@ -100,24 +104,26 @@ namespace Branodex {
             bool ret = false;
 
             try { 
-                XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
+                lock (FileLock) {
+                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
 
-                // Only the first link with the matching guid is touched if duplicates exist.
-                XElement link = xdoc.Descendants("link").Where(e => ((string)e.Attribute("guid")) == LinkGuid).FirstOrDefault();
+                    // Only the first link with the matching guid is touched if duplicates exist.
+                    XElement link = xdoc.Descendants("link").Where(e => ((string)e.Attribute("guid")) == LinkGuid).FirstOrDefault();
 
-                if (link != null) {
-                    // SetElementValue creates a missing child element, so older entries without
-                    // rel or target gain them here.
-                    link.SetElementValue("title", LinkTitle.Replace(">", "&gt;").Replace("<", "&lt;"));
-                    link.SetElementValue("url", LinkUrl.Replace(">", "&gt;").Replace("<", "&lt;"));
-                    link.SetElementValue("tooltip", LinkTooltip.Replace(">", "&gt;").Replace("<", "&lt;"));
-                    link.SetElementValue("html", LinkHtml);
-                    link.SetElementValue("active", LinkActive.Replace(">", "&gt;").Replace("<", "&lt;"));
-                    link.SetElementValue("rel", LinkRel.Replace(">", "&gt;").Replace("<", "&lt;"));
-                    link.SetElementValue("target", LinkTarget.Replace(">", "&gt;").Replace("<", "&lt;"));
+                    if (link != null) {
+                        // SetElementValue creates a missing child element, so older entries without
+                        // rel or target gain them here.
+                        link.SetElementValue("title", LinkTitle.Replace(">", "&gt;").Replace("<", "&lt;"));
+                        link.SetElementValue("url", LinkUrl.Replace(">", "&gt;").Replace("<", "&lt;"));
+                        link.SetElementValue("tooltip", LinkTooltip.Replace(">", "&gt;").Replace("<", "&lt;"));
+                        link.SetElementValue("html", LinkHtml);
+                        link.SetElementValue("active", LinkActive.Replace(">", "&gt;").Replace("<", "&lt;"));
+                        link.SetElementValue("rel", LinkRel.Replace(">", "&gt;").Replace("<", "&lt;"));
+                        link.SetElementValue("target", LinkTarget.Replace(">", "&gt;").Replace("<", "&lt;"));
+                    }
+
+                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
                 }
-
-                xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
                 ret = true;
 
             } catch (Exception ex) {
@@ -134,15 +140,17 @@ namespace Branodex {
             bool ret = false;
 
             try {
-                XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
+                lock (FileLock) {
+                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
 
-                XElement link = xdoc.Descendants("link").Where(e => ((string)e.Attribute("guid")) == LinkGuid).FirstOrDefault();
+                    XElement link = xdoc.Descendants("link").Where(e => ((string)e.Attribute("guid")) == LinkGuid).FirstOrDefault();
 
-                if (link != null) {
-                    link.SetElementValue("active", LinkActive);
+                    if (link != null) {
+                        link.SetElementValue("active", LinkActive);
+                    }
+
+                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
                 }
-
-                xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
                 ret = true;
 
             } catch (Exception ex) {
@@ -156,15 +164,17 @@ namespace Branodex {
             bool ret = false;
 
             try {
-                XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
+                lock (FileLock) {
+                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
 
-                XElement link = xdoc.Descendants("link").Where(e => ((string)e.Attribute("guid")) == LinkGuid).FirstOrDefault();
+                    XElement link = xdoc.Descendants("link").Where(e => ((string)e.Attribute("guid")) == LinkGuid).FirstOrDefault();
 
-                if (link != null) {
-                    link.SetElementValue("order", LinkOrder.ToString());
+                    if (link != null) {
+                        link.SetElementValue("order", LinkOrder.ToString());
+                    }
+
+                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
                 }
-
-                xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
                 ret = true;
 
             } catch (Exception ex) {
@@ -181,15 +191,17 @@ namespace Branodex {
             bool ret = false;
 
             try {
-                XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
+                lock (FileLock) {
+                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
 
-                XElement link = xdoc.Descendants("link").Where(e => ((string)e.Attribute("guid")) == LinkGuid).FirstOrDefault();
+                    XElement link = xdoc.Descendants("link").Where(e => ((string)e.Attribute("guid")) == LinkGuid).FirstOrDefault();
 
-                if (link != null) {
-                    link.Remove();
+                    if (link != null) {
+                        link.Remove();
+                    }
+
+                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
                 }
-
-                xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
                 ret = true;
 
             } catch (Exception ex) {

@@ -14,6 +14,9 @@ namespace Branodex
     /// </summary>
     public class MailingUtilities
     {
+        // Held by each write to mailingrequests.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         public static string LoadAllMailingRequests()
         {
             string MailingRequestsList = "";
@@ -59,17 +62,20 @@ namespace Branodex
 
             try
             {
-                XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
-                mailingrequests.Element("mailingrequests").Add(new XElement("mailingrequest",
-                     new XAttribute("guid", Guid.NewGuid().ToString()),
-                     new XElement("name", MailingName),
-                     new XElement("email", MailingEmail),
-                     new XElement("phone", MailingPhone),
-                     new XElement("reach", MailingReach),
-                     new XElement("read", "false"),
-                     new XElement("message", new XAttribute("date", MailingMessageDate), MailingMessage),
-                     new XElement("response", new XAttribute("date", MailingResponseDate), MailingResponse)));
-                mailingrequests.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+                lock (FileLock)
+                {
+                    XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+                    mailingrequests.Element("mailingrequests").Add(new XElement("mailingrequest",
+                         new XAttribute("guid", Guid.NewGuid().ToString()),
+                         new XElement("name", MailingName),
+                         new XElement("email", MailingEmail),
+                         new XElement("phone", MailingPhone),
+                         new XElement("reach", MailingReach),
+                         new XElement("read", "false"),
+                         new XElement("message", new XAttribute("date", MailingMessageDate), MailingMessage),
+                         new XElement("response", new XAttribute("date", MailingResponseDate), MailingResponse)));
+                    mailingrequests.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+                }
                 result = true;
             }
             catch (Exception)
@@ -86,31 +92,34 @@ namespace Branodex
 
             try
             {
-                XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
-                XElement OldMailingElement = mailingrequests.Descendants("mailingrequest").Where(e => (string)e.Attribute("guid") == MailingGuid).FirstOrDefault();
-
-                if (OldMailingElement != null)
+                lock (FileLock)
                 {
-                    OldMailingElement.SetElementValue("name", MailingName);
-                    OldMailingElement.SetElementValue("email", MailingEmail);
-                    OldMailingElement.SetElementValue("phone", MailingPhone);
-                    OldMailingElement.SetElementValue("reach", MailingReach);
-                    // SetElementValue replaces the whole content of message, but its date
-                    // attribute survives and is then overwritten on the next line.
-                    OldMailingElement.SetElementValue("message", MailingMessage);
-                    OldMailingElement.SetElementValue("read", MailingRead);
-                    // This runs after the message value is set, so the element exists by then. If
-                    // MailingMessage were null, SetElementValue would remove the element, and this
-                    // line would throw and be caught as a failure.
-                    OldMailingElement.Element("message").SetAttributeValue("date", MailingMessageDate);
-                    OldMailingElement.SetElementValue("response", MailingResponse);
-                    // The same null rule applies to response: a null MailingResponse removes the
-                    // element, and setting its date then throws.
-                    OldMailingElement.Element("response").SetAttributeValue("date", MailingResponseDate);
-                }
+                    XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+                    XElement OldMailingElement = mailingrequests.Descendants("mailingrequest").Where(e => (string)e.Attribute("guid") == MailingGuid).FirstOrDefault();
 
-                // The file is saved and true is returned even when no request matched the guid.
-                mailingrequests.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+                    if (OldMailingElement != null)
+                    {
+                        OldMailingElement.SetElementValue("name", MailingName);
+                        OldMailingElement.SetElementValue("email", MailingEmail);
+                        OldMailingElement.SetElementValue("phone", MailingPhone);
+                        OldMailingElement.SetElementValue("reach", MailingReach);
+                        // SetElementValue replaces the whole content of message, but its date
+                        // attribute survives and is then overwritten on the next line.
+                        OldMailingElement.SetElementValue("message", MailingMessage);
+                        OldMailingElement.SetElementValue("read", MailingRead);
+                        // This runs after the message value is set, so the element exists by then. If
+                        // MailingMessage were null, SetElementValue would remove the element, and this
+                        // line would throw and be caught as a failure.
+                        OldMailingElement.Element("message").SetAttributeValue("date", MailingMessageDate);
+                        OldMailingElement.SetElementValue("response", MailingResponse);
+                        // The same null rule applies to response: a null MailingResponse removes the
+                        // element, and setting its date then throws.
+                        OldMailingElement.Element("response").SetAttributeValue("date", MailingResponseDate);
+                    }
+
+                    // The file is saved and true is returned even when no request matched the guid.
+                    mailingrequests.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+                }
                 result = true;
             }
             catch (Exception)
@@ -130,15 +139,18 @@ namespace Branodex
 
             try
             {
-                XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
-                XElement OldMailingElement = mailingrequests.Descendants("mailingrequest").Where(e => (string)e.Attribute("guid") == MailingGuid).FirstOrDefault();
-
-                if (OldMailingElement != null)
+                lock (FileLock)
                 {
-                    OldMailingElement.SetElementValue("read", MailingRead);
-                }
+                    XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+                    XElement OldMailingElement = mailingrequests.Descendants("mailingrequest").Where(e => (string)e.Attribute("guid") == MailingGuid).FirstOrDefault();
 
-                mailingrequests.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+                    if (OldMailingElement != null)
+                    {
+                        OldMailingElement.SetElementValue("read", MailingRead);
+                    }
+
+                    mailingrequests.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+                }
                 result = true;
             }
             catch (Exception)
@@ -158,15 +170,18 @@ namespace Branodex
 
             try
             {
-                XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
-                XElement MailingToDelete = mailingrequests.Descendants("mailingrequest").Where(e => (string)e.Attribute("guid") == MailingGuid).FirstOrDefault();
-
-                if (MailingToDelete != null)
+                lock (FileLock)
                 {
-                    MailingToDelete.Remove();
-                }
+                    XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+                    XElement MailingToDelete = mailingrequests.Descendants("mailingrequest").Where(e => (string)e.Attribute("guid") == MailingGuid).FirstOrDefault();
 
-                mailingrequests.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+                    if (MailingToDelete != null)
+                    {
+                        MailingToDelete.Remove();
+                    }
+
+                    mailingrequests.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+                }
                 result = true;
             }
             catch (Exception)

@@ -13,6 +13,8 @@ namespace Branodex
     ///</summary>
     public class MultiGalleryUtilities
     {
+        // Held by each write to multigallery.xml from its load to its save.
+        private static readonly object FileLock = new object();
 
         //list of all gallery styles
         public static String LoadAllGalleries()
@@ -77,25 +79,28 @@ namespace Branodex
             Boolean rtn = false;
 
             try {
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                lock (FileLock)
+                {
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
-                Guid g = Guid.NewGuid();
+                    Guid g = Guid.NewGuid();
 
-                // Throws if the root element is not "galleries". The catch turns that into false,
-                // and nothing is saved.
-                priXML.Element("galleries").Add(new XElement("gallery",
-                        new XAttribute("guid", g.ToString() ),
-                        new XAttribute("name", GalleryName ),
-                        new XAttribute("active", GalleryActive ),
-                        new XAttribute("order", "1000" ),
-                        new XAttribute("primary", "false" ),
-                        new XAttribute("title", GalleryTitle ),
-                        new XElement("description", GalleryDescription )
-                    )
-                );
+                    // Throws if the root element is not "galleries". The catch turns that into false,
+                    // and nothing is saved.
+                    priXML.Element("galleries").Add(new XElement("gallery",
+                            new XAttribute("guid", g.ToString() ),
+                            new XAttribute("name", GalleryName ),
+                            new XAttribute("active", GalleryActive ),
+                            new XAttribute("order", "1000" ),
+                            new XAttribute("primary", "false" ),
+                            new XAttribute("title", GalleryTitle ),
+                            new XElement("description", GalleryDescription )
+                        )
+                    );
 
-                //save the file
-                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    //save the file
+                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                }
 
                 rtn = true;
 
@@ -116,31 +121,34 @@ namespace Branodex
 
             try
             {
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
-
-
-                var gall = (from e in priXML.Descendants("gallery")
-                            where (string)e.Attribute("guid") == GalleryGuid
-                            select e).FirstOrDefault();
-
-
-                if (gall != null)
+                lock (FileLock)
                 {
-
-                    // Only these four fields change. The order and primary flags are kept as they
-                    // were.
-                    gall.SetAttributeValue("name", GalleryName);
-                    gall.SetAttributeValue("active", GalleryActive);
-                    gall.SetAttributeValue("title", GalleryTitle);
-                    // A null description removes the element instead of leaving it empty, because
-                    // that is how SetElementValue handles null.
-                    gall.SetElementValue("description", GalleryDescription);
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
 
+                    var gall = (from e in priXML.Descendants("gallery")
+                                where (string)e.Attribute("guid") == GalleryGuid
+                                select e).FirstOrDefault();
+
+
+                    if (gall != null)
+                    {
+
+                        // Only these four fields change. The order and primary flags are kept as they
+                        // were.
+                        gall.SetAttributeValue("name", GalleryName);
+                        gall.SetAttributeValue("active", GalleryActive);
+                        gall.SetAttributeValue("title", GalleryTitle);
+                        // A null description removes the element instead of leaving it empty, because
+                        // that is how SetElementValue handles null.
+                        gall.SetElementValue("description", GalleryDescription);
+
+
+                    }
+
+                    //save the file
+                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
                 }
-
-                //save the file
-                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
                 rtn = true;
 
@@ -161,27 +169,30 @@ namespace Branodex
 
             try
             {
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
-                var gall = (from e in priXML.Descendants("gallery")
-                            where (string)e.Attribute("guid") == GalleryGuid
-                            select e).FirstOrDefault();
-
-
-                if (gall != null)
+                lock (FileLock)
                 {
-                    // Only the exact string "true" counts as active. Any other value, including
-                    // "True", is set to "true". A missing active attribute throws, so the method
-                    // returns false.
-                    if (gall.Attribute("active").Value == "true") {
-                        gall.SetAttributeValue("active", "false" );
-                    }else{
-                        gall.SetAttributeValue("active", "true" );
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    var gall = (from e in priXML.Descendants("gallery")
+                                where (string)e.Attribute("guid") == GalleryGuid
+                                select e).FirstOrDefault();
+
+
+                    if (gall != null)
+                    {
+                        // Only the exact string "true" counts as active. Any other value, including
+                        // "True", is set to "true". A missing active attribute throws, so the method
+                        // returns false.
+                        if (gall.Attribute("active").Value == "true") {
+                            gall.SetAttributeValue("active", "false" );
+                        }else{
+                            gall.SetAttributeValue("active", "true" );
+                        }
+
                     }
 
+                    //save the file
+                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
                 }
-
-                //save the file
-                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
                 rtn = true;
 
@@ -202,21 +213,24 @@ namespace Branodex
 
             try
             {
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
-                var gall = (from e in priXML.Descendants("gallery")
-                            where (string)e.Attribute("guid") == GalleryGuid
-                            select e).FirstOrDefault();
-
-
-                if (gall != null)
+                lock (FileLock)
                 {
-                    // Stored as a string. Any int is accepted, including negative values, and the
-                    // value is not compared with other galleries.
-                    gall.SetAttributeValue("order", GalleryOrder.ToString());
-                }
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    var gall = (from e in priXML.Descendants("gallery")
+                                where (string)e.Attribute("guid") == GalleryGuid
+                                select e).FirstOrDefault();
 
-                //save the file
-                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+
+                    if (gall != null)
+                    {
+                        // Stored as a string. Any int is accepted, including negative values, and the
+                        // value is not compared with other galleries.
+                        gall.SetAttributeValue("order", GalleryOrder.ToString());
+                    }
+
+                    //save the file
+                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                }
 
                 rtn = true;
 
@@ -237,33 +251,36 @@ namespace Branodex
 
             try
             {
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
-                var gall = (from e in priXML.Descendants("gallery")
-                            where (string)e.Attribute("guid") == GalleryGuid
-                            select e).FirstOrDefault();
-
-
-                // All galleries are cleared first, then one is marked, so at most one gallery is
-                // primary. If the guid matches nothing, no flag changes, though the file is still
-                // saved and the method still returns true.
-                IEnumerable<XElement> galls = priXML.Descendants("gallery");
-                if (gall != null)
+                lock (FileLock)
                 {
-                    foreach (XElement galle in galls)
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    var gall = (from e in priXML.Descendants("gallery")
+                                where (string)e.Attribute("guid") == GalleryGuid
+                                select e).FirstOrDefault();
+
+
+                    // All galleries are cleared first, then one is marked, so at most one gallery is
+                    // primary. If the guid matches nothing, no flag changes, though the file is still
+                    // saved and the method still returns true.
+                    IEnumerable<XElement> galls = priXML.Descendants("gallery");
+                    if (gall != null)
                     {
-                        galle.SetAttributeValue("primary", "false");
+                        foreach (XElement galle in galls)
+                        {
+                            galle.SetAttributeValue("primary", "false");
 
+                        }
                     }
+
+
+                    if (gall != null)
+                    {
+                        gall.SetAttributeValue("primary", "true");
+                    }
+
+                    //save the file
+                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
                 }
-
-
-                if (gall != null)
-                {
-                    gall.SetAttributeValue("primary", "true");
-                }
-
-                //save the file
-                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
                 rtn = true;
 
@@ -285,22 +302,25 @@ namespace Branodex
 
             try
             {
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
-
-
-                var gall = (from e in priXML.Descendants("gallery")
-                            where (string)e.Attribute("guid") == GalleryGuid
-                            select e).FirstOrDefault();
-
-
-                if (gall != null)
+                lock (FileLock)
                 {
-                    // Removing a gallery also removes every subgallery and image nested in it.
-                    gall.Remove();
-                }
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
-                //save the file
-                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+
+                    var gall = (from e in priXML.Descendants("gallery")
+                                where (string)e.Attribute("guid") == GalleryGuid
+                                select e).FirstOrDefault();
+
+
+                    if (gall != null)
+                    {
+                        // Removing a gallery also removes every subgallery and image nested in it.
+                        gall.Remove();
+                    }
+
+                    //save the file
+                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                }
 
                 rtn = true;
 
@@ -377,32 +397,35 @@ namespace Branodex
             try
             {
 
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                lock (FileLock)
+                {
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
 
-                // If the gallery guid is not found, gall is null and the Add below throws. The
-                // catch turns that into false, and the file is not written.
-                var gall = (from e in priXML.Descendants("gallery")
-                            where (string)e.Attribute("guid") == GalleryGuid
-                            select e).FirstOrDefault();
+                    // If the gallery guid is not found, gall is null and the Add below throws. The
+                    // catch turns that into false, and the file is not written.
+                    var gall = (from e in priXML.Descendants("gallery")
+                                where (string)e.Attribute("guid") == GalleryGuid
+                                select e).FirstOrDefault();
 
 
-                Guid g = Guid.NewGuid();
+                    Guid g = Guid.NewGuid();
 
-                gall.Add(new XElement("subgallery",
-                        new XAttribute("guid", g.ToString()),
-                        new XAttribute("name", SubGalleryName),
-                        new XAttribute("active", SubGalleryActive),
-                        new XAttribute("order", "1000"),
-                        new XAttribute("primary", "false"),
-                        new XAttribute("title", SubGalleryTitle),
-                        new XElement("description", SubGalleryDescription)
-                    )
-                );
+                    gall.Add(new XElement("subgallery",
+                            new XAttribute("guid", g.ToString()),
+                            new XAttribute("name", SubGalleryName),
+                            new XAttribute("active", SubGalleryActive),
+                            new XAttribute("order", "1000"),
+                            new XAttribute("primary", "false"),
+                            new XAttribute("title", SubGalleryTitle),
+                            new XElement("description", SubGalleryDescription)
+                        )
+                    );
 
 
-                //save the file
-                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    //save the file
+                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                }
 
                 rtn = true;
 
@@ -426,28 +449,31 @@ namespace Branodex
             try
             {
 
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
-
-
-                var gall = (from e in priXML.Descendants("subgallery")
-                            where (string)e.Attribute("guid") == SubGalleryGuid
-                            select e).FirstOrDefault();
-
-
-                if (gall != null)
+                lock (FileLock)
                 {
-
-                    gall.SetAttributeValue("name", SubGalleryName);
-                    gall.SetAttributeValue("active", SubGalleryActive);
-                    gall.SetAttributeValue("title", SubGalleryTitle);
-                    // A null description removes the description element.
-                    gall.SetElementValue("description", SubGalleryDescription);
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
 
+                    var gall = (from e in priXML.Descendants("subgallery")
+                                where (string)e.Attribute("guid") == SubGalleryGuid
+                                select e).FirstOrDefault();
+
+
+                    if (gall != null)
+                    {
+
+                        gall.SetAttributeValue("name", SubGalleryName);
+                        gall.SetAttributeValue("active", SubGalleryActive);
+                        gall.SetAttributeValue("title", SubGalleryTitle);
+                        // A null description removes the description element.
+                        gall.SetElementValue("description", SubGalleryDescription);
+
+
+                    }
+
+                    //save the file
+                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
                 }
-
-                //save the file
-                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
                 rtn = true;
 
@@ -468,29 +494,32 @@ namespace Branodex
 
             try
             {
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
-                var gall = (from e in priXML.Descendants("subgallery")
-                            where (string)e.Attribute("guid") == SubGalleryGuid
-                            select e).FirstOrDefault();
-
-
-                if (gall != null)
+                lock (FileLock)
                 {
-                    // Same toggle rule: exactly "true" becomes "false", and anything else becomes
-                    // "true". A missing attribute makes this return false.
-                    if (gall.Attribute("active").Value == "true")
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    var gall = (from e in priXML.Descendants("subgallery")
+                                where (string)e.Attribute("guid") == SubGalleryGuid
+                                select e).FirstOrDefault();
+
+
+                    if (gall != null)
                     {
-                        gall.SetAttributeValue("active", "false");
-                    }
-                    else
-                    {
-                        gall.SetAttributeValue("active", "true");
+                        // Same toggle rule: exactly "true" becomes "false", and anything else becomes
+                        // "true". A missing attribute makes this return false.
+                        if (gall.Attribute("active").Value == "true")
+                        {
+                            gall.SetAttributeValue("active", "false");
+                        }
+                        else
+                        {
+                            gall.SetAttributeValue("active", "true");
+                        }
+
                     }
 
+                    //save the file
+                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
                 }
-
-                //save the file
-                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
                 rtn = true;
 
@@ -511,19 +540,22 @@ namespace Branodex
 
             try
             {
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
-                var gall = (from e in priXML.Descendants("subgallery")
-                            where (string)e.Attribute("guid") == SubGalleryGuid
-                            select e).FirstOrDefault();
-
-
-                if (gall != null)
+                lock (FileLock)
                 {
-                    gall.SetAttributeValue("order", SubGalleryOrder.ToString());
-                }
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    var gall = (from e in priXML.Descendants("subgallery")
+                                where (string)e.Attribute("guid") == SubGalleryGuid
+                                select e).FirstOrDefault();
 
-                //save the file
-                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+
+                    if (gall != null)
+                    {
+                        gall.SetAttributeValue("order", SubGalleryOrder.ToString());
+                    }
+
+                    //save the file
+                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                }
 
                 rtn = true;
 
@@ -544,41 +576,44 @@ namespace Branodex
 
             try
             {
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
-
-
-                //get the gallery
-                XElement gall = (from e in priXML.Descendants("gallery")
-                            where (string)e.Attribute("guid") == GalleryGuid
-                            select e).FirstOrDefault();
-
-                //get the sugallery
-                XElement subGall = (from e in gall.Descendants("subgallery")
-                                 where (string)e.Attribute("guid") == SubGalleryGuid
-                                 select e).FirstOrDefault();
-
-
-                // Clears only the subgalleries of this gallery, so each gallery keeps its own
-                // primary subgallery. If the subgallery guid is not under this gallery, no flag
-                // changes, though the file is still saved and true is returned.
-                IEnumerable<XElement> subGalls = gall.Descendants("subgallery");
-                if (subGall != null)
+                lock (FileLock)
                 {
-                    foreach (XElement subGale in subGalls)
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+
+
+                    //get the gallery
+                    XElement gall = (from e in priXML.Descendants("gallery")
+                                where (string)e.Attribute("guid") == GalleryGuid
+                                select e).FirstOrDefault();
+
+                    //get the sugallery
+                    XElement subGall = (from e in gall.Descendants("subgallery")
+                                     where (string)e.Attribute("guid") == SubGalleryGuid
+                                     select e).FirstOrDefault();
+
+
+                    // Clears only the subgalleries of this gallery, so each gallery keeps its own
+                    // primary subgallery. If the subgallery guid is not under this gallery, no flag
+                    // changes, though the file is still saved and true is returned.
+                    IEnumerable<XElement> subGalls = gall.Descendants("subgallery");
+                    if (subGall != null)
                     {
-                        subGale.SetAttributeValue("primary", "false");
+                        foreach (XElement subGale in subGalls)
+                        {
+                            subGale.SetAttributeValue("primary", "false");
 
+                        }
                     }
+
+
+                    if (subGall != null)
+                    {
+                        subGall.SetAttributeValue("primary", "true");
+                    }
+
+                    //save the file
+                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
                 }
-
-
-                if (subGall != null)
-                {
-                    subGall.SetAttributeValue("primary", "true");
-                }
-
-                //save the file
-                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
                 rtn = true;
 
@@ -600,22 +635,25 @@ namespace Branodex
 
             try
             {
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
-
-
-                var gall = (from e in priXML.Descendants("subgallery")
-                            where (string)e.Attribute("guid") == SubGalleryGuid
-                            select e).FirstOrDefault();
-
-
-                if (gall != null)
+                lock (FileLock)
                 {
-                    // Removing a subgallery drops all of its images with it.
-                    gall.Remove();
-                }
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
-                //save the file
-                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+
+                    var gall = (from e in priXML.Descendants("subgallery")
+                                where (string)e.Attribute("guid") == SubGalleryGuid
+                                select e).FirstOrDefault();
+
+
+                    if (gall != null)
+                    {
+                        // Removing a subgallery drops all of its images with it.
+                        gall.Remove();
+                    }
+
+                    //save the file
+                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                }
 
                 rtn = true;
 
@@ -692,47 +730,50 @@ namespace Branodex
             try
             {
 
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
-
-                XElement gall = (from e in priXML.Descendants("gallery")
-                                    where (string)e.Attribute("guid") == GalleryGuid
-                                    select e).FirstOrDefault();
-
-                // A null gall makes this throw, and the catch returns false. The subgallery must
-                // sit under the given gallery or no image is added.
-                XElement subGall = (from e in gall.Descendants("subgallery")
-                                 where (string)e.Attribute("guid") == SubGalleryGuid
-                                 select e).FirstOrDefault();
-
-
-                //add in the image
-                if (subGall != null)
+                lock (FileLock)
                 {
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
-                    // XElement sorts content by type, so these attributes end up on the image no
-                    // matter where they appear in the argument list. The child elements keep their
-                    // order: location, alt, description.
-                    subGall.Add(new XElement("image",
-                            new XElement("location", ImageLocation),
-                            new XAttribute("guid", Guid.NewGuid().ToString() ),
-                            new XAttribute("name", ImageName ),
-                            new XAttribute("active", ImageActive ),
-                            new XAttribute("order", "10000" ),
-                            new XElement("alt", ImageAlt ),
-                            new XElement("description", ImageDescription ),
-                            new XAttribute("primary", "false" )
-                        )
-                    );
+                    XElement gall = (from e in priXML.Descendants("gallery")
+                                        where (string)e.Attribute("guid") == GalleryGuid
+                                        select e).FirstOrDefault();
+
+                    // A null gall makes this throw, and the catch returns false. The subgallery must
+                    // sit under the given gallery or no image is added.
+                    XElement subGall = (from e in gall.Descendants("subgallery")
+                                     where (string)e.Attribute("guid") == SubGalleryGuid
+                                     select e).FirstOrDefault();
 
 
+                    //add in the image
+                    if (subGall != null)
+                    {
 
-                    //save the file
-                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                        // XElement sorts content by type, so these attributes end up on the image no
+                        // matter where they appear in the argument list. The child elements keep their
+                        // order: location, alt, description.
+                        subGall.Add(new XElement("image",
+                                new XElement("location", ImageLocation),
+                                new XAttribute("guid", Guid.NewGuid().ToString() ),
+                                new XAttribute("name", ImageName ),
+                                new XAttribute("active", ImageActive ),
+                                new XAttribute("order", "10000" ),
+                                new XElement("alt", ImageAlt ),
+                                new XElement("description", ImageDescription ),
+                                new XAttribute("primary", "false" )
+                            )
+                        );
 
 
 
-                    rtn = true;
+                        //save the file
+                        priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
+
+
+                        rtn = true;
+
+                    }
                 }
 
             }
@@ -755,39 +796,42 @@ namespace Branodex
             try
             {
 
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
-
-                XElement gall = (from e in priXML.Descendants("gallery")
-                                 where (string)e.Attribute("guid") == GalleryGuid
-                                 select e).FirstOrDefault();
-
-                // The gallery and then the subgallery must both match, or the lookup throws and
-                // false is returned. The image is only searched inside that subgallery.
-                XElement subGall = (from e in gall.Descendants("subgallery")
-                                 where (string)e.Attribute("guid") == SubGalleryGuid
-                                 select e).FirstOrDefault();
-
-
-                XElement imag = (from e in subGall.Descendants("image")
-                                 where (string)e.Attribute("guid") == ImageGuid
-                                 select e).FirstOrDefault();
-
-
-                if (imag != null)
+                lock (FileLock)
                 {
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
-                    imag.SetAttributeValue("name", ImageName);
-                    imag.SetAttributeValue("active", ImageActive);
-                    imag.SetElementValue("alt", ImageAlt);
-                    imag.SetElementValue("description", ImageDescription);
-                    // SetElementValue creates location, alt or description if they are missing. A
-                    // null value removes that element.
-                    imag.SetElementValue("location", ImageLocation);
+                    XElement gall = (from e in priXML.Descendants("gallery")
+                                     where (string)e.Attribute("guid") == GalleryGuid
+                                     select e).FirstOrDefault();
 
-                    //save the file
-                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    // The gallery and then the subgallery must both match, or the lookup throws and
+                    // false is returned. The image is only searched inside that subgallery.
+                    XElement subGall = (from e in gall.Descendants("subgallery")
+                                     where (string)e.Attribute("guid") == SubGalleryGuid
+                                     select e).FirstOrDefault();
 
-                    rtn = true;
+
+                    XElement imag = (from e in subGall.Descendants("image")
+                                     where (string)e.Attribute("guid") == ImageGuid
+                                     select e).FirstOrDefault();
+
+
+                    if (imag != null)
+                    {
+
+                        imag.SetAttributeValue("name", ImageName);
+                        imag.SetAttributeValue("active", ImageActive);
+                        imag.SetElementValue("alt", ImageAlt);
+                        imag.SetElementValue("description", ImageDescription);
+                        // SetElementValue creates location, alt or description if they are missing. A
+                        // null value removes that element.
+                        imag.SetElementValue("location", ImageLocation);
+
+                        //save the file
+                        priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+
+                        rtn = true;
+                    }
                 }
 
 
@@ -808,39 +852,42 @@ namespace Branodex
 
             try
             {
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
-
-
-                XElement gall = (from e in priXML.Descendants("gallery")
-                                 where (string)e.Attribute("guid") == GalleryGuid
-                                 select e).FirstOrDefault();
-
-                if (gall != null)
+                lock (FileLock)
                 {
-                    // Searches images at any depth in the gallery, so an image inside a subgallery
-                    // can be toggled by gallery guid alone.
-                    XElement imag = (from e in gall.Descendants("image")
-                                where (string)e.Attribute("guid") == ImageGuid
-                                select e).FirstOrDefault();
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
-                    if (imag != null)
+
+                    XElement gall = (from e in priXML.Descendants("gallery")
+                                     where (string)e.Attribute("guid") == GalleryGuid
+                                     select e).FirstOrDefault();
+
+                    if (gall != null)
                     {
-                        // Same toggle rule as galleries. The file is saved only when both the
-                        // gallery and the image are found.
-                        if (imag.Attribute("active").Value == "true")
+                        // Searches images at any depth in the gallery, so an image inside a subgallery
+                        // can be toggled by gallery guid alone.
+                        XElement imag = (from e in gall.Descendants("image")
+                                    where (string)e.Attribute("guid") == ImageGuid
+                                    select e).FirstOrDefault();
+
+                        if (imag != null)
                         {
-                            imag.SetAttributeValue("active", "false");
+                            // Same toggle rule as galleries. The file is saved only when both the
+                            // gallery and the image are found.
+                            if (imag.Attribute("active").Value == "true")
+                            {
+                                imag.SetAttributeValue("active", "false");
+                            }
+                            else
+                            {
+                                imag.SetAttributeValue("active", "true");
+                            }
+
+
+                            //save the file
+                            priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+
+                            rtn = true;
                         }
-                        else
-                        {
-                            imag.SetAttributeValue("active", "true");
-                        }
-
-
-                        //save the file
-                        priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
-
-                        rtn = true;
                     }
                 }
 
@@ -862,32 +909,35 @@ namespace Branodex
 
             try
             {
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
-
-                XElement gall = (from e in priXML.Descendants("gallery")
-                                 where (string)e.Attribute("guid") == GalleryGuid
-                                 select e).FirstOrDefault();
-
-                if (gall != null)
+                lock (FileLock)
                 {
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
-                    // The image may sit at any depth under the gallery. The order is stored as
-                    // text, so ints are written in invariant-looking form, such as "-5" or "42".
-                    XElement imag = (from e in gall.Descendants("image")
-                                     where (string)e.Attribute("guid") == ImageGuid
+                    XElement gall = (from e in priXML.Descendants("gallery")
+                                     where (string)e.Attribute("guid") == GalleryGuid
                                      select e).FirstOrDefault();
 
-
-                    if (imag != null)
+                    if (gall != null)
                     {
-                        imag.SetAttributeValue("order", ImageOrder.ToString());
 
-                        //save the file
-                        priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                        // The image may sit at any depth under the gallery. The order is stored as
+                        // text, so ints are written in invariant-looking form, such as "-5" or "42".
+                        XElement imag = (from e in gall.Descendants("image")
+                                         where (string)e.Attribute("guid") == ImageGuid
+                                         select e).FirstOrDefault();
 
-                        rtn = true;
+
+                        if (imag != null)
+                        {
+                            imag.SetAttributeValue("order", ImageOrder.ToString());
+
+                            //save the file
+                            priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+
+                            rtn = true;
 
 
+                        }
                     }
                 }
             }
@@ -907,46 +957,49 @@ namespace Branodex
 
             try
             {
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
-
-
-                XElement gall = (from e in priXML.Descendants("gallery")
-                                 where (string)e.Attribute("guid") == GalleryGuid
-                                 select e).FirstOrDefault();
-
-                if (gall != null)
+                lock (FileLock)
                 {
-
-                    // Every image anywhere under this gallery is cleared, including images inside
-                    // its subgalleries, because Descendants searches all depths. So there is at
-                    // most one primary image per gallery across all of its subgalleries.
-                    IEnumerable<XElement> imag = gall.Descendants("image");
-                    foreach (XElement ime in imag)
-                    {
-                        // These flags are cleared in memory before the target is looked up. If the
-                        // image guid is not found, nothing is saved, so the file keeps its old
-                        // primary and the method returns false.
-                        ime.SetAttributeValue("primary", "false");
-                    }
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
 
-                    XElement eimag = (from e in gall.Descendants("image")
-                                      where (string)e.Attribute("guid") == ImageGuid
-                                      select e).FirstOrDefault();
-
+                    XElement gall = (from e in priXML.Descendants("gallery")
+                                     where (string)e.Attribute("guid") == GalleryGuid
+                                     select e).FirstOrDefault();
 
                     if (gall != null)
                     {
 
-                        if (eimag != null)
+                        // Every image anywhere under this gallery is cleared, including images inside
+                        // its subgalleries, because Descendants searches all depths. So there is at
+                        // most one primary image per gallery across all of its subgalleries.
+                        IEnumerable<XElement> imag = gall.Descendants("image");
+                        foreach (XElement ime in imag)
                         {
-                            eimag.SetAttributeValue("primary", "true");
-                            //save the file
-                            priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
-
-                            rtn = true;
+                            // These flags are cleared in memory before the target is looked up. If the
+                            // image guid is not found, nothing is saved, so the file keeps its old
+                            // primary and the method returns false.
+                            ime.SetAttributeValue("primary", "false");
                         }
 
+
+                        XElement eimag = (from e in gall.Descendants("image")
+                                          where (string)e.Attribute("guid") == ImageGuid
+                                          select e).FirstOrDefault();
+
+
+                        if (gall != null)
+                        {
+
+                            if (eimag != null)
+                            {
+                                eimag.SetAttributeValue("primary", "true");
+                                //save the file
+                                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+
+                                rtn = true;
+                            }
+
+                        }
                     }
                 }
             }
@@ -966,45 +1019,48 @@ namespace Branodex
 
             try
             {
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
-
-
-                XElement gall = (from e in priXML.Descendants("subgallery")
-                                 where (string)e.Attribute("guid") == SubGalleryGuid
-                                 select e).FirstOrDefault();
-
-                if (gall != null)
+                lock (FileLock)
                 {
-
-                    // Clears every image under this subgallery before marking the chosen one, so
-                    // only one image per subgallery stays primary. If the image guid is not found,
-                    // nothing is saved and false is returned.
-                    IEnumerable<XElement> imag = gall.Descendants("image");
-                    foreach (XElement ime in imag)
-                    {
-                        ime.SetAttributeValue("primary", "false");
-                    }
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
 
-                    XElement eimag = (from e in gall.Descendants("image")
-                                      where (string)e.Attribute("guid") == ImageGuid
-                                      select e).FirstOrDefault();
+                    XElement gall = (from e in priXML.Descendants("subgallery")
+                                     where (string)e.Attribute("guid") == SubGalleryGuid
+                                     select e).FirstOrDefault();
 
-
-                    // gall is already non-null here. Whether the file is saved depends only on the
-                    // image being found.
                     if (gall != null)
                     {
 
-                        if (eimag != null)
+                        // Clears every image under this subgallery before marking the chosen one, so
+                        // only one image per subgallery stays primary. If the image guid is not found,
+                        // nothing is saved and false is returned.
+                        IEnumerable<XElement> imag = gall.Descendants("image");
+                        foreach (XElement ime in imag)
                         {
-                            eimag.SetAttributeValue("primary", "true");
-                            //save the file
-                            priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
-
-                            rtn = true;
+                            ime.SetAttributeValue("primary", "false");
                         }
 
+
+                        XElement eimag = (from e in gall.Descendants("image")
+                                          where (string)e.Attribute("guid") == ImageGuid
+                                          select e).FirstOrDefault();
+
+
+                        // gall is already non-null here. Whether the file is saved depends only on the
+                        // image being found.
+                        if (gall != null)
+                        {
+
+                            if (eimag != null)
+                            {
+                                eimag.SetAttributeValue("primary", "true");
+                                //save the file
+                                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+
+                                rtn = true;
+                            }
+
+                        }
                     }
                 }
             }
@@ -1026,30 +1082,33 @@ namespace Branodex
             try
             {
 
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
-
-
-                XElement gall = (from e in priXML.Descendants("gallery")
-                                 where (string)e.Attribute("guid") == GalleryGuid
-                                 select e).FirstOrDefault();
-
-                if (gall != null)
+                lock (FileLock)
                 {
-                    XElement imag = (from e in gall.Descendants("image")
-                                     where (string)e.Attribute("guid") == ImageGuid
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+
+
+                    XElement gall = (from e in priXML.Descendants("gallery")
+                                     where (string)e.Attribute("guid") == GalleryGuid
                                      select e).FirstOrDefault();
 
-
-                    // Deletion only happens and saves when both guids resolve. Otherwise false is
-                    // returned and the file is untouched.
-                    if (imag != null)
+                    if (gall != null)
                     {
-                        imag.Remove();
+                        XElement imag = (from e in gall.Descendants("image")
+                                         where (string)e.Attribute("guid") == ImageGuid
+                                         select e).FirstOrDefault();
 
-                        //save the file
-                        priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
 
-                        rtn = true;
+                        // Deletion only happens and saves when both guids resolve. Otherwise false is
+                        // returned and the file is untouched.
+                        if (imag != null)
+                        {
+                            imag.Remove();
+
+                            //save the file
+                            priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+
+                            rtn = true;
+                        }
                     }
                 }
 

@@ -8,6 +8,9 @@ namespace Branodex
 {
     public class VendorLinkUtilities
     {
+        // Held by each write to vendorlinks.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         # region "Load All Items"
           
         public static String LoadAllVendorVendorLinks()
@@ -68,25 +71,27 @@ namespace Branodex
 
             try
             {
-                XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+                lock (FileLock)
+                {
+                    XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
 
-                // The root element must be named vendorlinks. Otherwise Element returns null, the
-                // call throws, and the method returns false without saving.
-                xDoc.Element("vendorlinks").Add(new XElement("vendorlink",
-                        new XAttribute("guid", Guid.NewGuid().ToString()),
-                        new XElement("title", VendorLinkTitle.Replace(">", "&gt;").Replace("<", "&lt;")),
-                        new XElement("url", VendorLinkUrl.Replace(">", "&gt;").Replace("<", "&lt;")),
-                         new XElement("tooltip", VendorLinkTooltip.Replace(">", "&gt;").Replace("<", "&lt;")),
-                         new XElement("html", VendorLinkHtml),
-                         new XElement("order", "0"),
-                         new XElement("active", VendorLinkActive.Replace(">", "&gt;").Replace("<", "&lt;")),
-                         new XElement("target", VendorLinkTarget.Replace(">", "&gt;").Replace("<", "&lt;")),
-                         new XElement("rel", VendorLinkRel.Replace(">", "&gt;").Replace("<", "&lt;"))
-                    ));
+                    // The root element must be named vendorlinks. Otherwise Element returns null, the
+                    // call throws, and the method returns false without saving.
+                    xDoc.Element("vendorlinks").Add(new XElement("vendorlink",
+                            new XAttribute("guid", Guid.NewGuid().ToString()),
+                            new XElement("title", VendorLinkTitle.Replace(">", "&gt;").Replace("<", "&lt;")),
+                            new XElement("url", VendorLinkUrl.Replace(">", "&gt;").Replace("<", "&lt;")),
+                             new XElement("tooltip", VendorLinkTooltip.Replace(">", "&gt;").Replace("<", "&lt;")),
+                             new XElement("html", VendorLinkHtml),
+                             new XElement("order", "0"),
+                             new XElement("active", VendorLinkActive.Replace(">", "&gt;").Replace("<", "&lt;")),
+                             new XElement("target", VendorLinkTarget.Replace(">", "&gt;").Replace("<", "&lt;")),
+                             new XElement("rel", VendorLinkRel.Replace(">", "&gt;").Replace("<", "&lt;"))
+                        ));
 
-                // Each call loads, changes and saves the whole file. Two requests that overlap can
-                // overwrite each other's changes.
-                xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+                    // Each call loads, changes and saves the whole file, one request at a time.
+                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+                }
                 bolRes = true;
             }
             catch (Exception ex)
@@ -103,33 +108,36 @@ namespace Branodex
 
             try
             {
-                XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
-
-                // Only the first vendorlink whose guid matches is changed. A missing guid
-                // attribute casts to null and never matches a non-null id.
-                XElement element = xDoc.Descendants("vendorlink")
-                                  .Where(e => (String)e.Attribute("guid") == VendorLinkGuid)
-                                  .FirstOrDefault();
-
-                // An unknown guid changes nothing, yet the file is still saved and the method
-                // returns true, so true does not mean a link was found.
-                if (element != null)
+                lock (FileLock)
                 {
-                    // The text is written with "<" and ">" already replaced by entities. LINQ to
-                    // XML escapes "&" again on save, so the file holds "&amp;lt;" and reading the
-                    // value back gives "&lt;", not "<".
-                    element.SetElementValue("title", VendorLinkTitle.Replace(">", "&gt;").Replace("<", "&lt;"));
-                    element.SetElementValue("url", VendorLinkUrl.Replace(">", "&gt;").Replace("<", "&lt;"));
-                    element.SetElementValue("tooltip", VendorLinkTooltip.Replace(">", "&gt;").Replace("<", "&lt;"));
-                    // The html value is kept unescaped, because LoadAllVendorVendorLinks writes it
-                    // straight into the page.
-                    element.SetElementValue("html", VendorLinkHtml);
-                    element.SetElementValue("active", VendorLinkActive.Replace(">", "&gt;").Replace("<", "&lt;"));
-                    element.SetElementValue("rel", VendorLinkRel.Replace(">", "&gt;").Replace("<", "&lt;"));
-                    element.SetElementValue("target", VendorLinkTarget.Replace(">", "&gt;").Replace("<", "&lt;"));
-                }
+                    XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
 
-                xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+                    // Only the first vendorlink whose guid matches is changed. A missing guid
+                    // attribute casts to null and never matches a non-null id.
+                    XElement element = xDoc.Descendants("vendorlink")
+                                      .Where(e => (String)e.Attribute("guid") == VendorLinkGuid)
+                                      .FirstOrDefault();
+
+                    // An unknown guid changes nothing, yet the file is still saved and the method
+                    // returns true, so true does not mean a link was found.
+                    if (element != null)
+                    {
+                        // The text is written with "<" and ">" already replaced by entities. LINQ to
+                        // XML escapes "&" again on save, so the file holds "&amp;lt;" and reading the
+                        // value back gives "&lt;", not "<".
+                        element.SetElementValue("title", VendorLinkTitle.Replace(">", "&gt;").Replace("<", "&lt;"));
+                        element.SetElementValue("url", VendorLinkUrl.Replace(">", "&gt;").Replace("<", "&lt;"));
+                        element.SetElementValue("tooltip", VendorLinkTooltip.Replace(">", "&gt;").Replace("<", "&lt;"));
+                        // The html value is kept unescaped, because LoadAllVendorVendorLinks writes it
+                        // straight into the page.
+                        element.SetElementValue("html", VendorLinkHtml);
+                        element.SetElementValue("active", VendorLinkActive.Replace(">", "&gt;").Replace("<", "&lt;"));
+                        element.SetElementValue("rel", VendorLinkRel.Replace(">", "&gt;").Replace("<", "&lt;"));
+                        element.SetElementValue("target", VendorLinkTarget.Replace(">", "&gt;").Replace("<", "&lt;"));
+                    }
+
+                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+                }
                 bolRes = true;
             }
             catch (Exception ex)
@@ -146,20 +154,23 @@ namespace Branodex
 
             try
             {
-                XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
-
-                XElement element = xDoc.Descendants("vendorlink")
-                                  .Where(e => (String)e.Attribute("guid") == VendorLinkGuid)
-                                  .FirstOrDefault();
-
-                if (element != null)
+                lock (FileLock)
                 {
-                    // Unlike UpdateVendorLink, this stores the active value without replacing "<"
-                    // and ">".
-                    element.SetElementValue("active", VendorLinkActive);
-                }
+                    XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
 
-                xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+                    XElement element = xDoc.Descendants("vendorlink")
+                                      .Where(e => (String)e.Attribute("guid") == VendorLinkGuid)
+                                      .FirstOrDefault();
+
+                    if (element != null)
+                    {
+                        // Unlike UpdateVendorLink, this stores the active value without replacing "<"
+                        // and ">".
+                        element.SetElementValue("active", VendorLinkActive);
+                    }
+
+                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+                }
                 bolRes = true;
             }
             catch (Exception ex)
@@ -176,21 +187,24 @@ namespace Branodex
 
             try
             {
-                XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
-
-                XElement element = xDoc.Descendants("vendorlink")
-                                    .Where(e => (String)e.Attribute("guid") == VendorLinkGuid)
-                                    .FirstOrDefault();
-
-                if (element != null)
+                lock (FileLock)
                 {
-                    // SetElementValue adds an order element when the link has none, so links
-                    // created without one still take an order.
-                    element.SetElementValue("order", VendorLinkOrder.ToString());
+                    XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+
+                    XElement element = xDoc.Descendants("vendorlink")
+                                        .Where(e => (String)e.Attribute("guid") == VendorLinkGuid)
+                                        .FirstOrDefault();
+
+                    if (element != null)
+                    {
+                        // SetElementValue adds an order element when the link has none, so links
+                        // created without one still take an order.
+                        element.SetElementValue("order", VendorLinkOrder.ToString());
+                    }
+
+
+                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
                 }
-
-
-                xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
                 bolRes = true;
             }
             catch (Exception ex)
@@ -207,20 +221,23 @@ namespace Branodex
 
             try
             {
-                XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
-
-                XElement element = xDoc.Descendants("vendorlink")
-                                    .Where(e => (String)e.Attribute("guid") == VendorLinkGuid)
-                                    .FirstOrDefault();
-
-                if (element != null)
+                lock (FileLock)
                 {
-                    // An unknown guid leaves the file as it was, and the method still returns
-                    // true.
-                    element.Remove();
-                }
+                    XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
 
-                xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+                    XElement element = xDoc.Descendants("vendorlink")
+                                        .Where(e => (String)e.Attribute("guid") == VendorLinkGuid)
+                                        .FirstOrDefault();
+
+                    if (element != null)
+                    {
+                        // An unknown guid leaves the file as it was, and the method still returns
+                        // true.
+                        element.Remove();
+                    }
+
+                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+                }
                 bolRes = true;
             }
             catch (Exception ex)

@@ -21,6 +21,9 @@ namespace Branodex
     /// </summary>
     public class WebPageUtilities
     {
+        // Held by each write to pages.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         public static string LoadAllPage()
         {
             string html = "";
@@ -96,33 +99,36 @@ namespace Branodex
             bool result = false;
             try
             {
-                var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                lock (FileLock)
+                {
+                    var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
 
-                xmlDocument
-                .Element("pages")
-                .Add(
-                    new XElement("page",
-                        new XAttribute("guid", Guid.NewGuid().ToString()),
-                        new XAttribute("name", PageName),
-                        new XAttribute("active", PageActive.ToLower()),
-                        new XAttribute("admin", PageAdmin),
-                        new XAttribute("sitemap", PageSiteMapped),
-                        new XAttribute("deletable", PageDeletable),
-                        new XElement("title", PageUtilities.ConvertTextForXml(PageTitle)),
-                        new XElement("metadescription", PageUtilities.ConvertTextForXml(PageMetaDescription)),
-                        new XElement("metakeywords", PageUtilities.ConvertTextForXml(PageMetaKeywords)),
-                        new XElement("metaauthor", PageUtilities.ConvertTextForXml(PageMetaAuthor)),
-                        new XElement("metasubject", PageUtilities.ConvertTextForXml(PageMetaSubject)),
-                        new XElement("metarobots", PageUtilities.ConvertTextForXml(PageMetaRobots)),
-                        new XElement("metagooglebot", PageUtilities.ConvertTextForXml(PageMetaGooglebot)),
-                        new XElement("searchterms", PageUtilities.ConvertTextForXml(PageSearchTerms)),
-                        new XElement("html", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(PageHtml))),
-                        new XElement("datecreated", PageUtilities.ConvertTextForXml(PageDateCreated)),
-                        new XElement("datemodified", PageUtilities.ConvertTextForXml(PageDateModified))
-                    )
-                );
+                    xmlDocument
+                    .Element("pages")
+                    .Add(
+                        new XElement("page",
+                            new XAttribute("guid", Guid.NewGuid().ToString()),
+                            new XAttribute("name", PageName),
+                            new XAttribute("active", PageActive.ToLower()),
+                            new XAttribute("admin", PageAdmin),
+                            new XAttribute("sitemap", PageSiteMapped),
+                            new XAttribute("deletable", PageDeletable),
+                            new XElement("title", PageUtilities.ConvertTextForXml(PageTitle)),
+                            new XElement("metadescription", PageUtilities.ConvertTextForXml(PageMetaDescription)),
+                            new XElement("metakeywords", PageUtilities.ConvertTextForXml(PageMetaKeywords)),
+                            new XElement("metaauthor", PageUtilities.ConvertTextForXml(PageMetaAuthor)),
+                            new XElement("metasubject", PageUtilities.ConvertTextForXml(PageMetaSubject)),
+                            new XElement("metarobots", PageUtilities.ConvertTextForXml(PageMetaRobots)),
+                            new XElement("metagooglebot", PageUtilities.ConvertTextForXml(PageMetaGooglebot)),
+                            new XElement("searchterms", PageUtilities.ConvertTextForXml(PageSearchTerms)),
+                            new XElement("html", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(PageHtml))),
+                            new XElement("datecreated", PageUtilities.ConvertTextForXml(PageDateCreated)),
+                            new XElement("datemodified", PageUtilities.ConvertTextForXml(PageDateModified))
+                        )
+                    );
 
-                xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                    xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                }
                 result = true;
             }
             catch (Exception e)
@@ -156,35 +162,38 @@ namespace Branodex
             bool result = false;
             try
             {
-                var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
-
-                // Only the first page with this id is changed.
-                var element = xmlDocument.Descendants("page").Where(e => (string)e.Attribute("guid") == PageGuid).FirstOrDefault();
-
-                if (element != null)
+                lock (FileLock)
                 {
-                    // active, admin and sitemap are stored in lowercase, so UpdateSetActiveState's
-                    // "true" comparison matches them. A null for any of these throws and the
-                    // method returns false.
-                    element.SetAttributeValue("active", PageActive.ToLower());
-                    element.SetAttributeValue("name", PageName);
-                    element.SetAttributeValue("admin", PageAdmin.ToLower());
-                    element.SetAttributeValue("sitemap", PageSiteMapped.ToLower());
+                    var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
 
-                    element.SetElementValue("title", PageUtilities.ConvertTextForXml(PageTitle));
-                    element.SetElementValue("metadescription", PageUtilities.ConvertTextForXml(PageMetaDescription));
-                    element.SetElementValue("metakeywords", PageUtilities.ConvertTextForXml(PageMetaKeywords));
-                    element.SetElementValue("metaauthor", PageUtilities.ConvertTextForXml(PageMetaAuthor));
-                    element.SetElementValue("metasubject", PageUtilities.ConvertTextForXml(PageMetaSubject));
-                    element.SetElementValue("metarobots", PageUtilities.ConvertTextForXml(PageMetaRobots));
-                    element.SetElementValue("metagooglebot", PageUtilities.ConvertTextForXml(PageMetaGooglebot));
-                    element.SetElementValue("searchterms", PageUtilities.ConvertTextForXml(PageSearchTerms));
-                    element.SetElementValue("html", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(PageHtml)));
-                    element.SetElementValue("datemodified", PageUtilities.ConvertTextForXml(PageDateModified));
+                    // Only the first page with this id is changed.
+                    var element = xmlDocument.Descendants("page").Where(e => (string)e.Attribute("guid") == PageGuid).FirstOrDefault();
+
+                    if (element != null)
+                    {
+                        // active, admin and sitemap are stored in lowercase, so UpdateSetActiveState's
+                        // "true" comparison matches them. A null for any of these throws and the
+                        // method returns false.
+                        element.SetAttributeValue("active", PageActive.ToLower());
+                        element.SetAttributeValue("name", PageName);
+                        element.SetAttributeValue("admin", PageAdmin.ToLower());
+                        element.SetAttributeValue("sitemap", PageSiteMapped.ToLower());
+
+                        element.SetElementValue("title", PageUtilities.ConvertTextForXml(PageTitle));
+                        element.SetElementValue("metadescription", PageUtilities.ConvertTextForXml(PageMetaDescription));
+                        element.SetElementValue("metakeywords", PageUtilities.ConvertTextForXml(PageMetaKeywords));
+                        element.SetElementValue("metaauthor", PageUtilities.ConvertTextForXml(PageMetaAuthor));
+                        element.SetElementValue("metasubject", PageUtilities.ConvertTextForXml(PageMetaSubject));
+                        element.SetElementValue("metarobots", PageUtilities.ConvertTextForXml(PageMetaRobots));
+                        element.SetElementValue("metagooglebot", PageUtilities.ConvertTextForXml(PageMetaGooglebot));
+                        element.SetElementValue("searchterms", PageUtilities.ConvertTextForXml(PageSearchTerms));
+                        element.SetElementValue("html", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(PageHtml)));
+                        element.SetElementValue("datemodified", PageUtilities.ConvertTextForXml(PageDateModified));
+                    }
+
+                    // The file is saved and true is returned even when no page has this id.
+                    xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
                 }
-
-                // The file is saved and true is returned even when no page has this id.
-                xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
                 result = true;
             }
             catch (Exception e)
@@ -203,18 +212,21 @@ namespace Branodex
             bool result = false;
             try
             {
-                var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
-
-                // Only the first page with this id is changed.
-                var element = xmlDocument.Descendants("page").Where(e => (string)e.Attribute("guid") == PageGuid).FirstOrDefault();
-
-                if (element != null)
+                lock (FileLock)
                 {
-                    element.SetAttributeValue("active", PageActive.ToLower());
-                 }
+                    var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
 
-                // The save and the true result also happen when no page matches.
-                xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                    // Only the first page with this id is changed.
+                    var element = xmlDocument.Descendants("page").Where(e => (string)e.Attribute("guid") == PageGuid).FirstOrDefault();
+
+                    if (element != null)
+                    {
+                        element.SetAttributeValue("active", PageActive.ToLower());
+                     }
+
+                    // The save and the true result also happen when no page matches.
+                    xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                }
                 result = true;
             }
             catch (Exception e)
@@ -232,29 +244,32 @@ namespace Branodex
             bool result = false;
             try
             {
-                var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
-
-                // Only the first page with this id is changed.
-                var element = xmlDocument.Descendants("page").Where(e => (string)e.Attribute("guid") == PageGuid).FirstOrDefault();
-
-                if (element != null)
+                lock (FileLock)
                 {
+                    var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
 
-                    // Only the exact value "true" turns off. Any other value, such as "True" or
-                    // "", becomes "true". A missing attribute throws, so the method returns false.
-                    if (element.Attribute("active").Value == "true")
+                    // Only the first page with this id is changed.
+                    var element = xmlDocument.Descendants("page").Where(e => (string)e.Attribute("guid") == PageGuid).FirstOrDefault();
+
+                    if (element != null)
                     {
-                        element.SetAttributeValue("active", "false");
-                    }
-                    else
-                    {
-                        element.SetAttributeValue("active", "true");
-                    }
+
+                        // Only the exact value "true" turns off. Any other value, such as "True" or
+                        // "", becomes "true". A missing attribute throws, so the method returns false.
+                        if (element.Attribute("active").Value == "true")
+                        {
+                            element.SetAttributeValue("active", "false");
+                        }
+                        else
+                        {
+                            element.SetAttributeValue("active", "true");
+                        }
                     
-                }
+                    }
 
-                // The save and the true result also happen when no page matches.
-                xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                    // The save and the true result also happen when no page matches.
+                    xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                }
                 result = true;
             }
             catch (Exception e)
@@ -274,20 +289,23 @@ namespace Branodex
             bool result = false;
             try
             {
-                var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
-
-                // Only the first page with this id is changed.
-                var element = xmlDocument.Descendants("page").Where(e => (string)e.Attribute("guid") == PageGuid).FirstOrDefault();
-
-                if (element != null)
+                lock (FileLock)
                 {
-                    // The order is stored as text and the attribute is created if it is absent.
-                    // For example, 3 becomes order="3".
-                    element.SetAttributeValue("order", PageOrder.ToString());
-                }
+                    var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
 
-                // The save and the true result also happen when no page matches.
-                xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                    // Only the first page with this id is changed.
+                    var element = xmlDocument.Descendants("page").Where(e => (string)e.Attribute("guid") == PageGuid).FirstOrDefault();
+
+                    if (element != null)
+                    {
+                        // The order is stored as text and the attribute is created if it is absent.
+                        // For example, 3 becomes order="3".
+                        element.SetAttributeValue("order", PageOrder.ToString());
+                    }
+
+                    // The save and the true result also happen when no page matches.
+                    xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                }
                 result = true;
             }
             catch (Exception e)
@@ -304,18 +322,21 @@ namespace Branodex
             bool result = false;
             try
             {
-                var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
-
-                // Only the first page with this id is removed, along with its whole element.
-                var element = xmlDocument.Descendants("page").Where(e => (string)e.Attribute("guid") == PageGuid).FirstOrDefault();
-
-                if (element != null)
+                lock (FileLock)
                 {
-                    element.Remove();
-                }
+                    var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
 
-                // The save and the true result also happen when no page matches.
-                xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                    // Only the first page with this id is removed, along with its whole element.
+                    var element = xmlDocument.Descendants("page").Where(e => (string)e.Attribute("guid") == PageGuid).FirstOrDefault();
+
+                    if (element != null)
+                    {
+                        element.Remove();
+                    }
+
+                    // The save and the true result also happen when no page matches.
+                    xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                }
                 result = true;
             }
             catch (Exception e)

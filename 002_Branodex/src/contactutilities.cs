@@ -17,6 +17,9 @@ namespace Branodex
     /// </summary>
     public class ContactUtilities
     {
+        // Held by each write to contactrequests.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         /// <summary>
         /// Reads the name and message children of each contactrequest.
         /// </summary>
@@ -61,25 +64,28 @@ namespace Branodex
             bool ContactRequestAdded = false;
             try
             {
-                XDocument ContactXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
-                XElement ContactXElement = ContactXmlDoc.Element("contactrequests");
+                lock (FileLock)
+                {
+                    XDocument ContactXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
+                    XElement ContactXElement = ContactXmlDoc.Element("contactrequests");
 
 
-                // A missing contactrequests root element makes ContactXElement null, and this Add
-                // call then throws, so the method returns false.
-                ContactXElement.Add(
-                    new XElement("contactrequest",
-                        new XAttribute("guid", Guid.NewGuid().ToString()),
-                        new XElement("name", ContactName),
-                        new XElement("email", ContactEmail),
-                        new XElement("phone", ContactPhone),
-                        new XElement("reach", ContactReach),
-                        new XElement("read", "false"),
-                        new XElement("message", new XAttribute("date", ContactMessageDate), ContactMessage),
-                        new XElement("response", new XAttribute("date", ContactResponseDate), ContactResponse)
-                        ));
+                    // A missing contactrequests root element makes ContactXElement null, and this Add
+                    // call then throws, so the method returns false.
+                    ContactXElement.Add(
+                        new XElement("contactrequest",
+                            new XAttribute("guid", Guid.NewGuid().ToString()),
+                            new XElement("name", ContactName),
+                            new XElement("email", ContactEmail),
+                            new XElement("phone", ContactPhone),
+                            new XElement("reach", ContactReach),
+                            new XElement("read", "false"),
+                            new XElement("message", new XAttribute("date", ContactMessageDate), ContactMessage),
+                            new XElement("response", new XAttribute("date", ContactResponseDate), ContactResponse)
+                            ));
 
-                ContactXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
+                    ContactXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
+                }
                 ContactRequestAdded = true;
 
             }
@@ -98,27 +104,30 @@ namespace Branodex
             bool ContactRequestUpdated = false;
             try
             {
-                XDocument ContactXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
-                XElement ContactXmlElement = ContactXmlDoc.Descendants("contactrequest").Where(e => (string)e.Attribute("guid") == ContactGuid).FirstOrDefault();
-                if (ContactXmlElement != null)
+                lock (FileLock)
                 {
-                    ContactXmlElement.SetElementValue("name", ContactName);
-                    ContactXmlElement.SetElementValue("email", ContactEmail);
-                    ContactXmlElement.SetElementValue("phone", ContactPhone);
-                    ContactXmlElement.SetElementValue("reach", ContactReach);
-                    // SetElementValue keeps an existing message element and replaces only its
-                    // content, so the date attribute survives until the next line overwrites it.
-                    // If the value passed is null, the element is removed, and the next line then
-                    // throws.
-                    ContactXmlElement.SetElementValue("message", ContactMessage);
-                    ContactXmlElement.SetElementValue("read", ContactRead);
-                    ContactXmlElement.Element("message").SetAttributeValue("date", ContactMessageDate);
-                    // The same rule applies here. A null ContactResponse removes the element, so
-                    // the date update that follows throws and the method returns false.
-                    ContactXmlElement.SetElementValue("response", ContactResponse);
-                    ContactXmlElement.Element("response").SetAttributeValue("date", ContactResponseDate);
+                    XDocument ContactXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
+                    XElement ContactXmlElement = ContactXmlDoc.Descendants("contactrequest").Where(e => (string)e.Attribute("guid") == ContactGuid).FirstOrDefault();
+                    if (ContactXmlElement != null)
+                    {
+                        ContactXmlElement.SetElementValue("name", ContactName);
+                        ContactXmlElement.SetElementValue("email", ContactEmail);
+                        ContactXmlElement.SetElementValue("phone", ContactPhone);
+                        ContactXmlElement.SetElementValue("reach", ContactReach);
+                        // SetElementValue keeps an existing message element and replaces only its
+                        // content, so the date attribute survives until the next line overwrites it.
+                        // If the value passed is null, the element is removed, and the next line then
+                        // throws.
+                        ContactXmlElement.SetElementValue("message", ContactMessage);
+                        ContactXmlElement.SetElementValue("read", ContactRead);
+                        ContactXmlElement.Element("message").SetAttributeValue("date", ContactMessageDate);
+                        // The same rule applies here. A null ContactResponse removes the element, so
+                        // the date update that follows throws and the method returns false.
+                        ContactXmlElement.SetElementValue("response", ContactResponse);
+                        ContactXmlElement.Element("response").SetAttributeValue("date", ContactResponseDate);
+                    }
+                    ContactXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
                 }
-                ContactXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
                 ContactRequestUpdated = true;
             }
             catch (Exception)
@@ -136,13 +145,16 @@ namespace Branodex
             bool ContactUpdated = false;
             try
             {
-                XDocument ContactXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
-                XElement ContactXmlElement = ContactXmlDoc.Descendants("contactrequest").Where(e => (string)e.Attribute("guid") == ContactGuid).FirstOrDefault();
-                if (ContactXmlElement != null)
+                lock (FileLock)
                 {
-                    ContactXmlElement.SetElementValue("read", ContactRead);
+                    XDocument ContactXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
+                    XElement ContactXmlElement = ContactXmlDoc.Descendants("contactrequest").Where(e => (string)e.Attribute("guid") == ContactGuid).FirstOrDefault();
+                    if (ContactXmlElement != null)
+                    {
+                        ContactXmlElement.SetElementValue("read", ContactRead);
+                    }
+                    ContactXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
                 }
-                ContactXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
                 ContactUpdated = true;
             }
             catch (Exception)
@@ -160,13 +172,16 @@ namespace Branodex
             bool ContactUpdated = false;
             try
             {
-                XDocument ContactXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
-                XElement ContactXmlElement = ContactXmlDoc.Descendants("contactrequest").Where(e => (string)e.Attribute("guid") == ContactGuid).FirstOrDefault();
-                if (ContactXmlElement != null)
+                lock (FileLock)
                 {
-                    ContactXmlElement.Remove();
+                    XDocument ContactXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
+                    XElement ContactXmlElement = ContactXmlDoc.Descendants("contactrequest").Where(e => (string)e.Attribute("guid") == ContactGuid).FirstOrDefault();
+                    if (ContactXmlElement != null)
+                    {
+                        ContactXmlElement.Remove();
+                    }
+                    ContactXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
                 }
-                ContactXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
                 ContactUpdated = true;
             }
             catch (Exception)

@@ -12,6 +12,9 @@ namespace Branodex
     /// </summary>
     public class CouponUtilities
     {
+        // Held by each write to coupons.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         #region Methods
 
         // ***************************************
@@ -86,24 +89,27 @@ namespace Branodex
             try
             {
                 // Open XML document    
-                XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+                lock (FileLock)
+                {
+                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
 
-                // Add new coupon to end of coupons
-                document.Element("coupons").Add(
-                    new XElement("coupon",
-                    new XAttribute("guid", Guid.NewGuid().ToString()),
-                    new XAttribute("active", CouponActive.ToString().ToLower()),
-                    new XAttribute("order", "10000"),
-                     new XElement("businessid", CouponBusinessID.ToString()),
-                    new XElement("name", CouponName.Replace(">", "&gt;").Replace("<", "&lt;")),
-                    new XElement("title", CouponTitle.Replace(">", "&gt;").Replace("<", "&lt;")),
-                    new XElement("description", CouponDescription.Replace(">", "&gt;").Replace("<", "&lt;")),
-                    new XElement("image", CouponImage)
-                    )
-                ); //last
+                    // Add new coupon to end of coupons
+                    document.Element("coupons").Add(
+                        new XElement("coupon",
+                        new XAttribute("guid", Guid.NewGuid().ToString()),
+                        new XAttribute("active", CouponActive.ToString().ToLower()),
+                        new XAttribute("order", "10000"),
+                         new XElement("businessid", CouponBusinessID.ToString()),
+                        new XElement("name", CouponName.Replace(">", "&gt;").Replace("<", "&lt;")),
+                        new XElement("title", CouponTitle.Replace(">", "&gt;").Replace("<", "&lt;")),
+                        new XElement("description", CouponDescription.Replace(">", "&gt;").Replace("<", "&lt;")),
+                        new XElement("image", CouponImage)
+                        )
+                    ); //last
 
-                // save xml file
-                document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+                    // save xml file
+                    document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+                }
 
                 // success
                 bSuccess = true;
@@ -132,33 +138,36 @@ namespace Branodex
             try
             {
                 // Open XML document    
-                XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
-
-                // Update Data
-                XElement CouponElement = document.Descendants("coupon").Where(e => (string)e.Attribute("guid") == CouponGuid).FirstOrDefault();
-                // A guid with no match leaves the document untouched and the method still reports
-                // success.
-                if (CouponElement != null)
+                lock (FileLock)
                 {
-                    // The bool is stored lowercased, as "true" or "false", the same form AddCoupon
-                    // writes.
-                    CouponElement.SetAttributeValue("active", CouponActive.ToString().ToLower());
-                    // The angle brackets are replaced before SanitizeXmlString runs, and LINQ to
-                    // XML escapes the "&" again on save, so "<b>" is stored as
-                    // "&amp;lt;b&amp;gt;".
-                    CouponElement.SetElementValue("name", PageUtilities.SanitizeXmlString(CouponName.Replace(">", "&gt;").Replace("<", "&lt;")));
-                    // SetElementValue adds the child element if it is missing, so older entries
-                    // gain any fields they lack.
-                    CouponElement.SetElementValue("businessid", CouponBusinessID.ToString());
-                    CouponElement.SetElementValue("title", PageUtilities.SanitizeXmlString(CouponTitle.Replace(">", "&gt;").Replace("<", "&lt;")));
-                    CouponElement.SetElementValue("description", PageUtilities.SanitizeXmlString(CouponDescription.Replace(">", "&gt;").Replace("<", "&lt;")));
-                    // The image value is stored exactly as given, with no replacement of angle
-                    // brackets.
-                    CouponElement.SetElementValue("image", CouponImage);
-                }
+                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
 
-                // save xml file
-                document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+                    // Update Data
+                    XElement CouponElement = document.Descendants("coupon").Where(e => (string)e.Attribute("guid") == CouponGuid).FirstOrDefault();
+                    // A guid with no match leaves the document untouched and the method still reports
+                    // success.
+                    if (CouponElement != null)
+                    {
+                        // The bool is stored lowercased, as "true" or "false", the same form AddCoupon
+                        // writes.
+                        CouponElement.SetAttributeValue("active", CouponActive.ToString().ToLower());
+                        // The angle brackets are replaced before SanitizeXmlString runs, and LINQ to
+                        // XML escapes the "&" again on save, so "<b>" is stored as
+                        // "&amp;lt;b&amp;gt;".
+                        CouponElement.SetElementValue("name", PageUtilities.SanitizeXmlString(CouponName.Replace(">", "&gt;").Replace("<", "&lt;")));
+                        // SetElementValue adds the child element if it is missing, so older entries
+                        // gain any fields they lack.
+                        CouponElement.SetElementValue("businessid", CouponBusinessID.ToString());
+                        CouponElement.SetElementValue("title", PageUtilities.SanitizeXmlString(CouponTitle.Replace(">", "&gt;").Replace("<", "&lt;")));
+                        CouponElement.SetElementValue("description", PageUtilities.SanitizeXmlString(CouponDescription.Replace(">", "&gt;").Replace("<", "&lt;")));
+                        // The image value is stored exactly as given, with no replacement of angle
+                        // brackets.
+                        CouponElement.SetElementValue("image", CouponImage);
+                    }
+
+                    // save xml file
+                    document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+                }
 
                 // success
                 bSuccess = true;
@@ -187,20 +196,23 @@ namespace Branodex
             try
             {
                 // Open XML document    
-                XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
-
-                // Update Status
-                XElement CouponElement = document.Descendants("coupon").Where(e => (string)e.Attribute("guid") == CouponGuid).FirstOrDefault();
-                // The first match is used, so if the file holds duplicate guids only the earliest
-                // element in document order changes.
-                if (CouponElement != null)
+                lock (FileLock)
                 {
-                    // The same lowercase "true" or "false" form as on add.
-                    CouponElement.SetAttributeValue("active", CouponActive.ToString().ToLower());
-                }
+                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
 
-                // save xml file
-                document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+                    // Update Status
+                    XElement CouponElement = document.Descendants("coupon").Where(e => (string)e.Attribute("guid") == CouponGuid).FirstOrDefault();
+                    // The first match is used, so if the file holds duplicate guids only the earliest
+                    // element in document order changes.
+                    if (CouponElement != null)
+                    {
+                        // The same lowercase "true" or "false" form as on add.
+                        CouponElement.SetAttributeValue("active", CouponActive.ToString().ToLower());
+                    }
+
+                    // save xml file
+                    document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+                }
 
                 // success
                 bSuccess = true;
@@ -229,22 +241,25 @@ namespace Branodex
             try
             {
                 // Open XML document    
-                XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
-
-
-                // Update Order
-                XElement CouponElement = document.Descendants("coupon").Where(e => (string)e.Attribute("guid") == CouponGuid).FirstOrDefault();
-                // The first coupon in document order with this guid is the one updated.
-                if (CouponElement != null)
+                lock (FileLock)
                 {
-                    // Order is stored as decimal text. New coupons start at "10000", so a value
-                    // below that moves an entry ahead of newly added ones wherever order is
-                    // compared as a number.
-                    CouponElement.SetAttributeValue("order", CouponOrder.ToString());
-                }
+                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
 
-                // save xml file
-                document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+
+                    // Update Order
+                    XElement CouponElement = document.Descendants("coupon").Where(e => (string)e.Attribute("guid") == CouponGuid).FirstOrDefault();
+                    // The first coupon in document order with this guid is the one updated.
+                    if (CouponElement != null)
+                    {
+                        // Order is stored as decimal text. New coupons start at "10000", so a value
+                        // below that moves an entry ahead of newly added ones wherever order is
+                        // compared as a number.
+                        CouponElement.SetAttributeValue("order", CouponOrder.ToString());
+                    }
+
+                    // save xml file
+                    document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+                }
 
                 // success
                 bSuccess = true;
@@ -272,21 +287,24 @@ namespace Branodex
             try
             {
                 // Open XML document    
-                XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
-
-                // Remove coupon
-                XElement CouponElement = document.Descendants("coupon").Where(e => (string)e.Attribute("guid") == CouponGuid).FirstOrDefault();
-                // Only the first matching coupon is removed, so duplicate guids each need their
-                // own call.
-                if (CouponElement != null)
+                lock (FileLock)
                 {
-                    // Remove detaches the element from the loaded document, and the change reaches
-                    // disk only through the Save below.
-                    CouponElement.Remove();
-                }
+                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
 
-                // save xml file
-                document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+                    // Remove coupon
+                    XElement CouponElement = document.Descendants("coupon").Where(e => (string)e.Attribute("guid") == CouponGuid).FirstOrDefault();
+                    // Only the first matching coupon is removed, so duplicate guids each need their
+                    // own call.
+                    if (CouponElement != null)
+                    {
+                        // Remove detaches the element from the loaded document, and the change reaches
+                        // disk only through the Save below.
+                        CouponElement.Remove();
+                    }
+
+                    // save xml file
+                    document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+                }
 
                 // success
                 bSuccess = true;

@@ -13,10 +13,13 @@ namespace Branodex
 {
     /// <summary>
     /// Static helpers over App_Data/faqs.xml. Every call loads the whole file and every write saves
-    /// the whole file again, so two writes at the same moment can overwrite each other's changes.
+    /// the whole file again, one write at a time.
     /// </summary>
     public class FaqUtilities
     {
+        // Held by each write to faqs.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         public static string LoadAllFaqs()
         {
             string FaqString = "";
@@ -68,21 +71,24 @@ namespace Branodex
             bool FaqAdded = false;
             try
             {
-                XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
+                lock (FileLock)
+                {
+                    XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
                 
 
-                // Every new entry gets order 1000, so several new entries tie on order until
-                // UpdateFaqOrder sets them apart.
-                FaqXmlDoc.Element("faqs").Add(
-                    new XElement("faq",
-                        new XAttribute("guid", Guid.NewGuid().ToString()),
-                        new XAttribute("order", "1000"),
-                        new XAttribute("active", FaqActive.ToLower()),
-                        new XElement("question", FaqQuestion.Replace(">", "&gt;").Replace("<", "&lt;")),
-                        new XElement("answer", PageUtilities.AddCDATAElements(FaqAnswer))
-                        ));
+                    // Every new entry gets order 1000, so several new entries tie on order until
+                    // UpdateFaqOrder sets them apart.
+                    FaqXmlDoc.Element("faqs").Add(
+                        new XElement("faq",
+                            new XAttribute("guid", Guid.NewGuid().ToString()),
+                            new XAttribute("order", "1000"),
+                            new XAttribute("active", FaqActive.ToLower()),
+                            new XElement("question", FaqQuestion.Replace(">", "&gt;").Replace("<", "&lt;")),
+                            new XElement("answer", PageUtilities.AddCDATAElements(FaqAnswer))
+                            ));
 
-                FaqXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
+                    FaqXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
+                }
                 FaqAdded = true;
 
             }
@@ -102,17 +108,20 @@ namespace Branodex
             bool FaqUpdated = false;
             try
             {
-                XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
-                XElement FaqXmlElement = FaqXmlDoc.Descendants("faq").Where(e => (string)e.Attribute("guid") == FaqGuid).FirstOrDefault();
-                if (FaqXmlElement != null)
+                lock (FileLock)
                 {
-                    // Lowercasing means that "True" or "TRUE" from the caller is stored as "true",
-                    // which matches the check in UpdateSetActiveState.
-                    FaqXmlElement.SetAttributeValue("active", FaqActive.ToLower());
-                    FaqXmlElement.SetElementValue("question", FaqQuestion.Replace(">", "&gt;").Replace("<", "&lt;"));
-                    FaqXmlElement.SetElementValue("answer", PageUtilities.AddCDATAElements(FaqAnswer));
+                    XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
+                    XElement FaqXmlElement = FaqXmlDoc.Descendants("faq").Where(e => (string)e.Attribute("guid") == FaqGuid).FirstOrDefault();
+                    if (FaqXmlElement != null)
+                    {
+                        // Lowercasing means that "True" or "TRUE" from the caller is stored as "true",
+                        // which matches the check in UpdateSetActiveState.
+                        FaqXmlElement.SetAttributeValue("active", FaqActive.ToLower());
+                        FaqXmlElement.SetElementValue("question", FaqQuestion.Replace(">", "&gt;").Replace("<", "&lt;"));
+                        FaqXmlElement.SetElementValue("answer", PageUtilities.AddCDATAElements(FaqAnswer));
+                    }
+                    FaqXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
                 }
-                FaqXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
                 FaqUpdated = true;
             }
             catch (Exception)
@@ -127,13 +136,16 @@ namespace Branodex
             bool FaqUpdated = false;
             try
             {
-                XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
-                XElement FaqXmlElement = FaqXmlDoc.Descendants("faq").Where(e => (string)e.Attribute("guid") == FaqGuid).FirstOrDefault();
-                if (FaqXmlElement != null)
+                lock (FileLock)
                 {
-                    FaqXmlElement.SetAttributeValue("active", FaqActive.ToLower());
+                    XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
+                    XElement FaqXmlElement = FaqXmlDoc.Descendants("faq").Where(e => (string)e.Attribute("guid") == FaqGuid).FirstOrDefault();
+                    if (FaqXmlElement != null)
+                    {
+                        FaqXmlElement.SetAttributeValue("active", FaqActive.ToLower());
+                    }
+                    FaqXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
                 }
-                FaqXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
                 FaqUpdated = true;
             }
             catch (Exception)
@@ -152,22 +164,25 @@ namespace Branodex
             bool FaqUpdated = false;
             try
             {
-                XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
-                XElement FaqXmlElement = FaqXmlDoc.Descendants("faq").Where(e => (string)e.Attribute("guid") == FaqGuid).FirstOrDefault();
-                if (FaqXmlElement != null)
+                lock (FileLock)
                 {
-                    // A faq element without an active attribute makes this throw, and the method
-                    // returns false.
-                    if (FaqXmlElement.Attribute("active").Value == "true")
+                    XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
+                    XElement FaqXmlElement = FaqXmlDoc.Descendants("faq").Where(e => (string)e.Attribute("guid") == FaqGuid).FirstOrDefault();
+                    if (FaqXmlElement != null)
                     {
-                        FaqXmlElement.SetAttributeValue("active", "false");
+                        // A faq element without an active attribute makes this throw, and the method
+                        // returns false.
+                        if (FaqXmlElement.Attribute("active").Value == "true")
+                        {
+                            FaqXmlElement.SetAttributeValue("active", "false");
+                        }
+                        else
+                        {
+                            FaqXmlElement.SetAttributeValue("active", "true");
+                        }
                     }
-                    else
-                    {
-                        FaqXmlElement.SetAttributeValue("active", "true");
-                    }
+                    FaqXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
                 }
-                FaqXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
                 FaqUpdated = true;
             }
             catch (Exception)
@@ -186,13 +201,16 @@ namespace Branodex
             bool FaqUpdated = false;
             try
             {
-                XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
-                XElement FaqXmlElement = FaqXmlDoc.Descendants("faq").Where(e => (string)e.Attribute("guid") == FaqGuid).FirstOrDefault();
-                if (FaqXmlElement != null)
+                lock (FileLock)
                 {
-                    FaqXmlElement.SetAttributeValue("order", FaqOrder.ToString());
+                    XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
+                    XElement FaqXmlElement = FaqXmlDoc.Descendants("faq").Where(e => (string)e.Attribute("guid") == FaqGuid).FirstOrDefault();
+                    if (FaqXmlElement != null)
+                    {
+                        FaqXmlElement.SetAttributeValue("order", FaqOrder.ToString());
+                    }
+                    FaqXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
                 }
-                FaqXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
                 FaqUpdated = true;
             }
             catch (Exception)
@@ -210,13 +228,16 @@ namespace Branodex
             bool FaqUpdated = false;
             try
             {
-                XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
-                XElement FaqXmlElement = FaqXmlDoc.Descendants("faq").Where(e => (string)e.Attribute("guid") == FaqGuid).FirstOrDefault();
-                if (FaqXmlElement != null)
+                lock (FileLock)
                 {
-                    FaqXmlElement.Remove();
+                    XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
+                    XElement FaqXmlElement = FaqXmlDoc.Descendants("faq").Where(e => (string)e.Attribute("guid") == FaqGuid).FirstOrDefault();
+                    if (FaqXmlElement != null)
+                    {
+                        FaqXmlElement.Remove();
+                    }
+                    FaqXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
                 }
-                FaqXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
                 FaqUpdated = true;
             }
             catch (Exception)

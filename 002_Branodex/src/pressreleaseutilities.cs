@@ -12,6 +12,9 @@ namespace Branodex
     /// </summary>
     public class PressReleaseUtilities
     {
+        // Held by each write to pressreleases.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         #region Methods
 
         // ***************************************
@@ -85,24 +88,27 @@ namespace Branodex
             try
             {
                 // Open XML document    
-                XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                lock (FileLock)
+                {
+                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
 
-                // Add new pressrelease to end of PressReleases
-                document.Element("pressreleases").Add(
-                    new XElement("pressrelease",
-                    new XAttribute("guid", Guid.NewGuid().ToString()),
-                    new XAttribute("order", "1000"),
-                    new XAttribute("active", PressReleaseActive.ToLower()),
-                    new XAttribute("date", PressReleaseDate),
-                    new XElement("title", PressReleaseTitle.Replace(">", "&gt;").Replace("<", "&lt;")),
-                    new XElement("filelocation", PressReleaseFileLocation),
-                    new XElement("description", PressReleaseShortDescription.Replace(">", "&gt;").Replace("<", "&lt;")),
-                    new XElement("html", PageUtilities.AddCDATAElements(PressReleaseHtml))
-                    ) //new
-                ); //last
+                    // Add new pressrelease to end of PressReleases
+                    document.Element("pressreleases").Add(
+                        new XElement("pressrelease",
+                        new XAttribute("guid", Guid.NewGuid().ToString()),
+                        new XAttribute("order", "1000"),
+                        new XAttribute("active", PressReleaseActive.ToLower()),
+                        new XAttribute("date", PressReleaseDate),
+                        new XElement("title", PressReleaseTitle.Replace(">", "&gt;").Replace("<", "&lt;")),
+                        new XElement("filelocation", PressReleaseFileLocation),
+                        new XElement("description", PressReleaseShortDescription.Replace(">", "&gt;").Replace("<", "&lt;")),
+                        new XElement("html", PageUtilities.AddCDATAElements(PressReleaseHtml))
+                        ) //new
+                    ); //last
 
-                // save xml file
-                document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                    // save xml file
+                    document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                }
 
                 // success
                 bSuccess = true;
@@ -130,27 +136,30 @@ namespace Branodex
             try
             {
                 // Open XML document    
-                XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
-
-                // Update Data
-                XElement PressReleaseElement = document.Descendants("pressrelease").Where(e => (string)e.Attribute("guid") == PressReleaseGuid).FirstOrDefault();
-                // Only the first element in document order with the guid is updated.
-                if (PressReleaseElement != null)
+                lock (FileLock)
                 {
-                    // The active value is lowercased, as in AddPressRelease.
-                    PressReleaseElement.SetAttributeValue("active", PressReleaseActive.ToLower());
-                    // The date is lowercased too, so month names such as "Jan" are stored as
-                    // "jan".
-                    PressReleaseElement.SetAttributeValue("date", PressReleaseDate.ToLower());
-                    PressReleaseElement.SetElementValue("title", PressReleaseTitle.Replace(">", "&gt;").Replace("<", "&lt;"));
-                    PressReleaseElement.SetElementValue("filelocation", PressReleaseFileLocation);
-                    PressReleaseElement.SetElementValue("description", PressReleaseShortDescription.Replace(">", "&gt;").Replace("<", "&lt;"));
-                    // The html passes through AddCDATAElements on both add and update.
-                    PressReleaseElement.SetElementValue("html", PageUtilities.AddCDATAElements(PressReleaseHtml));
-                }
+                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
 
-                // save xml file
-                document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                    // Update Data
+                    XElement PressReleaseElement = document.Descendants("pressrelease").Where(e => (string)e.Attribute("guid") == PressReleaseGuid).FirstOrDefault();
+                    // Only the first element in document order with the guid is updated.
+                    if (PressReleaseElement != null)
+                    {
+                        // The active value is lowercased, as in AddPressRelease.
+                        PressReleaseElement.SetAttributeValue("active", PressReleaseActive.ToLower());
+                        // The date is lowercased too, so month names such as "Jan" are stored as
+                        // "jan".
+                        PressReleaseElement.SetAttributeValue("date", PressReleaseDate.ToLower());
+                        PressReleaseElement.SetElementValue("title", PressReleaseTitle.Replace(">", "&gt;").Replace("<", "&lt;"));
+                        PressReleaseElement.SetElementValue("filelocation", PressReleaseFileLocation);
+                        PressReleaseElement.SetElementValue("description", PressReleaseShortDescription.Replace(">", "&gt;").Replace("<", "&lt;"));
+                        // The html passes through AddCDATAElements on both add and update.
+                        PressReleaseElement.SetElementValue("html", PageUtilities.AddCDATAElements(PressReleaseHtml));
+                    }
+
+                    // save xml file
+                    document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                }
 
                 // success
                 bSuccess = true;
@@ -179,19 +188,22 @@ namespace Branodex
             try
             {
                 // Open XML document    
-                XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
-
-                // Update Status
-                XElement PressReleaseElement = document.Descendants("pressrelease").Where(e => (string)e.Attribute("guid") == PressReleaseGuid).FirstOrDefault();
-                // No match leaves the file content unchanged, but the file is still saved and true
-                // is returned.
-                if (PressReleaseElement != null)
+                lock (FileLock)
                 {
-                    PressReleaseElement.SetAttributeValue("active", PressReleaseActive.ToLower());
-                }
+                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
 
-                // save xml file
-                document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                    // Update Status
+                    XElement PressReleaseElement = document.Descendants("pressrelease").Where(e => (string)e.Attribute("guid") == PressReleaseGuid).FirstOrDefault();
+                    // No match leaves the file content unchanged, but the file is still saved and true
+                    // is returned.
+                    if (PressReleaseElement != null)
+                    {
+                        PressReleaseElement.SetAttributeValue("active", PressReleaseActive.ToLower());
+                    }
+
+                    // save xml file
+                    document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                }
 
                 // success
                 bSuccess = true;
@@ -219,29 +231,32 @@ namespace Branodex
             try
             {
                 // Open XML document    
-                XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
-
-                // Update Status
-                XElement PressReleaseElement = document.Descendants("pressrelease").Where(e => (string)e.Attribute("guid") == PressReleaseGuid).FirstOrDefault();
-                // Only the exact text "true" counts as active, so "True", "false" and any other
-                // value all become "true".
-                if (PressReleaseElement != null)
+                lock (FileLock)
                 {
-                    // toggle active state
-                    if (PressReleaseElement.Attribute("active").Value == "true")
-                    {
-                        // Reading Attribute("active").Value throws if the attribute is missing,
-                        // and the method then returns false without saving.
-                        PressReleaseElement.SetAttributeValue("active", "false");
-                    }
-                    else
-                    {
-                        PressReleaseElement.SetAttributeValue("active", "true");
-                    }
-                }
+                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
 
-                // save xml file
-                document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                    // Update Status
+                    XElement PressReleaseElement = document.Descendants("pressrelease").Where(e => (string)e.Attribute("guid") == PressReleaseGuid).FirstOrDefault();
+                    // Only the exact text "true" counts as active, so "True", "false" and any other
+                    // value all become "true".
+                    if (PressReleaseElement != null)
+                    {
+                        // toggle active state
+                        if (PressReleaseElement.Attribute("active").Value == "true")
+                        {
+                            // Reading Attribute("active").Value throws if the attribute is missing,
+                            // and the method then returns false without saving.
+                            PressReleaseElement.SetAttributeValue("active", "false");
+                        }
+                        else
+                        {
+                            PressReleaseElement.SetAttributeValue("active", "true");
+                        }
+                    }
+
+                    // save xml file
+                    document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                }
 
                 // success
                 bSuccess = true;
@@ -269,20 +284,23 @@ namespace Branodex
             try
             {
                 // Open XML document    
-                XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
-
-
-                // Update Order
-                XElement PressReleaseElement = document.Descendants("pressrelease").Where(e => (string)e.Attribute("guid") == PressReleaseGuid).FirstOrDefault();
-                if (PressReleaseElement != null)
+                lock (FileLock)
                 {
-                    // New entries start at "1000" here, not the coupon value of "10000". A value
-                    // is ordered ahead of new entries only if it is below 1000.
-                    PressReleaseElement.SetAttributeValue("order", PressReleaseOrder.ToString());
-                }
+                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
 
-                // save xml file
-                document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+
+                    // Update Order
+                    XElement PressReleaseElement = document.Descendants("pressrelease").Where(e => (string)e.Attribute("guid") == PressReleaseGuid).FirstOrDefault();
+                    if (PressReleaseElement != null)
+                    {
+                        // New entries start at "1000" here, not the coupon value of "10000". A value
+                        // is ordered ahead of new entries only if it is below 1000.
+                        PressReleaseElement.SetAttributeValue("order", PressReleaseOrder.ToString());
+                    }
+
+                    // save xml file
+                    document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                }
 
                 // success
                 bSuccess = true;
@@ -310,19 +328,22 @@ namespace Branodex
             try
             {
                 // Open XML document    
-                XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
-
-                // Remove press release
-                XElement PressReleaseElement = document.Descendants("pressrelease").Where(e => (string)e.Attribute("guid") == PressReleaseGuid).FirstOrDefault();
-                // Only the first matching element is removed.
-                if (PressReleaseElement != null)
+                lock (FileLock)
                 {
-                    // The removal reaches disk only through the Save below.
-                    PressReleaseElement.Remove();
-                }
+                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
 
-                // save xml file
-                document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                    // Remove press release
+                    XElement PressReleaseElement = document.Descendants("pressrelease").Where(e => (string)e.Attribute("guid") == PressReleaseGuid).FirstOrDefault();
+                    // Only the first matching element is removed.
+                    if (PressReleaseElement != null)
+                    {
+                        // The removal reaches disk only through the Save below.
+                        PressReleaseElement.Remove();
+                    }
+
+                    // save xml file
+                    document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                }
 
                 // success
                 bSuccess = true;
