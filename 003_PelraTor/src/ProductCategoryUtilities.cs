@@ -437,7 +437,7 @@ namespace PelraTor
             XElement category = doc.Descendants("category").Where(e => (Guid)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
 
             Guid ParentCategoryGuid = new Guid();
-            if (category.Attribute("parentguid") != null)
+            if (category != null && category.Attribute("parentguid") != null)
             {
                 // The result of TryParse is ignored. On failure it leaves ParentCategoryGuid as
                 // Guid.Empty.

@@ -141,6 +141,9 @@ namespace Branodex.Tests
                     Assert.Equal("Tools,Garden,Paint", Names(ProductCategoryUtilities.LoadAllParentCategories()));
                     Assert.Equal("Saws", Names(ProductCategoryUtilities.LoadSubCategories(tools)));
                     Assert.Equal("Tools", ProductCategoryUtilities.GetParentCategoryName(Category("Saws")));
+                    Assert.Equal(tools, ProductCategoryUtilities.GetParentCategoryGuid(Category("Saws")));
+                    // A guid that matches no category has no parent.
+                    Assert.Equal(Guid.Empty, ProductCategoryUtilities.GetParentCategoryGuid(Guid.NewGuid()));
 
                     Assert.True(ProductCategoryUtilities.UpdateProductCategoryOrder(Category("Garden"), 0));
                     Assert.Equal("Garden,Tools,Paint", Names(ProductCategoryUtilities.LoadAllParentCategories()));
