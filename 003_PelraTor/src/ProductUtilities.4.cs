@@ -157,8 +157,7 @@ namespace PelraTor {
 
         /// <summary>
         /// Returns active products that sit in the category or one of its direct subcategories,
-        /// keeping every field except ProductPrimaryImageLocation, which is left at the default
-        /// value of ProductComplete.
+        /// keeping every field.
         /// </summary>
         public static IEnumerable<ProductComplete> LoadActiveProductCompleteByCategoryandSub(Guid CategoryGuid) {
             IEnumerable<ProductCategory> CatList = ProductCategoryUtilities.LoadSubCategories(CategoryGuid);
@@ -214,7 +213,8 @@ namespace PelraTor {
                 ProductRebateLocation = RemoveCDATAElements(c.ProductRebateLocation),
                 ProductAddedDate = c.ProductAddedDate,
                 ProductModifiedDate = c.ProductModifiedDate,
-                ProductDeletedDate = c.ProductDeletedDate
+                ProductDeletedDate = c.ProductDeletedDate,
+                ProductPrimaryImageLocation = c.ProductPrimaryImageLocation
             };
             return p;
         }

@@ -233,7 +233,8 @@ namespace PelraTor
 							   ProductRebateLocation = RemoveCDATAElements(p.ProductRebateLocation),
 							   ProductAddedDate = p.ProductAddedDate,
 							   ProductModifiedDate = p.ProductModifiedDate,
-							   ProductDeletedDate = p.ProductDeletedDate
+							   ProductDeletedDate = p.ProductDeletedDate,
+							   ProductPrimaryImageLocation = p.ProductPrimaryImageLocation
 						   };
 
 			// TotalItems is the number of matching products before paging; the page is cut from

@@ -118,6 +118,8 @@ namespace Branodex.Tests
                     Assert.Equal("Hand Saw", Names(ProductUtilities.LoadActiveProductCompleteByCategoryandSub(Category("Tools"), 1, 1, out total)));
                     Assert.Equal(2, total);
                     Assert.Equal("Hammer", Names(ProductUtilities.LoadActiveProductCompleteByCategoryandSub(Category("Garden"), 10, 0, out total)));
+                    Assert.Equal("/images/1.jpg", ProductUtilities.LoadActiveProductCompleteByCategoryandSub(Category("Saws")).Single().ProductPrimaryImageLocation);
+                    Assert.Equal("/images/2.jpg", ProductUtilities.LoadActiveProductCompleteByCategoryandSub(Category("Garden"), 10, 0, out total).Single().ProductPrimaryImageLocation);
 
                     // A product in no category is listed under the empty guid.
                     Assert.True(ProductUtilities.UpdateProductStatus(Rake, 1));
