@@ -14,6 +14,9 @@ namespace PelraTor
 {
 	public class ProductCommentUtilities
 	{
+		// Held by each write to productcomments.xml from its load to its save.
+		private static readonly object FileLock = new object();
+
 		#region Load XML
 
 		public static XDocument GetCommentXmlDocument()
@@ -37,25 +40,28 @@ namespace PelraTor
 
 			try
 			{
-				// Load XML Document
-				XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+				lock (FileLock)
+				{
+					// Load XML Document
+					XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
 
-				// Add comment
-				doc.Element("comments").Add(
-					new XElement("comment",
-						new XAttribute("guid", comment.ProductCommentGuid),
-						new XAttribute("productguid", comment.ProductGuid),
-						new XAttribute("active", comment.ProductCommentActive),
-						new XAttribute("order", comment.ProductCommentOrder),
-						new XElement("name", PageUtilities.SanitizeXmlString(comment.ProductCommentName)),
-						new XElement("email", comment.ProductCommentEmail),
-						new XElement("text", PageUtilities.AddCDATAElements( PageUtilities.SanitizeXmlString(comment.ProductCommentText))),
-						new XElement("date", comment.ProductCommentDate)
-					)
-				);
+					// Add comment
+					doc.Element("comments").Add(
+						new XElement("comment",
+							new XAttribute("guid", comment.ProductCommentGuid),
+							new XAttribute("productguid", comment.ProductGuid),
+							new XAttribute("active", comment.ProductCommentActive),
+							new XAttribute("order", comment.ProductCommentOrder),
+							new XElement("name", PageUtilities.SanitizeXmlString(comment.ProductCommentName)),
+							new XElement("email", comment.ProductCommentEmail),
+							new XElement("text", PageUtilities.AddCDATAElements( PageUtilities.SanitizeXmlString(comment.ProductCommentText))),
+							new XElement("date", comment.ProductCommentDate)
+						)
+					);
 				
-				// Save XML Document
-				doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+					// Save XML Document
+					doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+				}
 
 				success = true;
 			}
@@ -76,19 +82,22 @@ namespace PelraTor
 
 			try
 			{
-				// Load XML Document
-				XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
-
-				// Find comment
-				XElement comment = doc.Descendants("comment").Where(e => (Guid)e.Attribute("guid") == CommentGuid).FirstOrDefault();
-				// Remove comment
-				if (comment != null)
+				lock (FileLock)
 				{
-					comment.Remove();
-				}
+					// Load XML Document
+					XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
 
-				// Save XML Document
-				doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+					// Find comment
+					XElement comment = doc.Descendants("comment").Where(e => (Guid)e.Attribute("guid") == CommentGuid).FirstOrDefault();
+					// Remove comment
+					if (comment != null)
+					{
+						comment.Remove();
+					}
+
+					// Save XML Document
+					doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+				}
 
 				// True means the save succeeded, not that a comment was removed.
 				success = true;
@@ -111,25 +120,28 @@ namespace PelraTor
 
 			try
 			{
-				// Load XML Document
-				XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
-				
-				// This list comes from a separate read of the file, so removing elements from doc
-				// does not disturb the loop. The comments are matched back to doc by guid.
-				IEnumerable<ProductComment> comments = LoadAllProductComments(ProductGuid);
-				foreach(ProductComment c in comments)
+				lock (FileLock)
 				{
-					// Find comment
-					XElement comment = doc.Descendants("comment").Where(e => (Guid)e.Attribute("guid") == c.ProductCommentGuid).FirstOrDefault();
-					// Remove comment
-					if (comment != null)
-					{
-						comment.Remove();
-					}
-				}
+					// Load XML Document
+					XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
 				
-				// Save XML Document
-				doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+					// This list comes from a separate read of the file, so removing elements from doc
+					// does not disturb the loop. The comments are matched back to doc by guid.
+					IEnumerable<ProductComment> comments = LoadAllProductComments(ProductGuid);
+					foreach(ProductComment c in comments)
+					{
+						// Find comment
+						XElement comment = doc.Descendants("comment").Where(e => (Guid)e.Attribute("guid") == c.ProductCommentGuid).FirstOrDefault();
+						// Remove comment
+						if (comment != null)
+						{
+							comment.Remove();
+						}
+					}
+				
+					// Save XML Document
+					doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+				}
 
 				success = true;
 			}
@@ -324,28 +336,31 @@ namespace PelraTor
 		/// </summary>
 		public static void SwitchCommentStatus(Guid CommentGuid)
 		{
-			// Load XML Document
-			XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
-
-			// Find comment
-			XElement comment = doc.Descendants("comment").Where(e => (Guid)e.Attribute("guid") == CommentGuid).FirstOrDefault();
-
-			if (comment != null)
+			lock (FileLock)
 			{
-				bool status = (bool)comment.Attribute("active");
-				if (status)
-				{
-					// Switch to Inactive
-					comment.SetAttributeValue("active", false.ToString());
-				}
-				else
-				{
-					// Switch to Active
-					comment.SetAttributeValue("active", true.ToString());
-				}
+				// Load XML Document
+				XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
 
-				// Save XML Document
-				doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+				// Find comment
+				XElement comment = doc.Descendants("comment").Where(e => (Guid)e.Attribute("guid") == CommentGuid).FirstOrDefault();
+
+				if (comment != null)
+				{
+					bool status = (bool)comment.Attribute("active");
+					if (status)
+					{
+						// Switch to Inactive
+						comment.SetAttributeValue("active", false.ToString());
+					}
+					else
+					{
+						// Switch to Active
+						comment.SetAttributeValue("active", true.ToString());
+					}
+
+					// Save XML Document
+					doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+				}
 			}
 
 		}
@@ -369,19 +384,22 @@ namespace PelraTor
 		/// </summary>
 		public static void UpdateCommentOrder(Guid CommentGuid, int order)
 		{
-			// Load XML Document
-			XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
-
-			// Find comment
-			XElement comment = doc.Descendants("comment").Where(e => (Guid)e.Attribute("guid") == CommentGuid).FirstOrDefault();
-
-			if (comment != null)
+			lock (FileLock)
 			{
-				// Update order
-				comment.SetAttributeValue("order", order);
+				// Load XML Document
+				XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
 
-				// Save XML Document
-				doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+				// Find comment
+				XElement comment = doc.Descendants("comment").Where(e => (Guid)e.Attribute("guid") == CommentGuid).FirstOrDefault();
+
+				if (comment != null)
+				{
+					// Update order
+					comment.SetAttributeValue("order", order);
+
+					// Save XML Document
+					doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+				}
 			}
 		}
 
@@ -391,46 +409,52 @@ namespace PelraTor
 		/// </summary>
 		public static void UpdateCommentOrder(string CommentGuid, int order)
 		{
-			// Load XML Document
-			XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
-
-			// Find comment
-			XElement comment = doc.Descendants("comment").Where(e => (string)e.Attribute("guid") == CommentGuid).FirstOrDefault();
-
-			if (comment != null)
+			lock (FileLock)
 			{
-				// Update order
-				comment.SetAttributeValue("order", order);
+				// Load XML Document
+				XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
 
-				// Save XML Document
-				doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+				// Find comment
+				XElement comment = doc.Descendants("comment").Where(e => (string)e.Attribute("guid") == CommentGuid).FirstOrDefault();
+
+				if (comment != null)
+				{
+					// Update order
+					comment.SetAttributeValue("order", order);
+
+					// Save XML Document
+					doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+				}
 			}
 		}
 
 		public static void UpdateComment(ProductComment Comment)
 		{
-			// Load XML Document
-			XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
-
-			// Find comment
-			XElement comment = doc.Descendants("comment").Where(e => (Guid)e.Attribute("guid") == Comment.ProductCommentGuid).FirstOrDefault();
-
-			if (comment != null)
+			lock (FileLock)
 			{
-				// Every field is overwritten from Comment, so any value left at its default
-				// replaces the stored one. SetElementValue creates an element that is missing.
-				comment.SetAttributeValue("productguid", Comment.ProductGuid);
-				comment.SetAttributeValue("active", Comment.ProductCommentActive);
-				comment.SetAttributeValue("order", Comment.ProductCommentOrder);
-				comment.SetElementValue("name", PageUtilities.SanitizeXmlString(Comment.ProductCommentName));
-				comment.SetElementValue("email", Comment.ProductCommentEmail);
-				// Sanitize first, then wrap, so the wrapping added here is not altered by
-				// sanitizing. This matches AddComment.
-				comment.SetElementValue("text", PageUtilities.AddCDATAElements( PageUtilities.SanitizeXmlString(Comment.ProductCommentText)));
-				comment.SetElementValue("date", Comment.ProductCommentDate);
+				// Load XML Document
+				XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+
+				// Find comment
+				XElement comment = doc.Descendants("comment").Where(e => (Guid)e.Attribute("guid") == Comment.ProductCommentGuid).FirstOrDefault();
+
+				if (comment != null)
+				{
+					// Every field is overwritten from Comment, so any value left at its default
+					// replaces the stored one. SetElementValue creates an element that is missing.
+					comment.SetAttributeValue("productguid", Comment.ProductGuid);
+					comment.SetAttributeValue("active", Comment.ProductCommentActive);
+					comment.SetAttributeValue("order", Comment.ProductCommentOrder);
+					comment.SetElementValue("name", PageUtilities.SanitizeXmlString(Comment.ProductCommentName));
+					comment.SetElementValue("email", Comment.ProductCommentEmail);
+					// Sanitize first, then wrap, so the wrapping added here is not altered by
+					// sanitizing. This matches AddComment.
+					comment.SetElementValue("text", PageUtilities.AddCDATAElements( PageUtilities.SanitizeXmlString(Comment.ProductCommentText)));
+					comment.SetElementValue("date", Comment.ProductCommentDate);
 				
-				// Save XML Document
-				doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+					// Save XML Document
+					doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+				}
 			}
 		}
 

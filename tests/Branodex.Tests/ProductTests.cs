@@ -136,6 +136,22 @@ namespace Branodex.Tests
             }
         }
 
+        [Fact]
+        public void CommentsAddedAtOnceAreAllKept()
+        {
+            using (var site = new Site())
+            {
+                site.RunAtOnce(8, () =>
+                {
+                    for (int i = 0; i < 10; i++)
+                    {
+                        ProductCommentUtilities.AddComment(Comment(Guid.NewGuid(), true, i, "At once"));
+                    }
+                });
+                Assert.Equal(80, System.Xml.Linq.XDocument.Parse(site.AppData("productcomments.xml")).Root.Elements().Count());
+            }
+        }
+
         private static ProductReview Review(Guid product, bool active, int order, int rating, string text)
         {
             return new ProductReview
