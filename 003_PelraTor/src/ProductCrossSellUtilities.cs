@@ -11,11 +11,13 @@ namespace PelraTor
     /// <summary>
     /// Static helpers over App_Data/productcrosssells.xml, whose root is &lt;crosssells&gt; holding
     /// &lt;crosssell guid productguid crossproductguid&gt; elements. Every call loads the file
-    /// again and writers save the whole document, so two requests writing at once can each save
-    /// over the other's change.
+    /// again and writers save the whole document, one writer at a time.
     /// </summary>
     public class ProductCrossSellUtilities
     {
+        // Held by each write to productcrosssells.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         /// <summary>
         /// Returns a fresh copy of the file on each call; edits to it are lost unless the caller
         /// saves them.
@@ -45,19 +47,22 @@ namespace PelraTor
                 Guid ProductGuid = ProductUtilities.LoadSingleProduct(ProductID).ProductGuid;
                 Guid CrossSellProductGuid = ProductUtilities.LoadSingleProduct(CrossSellProductID).ProductGuid;
 
-                XDocument xdoc =
-                    XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                       "/App_Data/productcrosssells.xml"));
-                // Element returns null when the root has another name, and the Add below then
-                // throws, which the catch turns into false.
-                XElement xmlroot = xdoc.Element("crosssells");
-                xmlroot.Add(new XElement("crosssell",
-                                    new XAttribute("guid", Guid.NewGuid()),
-                                    new XAttribute("productguid", ProductGuid),
-                                    new XAttribute("crossproductguid", CrossSellProductGuid)
-                                    ));
-                xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                         "/App_Data/productcrosssells.xml"));
+                lock (FileLock)
+                {
+                    XDocument xdoc =
+                        XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
+                                                                           "/App_Data/productcrosssells.xml"));
+                    // Element returns null when the root has another name, and the Add below then
+                    // throws, which the catch turns into false.
+                    XElement xmlroot = xdoc.Element("crosssells");
+                    xmlroot.Add(new XElement("crosssell",
+                                        new XAttribute("guid", Guid.NewGuid()),
+                                        new XAttribute("productguid", ProductGuid),
+                                        new XAttribute("crossproductguid", CrossSellProductGuid)
+                                        ));
+                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
+                                                                             "/App_Data/productcrosssells.xml"));
+                }
                 add = true;
             }
             catch (Exception ex)
@@ -77,17 +82,20 @@ namespace PelraTor
 
             try
             {
-                XDocument xdoc =
-                    XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                       "/App_Data/productcrosssells.xml"));
-                XElement xmlroot = xdoc.Element("crosssells");
-                xmlroot.Add(new XElement("crosssell",
-                                    new XAttribute("guid", crosssell.CrossSellGuid),
-                                    new XAttribute("productguid", crosssell.ProductGuid),
-                                    new XAttribute("crossproductguid", crosssell.ProductCrossSellGuid)
-                                    ));
-                xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                         "/App_Data/productcrosssells.xml"));
+                lock (FileLock)
+                {
+                    XDocument xdoc =
+                        XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
+                                                                           "/App_Data/productcrosssells.xml"));
+                    XElement xmlroot = xdoc.Element("crosssells");
+                    xmlroot.Add(new XElement("crosssell",
+                                        new XAttribute("guid", crosssell.CrossSellGuid),
+                                        new XAttribute("productguid", crosssell.ProductGuid),
+                                        new XAttribute("crossproductguid", crosssell.ProductCrossSellGuid)
+                                        ));
+                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
+                                                                             "/App_Data/productcrosssells.xml"));
+                }
                 add = true;
             }
             catch (Exception ex)
@@ -110,25 +118,28 @@ namespace PelraTor
 
             try
             {
-                XDocument xdoc =
-                    XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                       "/App_Data/productcrosssells.xml"));
-
-                XElement xmltodelete = (from e in xdoc.Descendants("crosssell")
-                                        where (string)e.Attribute("guid") == CrossSellGuid
-                                        select e).FirstOrDefault();
-
-                // Only the first match is removed; a duplicate GUID leaves the other entries in
-                // place.
-                if (xmltodelete != null)
+                lock (FileLock)
                 {
-                    xmltodelete.Remove();
-                }
+                    XDocument xdoc =
+                        XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
+                                                                           "/App_Data/productcrosssells.xml"));
 
-                // The file is saved and true returned even when nothing matched, so true does not
-                // mean an entry was removed.
-                xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                         "/App_Data/productcrosssells.xml"));
+                    XElement xmltodelete = (from e in xdoc.Descendants("crosssell")
+                                            where (string)e.Attribute("guid") == CrossSellGuid
+                                            select e).FirstOrDefault();
+
+                    // Only the first match is removed; a duplicate GUID leaves the other entries in
+                    // place.
+                    if (xmltodelete != null)
+                    {
+                        xmltodelete.Remove();
+                    }
+
+                    // The file is saved and true returned even when nothing matched, so true does not
+                    // mean an entry was removed.
+                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
+                                                                             "/App_Data/productcrosssells.xml"));
+                }
                 delete = true;
             }
             catch (Exception ex)
@@ -151,21 +162,24 @@ namespace PelraTor
 
             try
             {
-                XDocument xdoc =
-                    XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                       "/App_Data/productcrosssells.xml"));
-
-                XElement xmltodelete = (from e in xdoc.Descendants("crosssell")
-                                        where (Guid)e.Attribute("guid") == CrossSellGuid
-                                        select e).FirstOrDefault();
-
-                if (xmltodelete != null)
+                lock (FileLock)
                 {
-                    xmltodelete.Remove();
-                }
+                    XDocument xdoc =
+                        XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
+                                                                           "/App_Data/productcrosssells.xml"));
 
-                xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                         "/App_Data/productcrosssells.xml"));
+                    XElement xmltodelete = (from e in xdoc.Descendants("crosssell")
+                                            where (Guid)e.Attribute("guid") == CrossSellGuid
+                                            select e).FirstOrDefault();
+
+                    if (xmltodelete != null)
+                    {
+                        xmltodelete.Remove();
+                    }
+
+                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
+                                                                             "/App_Data/productcrosssells.xml"));
+                }
                 delete = true;
             }
             catch (Exception ex)

@@ -11,6 +11,8 @@ namespace PelraTor
 {
     public class ProductImageUtilities
     {
+        // Held by each write to productimages.xml from its load to its save.
+        private static readonly object FileLock = new object();
 
         public static XDocument GetProductImagesXmlDocument( )
         {
@@ -35,22 +37,25 @@ namespace PelraTor
 
             try
             {
-                XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+                lock (FileLock)
+                {
+                    XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
 
-                d.Element( "productimages" ).Add(
-                    new XElement( "productimage",
-                        new XAttribute( "guid", Guid.NewGuid( ).ToString( ) ),
-                        new XAttribute( "productguid", productimage.ProductGuid ),
-                        new XAttribute( "active", productimage.ProductImageActive ),
-                        new XAttribute( "primary", productimage.ProductImagePrimary ),
-                        new XAttribute( "order", productimage.ProductImageOrder ),
-                        new XElement( "location", ProductUtilities.SanitizeXmlString( productimage.ProductImageLocation ) ),
-                        new XElement( "caption", ProductUtilities.AddCDATAElements( ProductUtilities.SanitizeXmlString( productimage.ProductImageCaption ) ) ),
-                        new XElement( "alt", ProductUtilities.SanitizeXmlString( productimage.ProductImageAlternateText ) ) )
-                    );
+                    d.Element( "productimages" ).Add(
+                        new XElement( "productimage",
+                            new XAttribute( "guid", Guid.NewGuid( ).ToString( ) ),
+                            new XAttribute( "productguid", productimage.ProductGuid ),
+                            new XAttribute( "active", productimage.ProductImageActive ),
+                            new XAttribute( "primary", productimage.ProductImagePrimary ),
+                            new XAttribute( "order", productimage.ProductImageOrder ),
+                            new XElement( "location", ProductUtilities.SanitizeXmlString( productimage.ProductImageLocation ) ),
+                            new XElement( "caption", ProductUtilities.AddCDATAElements( ProductUtilities.SanitizeXmlString( productimage.ProductImageCaption ) ) ),
+                            new XElement( "alt", ProductUtilities.SanitizeXmlString( productimage.ProductImageAlternateText ) ) )
+                        );
 
-                //Save the file
-                d.Save( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+                    //Save the file
+                    d.Save( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+                }
 
                 success = true;
             }
@@ -73,19 +78,22 @@ namespace PelraTor
 
             try
             {
-                XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
-
-                // The comparison is a string comparison, so a guid written in a different format
-                // than the one stored will not match.
-                XElement e = d.Descendants( "productimage" ).Where( i => ( String ) i.Attribute( "guid" ) == ProductImageGuid ).FirstOrDefault( );
-
-                if ( e != null )
+                lock (FileLock)
                 {
-                    e.Remove( );
-                }
+                    XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
 
-                //Save the file
-                d.Save( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+                    // The comparison is a string comparison, so a guid written in a different format
+                    // than the one stored will not match.
+                    XElement e = d.Descendants( "productimage" ).Where( i => ( String ) i.Attribute( "guid" ) == ProductImageGuid ).FirstOrDefault( );
+
+                    if ( e != null )
+                    {
+                        e.Remove( );
+                    }
+
+                    //Save the file
+                    d.Save( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+                }
 
                 success = true;
             }
@@ -291,40 +299,43 @@ namespace PelraTor
         /// </summary>
         public static void SetPrimaryImage( Guid ProductGuid, Guid ProductImageGuid )
         {
-            //Load current product images
-            XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
-
-            //Get all images of the product from the XML document
-            var images = d.Descendants( "productimage" ).Where( i => ( Guid ) i.Attribute( "productguid" ) == ProductGuid )
-                .OrderBy( i => ( int ) i.Attribute( "order" ) ).Select( i => new ProductImage
-                {
-                    ProductImageGuid = ( Guid ) i.Attribute( "guid" ),
-                    ProductGuid = ( Guid ) i.Attribute( "productguid" ),
-                    ProductImageLocation = ( String ) i.Element( "location" ),
-                    ProductImageAlternateText = ( String ) i.Element( "alt" ),
-                    ProductImageActive = ( Boolean ) i.Attribute( "active" ),
-                    ProductImageOrder = ( int ) i.Attribute( "order" ),
-                    ProductImageCaption = ProductUtilities.RemoveCDATAElements( ( String ) i.Element( "caption" ) ),
-                    ProductImagePrimary = ( Boolean ) i.Attribute( "primary" )
-                } );
-
-            if ( images != null )
+            lock (FileLock)
             {
-                // Each pass builds a new ProductImage from the element, so changing its flag does
-                // nothing to d. Only the save inside UpdateProductImage persists the change.
-                foreach ( var image in images )
-                {
-                    if ( image.ProductImageGuid != ProductImageGuid )
-                    {
-                        image.ProductImagePrimary = false;
-                    }
-                    else                  
-                    {
-                        image.ProductImagePrimary = true;
-                    }
+                //Load current product images
+                XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
 
-                    //Update each product image
-                    ProductImageUtilities.UpdateProductImage( image );
+                //Get all images of the product from the XML document
+                var images = d.Descendants( "productimage" ).Where( i => ( Guid ) i.Attribute( "productguid" ) == ProductGuid )
+                    .OrderBy( i => ( int ) i.Attribute( "order" ) ).Select( i => new ProductImage
+                    {
+                        ProductImageGuid = ( Guid ) i.Attribute( "guid" ),
+                        ProductGuid = ( Guid ) i.Attribute( "productguid" ),
+                        ProductImageLocation = ( String ) i.Element( "location" ),
+                        ProductImageAlternateText = ( String ) i.Element( "alt" ),
+                        ProductImageActive = ( Boolean ) i.Attribute( "active" ),
+                        ProductImageOrder = ( int ) i.Attribute( "order" ),
+                        ProductImageCaption = ProductUtilities.RemoveCDATAElements( ( String ) i.Element( "caption" ) ),
+                        ProductImagePrimary = ( Boolean ) i.Attribute( "primary" )
+                    } );
+
+                if ( images != null )
+                {
+                    // Each pass builds a new ProductImage from the element, so changing its flag does
+                    // nothing to d. Only the save inside UpdateProductImage persists the change.
+                    foreach ( var image in images )
+                    {
+                        if ( image.ProductImageGuid != ProductImageGuid )
+                        {
+                            image.ProductImagePrimary = false;
+                        }
+                        else                  
+                        {
+                            image.ProductImagePrimary = true;
+                        }
+
+                        //Update each product image
+                        ProductImageUtilities.UpdateProductImage( image );
+                    }
                 }
             }
         }
@@ -336,26 +347,29 @@ namespace PelraTor
         /// </summary>
         public static void UpdateProductImage( ProductImage image )
         {
-            XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
-
-            XElement e = d.Descendants( "productimage" ).Where( i => ( Guid ) i.Attribute( "guid" ) == image.ProductImageGuid ).FirstOrDefault( );
-
-            if ( e != null )
+            lock (FileLock)
             {
-                // SetAttributeValue creates the attribute if it is missing and removes it if the
-                // value is null.
-                e.SetAttributeValue( "productguid", image.ProductGuid );
-                e.SetAttributeValue( "active", image.ProductImageActive );
-                e.SetAttributeValue( "primary", image.ProductImagePrimary );
-                e.SetAttributeValue( "order", image.ProductImageOrder );
+                XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
 
-                // SetElementValue likewise creates a missing child element, so older entries gain
-                // caption, location and alt here.
-                e.SetElementValue( "caption", ProductUtilities.SanitizeXmlString( image.ProductImageCaption ) );
-                e.SetElementValue( "location", ProductUtilities.SanitizeXmlString( image.ProductImageLocation ) );
-                e.SetElementValue( "alt", ProductUtilities.SanitizeXmlString( image.ProductImageAlternateText ) );
+                XElement e = d.Descendants( "productimage" ).Where( i => ( Guid ) i.Attribute( "guid" ) == image.ProductImageGuid ).FirstOrDefault( );
 
-                d.Save( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+                if ( e != null )
+                {
+                    // SetAttributeValue creates the attribute if it is missing and removes it if the
+                    // value is null.
+                    e.SetAttributeValue( "productguid", image.ProductGuid );
+                    e.SetAttributeValue( "active", image.ProductImageActive );
+                    e.SetAttributeValue( "primary", image.ProductImagePrimary );
+                    e.SetAttributeValue( "order", image.ProductImageOrder );
+
+                    // SetElementValue likewise creates a missing child element, so older entries gain
+                    // caption, location and alt here.
+                    e.SetElementValue( "caption", ProductUtilities.SanitizeXmlString( image.ProductImageCaption ) );
+                    e.SetElementValue( "location", ProductUtilities.SanitizeXmlString( image.ProductImageLocation ) );
+                    e.SetElementValue( "alt", ProductUtilities.SanitizeXmlString( image.ProductImageAlternateText ) );
+
+                    d.Save( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+                }
             }
         }
     }

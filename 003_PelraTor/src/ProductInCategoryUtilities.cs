@@ -13,6 +13,9 @@ namespace PelraTor
 	/// </summary>
 	public class ProductInCategoryUtilities
 	{
+		// Held by each write to productincategories.xml from its load to its save.
+		private static readonly object FileLock = new object();
+
 		/// <summary>
 		/// Loads the file without a try block, so a missing or malformed file throws to the caller.
 		/// </summary>
@@ -29,15 +32,18 @@ namespace PelraTor
 			bool success = false;
 			try
 			{
-				var doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productincategories.xml"));
-                // Throws if the root element is not named productsincategories, so false is
-                // returned and nothing is written.
-                doc.Element("productsincategories").Add(new XElement("productincategory",
-					new XAttribute("guid", Guid.NewGuid().ToString()),
-					new XAttribute("productcategoryguid", productincategory.ProductCategoryGuid),
-					new XAttribute("productguid", productincategory.ProductGuid)
-					));
-				doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productincategories.xml"));
+				lock (FileLock)
+				{
+					var doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productincategories.xml"));
+	                // Throws if the root element is not named productsincategories, so false is
+	                // returned and nothing is written.
+	                doc.Element("productsincategories").Add(new XElement("productincategory",
+						new XAttribute("guid", Guid.NewGuid().ToString()),
+						new XAttribute("productcategoryguid", productincategory.ProductCategoryGuid),
+						new XAttribute("productguid", productincategory.ProductGuid)
+						));
+					doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productincategories.xml"));
+				}
 				success = true;
 			}
 			catch (Exception)
@@ -52,15 +58,18 @@ namespace PelraTor
 			bool success = false;
 			try
 			{
-				var doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productincategories.xml"));
-                var xelem = doc.Descendants("productincategory").Where(e => (Guid)e.Attribute("guid") == ProductInCategoryGuid).FirstOrDefault();
-				if (xelem != null)
+				lock (FileLock)
 				{
-					// A guid that is not found is not an error; the file is saved unchanged and
-					// true is returned.
-					xelem.Remove();
+					var doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productincategories.xml"));
+	                var xelem = doc.Descendants("productincategory").Where(e => (Guid)e.Attribute("guid") == ProductInCategoryGuid).FirstOrDefault();
+					if (xelem != null)
+					{
+						// A guid that is not found is not an error; the file is saved unchanged and
+						// true is returned.
+						xelem.Remove();
+					}
+					doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productincategories.xml"));
 				}
-				doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productincategories.xml"));
 
 				success = true;
 			}
@@ -133,23 +142,26 @@ namespace PelraTor
 			bool success = false;
 			try
 			{
-                var doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productincategories.xml"));
-                // Only the guid of each link is used here, to find its element again in doc.
-                // Deleting from doc does not disturb this enumeration, which walks a separate copy
-                // of the file.
-                var result = ProductInCategoryUtilities.LoadProductsInCategoriesByProductGuid(ProductGuid);
+				lock (FileLock)
+				{
+	                var doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productincategories.xml"));
+	                // Only the guid of each link is used here, to find its element again in doc.
+	                // Deleting from doc does not disturb this enumeration, which walks a separate copy
+	                // of the file.
+	                var result = ProductInCategoryUtilities.LoadProductsInCategoriesByProductGuid(ProductGuid);
 
-                foreach (var pic in result)
-                {
-                    // Removes only the first element with this guid, so duplicate guids leave
-                    // extra copies behind.
-                    XElement xelem = doc.Descendants("productincategory").Where(e => (Guid) e.Attribute("guid") == pic.ProductInCategoryGuid).FirstOrDefault();
-                    if (xelem != null)
-                    {
-                        xelem.Remove();
-                    }
-                }
-				doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productincategories.xml"));
+	                foreach (var pic in result)
+	                {
+	                    // Removes only the first element with this guid, so duplicate guids leave
+	                    // extra copies behind.
+	                    XElement xelem = doc.Descendants("productincategory").Where(e => (Guid) e.Attribute("guid") == pic.ProductInCategoryGuid).FirstOrDefault();
+	                    if (xelem != null)
+	                    {
+	                        xelem.Remove();
+	                    }
+	                }
+					doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productincategories.xml"));
+				}
 
 				success = true;
 			}

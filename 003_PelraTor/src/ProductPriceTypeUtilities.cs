@@ -11,6 +11,9 @@ namespace PelraTor {
    /// Every call reads App_Data/productpricetypes.xml afresh; nothing is cached between calls.
    /// </summary>
    public class ProductPriceTypeUtilities {
+        // Held by each write to productpricetypes.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         public static XDocument GetPriceTypesXmlDocument() {
             XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productpricetypes.xml"));
             return xDoc;
@@ -19,18 +22,21 @@ namespace PelraTor {
            bool Success=false;
             try
             {
-                // The file is loaded, changed and saved without locking, so two requests doing
-                // this at once can lose one of the changes.
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productpricetypes.xml"));
-                doc.Element("pricetypes").Add(
-                    new XElement("pricetype",
-                    new XAttribute("guid", Guid.NewGuid().ToString()),
-                    new XAttribute("id", pricetype.ProductPriceTypeID),
-                    new XAttribute("name", ProductUtilities.SanitizeXmlString(pricetype.ProductPriceTypeName)),
-                    new XElement("description", ProductUtilities.SanitizeXmlString(pricetype.ProductPriceTypeDescription))
-                    )
-                    );
-                doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productpricetypes.xml"));
+                // The file is loaded, changed and saved one request at a time, so that two
+                // requests doing this at once both keep their change.
+                lock (FileLock)
+                {
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productpricetypes.xml"));
+                    doc.Element("pricetypes").Add(
+                        new XElement("pricetype",
+                        new XAttribute("guid", Guid.NewGuid().ToString()),
+                        new XAttribute("id", pricetype.ProductPriceTypeID),
+                        new XAttribute("name", ProductUtilities.SanitizeXmlString(pricetype.ProductPriceTypeName)),
+                        new XElement("description", ProductUtilities.SanitizeXmlString(pricetype.ProductPriceTypeDescription))
+                        )
+                        );
+                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productpricetypes.xml"));
+                }
                 Success = true;
             }
             catch (Exception ex) {
@@ -46,14 +52,17 @@ namespace PelraTor {
            bool Success = false;
            try
            {
-               XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productpricetypes.xml"));
-               // Guids are compared as strings here, so case or formatting that differs from the
-               // stored value finds nothing.
-               XElement elem = doc.Descendants("pricetype").Where(e => (string)e.Attribute("guid") == PriceTypeGuid).FirstOrDefault();
-               // A missing Guid still saves the file and reports success, so true does not mean a
-               // record was removed.
-               if (elem != null) { elem.Remove(); }
-               doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productpricetypes.xml"));
+               lock (FileLock)
+               {
+                   XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productpricetypes.xml"));
+                   // Guids are compared as strings here, so case or formatting that differs from the
+                   // stored value finds nothing.
+                   XElement elem = doc.Descendants("pricetype").Where(e => (string)e.Attribute("guid") == PriceTypeGuid).FirstOrDefault();
+                   // A missing Guid still saves the file and reports success, so true does not mean a
+                   // record was removed.
+                   if (elem != null) { elem.Remove(); }
+                   doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productpricetypes.xml"));
+               }
                Success = true;
 
            }

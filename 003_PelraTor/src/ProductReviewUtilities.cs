@@ -11,11 +11,14 @@ namespace PelraTor
 {
 	/// <summary>
 	/// Every operation reloads productreviews.xml from App_Data and writes the whole file back, so
-	/// each call sees the latest saved state but two requests saving at once can overwrite each
-	/// other's changes. All members need a live HttpContext to resolve the path.
+	/// each call sees the latest saved state; writes go one at a time. All members need a live
+	/// HttpContext to resolve the path.
 	/// </summary>
 	public class ProductReviewUtilities
 	{
+        // Held by each write to productreviews.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         /// <summary>
         /// Returns a fresh copy of the file; edits to it are not saved unless the caller saves it.
         /// </summary>
@@ -36,22 +39,25 @@ namespace PelraTor
 
             try
             {
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
-                var element = doc.Element("reviews");
-                // Name and text are passed through SanitizeXmlString before storage, and text is
-                // also wrapped by AddCDATAElements; the loaders undo the wrapping with
-                // RemoveCDATAElements, so the two calls must stay paired.
-                element.Add(new XElement("review", new XAttribute("guid", review.ProductReviewGuid),
-                                                   new XAttribute("productguid", review.ProductGuid),
-                                                   new XAttribute("active", review.ProductReviewActive),
-                                                   new XAttribute("order", review.ProductReviewOrder),
-                                                   new XElement("rating", review.ProductReviewRating),
-                                                   new XElement("name", PageUtilities.SanitizeXmlString(review.ProductReviewName)),
-                                                   new XElement("email", review.ProductReviewEmail),
-                                                   new XElement("text", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(review.ProductReviewText))),
-                                                   new XElement("date", review.ProductReviewDate)));
+                lock (FileLock)
+                {
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                    var element = doc.Element("reviews");
+                    // Name and text are passed through SanitizeXmlString before storage, and text is
+                    // also wrapped by AddCDATAElements; the loaders undo the wrapping with
+                    // RemoveCDATAElements, so the two calls must stay paired.
+                    element.Add(new XElement("review", new XAttribute("guid", review.ProductReviewGuid),
+                                                       new XAttribute("productguid", review.ProductGuid),
+                                                       new XAttribute("active", review.ProductReviewActive),
+                                                       new XAttribute("order", review.ProductReviewOrder),
+                                                       new XElement("rating", review.ProductReviewRating),
+                                                       new XElement("name", PageUtilities.SanitizeXmlString(review.ProductReviewName)),
+                                                       new XElement("email", review.ProductReviewEmail),
+                                                       new XElement("text", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(review.ProductReviewText))),
+                                                       new XElement("date", review.ProductReviewDate)));
 
-                doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                }
 
                 result = true;
             }
@@ -73,16 +79,19 @@ namespace PelraTor
 
             try
             {
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
-                // The explicit Guid cast throws if a review has no guid attribute or an unparsable
-                // one, which makes the whole delete return false.
-                var element = doc.Descendants("review").Where(e => (Guid)e.Attribute("guid") == ReviewGuid).FirstOrDefault();
-                if (element != null)
+                lock (FileLock)
                 {
-                    element.Remove();
-                }
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                    // The explicit Guid cast throws if a review has no guid attribute or an unparsable
+                    // one, which makes the whole delete return false.
+                    var element = doc.Descendants("review").Where(e => (Guid)e.Attribute("guid") == ReviewGuid).FirstOrDefault();
+                    if (element != null)
+                    {
+                        element.Remove();
+                    }
 
-                doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                }
                 result = true;
             }
             catch (Exception)
@@ -102,19 +111,22 @@ namespace PelraTor
 
             try
             {
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
-                // This second load runs lazily inside the loop, against its own copy of the file,
-                // so only guids are taken from it and removal happens on doc.
-                IEnumerable<ProductReview> reviews = LoadAllProductReviews(ProductGuid);
-                foreach (var review in reviews)
+                lock (FileLock)
                 {
-                    var element = doc.Descendants("review").Where(e => (Guid)e.Attribute("guid") == review.ProductReviewGuid).FirstOrDefault();
-                    if (element != null)
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                    // This second load runs lazily inside the loop, against its own copy of the file,
+                    // so only guids are taken from it and removal happens on doc.
+                    IEnumerable<ProductReview> reviews = LoadAllProductReviews(ProductGuid);
+                    foreach (var review in reviews)
                     {
-                        element.Remove();
+                        var element = doc.Descendants("review").Where(e => (Guid)e.Attribute("guid") == review.ProductReviewGuid).FirstOrDefault();
+                        if (element != null)
+                        {
+                            element.Remove();
+                        }
                     }
+                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
                 }
-                doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
 
                 result = true;
             }
@@ -285,22 +297,25 @@ namespace PelraTor
         /// </summary>
         public static void SwitchReviewStatus(Guid ReviewGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
-            XElement element = doc.Descendants("review").Where(e => (Guid)e.Attribute("guid") == ReviewGuid).FirstOrDefault();
-
-            if (element != null)
+            lock (FileLock)
             {
-                bool active = (bool)element.Attribute("active");
-                if (active)
-                {
-                    element.SetAttributeValue("active", false.ToString());
-                }
-                else
-                {
-                    element.SetAttributeValue("active", true.ToString());
-                }
+                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                XElement element = doc.Descendants("review").Where(e => (Guid)e.Attribute("guid") == ReviewGuid).FirstOrDefault();
 
-                doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                if (element != null)
+                {
+                    bool active = (bool)element.Attribute("active");
+                    if (active)
+                    {
+                        element.SetAttributeValue("active", false.ToString());
+                    }
+                    else
+                    {
+                        element.SetAttributeValue("active", true.ToString());
+                    }
+
+                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                }
             }
         }
 
@@ -323,13 +338,16 @@ namespace PelraTor
         /// </summary>
         public static void UpdateReviewOrder(Guid ReviewGuid, int order)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
-            XElement Review = doc.Descendants("review").Where(e => (Guid)e.Attribute("guid") == ReviewGuid).FirstOrDefault();
-
-            if (Review != null)
+            lock (FileLock)
             {
-                Review.SetAttributeValue("order", order);
-                doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                XElement Review = doc.Descendants("review").Where(e => (Guid)e.Attribute("guid") == ReviewGuid).FirstOrDefault();
+
+                if (Review != null)
+                {
+                    Review.SetAttributeValue("order", order);
+                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                }
             }
         }
 
@@ -338,13 +356,16 @@ namespace PelraTor
         /// </summary>
         public static void UpdateReviewOrder(string ReviewGuid, int order)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
-            XElement Review = doc.Descendants("review").Where(e => (string)e.Attribute("guid") == ReviewGuid).FirstOrDefault();
-
-            if (Review != null)
+            lock (FileLock)
             {
-                Review.SetAttributeValue("order", order);
-                doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                XElement Review = doc.Descendants("review").Where(e => (string)e.Attribute("guid") == ReviewGuid).FirstOrDefault();
+
+                if (Review != null)
+                {
+                    Review.SetAttributeValue("order", order);
+                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                }
             }
         }
 
@@ -354,22 +375,25 @@ namespace PelraTor
         /// </summary>
         public static void UpdateReview(ProductReview Review)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
-            XElement element = doc.Descendants("review").Where(el => (Guid)el.Attribute("guid") == Review.ProductReviewGuid).FirstOrDefault();
-
-            if (element != null)
+            lock (FileLock)
             {
-                element.SetAttributeValue("productguid", Review.ProductGuid);
-                element.SetAttributeValue("active", Review.ProductReviewActive);
-                element.SetAttributeValue("order", Review.ProductReviewOrder);
-                element.SetElementValue("rating", Review.ProductReviewRating);
-                element.SetElementValue("name", PageUtilities.SanitizeXmlString(Review.ProductReviewName));
-                element.SetElementValue("email", Review.ProductReviewEmail);
-                // Uses the same sanitize and CDATA steps as AddReview so that stored text reads
-                // back the same way.
-                element.SetElementValue("text", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(Review.ProductReviewText)));
-                element.SetElementValue("date", Review.ProductReviewDate);
-                doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                XElement element = doc.Descendants("review").Where(el => (Guid)el.Attribute("guid") == Review.ProductReviewGuid).FirstOrDefault();
+
+                if (element != null)
+                {
+                    element.SetAttributeValue("productguid", Review.ProductGuid);
+                    element.SetAttributeValue("active", Review.ProductReviewActive);
+                    element.SetAttributeValue("order", Review.ProductReviewOrder);
+                    element.SetElementValue("rating", Review.ProductReviewRating);
+                    element.SetElementValue("name", PageUtilities.SanitizeXmlString(Review.ProductReviewName));
+                    element.SetElementValue("email", Review.ProductReviewEmail);
+                    // Uses the same sanitize and CDATA steps as AddReview so that stored text reads
+                    // back the same way.
+                    element.SetElementValue("text", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(Review.ProductReviewText)));
+                    element.SetElementValue("date", Review.ProductReviewDate);
+                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                }
             }
         }
 

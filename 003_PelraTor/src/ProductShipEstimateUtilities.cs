@@ -8,6 +8,9 @@ namespace PelraTor
 {
     public class ProductShipEstimateUtilities
     {
+      // Held by each write to productshipestimates.xml from its load to its save.
+      private static readonly object FileLock = new object();
+
       public static XDocument GetShipEstimatesXmlDocument()
       {
         XDocument myXmlDoc;
@@ -24,22 +27,25 @@ namespace PelraTor
         // file from a failed save.
         try
         {
-          XDocument xmlDoc;
-          xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipestimates.xml"));
+          lock (FileLock)
+          {
+            XDocument xmlDoc;
+            xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipestimates.xml"));
 
-          // set up and add the <ShipEstimate>
-          xmlDoc.Element("shipestimates").Add(
-                  new XElement("shipestimate",
-                    new XAttribute("guid", Guid.NewGuid().ToString()),
-                    new XAttribute("id", shipestimate.ProductShipEstimateID),
-                    new XAttribute("name", ProductUtilities.SanitizeXmlString(shipestimate.ProductShipEstimateName)),
-                    new XAttribute("leaddays", shipestimate.ProductShipEstimateLeadDays),
-                    new XElement("description", ProductUtilities.SanitizeXmlString(shipestimate.ProductShipEstimateDescription))
-                ));
+            // set up and add the <ShipEstimate>
+            xmlDoc.Element("shipestimates").Add(
+                    new XElement("shipestimate",
+                      new XAttribute("guid", Guid.NewGuid().ToString()),
+                      new XAttribute("id", shipestimate.ProductShipEstimateID),
+                      new XAttribute("name", ProductUtilities.SanitizeXmlString(shipestimate.ProductShipEstimateName)),
+                      new XAttribute("leaddays", shipestimate.ProductShipEstimateLeadDays),
+                      new XElement("description", ProductUtilities.SanitizeXmlString(shipestimate.ProductShipEstimateDescription))
+                  ));
 
-          // The file is loaded, changed and saved in one call with no locking, so parallel adds or
-          // deletes can lose changes.
-          xmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipestimates.xml"));
+            // The file is loaded, changed and saved one call at a time, so parallel adds or
+            // deletes keep each other's changes.
+            xmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipestimates.xml"));
+          }
           addResult = true;
 
         }
@@ -56,22 +62,25 @@ namespace PelraTor
         bool deleteResult = false;
         try
         {
-          XDocument xmlDoc;
-          xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipestimates.xml"));
-
-          XElement shipEstimateElement;
-          // Plain string equality, so a guid in different case or with braces finds nothing.
-          shipEstimateElement = (from c in xmlDoc.Descendants("shipestimate")
-                                where (string)c.Attribute("guid") == ShipEstimateGuid
-                                select c).FirstOrDefault();
-
-          // A missing guid still saves the file and returns true.
-          if (shipEstimateElement != null)
+          lock (FileLock)
           {
-            shipEstimateElement.Remove();
-          }
+            XDocument xmlDoc;
+            xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipestimates.xml"));
 
-          xmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipestimates.xml"));
+            XElement shipEstimateElement;
+            // Plain string equality, so a guid in different case or with braces finds nothing.
+            shipEstimateElement = (from c in xmlDoc.Descendants("shipestimate")
+                                  where (string)c.Attribute("guid") == ShipEstimateGuid
+                                  select c).FirstOrDefault();
+
+            // A missing guid still saves the file and returns true.
+            if (shipEstimateElement != null)
+            {
+              shipEstimateElement.Remove();
+            }
+
+            xmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipestimates.xml"));
+          }
           deleteResult = true;
 
         }

@@ -8,6 +8,8 @@ using System.Xml.XPath;
 
 namespace PelraTor {
 	public class ProductShipProviderUtilities {
+		// Held by each write to productshipproviders.xml from its load to its save.
+		private static readonly object FileLock = new object();
 
 		/// <summary>
 		/// This needs HttpContext.Current, so it only works inside a web request. It throws if the
@@ -24,20 +26,23 @@ namespace PelraTor {
 			
 			try {
 			
-          		// Each call does a fresh load, change and save of the whole file.
-          		var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipproviders.xml"));
+				lock (FileLock)
+				{
+	          		// Each call does a fresh load, change and save of the whole file.
+	          		var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipproviders.xml"));
           		
-        		// A new guid is always generated, so any ProductShipProviderGuid on the argument
-        		// is ignored. The id may duplicate an existing one.
-        		xmlDocument.Element("shipproviders").Add( 	new XElement("shipprovider", 	new XAttribute("guid", Guid.NewGuid().ToString() ),
-			                                       			new XAttribute("id", shipprovider.ProductShipProviderID ),
-			                                       			new XAttribute("name", ProductUtilities.SanitizeXmlString(shipprovider.ProductShipProviderName) ),
-																new XElement("description", ProductUtilities.SanitizeXmlString(shipprovider.ProductShipProviderDescription) )
-														)
-														);
-        		// Saving is the last step, so any earlier exception leaves the file unchanged and
-        		// returns false.
-        		xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipproviders.xml"));
+	        		// A new guid is always generated, so any ProductShipProviderGuid on the argument
+	        		// is ignored. The id may duplicate an existing one.
+	        		xmlDocument.Element("shipproviders").Add( 	new XElement("shipprovider", 	new XAttribute("guid", Guid.NewGuid().ToString() ),
+				                                       			new XAttribute("id", shipprovider.ProductShipProviderID ),
+				                                       			new XAttribute("name", ProductUtilities.SanitizeXmlString(shipprovider.ProductShipProviderName) ),
+																	new XElement("description", ProductUtilities.SanitizeXmlString(shipprovider.ProductShipProviderDescription) )
+															)
+															);
+	        		// Saving is the last step, so any earlier exception leaves the file unchanged and
+	        		// returns false.
+	        		xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipproviders.xml"));
+				}
 
 				result = true;
 				
@@ -57,14 +62,17 @@ namespace PelraTor {
 			
 			try {
 			
-				var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipproviders.xml"));
+				lock (FileLock)
+				{
+					var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipproviders.xml"));
 				
-				// The match is on exact attribute text, so a Guid written in another case or
-				// format finds nothing.
-				var node = xmlDocument.Descendants("shipprovider").Where(e=> (string)e.Attribute("guid")==ShipProviderGuid).FirstOrDefault();
-                if (node != null) { node.Remove(); }
+					// The match is on exact attribute text, so a Guid written in another case or
+					// format finds nothing.
+					var node = xmlDocument.Descendants("shipprovider").Where(e=> (string)e.Attribute("guid")==ShipProviderGuid).FirstOrDefault();
+	                if (node != null) { node.Remove(); }
                 
-                xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipproviders.xml"));
+	                xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipproviders.xml"));
+				}
 
 				// This is also true when no element matched and nothing was removed.
 				result = true;

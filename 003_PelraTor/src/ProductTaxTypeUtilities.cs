@@ -8,6 +8,8 @@ using System.Xml.XPath;
 
 namespace PelraTor {
 	public class ProductTaxTypeUtilities {
+		// Held by each write to producttaxtypes.xml from its load to its save.
+		private static readonly object FileLock = new object();
 
 		/// <summary>
 		/// This works only inside a web request, and load errors propagate to the caller.
@@ -23,19 +25,22 @@ namespace PelraTor {
 			
 			try {
 			
-          		// Each call does a fresh load, change and save of the whole file.
-          		var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttaxtypes.xml"));
+				lock (FileLock)
+				{
+	          		// Each call does a fresh load, change and save of the whole file.
+	          		var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttaxtypes.xml"));
           		
-        		// A new guid is always generated and the argument's guid is ignored. The id is not
-        		// checked against existing entries.
-        		xmlDocument.Element("producttaxtypes").Add( 	new XElement("producttaxtype", 	new XAttribute("guid", Guid.NewGuid().ToString() ),
-			                                       			new XAttribute("id", type.ProductTaxTypeID ),
-			                                       			new XAttribute("name", ProductUtilities.SanitizeXmlString(type.ProductTaxTypeName) ),
-																new XElement("description", ProductUtilities.SanitizeXmlString(type.ProductTaxTypeDescription) )
-														)
-														);
-        		// The save comes last, so a failure before it leaves the file as it was.
-        		xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttaxtypes.xml"));
+	        		// A new guid is always generated and the argument's guid is ignored. The id is not
+	        		// checked against existing entries.
+	        		xmlDocument.Element("producttaxtypes").Add( 	new XElement("producttaxtype", 	new XAttribute("guid", Guid.NewGuid().ToString() ),
+				                                       			new XAttribute("id", type.ProductTaxTypeID ),
+				                                       			new XAttribute("name", ProductUtilities.SanitizeXmlString(type.ProductTaxTypeName) ),
+																	new XElement("description", ProductUtilities.SanitizeXmlString(type.ProductTaxTypeDescription) )
+															)
+															);
+	        		// The save comes last, so a failure before it leaves the file as it was.
+	        		xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttaxtypes.xml"));
+				}
 
 				result = true;
 				
@@ -55,14 +60,17 @@ namespace PelraTor {
 			
 			try {
 			
-				var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttaxtypes.xml"));
+				lock (FileLock)
+				{
+					var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttaxtypes.xml"));
 				
-				// The comparison is on the attribute's exact text, so case and format must match
-				// the stored guid.
-				var node = xmlDocument.Descendants("producttaxtype").Where(e=> (string)e.Attribute("guid")==TypeGuid).FirstOrDefault();
-                if (node != null) { node.Remove(); }
+					// The comparison is on the attribute's exact text, so case and format must match
+					// the stored guid.
+					var node = xmlDocument.Descendants("producttaxtype").Where(e=> (string)e.Attribute("guid")==TypeGuid).FirstOrDefault();
+	                if (node != null) { node.Remove(); }
                 
-                xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttaxtypes.xml"));
+	                xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttaxtypes.xml"));
+				}
 
 				// This is true even when no element had that guid.
 				result = true;

@@ -8,6 +8,9 @@ namespace PelraTor
 {
     public class ProductTypeUtilities
     {
+      // Held by each write to producttypes.xml from its load to its save.
+      private static readonly object FileLock = new object();
+
       public static XDocument GetTypesXmlDocument()
       {
         XDocument myXmlDoc;
@@ -25,21 +28,24 @@ namespace PelraTor
         // reported only as false.
         try
         {
-          XDocument xmlDoc;
-          xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttypes.xml"));
+          lock (FileLock)
+          {
+            XDocument xmlDoc;
+            xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttypes.xml"));
 
-          // set up and add the <Type>
-          xmlDoc.Element("producttypes").Add(
-                  new XElement("producttype",                    
-                    new XAttribute("guid", Guid.NewGuid().ToString()),
-                    new XAttribute("id", type.ProductTypeID),
-                    new XAttribute("name", ProductUtilities.SanitizeXmlString(type.ProductTypeName)),
-                    new XElement("description", ProductUtilities.SanitizeXmlString(type.ProductTypeDescription))
-                ));
+            // set up and add the <Type>
+            xmlDoc.Element("producttypes").Add(
+                    new XElement("producttype",                    
+                      new XAttribute("guid", Guid.NewGuid().ToString()),
+                      new XAttribute("id", type.ProductTypeID),
+                      new XAttribute("name", ProductUtilities.SanitizeXmlString(type.ProductTypeName)),
+                      new XElement("description", ProductUtilities.SanitizeXmlString(type.ProductTypeDescription))
+                  ));
 
-          // Each call reads and rewrites the whole file, so two requests adding at once can
-          // overwrite each other's change.
-          xmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttypes.xml"));
+            // Each call reads and rewrites the whole file, one call at a time, so two requests
+            // adding at once both keep their change.
+            xmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttypes.xml"));
+          }
           addProductTypeResult = true;
 
         }
@@ -56,24 +62,27 @@ namespace PelraTor
         bool deleteProductTypeResult = false;
         try
         {
-          XDocument xmlDoc;
-          xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttypes.xml"));
-
-          XElement productTypeElement;
-          // Compared as strings, so the guid must match the stored text exactly, including case
-          // and braces.
-          productTypeElement = (from c in xmlDoc.Descendants("producttype")
-                                where (string)c.Attribute("guid") == TypeGuid
-                                select c).FirstOrDefault();
-
-          // A guid with no match is not an error: the file is saved unchanged and the call still
-          // returns true.
-          if (productTypeElement != null)
+          lock (FileLock)
           {
-            productTypeElement.Remove();
-          }
+            XDocument xmlDoc;
+            xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttypes.xml"));
 
-          xmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttypes.xml"));
+            XElement productTypeElement;
+            // Compared as strings, so the guid must match the stored text exactly, including case
+            // and braces.
+            productTypeElement = (from c in xmlDoc.Descendants("producttype")
+                                  where (string)c.Attribute("guid") == TypeGuid
+                                  select c).FirstOrDefault();
+
+            // A guid with no match is not an error: the file is saved unchanged and the call still
+            // returns true.
+            if (productTypeElement != null)
+            {
+              productTypeElement.Remove();
+            }
+
+            xmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttypes.xml"));
+          }
           deleteProductTypeResult = true;
 
         }

@@ -8,6 +8,9 @@ namespace PelraTor
 {
     public partial class ProductUtilities
     {
+        // Held by each write to products.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         #region Text Helpers
         public static string SanitizeXmlString(string Text) { return Branodex.PageUtilities.SanitizeXmlString(Text); }
         public static string AddCDATAElements(string Text) { return Branodex.PageUtilities.AddCDATAElements(Text); }
@@ -35,61 +38,63 @@ namespace PelraTor
             bool ReturnValue = false;
             try
             {
-                XDocument products = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
-                XElement productscount = products.Element("products");
-                // Appends the new product as the last child of the root "products" element. No
-                // check is made for an existing guid or productid, so adding the same product
-                // twice leaves duplicates. Lookups then only ever see the first of them.
-                productscount.Add(
-                        new XElement("product",
-                            new XAttribute("guid", product.ProductGuid),
-                            new XAttribute("productid", product.ProductID),
-                            new XAttribute("allowsale", product.ProductAllowSale),
-                            new XElement("statusid", product.ProductStatusID),
-                            new XElement("typeid", product.ProductTypeID),
-                            new XElement("order", product.ProductOrder),
-                            new XElement("url", SanitizeXmlString(product.ProductUrl)),
-                            new XElement("sku", SanitizeXmlString(product.ProductSku)),
-                            new XElement("name", SanitizeXmlString(product.ProductName)),
-                            new XElement("upc", product.ProductUpc),
-                            new XElement("taxtypeid", product.ProductTaxTypeID),
-                            new XElement("pricetypeid", product.ProductPriceTypeID),
-                            new XElement("price", product.ProductPrice),
-                            new XElement("retailprice", product.ProductRetailPrice),
-                            new XElement("shortdescription", AddCDATAElements(SanitizeXmlString(product.ProductShortDescription ?? ""))),
-                            new XElement("mediumdescription", AddCDATAElements(SanitizeXmlString(product.ProductMediumDescription ?? ""))),
-                            new XElement("longdescription", AddCDATAElements(SanitizeXmlString(AddHtml(product.ProductLongDescription ?? "")))),
-                            new XElement("features", AddCDATAElements(SanitizeXmlString(AddHtml(product.ProductFeatures ?? "")))),
-                            new XElement("specs", AddCDATAElements(SanitizeXmlString(AddHtml(product.ProductSpecifications ?? "")))),
-                            new XElement("notes", AddCDATAElements(SanitizeXmlString(product.ProductNotes ?? ""))),
-                            new XElement("rebate", AddCDATAElements(SanitizeXmlString(product.ProductRebate ?? ""))),
-                            new XElement("included", AddCDATAElements(SanitizeXmlString(product.ProductIncluded ?? ""))),
-                            new XElement("namevariations", SanitizeXmlString(product.ProductNameVariations ?? "")),
-                            new XElement("shipprice", product.ProductShipPrice),
-                            new XElement("shiptypeid", product.ProductShipTypeID),
-                            new XElement("shipestimateid", product.ProductShipEstimateID),
-                            new XElement("isquantityprice", product.ProductIsQuantityPrice),
-                            new XElement("quantitypricemin", product.ProductQuantityPriceMinumum),
-                            new XElement("quantityprice", product.ProductQuantityPrice),
-                            new XElement("searchterms", SanitizeXmlString(product.ProductSearchTerms ?? "")),
-                            new XElement("width", product.ProductWidth),
-                            new XElement("height", product.ProductHeight),
-                            new XElement("length", product.ProductLength),
-                            new XElement("weight", product.ProductWeight),
-                            new XElement("metatitle", SanitizeXmlString(product.ProductMetaTitle ?? "")),
-                            new XElement("metadescription", SanitizeXmlString(product.ProductMetaDescription ?? "")),
-                            new XElement("metakeywords", SanitizeXmlString(product.ProductMetaKeywords ?? "")),
-                            new XElement("manuallocation", SanitizeXmlString(product.ProductManualLocation ?? "")),
-                            new XElement("rebatelocation", SanitizeXmlString(product.ProductRebateLocation ?? "")),
-                            new XElement("addeddate", product.ProductAddedDate),
-                            new XElement("modifieddate", product.ProductModifiedDate),
-                            new XElement("deleteddate", product.ProductDeletedDate)
-                        )
-                    );
-                // The whole document is read, changed in memory and written back. Two requests
-                // saving at the same time can overwrite each other's change, because the last save
-                // wins.
-                products.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+                lock (FileLock)
+                {
+                    XDocument products = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+                    XElement productscount = products.Element("products");
+                    // Appends the new product as the last child of the root "products" element. No
+                    // check is made for an existing guid or productid, so adding the same product
+                    // twice leaves duplicates. Lookups then only ever see the first of them.
+                    productscount.Add(
+                            new XElement("product",
+                                new XAttribute("guid", product.ProductGuid),
+                                new XAttribute("productid", product.ProductID),
+                                new XAttribute("allowsale", product.ProductAllowSale),
+                                new XElement("statusid", product.ProductStatusID),
+                                new XElement("typeid", product.ProductTypeID),
+                                new XElement("order", product.ProductOrder),
+                                new XElement("url", SanitizeXmlString(product.ProductUrl)),
+                                new XElement("sku", SanitizeXmlString(product.ProductSku)),
+                                new XElement("name", SanitizeXmlString(product.ProductName)),
+                                new XElement("upc", product.ProductUpc),
+                                new XElement("taxtypeid", product.ProductTaxTypeID),
+                                new XElement("pricetypeid", product.ProductPriceTypeID),
+                                new XElement("price", product.ProductPrice),
+                                new XElement("retailprice", product.ProductRetailPrice),
+                                new XElement("shortdescription", AddCDATAElements(SanitizeXmlString(product.ProductShortDescription ?? ""))),
+                                new XElement("mediumdescription", AddCDATAElements(SanitizeXmlString(product.ProductMediumDescription ?? ""))),
+                                new XElement("longdescription", AddCDATAElements(SanitizeXmlString(AddHtml(product.ProductLongDescription ?? "")))),
+                                new XElement("features", AddCDATAElements(SanitizeXmlString(AddHtml(product.ProductFeatures ?? "")))),
+                                new XElement("specs", AddCDATAElements(SanitizeXmlString(AddHtml(product.ProductSpecifications ?? "")))),
+                                new XElement("notes", AddCDATAElements(SanitizeXmlString(product.ProductNotes ?? ""))),
+                                new XElement("rebate", AddCDATAElements(SanitizeXmlString(product.ProductRebate ?? ""))),
+                                new XElement("included", AddCDATAElements(SanitizeXmlString(product.ProductIncluded ?? ""))),
+                                new XElement("namevariations", SanitizeXmlString(product.ProductNameVariations ?? "")),
+                                new XElement("shipprice", product.ProductShipPrice),
+                                new XElement("shiptypeid", product.ProductShipTypeID),
+                                new XElement("shipestimateid", product.ProductShipEstimateID),
+                                new XElement("isquantityprice", product.ProductIsQuantityPrice),
+                                new XElement("quantitypricemin", product.ProductQuantityPriceMinumum),
+                                new XElement("quantityprice", product.ProductQuantityPrice),
+                                new XElement("searchterms", SanitizeXmlString(product.ProductSearchTerms ?? "")),
+                                new XElement("width", product.ProductWidth),
+                                new XElement("height", product.ProductHeight),
+                                new XElement("length", product.ProductLength),
+                                new XElement("weight", product.ProductWeight),
+                                new XElement("metatitle", SanitizeXmlString(product.ProductMetaTitle ?? "")),
+                                new XElement("metadescription", SanitizeXmlString(product.ProductMetaDescription ?? "")),
+                                new XElement("metakeywords", SanitizeXmlString(product.ProductMetaKeywords ?? "")),
+                                new XElement("manuallocation", SanitizeXmlString(product.ProductManualLocation ?? "")),
+                                new XElement("rebatelocation", SanitizeXmlString(product.ProductRebateLocation ?? "")),
+                                new XElement("addeddate", product.ProductAddedDate),
+                                new XElement("modifieddate", product.ProductModifiedDate),
+                                new XElement("deleteddate", product.ProductDeletedDate)
+                            )
+                        );
+                    // The whole document is read, changed in memory and written back, one request
+                    // at a time, so no save overwrites another's change.
+                    products.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+                }
                 ReturnValue = true;
             }
             catch (Exception ex)
@@ -103,74 +108,77 @@ namespace PelraTor
         public static bool UpdateFullProduct(Product product)
         {
             bool ReturnValue = false;
-            XDocument products = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
-            // The load and lookup sit outside the try, so a missing or unreadable file throws to
-            // the caller. Only failures during the field updates and the save turn into false.
-            XElement selectproduct =
-                    (
-                        from xe in products.Descendants("product")
-                        where (string)xe.Attribute("guid") == product.ProductGuid.ToString()
-                        select xe
-                    ).FirstOrDefault();
-            // An unknown guid leaves the file untouched and returns false, the same result as a
-            // failed save. Callers cannot tell "not found" from "write failed".
-            if (selectproduct != null)
+            lock (FileLock)
             {
-                try
+                XDocument products = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+                // The load and lookup sit outside the try, so a missing or unreadable file throws to
+                // the caller. Only failures during the field updates and the save turn into false.
+                XElement selectproduct =
+                        (
+                            from xe in products.Descendants("product")
+                            where (string)xe.Attribute("guid") == product.ProductGuid.ToString()
+                            select xe
+                        ).FirstOrDefault();
+                // An unknown guid leaves the file untouched and returns false, the same result as a
+                // failed save. Callers cannot tell "not found" from "write failed".
+                if (selectproduct != null)
                 {
-                    // SetElementValue creates an element that is missing and removes one when the
-                    // value is null. Every string goes through SanitizeXmlString, which gives ""
-                    // for null, so a null string property stores an empty element.
-                    selectproduct.SetAttributeValue("allowsale", product.ProductAllowSale);
-                    selectproduct.SetElementValue("statusid", product.ProductStatusID);
-                    selectproduct.SetElementValue("typeid", product.ProductTypeID);
-                    selectproduct.SetElementValue("order", product.ProductOrder);
-                    selectproduct.SetElementValue("sku", SanitizeXmlString(product.ProductSku));
-                    selectproduct.SetElementValue("url", SanitizeXmlString(product.ProductUrl));
-                    selectproduct.SetElementValue("name", SanitizeXmlString(product.ProductName));
-                    selectproduct.SetElementValue("upc", SanitizeXmlString(product.ProductUpc));
-                    selectproduct.SetElementValue("taxtypeid", product.ProductTaxTypeID);
-                    selectproduct.SetElementValue("pricetypeid", product.ProductPriceTypeID);
-                    selectproduct.SetElementValue("price", product.ProductPrice);
-                    selectproduct.SetElementValue("retailprice", product.ProductRetailPrice);
-                    // The long description, features and specs are not passed through AddHtml
-                    // here, so an update stores them differently from an add.
-                    selectproduct.SetElementValue("shortdescription", AddCDATAElements(SanitizeXmlString(product.ProductShortDescription)));
-                    selectproduct.SetElementValue("mediumdescription", AddCDATAElements(SanitizeXmlString(product.ProductMediumDescription)));
-                    selectproduct.SetElementValue("longdescription", AddCDATAElements(SanitizeXmlString(product.ProductLongDescription)));
-                    selectproduct.SetElementValue("features", AddCDATAElements(SanitizeXmlString(product.ProductFeatures)));
-                    selectproduct.SetElementValue("specs", AddCDATAElements(SanitizeXmlString(product.ProductSpecifications)));
-                    selectproduct.SetElementValue("notes", AddCDATAElements(SanitizeXmlString(product.ProductNotes)));
-                    selectproduct.SetElementValue("rebate", AddCDATAElements(SanitizeXmlString(product.ProductRebate)));
-                    selectproduct.SetElementValue("included", AddCDATAElements(SanitizeXmlString(product.ProductIncluded)));
-                    selectproduct.SetElementValue("namevariations", SanitizeXmlString(product.ProductNameVariations));
-                    selectproduct.SetElementValue("shipprice", product.ProductShipPrice);
-                    selectproduct.SetElementValue("shiptypeid", product.ProductShipTypeID);
-                    selectproduct.SetElementValue("shipestimateid", product.ProductShipEstimateID);
-                    selectproduct.SetElementValue("isquantityprice", product.ProductIsQuantityPrice);
-                    selectproduct.SetElementValue("quantitypricemin", product.ProductQuantityPriceMinumum);
-                    selectproduct.SetElementValue("quantityprice", product.ProductQuantityPrice);
-                    selectproduct.SetElementValue("searchterms", SanitizeXmlString(product.ProductSearchTerms));
-                    selectproduct.SetElementValue("width", product.ProductWidth);
-                    selectproduct.SetElementValue("height", product.ProductHeight);
-                    selectproduct.SetElementValue("length", product.ProductLength);
-                    selectproduct.SetElementValue("weight", product.ProductWeight);
-                    selectproduct.SetElementValue("metatitle", SanitizeXmlString(product.ProductMetaTitle));
-                    selectproduct.SetElementValue("metadescription", SanitizeXmlString(product.ProductMetaDescription));
-                    selectproduct.SetElementValue("metakeywords", SanitizeXmlString(product.ProductMetaKeywords));
-                    selectproduct.SetElementValue("manuallocation", SanitizeXmlString(product.ProductManualLocation));
-                    selectproduct.SetElementValue("rebatelocation", SanitizeXmlString(product.ProductRebateLocation));
-                    // The added date is overwritten with whatever the caller supplies. The product
-                    // must carry its original value, or the record's creation date is lost.
-                    selectproduct.SetElementValue("addeddate", product.ProductAddedDate);
-                    selectproduct.SetElementValue("modifieddate", product.ProductModifiedDate);
-                    selectproduct.SetElementValue("deleteddate", product.ProductDeletedDate);
-                    products.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
-                    ReturnValue = true;
-                }
-                catch (Exception ex)
-                {
-                    ReturnValue = false;
+                    try
+                    {
+                        // SetElementValue creates an element that is missing and removes one when the
+                        // value is null. Every string goes through SanitizeXmlString, which gives ""
+                        // for null, so a null string property stores an empty element.
+                        selectproduct.SetAttributeValue("allowsale", product.ProductAllowSale);
+                        selectproduct.SetElementValue("statusid", product.ProductStatusID);
+                        selectproduct.SetElementValue("typeid", product.ProductTypeID);
+                        selectproduct.SetElementValue("order", product.ProductOrder);
+                        selectproduct.SetElementValue("sku", SanitizeXmlString(product.ProductSku));
+                        selectproduct.SetElementValue("url", SanitizeXmlString(product.ProductUrl));
+                        selectproduct.SetElementValue("name", SanitizeXmlString(product.ProductName));
+                        selectproduct.SetElementValue("upc", SanitizeXmlString(product.ProductUpc));
+                        selectproduct.SetElementValue("taxtypeid", product.ProductTaxTypeID);
+                        selectproduct.SetElementValue("pricetypeid", product.ProductPriceTypeID);
+                        selectproduct.SetElementValue("price", product.ProductPrice);
+                        selectproduct.SetElementValue("retailprice", product.ProductRetailPrice);
+                        // The long description, features and specs are not passed through AddHtml
+                        // here, so an update stores them differently from an add.
+                        selectproduct.SetElementValue("shortdescription", AddCDATAElements(SanitizeXmlString(product.ProductShortDescription)));
+                        selectproduct.SetElementValue("mediumdescription", AddCDATAElements(SanitizeXmlString(product.ProductMediumDescription)));
+                        selectproduct.SetElementValue("longdescription", AddCDATAElements(SanitizeXmlString(product.ProductLongDescription)));
+                        selectproduct.SetElementValue("features", AddCDATAElements(SanitizeXmlString(product.ProductFeatures)));
+                        selectproduct.SetElementValue("specs", AddCDATAElements(SanitizeXmlString(product.ProductSpecifications)));
+                        selectproduct.SetElementValue("notes", AddCDATAElements(SanitizeXmlString(product.ProductNotes)));
+                        selectproduct.SetElementValue("rebate", AddCDATAElements(SanitizeXmlString(product.ProductRebate)));
+                        selectproduct.SetElementValue("included", AddCDATAElements(SanitizeXmlString(product.ProductIncluded)));
+                        selectproduct.SetElementValue("namevariations", SanitizeXmlString(product.ProductNameVariations));
+                        selectproduct.SetElementValue("shipprice", product.ProductShipPrice);
+                        selectproduct.SetElementValue("shiptypeid", product.ProductShipTypeID);
+                        selectproduct.SetElementValue("shipestimateid", product.ProductShipEstimateID);
+                        selectproduct.SetElementValue("isquantityprice", product.ProductIsQuantityPrice);
+                        selectproduct.SetElementValue("quantitypricemin", product.ProductQuantityPriceMinumum);
+                        selectproduct.SetElementValue("quantityprice", product.ProductQuantityPrice);
+                        selectproduct.SetElementValue("searchterms", SanitizeXmlString(product.ProductSearchTerms));
+                        selectproduct.SetElementValue("width", product.ProductWidth);
+                        selectproduct.SetElementValue("height", product.ProductHeight);
+                        selectproduct.SetElementValue("length", product.ProductLength);
+                        selectproduct.SetElementValue("weight", product.ProductWeight);
+                        selectproduct.SetElementValue("metatitle", SanitizeXmlString(product.ProductMetaTitle));
+                        selectproduct.SetElementValue("metadescription", SanitizeXmlString(product.ProductMetaDescription));
+                        selectproduct.SetElementValue("metakeywords", SanitizeXmlString(product.ProductMetaKeywords));
+                        selectproduct.SetElementValue("manuallocation", SanitizeXmlString(product.ProductManualLocation));
+                        selectproduct.SetElementValue("rebatelocation", SanitizeXmlString(product.ProductRebateLocation));
+                        // The added date is overwritten with whatever the caller supplies. The product
+                        // must carry its original value, or the record's creation date is lost.
+                        selectproduct.SetElementValue("addeddate", product.ProductAddedDate);
+                        selectproduct.SetElementValue("modifieddate", product.ProductModifiedDate);
+                        selectproduct.SetElementValue("deleteddate", product.ProductDeletedDate);
+                        products.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+                        ReturnValue = true;
+                    }
+                    catch (Exception ex)
+                    {
+                        ReturnValue = false;
+                    }
                 }
             }
             return ReturnValue;
@@ -182,26 +190,29 @@ namespace PelraTor
         public static bool UpdateProductStatus(Guid ProductGuid, Int32 ProductStatusID)
         {
             bool ReturnValue = false;
-            XDocument products = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
-            XElement selectproduct =
-                    (
-                        from xe in products.Descendants("product")
-                        where (string)xe.Attribute("guid") == ProductGuid.ToString()
-                        select xe
-                    ).FirstOrDefault();
-            if (selectproduct != null)
+            lock (FileLock)
             {
-                try
+                XDocument products = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+                XElement selectproduct =
+                        (
+                            from xe in products.Descendants("product")
+                            where (string)xe.Attribute("guid") == ProductGuid.ToString()
+                            select xe
+                        ).FirstOrDefault();
+                if (selectproduct != null)
                 {
-                    // Writes the status through the same element that UpdateFullProduct and
-                    // LoadSingleProduct use.
-                    selectproduct.SetElementValue("statusid", ProductStatusID);
-                    products.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
-                    ReturnValue = true;
-                }
-                catch (Exception ex)
-                {
-                    ReturnValue = false;
+                    try
+                    {
+                        // Writes the status through the same element that UpdateFullProduct and
+                        // LoadSingleProduct use.
+                        selectproduct.SetElementValue("statusid", ProductStatusID);
+                        products.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+                        ReturnValue = true;
+                    }
+                    catch (Exception ex)
+                    {
+                        ReturnValue = false;
+                    }
                 }
             }
             return ReturnValue;
@@ -209,24 +220,27 @@ namespace PelraTor
         public static bool UpdateProductStatus(Int32 ProductID, Int32 ProductStatusID)
         {
             bool ReturnValue = false;
-            XDocument products = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
-            XElement selectproduct =
-                    (
-                        from xe in products.Descendants("product")
-                        where (Int32)xe.Attribute("productid") == ProductID
-                        select xe
-                    ).FirstOrDefault();
-            if (selectproduct != null)
+            lock (FileLock)
             {
-                try
+                XDocument products = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+                XElement selectproduct =
+                        (
+                            from xe in products.Descendants("product")
+                            where (Int32)xe.Attribute("productid") == ProductID
+                            select xe
+                        ).FirstOrDefault();
+                if (selectproduct != null)
                 {
-                    selectproduct.SetElementValue("statusid", ProductStatusID);
-                    products.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
-                    ReturnValue = true;
-                }
-                catch (Exception ex)
-                {
-                    ReturnValue = false;
+                    try
+                    {
+                        selectproduct.SetElementValue("statusid", ProductStatusID);
+                        products.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+                        ReturnValue = true;
+                    }
+                    catch (Exception ex)
+                    {
+                        ReturnValue = false;
+                    }
                 }
             }
             return ReturnValue;
