@@ -9,11 +9,12 @@ namespace PelraTor
 
     /// <summary>
     /// Static helpers over App_Data/productcategories.xml. Every method loads the file again from
-    /// disk, so it sees whatever the last save left. When two requests write at the same time, the
-    /// later save overwrites the earlier one's changes.
+    /// disk, so it sees whatever the last save left. Writes go one at a time.
     /// </summary>
     public class ProductCategoryUtilities
     {
+        // Held by each write to productcategories.xml from its load to its save.
+        private static readonly object FileLock = new object();
 
         /// <summary>
         /// Loads the category file fresh on each call. This needs HttpContext.Current, so it works
@@ -38,29 +39,32 @@ namespace PelraTor
 
             try
             {
-                // get xml file    
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                lock (FileLock)
+                {
+                    // get xml file    
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
 
-                // create new XMLElement called category and assign attibutes and data
-                doc.Element("categories").Add(
-                        new XElement("category",
-                        new XAttribute("guid", Guid.NewGuid().ToString()),
-                        new XAttribute("name", ProductUtilities.SanitizeXmlString(category.ProductCategoryName)),
-                        new XAttribute("active", category.ProductCategoryActive),
-                        new XAttribute("order", category.ProductCategoryOrder),
-                        new XAttribute("parentguid", category.ProductParentCategoryGuid),
-                        new XElement("shortdescription", ProductUtilities.SanitizeXmlString(category.ProductCategoryShortDescription)),
-                        new XElement("longdescription", ProductUtilities.AddCDATAElements(ProductUtilities.SanitizeXmlString(category.ProductCategoryLongDescription))),
-                        new XElement("image", ProductUtilities.SanitizeXmlString(category.ProductCategoryImage)),
-                        new XElement("icon", ProductUtilities.SanitizeXmlString(category.ProductCategoryIcon)),
-                        new XElement("title", ProductUtilities.SanitizeXmlString(category.ProductCategoryPageTitle)),
-                        new XElement("metadescription", ProductUtilities.SanitizeXmlString(category.ProductCategoryMetaDescription)),
-                        new XElement("metakeywords", ProductUtilities.SanitizeXmlString(category.ProductCategoryMetaKeywords))
-                   ));
+                    // create new XMLElement called category and assign attibutes and data
+                    doc.Element("categories").Add(
+                            new XElement("category",
+                            new XAttribute("guid", Guid.NewGuid().ToString()),
+                            new XAttribute("name", ProductUtilities.SanitizeXmlString(category.ProductCategoryName)),
+                            new XAttribute("active", category.ProductCategoryActive),
+                            new XAttribute("order", category.ProductCategoryOrder),
+                            new XAttribute("parentguid", category.ProductParentCategoryGuid),
+                            new XElement("shortdescription", ProductUtilities.SanitizeXmlString(category.ProductCategoryShortDescription)),
+                            new XElement("longdescription", ProductUtilities.AddCDATAElements(ProductUtilities.SanitizeXmlString(category.ProductCategoryLongDescription))),
+                            new XElement("image", ProductUtilities.SanitizeXmlString(category.ProductCategoryImage)),
+                            new XElement("icon", ProductUtilities.SanitizeXmlString(category.ProductCategoryIcon)),
+                            new XElement("title", ProductUtilities.SanitizeXmlString(category.ProductCategoryPageTitle)),
+                            new XElement("metadescription", ProductUtilities.SanitizeXmlString(category.ProductCategoryMetaDescription)),
+                            new XElement("metakeywords", ProductUtilities.SanitizeXmlString(category.ProductCategoryMetaKeywords))
+                       ));
 
-                // The whole document is written back. If Save throws, the file is left as it was
-                // and the method returns false.
-                doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    // The whole document is written back. If Save throws, the file is left as it was
+                    // and the method returns false.
+                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                }
 
                 success = true;
 
@@ -83,19 +87,22 @@ namespace PelraTor
 
             try
             {
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
-                XElement xEle = doc.Descendants("category").Where(e => (string)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
-
-                // An unknown id still leads to a save and a return of true. True therefore means
-                // only that the file was written, not that anything was removed.
-                if (xEle != null)
+                lock (FileLock)
                 {
-                    // Remove drops the element with all its children. Categories whose parentguid
-                    // pointed at it keep that value.
-                    xEle.Remove();
-                }
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    XElement xEle = doc.Descendants("category").Where(e => (string)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
 
-                doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    // An unknown id still leads to a save and a return of true. True therefore means
+                    // only that the file was written, not that anything was removed.
+                    if (xEle != null)
+                    {
+                        // Remove drops the element with all its children. Categories whose parentguid
+                        // pointed at it keep that value.
+                        xEle.Remove();
+                    }
+
+                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                }
                 success = true;
 
             }
@@ -116,27 +123,30 @@ namespace PelraTor
 
             try
             {
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
-                // The (Guid) cast throws on a missing or malformed guid attribute in any category
-                // scanned before the match. The catch turns that into false.
-                XElement xEle = doc.Descendants("category").Where(e => (Guid)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
-
-                if (xEle != null)
+                lock (FileLock)
                 {
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    // The (Guid) cast throws on a missing or malformed guid attribute in any category
+                    // scanned before the match. The catch turns that into false.
+                    XElement xEle = doc.Descendants("category").Where(e => (Guid)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
 
-                    // The (bool) cast throws if "active" is missing or is not true/false/1/0. The
-                    // file is then not saved and the method returns false.
-                    if ((bool)xEle.Attribute("active"))
+                    if (xEle != null)
                     {
-                        xEle.SetAttributeValue("active", false);
+
+                        // The (bool) cast throws if "active" is missing or is not true/false/1/0. The
+                        // file is then not saved and the method returns false.
+                        if ((bool)xEle.Attribute("active"))
+                        {
+                            xEle.SetAttributeValue("active", false);
+                        }
+                        else
+                        {
+                            xEle.SetAttributeValue("active", true);
+                        }
                     }
-                    else
-                    {
-                        xEle.SetAttributeValue("active", true);
-                    }
+
+                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
                 }
-
-                doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
                 success = true;
 
             }
@@ -157,15 +167,18 @@ namespace PelraTor
 
             try
             {
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
-                XElement xEle = doc.Descendants("category").Where(e => (Guid)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
-
-                if (xEle != null)
+                lock (FileLock)
                 {
-                    xEle.SetAttributeValue("order", CategoryOrder);
-                }
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    XElement xEle = doc.Descendants("category").Where(e => (Guid)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
 
-                doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    if (xEle != null)
+                    {
+                        xEle.SetAttributeValue("order", CategoryOrder);
+                    }
+
+                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                }
                 success = true;
 
             }
@@ -187,15 +200,18 @@ namespace PelraTor
 
             try
             {
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
-                XElement xEle = doc.Descendants("category").Where(e => (string)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
-
-                if (xEle != null)
+                lock (FileLock)
                 {
-                    xEle.SetAttributeValue("order", CategoryOrder);
-                }
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    XElement xEle = doc.Descendants("category").Where(e => (string)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
 
-                doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    if (xEle != null)
+                    {
+                        xEle.SetAttributeValue("order", CategoryOrder);
+                    }
+
+                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                }
                 success = true;
 
             }
@@ -218,15 +234,18 @@ namespace PelraTor
 
             try
             {
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
-                XElement xEle = doc.Descendants("category").Where(e => (string)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
-
-                if (xEle != null)
+                lock (FileLock)
                 {
-                    xEle.SetAttributeValue("parentguid", ParentGuid);
-                }
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    XElement xEle = doc.Descendants("category").Where(e => (string)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
 
-                doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    if (xEle != null)
+                    {
+                        xEle.SetAttributeValue("parentguid", ParentGuid);
+                    }
+
+                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                }
                 success = true;
 
             }
@@ -248,25 +267,28 @@ namespace PelraTor
 
             try
             {
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
-                XElement xEle = doc.Descendants("category").Where(e => (Guid)e.Attribute("guid") == Category.ProductCategoryGuid).FirstOrDefault();
-
-                if (xEle != null)
+                lock (FileLock)
                 {
-                    xEle.SetAttributeValue("name", ProductUtilities.SanitizeXmlString(Category.ProductCategoryName));
-                    xEle.SetAttributeValue("active", Category.ProductCategoryActive);
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    XElement xEle = doc.Descendants("category").Where(e => (Guid)e.Attribute("guid") == Category.ProductCategoryGuid).FirstOrDefault();
 
-                    // SetElementValue creates the element if it is missing. It removes the element
-                    // if the value is null, so a null field deletes that element from the file.
-                    xEle.SetElementValue("shortdescription", ProductUtilities.SanitizeXmlString(Category.ProductCategoryShortDescription));
-                    xEle.SetElementValue("longdescription", ProductUtilities.AddCDATAElements(ProductUtilities.SanitizeXmlString(Category.ProductCategoryLongDescription)));
-                    xEle.SetElementValue("image", ProductUtilities.SanitizeXmlString(Category.ProductCategoryImage));
-                    xEle.SetElementValue("icon", ProductUtilities.SanitizeXmlString(Category.ProductCategoryIcon));
-                    xEle.SetElementValue("title", ProductUtilities.SanitizeXmlString(Category.ProductCategoryPageTitle));
-                    xEle.SetElementValue("metadescription", ProductUtilities.SanitizeXmlString(Category.ProductCategoryMetaDescription));
-                    xEle.SetElementValue("metakeywords", ProductUtilities.SanitizeXmlString(Category.ProductCategoryMetaKeywords));
+                    if (xEle != null)
+                    {
+                        xEle.SetAttributeValue("name", ProductUtilities.SanitizeXmlString(Category.ProductCategoryName));
+                        xEle.SetAttributeValue("active", Category.ProductCategoryActive);
+
+                        // SetElementValue creates the element if it is missing. It removes the element
+                        // if the value is null, so a null field deletes that element from the file.
+                        xEle.SetElementValue("shortdescription", ProductUtilities.SanitizeXmlString(Category.ProductCategoryShortDescription));
+                        xEle.SetElementValue("longdescription", ProductUtilities.AddCDATAElements(ProductUtilities.SanitizeXmlString(Category.ProductCategoryLongDescription)));
+                        xEle.SetElementValue("image", ProductUtilities.SanitizeXmlString(Category.ProductCategoryImage));
+                        xEle.SetElementValue("icon", ProductUtilities.SanitizeXmlString(Category.ProductCategoryIcon));
+                        xEle.SetElementValue("title", ProductUtilities.SanitizeXmlString(Category.ProductCategoryPageTitle));
+                        xEle.SetElementValue("metadescription", ProductUtilities.SanitizeXmlString(Category.ProductCategoryMetaDescription));
+                        xEle.SetElementValue("metakeywords", ProductUtilities.SanitizeXmlString(Category.ProductCategoryMetaKeywords));
+                    }
+                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
                 }
-                doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
                 success = true;
             }
             catch (Exception ex1)

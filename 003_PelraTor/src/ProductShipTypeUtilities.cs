@@ -12,6 +12,8 @@ namespace PelraTor
     /// </summary>
     public class ProductShipTypeUtilities
     {
+        // Held by each write to productshiptypes.xml from its load to its save.
+        private static readonly object FileLock = new object();
 
         public static XDocument GetShipTypesXmlDocument()
         {
@@ -26,25 +28,28 @@ namespace PelraTor
             Boolean ret = false;
             try
             {
-                XDocument shiptypesDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshiptypes.xml"));
-                // A fresh guid is made for every add, so adding the same ship type twice gives two
-                // entries with different guids; the id is not checked for uniqueness.
-                XElement newShipType =
-                    new XElement("shiptype",
-                        new XAttribute("guid", System.Guid.NewGuid().ToString()),
-                        new XAttribute("id", shiptype.ProductShipTypeID),
-                        new XAttribute("name", ProductUtilities.SanitizeXmlString(shiptype.ProductShipTypeName)),
-                        new XElement("description", ProductUtilities.SanitizeXmlString(shiptype.ProductShipTypeDescription))
-                        );
-                // Throws if the root is not "shiptypes"; the catch below turns that into a false
-                // return.
-                shiptypesDoc.Element("shiptypes").Add(newShipType);
+                lock (FileLock)
+                {
+                    XDocument shiptypesDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshiptypes.xml"));
+                    // A fresh guid is made for every add, so adding the same ship type twice gives two
+                    // entries with different guids; the id is not checked for uniqueness.
+                    XElement newShipType =
+                        new XElement("shiptype",
+                            new XAttribute("guid", System.Guid.NewGuid().ToString()),
+                            new XAttribute("id", shiptype.ProductShipTypeID),
+                            new XAttribute("name", ProductUtilities.SanitizeXmlString(shiptype.ProductShipTypeName)),
+                            new XElement("description", ProductUtilities.SanitizeXmlString(shiptype.ProductShipTypeDescription))
+                            );
+                    // Throws if the root is not "shiptypes"; the catch below turns that into a false
+                    // return.
+                    shiptypesDoc.Element("shiptypes").Add(newShipType);
 
 
 
-                // Load, change and save are separate steps, so two requests writing at once can
-                // overwrite each other's change.
-                shiptypesDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshiptypes.xml"));
+                    // Load, change and save run one request at a time, so two requests writing at
+                    // once cannot overwrite each other's change.
+                    shiptypesDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshiptypes.xml"));
+                }
                 ret = true;
 
 
@@ -63,18 +68,21 @@ namespace PelraTor
             Boolean ret = false;
             try
             {
-                XDocument shiptypesDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshiptypes.xml"));
-                // The guid is compared as a string, so a guid with different case or format finds
-                // no match.
-                XElement deleteMe = (from e in shiptypesDoc.Descendants("shiptype") where (String)e.Attribute("guid") == ShipTypeGuid select e).FirstOrDefault();
-                if (deleteMe != null)
+                lock (FileLock)
                 {
-                    deleteMe.Remove();
-                }
+                    XDocument shiptypesDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshiptypes.xml"));
+                    // The guid is compared as a string, so a guid with different case or format finds
+                    // no match.
+                    XElement deleteMe = (from e in shiptypesDoc.Descendants("shiptype") where (String)e.Attribute("guid") == ShipTypeGuid select e).FirstOrDefault();
+                    if (deleteMe != null)
+                    {
+                        deleteMe.Remove();
+                    }
 
-                // Saves and returns true even when no element matched, so true does not mean
-                // anything was removed.
-                shiptypesDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshiptypes.xml"));
+                    // Saves and returns true even when no element matched, so true does not mean
+                    // anything was removed.
+                    shiptypesDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshiptypes.xml"));
+                }
                 ret = true;
 
 

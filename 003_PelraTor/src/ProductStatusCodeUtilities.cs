@@ -15,6 +15,9 @@ namespace PelraTor
     /// </summary>
     public class ProductStatusCodeUtilities
     {
+        // Held by each write to productstatuses.xml from its load to its save.
+        private static readonly object FileLock = new object();
+
         public static XDocument GetStatusCodesXmlDocument()
         {
             XDocument content =
@@ -34,19 +37,22 @@ namespace PelraTor
 
             try
             {
-                XDocument xdoc =
-                    XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                       "/App_Data/productstatuses.xml"));
-                XElement xmlroot = xdoc.Element("statuscodes");
-                xmlroot.Add(new XElement("statuscode",
-                                    new XAttribute("guid", Guid.NewGuid().ToString()),
-                                    new XAttribute("id", statuscode.ProductStatusCodeID),
-                                    new XAttribute("allowsale", statuscode.ProductStatusAllowSale),
-                                    new XAttribute("name", ProductUtilities.SanitizeXmlString(statuscode.ProductStatusCodeName)),
-                                    new XElement("description", ProductUtilities.SanitizeXmlString(statuscode.ProductStatusCodeDescription))
-                                    ));
-                xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                         "/App_Data/productstatuses.xml"));
+                lock (FileLock)
+                {
+                    XDocument xdoc =
+                        XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
+                                                                           "/App_Data/productstatuses.xml"));
+                    XElement xmlroot = xdoc.Element("statuscodes");
+                    xmlroot.Add(new XElement("statuscode",
+                                        new XAttribute("guid", Guid.NewGuid().ToString()),
+                                        new XAttribute("id", statuscode.ProductStatusCodeID),
+                                        new XAttribute("allowsale", statuscode.ProductStatusAllowSale),
+                                        new XAttribute("name", ProductUtilities.SanitizeXmlString(statuscode.ProductStatusCodeName)),
+                                        new XElement("description", ProductUtilities.SanitizeXmlString(statuscode.ProductStatusCodeDescription))
+                                        ));
+                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
+                                                                             "/App_Data/productstatuses.xml"));
+                }
                 add = true;
             }
             catch(Exception ex)
@@ -68,21 +74,24 @@ namespace PelraTor
 
             try
             {
-                XDocument xdoc =
-                    XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                       "/App_Data/productstatuses.xml"));
-
-                XElement xmltodelete = (from e in xdoc.Descendants("statuscode")
-                                        where (string)e.Attribute("guid") == StatusCodeGuid
-                                        select e).FirstOrDefault();
-
-                if (xmltodelete != null)
+                lock (FileLock)
                 {
-                    xmltodelete.Remove();
-                }
+                    XDocument xdoc =
+                        XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
+                                                                           "/App_Data/productstatuses.xml"));
 
-                xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                         "/App_Data/productstatuses.xml"));
+                    XElement xmltodelete = (from e in xdoc.Descendants("statuscode")
+                                            where (string)e.Attribute("guid") == StatusCodeGuid
+                                            select e).FirstOrDefault();
+
+                    if (xmltodelete != null)
+                    {
+                        xmltodelete.Remove();
+                    }
+
+                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
+                                                                             "/App_Data/productstatuses.xml"));
+                }
                 delete = true;
             }
             catch (Exception ex)
