@@ -118,6 +118,8 @@ namespace Branodex.Tests
                     Assert.Equal("Hand Saw", Names(ProductUtilities.LoadActiveProductCompleteByCategoryandSub(Category("Tools"), 1, 1, out total)));
                     Assert.Equal(2, total);
                     Assert.Equal("Hammer", Names(ProductUtilities.LoadActiveProductCompleteByCategoryandSub(Category("Garden"), 10, 0, out total)));
+                    Assert.Equal("/images/1.jpg", ProductUtilities.LoadActiveProductCompleteByCategoryandSub(Category("Saws")).Single().ProductPrimaryImageLocation);
+                    Assert.Equal("/images/2.jpg", ProductUtilities.LoadActiveProductCompleteByCategoryandSub(Category("Garden"), 10, 0, out total).Single().ProductPrimaryImageLocation);
 
                     // A product in no category is listed under the empty guid.
                     Assert.True(ProductUtilities.UpdateProductStatus(Rake, 1));
@@ -141,6 +143,9 @@ namespace Branodex.Tests
                     Assert.Equal("Tools,Garden,Paint", Names(ProductCategoryUtilities.LoadAllParentCategories()));
                     Assert.Equal("Saws", Names(ProductCategoryUtilities.LoadSubCategories(tools)));
                     Assert.Equal("Tools", ProductCategoryUtilities.GetParentCategoryName(Category("Saws")));
+                    Assert.Equal(tools, ProductCategoryUtilities.GetParentCategoryGuid(Category("Saws")));
+                    // A guid that matches no category has no parent.
+                    Assert.Equal(Guid.Empty, ProductCategoryUtilities.GetParentCategoryGuid(Guid.NewGuid()));
 
                     Assert.True(ProductCategoryUtilities.UpdateProductCategoryOrder(Category("Garden"), 0));
                     Assert.Equal("Garden,Tools,Paint", Names(ProductCategoryUtilities.LoadAllParentCategories()));
