@@ -27,7 +27,7 @@ namespace Branodex
 
             try
             {
-                objXDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                objXDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/ads.xml"));
                 var objQuery1 = from ad in objXDoc.Descendants("ad") select new { guid = ad.Attribute("guid").Value, active = ad.Attribute("active").Value, order = ad.Attribute("order").Value, name = ad.Element("name").Value, businessid = ad.Element("businessid").Value, title = ad.Element("title").Value, description = ad.Element("description").Value, image = ad.Element("image").Value };
 
                 foreach (var ad in objQuery1)
@@ -49,7 +49,7 @@ namespace Branodex
         /// </summary>
         public static XDocument GetAdXmlDocument()
         {
-             return XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+             return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/ads.xml"));
 
         }
 
@@ -65,7 +65,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/ads.xml"));
                     // Escaping ">" before "<" keeps the inserted "&gt;" from being escaped twice. LINQ
                     // to XML escapes "&" again on save, so the file holds "&amp;lt;" and reading the
                     // element back gives "&lt;", not "<". The image value is stored without escaping.
@@ -80,7 +80,7 @@ namespace Branodex
                     new XElement("image", AdImage)
                     ));
 
-                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                    xdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/ads.xml"));
                 }
                 result = true;
             }
@@ -100,7 +100,7 @@ namespace Branodex
              {
                  lock (FileLock)
                  {
-                     XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                     XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/ads.xml"));
 
                     // If several ads share a guid, only the first one in document order is changed.
                     XElement objxe = xdoc.Descendants("ad").Where(e => (string)e.Attribute("guid") == AdGuid).FirstOrDefault();
@@ -121,7 +121,7 @@ namespace Branodex
                         objxe.SetElementValue("image", AdImage);
                     }
 
-                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                    xdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/ads.xml"));
                  }
 
                 result = true;
@@ -141,7 +141,7 @@ namespace Branodex
              {
                  lock (FileLock)
                  {
-                     XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                     XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/ads.xml"));
 
                      // An unknown guid leaves the file unchanged in content, and the method still
                      // returns true.
@@ -152,7 +152,7 @@ namespace Branodex
                          objxe.SetAttributeValue("active", AdActive.ToString().ToLower());
                      }
 
-                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                    xdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/ads.xml"));
                  }
 
                 result = true;
@@ -173,7 +173,7 @@ namespace Branodex
              {
                  lock (FileLock)
                  {
-                     XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                     XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/ads.xml"));
 
                      XElement objxe = xdoc.Descendants("ad").Where(e => (string)e.Attribute("guid") == AdGuid).FirstOrDefault();
 
@@ -184,7 +184,7 @@ namespace Branodex
                          objxe.SetAttributeValue("order", AdOrder.ToString());
                      }
 
-                     xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                     xdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/ads.xml"));
                  }
 
                  result = true;
@@ -205,7 +205,7 @@ namespace Branodex
              {
                  lock (FileLock)
                  {
-                     XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                     XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/ads.xml"));
 
                      // Only the first ad with a matching guid is removed. The method returns true even
                      // if no ad matched.
@@ -216,7 +216,7 @@ namespace Branodex
                          objxe.Remove();
                      }
 
-                     xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+                     xdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/ads.xml"));
                  }
 
                  result = true;
@@ -234,7 +234,7 @@ namespace Branodex
          /// </summary>
          public static XElement LoadSingleAd(string AdGuid)
          {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/ads.xml"));
+            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/ads.xml"));
 
             XElement objxe = xdoc.Descendants("ad").Where(e => (string)e.Attribute("guid") == AdGuid).FirstOrDefault();
 

@@ -27,7 +27,7 @@ public class ArticleUtilities
 
         try
         {
-            XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+            XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/articles.xml"));
             // The query is lazy, so a missing attribute or element only throws during the foreach
             // below. The catch then appends the error text after whatever was already built.
             var articleitems = from articleitem in xml.Descendants("articleitem")
@@ -61,7 +61,7 @@ public class ArticleUtilities
     /// </summary>
     public static XDocument GetArticleItemXmlDocument()
     {
-        XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+        XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/articles.xml"));
 
         return xml;
     }
@@ -78,7 +78,7 @@ public class ArticleUtilities
         {
             lock (FileLock)
             {
-                XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+                XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/articles.xml"));
 
 
                 // New entries always get order 1000, so they sort after entries whose order is set
@@ -93,7 +93,7 @@ public class ArticleUtilities
                                                                 new XElement("html", PageUtilities.AddCDATAElements(ArticleItemHtml))
                                                                ));
 
-                xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+                xml.Save(HttpContext.Current.Server.MapPath("~/App_Data/articles.xml"));
             }
 
             Result = true;
@@ -119,7 +119,7 @@ public class ArticleUtilities
         {
             lock (FileLock)
             {
-                XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+                XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/articles.xml"));
 
                 var currentitem = xml.Descendants("articleitem")
                                      .Where(e => (string)e.Attribute("guid") == ArticleItemGuid)
@@ -136,7 +136,7 @@ public class ArticleUtilities
                     currentitem.SetElementValue("html", PageUtilities.AddCDATAElements(ArticleItemHtml));
                 }
 
-                xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+                xml.Save(HttpContext.Current.Server.MapPath("~/App_Data/articles.xml"));
             }
 
             Result = true;
@@ -161,7 +161,7 @@ public class ArticleUtilities
         {
             lock (FileLock)
             {
-                XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+                XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/articles.xml"));
 
                 var currentitem = xml.Descendants("articleitem")
                                      .Where(e => (string)e.Attribute("guid") == ArticleItemGuid)
@@ -171,7 +171,7 @@ public class ArticleUtilities
                 {
                     currentitem.SetAttributeValue("active", ArticleItemActive.ToLower());
                 }
-                xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+                xml.Save(HttpContext.Current.Server.MapPath("~/App_Data/articles.xml"));
             }
 
             Result = true;
@@ -197,7 +197,7 @@ public class ArticleUtilities
         {
             lock (FileLock)
             {
-                XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+                XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/articles.xml"));
 
                 var currentitem = xml.Descendants("articleitem")
                                      .Where(e => (string)e.Attribute("guid") == ArticleItemGuid)
@@ -216,7 +216,7 @@ public class ArticleUtilities
                     }
                 }
 
-                xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+                xml.Save(HttpContext.Current.Server.MapPath("~/App_Data/articles.xml"));
             }
 
             Result = true;
@@ -242,7 +242,7 @@ public class ArticleUtilities
         {
             lock (FileLock)
             {
-                XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+                XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/articles.xml"));
 
                 var currentitem = xml.Descendants("articleitem")
                                      .Where(e => (string)e.Attribute("guid") == ArticleItemGuid)
@@ -252,7 +252,7 @@ public class ArticleUtilities
                 {
                     currentitem.SetAttributeValue("order", ArticleItemOrder.ToString());
                 }
-                xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+                xml.Save(HttpContext.Current.Server.MapPath("~/App_Data/articles.xml"));
             }
 
             Result = true;
@@ -278,7 +278,7 @@ public class ArticleUtilities
         {
             lock (FileLock)
             {
-                XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+                XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/articles.xml"));
 
                 var currentitem = xml.Descendants("articleitem")
                                      .Where(e => (string)e.Attribute("guid") == ArticleItemGuid)
@@ -289,7 +289,7 @@ public class ArticleUtilities
                     currentitem.Remove();
                 }
 
-                xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+                xml.Save(HttpContext.Current.Server.MapPath("~/App_Data/articles.xml"));
             }
 
             Result = true;
@@ -309,7 +309,7 @@ public class ArticleUtilities
     /// </summary>
     public static XElement LoadSingleArticleItem(string ArticleItemGuid)
     {
-        XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+        XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/articles.xml"));
         var query = xml.Descendants("articleitem")
                              .Where(e => (string)e.Attribute("guid") == ArticleItemGuid)
                              .FirstOrDefault();
@@ -320,7 +320,7 @@ public class ArticleUtilities
 
     public static XElement LoadSingleArticleItemByTitle(string ArticleItemTitle)
     {
-        XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/articles.xml"));
+        XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/articles.xml"));
         // Matches titles ignoring case and surrounding whitespace, and returns the first match.
         // Stored titles carry the "&lt;"/"&gt;" escaping, so a title containing < or > won't match
         // its raw form. An entry without a "title" element throws here.

@@ -18,7 +18,7 @@ namespace Branodex
         {
             // Every method reloads the file from disk on each call, so nothing is cached between
             // requests and each result reflects the file as last saved.
-            XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+            XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogauthors.xml"));
             return xDoc;
         }
 
@@ -30,7 +30,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument blogXmldoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+                    XDocument blogXmldoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogauthors.xml"));
 
                     // Assumes the root element is named blogauthors; if it is missing, Element returns
                     // null and the resulting exception makes the method return false. No duplicate
@@ -43,7 +43,7 @@ namespace Branodex
                         new XElement("avatar", PageUtilities.SanitizeXmlString(author.BlogAuthorAvatar))
                         ));
 
-                    blogXmldoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+                    blogXmldoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogauthors.xml"));
                 }
 
                 result = true;
@@ -65,7 +65,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument blogXmldoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+                    XDocument blogXmldoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogauthors.xml"));
 
                     // Compares the guid attribute as a string, so the caller's text must match the
                     // stored format exactly, including case and hyphens.
@@ -79,7 +79,7 @@ namespace Branodex
                     }
                     // The file is saved and true returned even when no author matched, so true does
                     // not mean anything was removed.
-                    blogXmldoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+                    blogXmldoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogauthors.xml"));
                 }
                 result = true;
             }
@@ -93,7 +93,7 @@ namespace Branodex
 
         public static XElement LoadSingleAuthor(Guid AuthorGuid)
         {
-            XDocument xDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+            XDocument xDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogauthors.xml"));
             XElement author = xDocument.Descendants("blogauthor")
                                 .Where(e => (Guid)e.Attribute("guid") == AuthorGuid)
                                 .FirstOrDefault();
@@ -103,7 +103,7 @@ namespace Branodex
 
         public static BlogAuthor LoadAuthorByBlog(string BlogName)
         {
-            XDocument xDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+            XDocument xDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogauthors.xml"));
             // Name match ignores case through ToLower; an entry without a name attribute throws
             // here, as does a null BlogName.
             XElement BlogAuthorXML = xDocument.Descendants("blogauthor")
@@ -121,7 +121,7 @@ namespace Branodex
 
         public static BlogAuthor LoadAuthorByBlog(Guid BlogGuid)
         {
-            XDocument xDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+            XDocument xDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogauthors.xml"));
             XElement BlogAuthorXML = xDocument.Descendants("blogauthor")
                 .Where(e => (Guid)e.Attribute("guid") == BlogGuid)
                 .FirstOrDefault();
@@ -135,7 +135,7 @@ namespace Branodex
 
         public static BlogAuthor LoadAuthorByName(string AuthorName)
         {
-            XDocument xDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+            XDocument xDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogauthors.xml"));
             XElement BlogAuthorXML = xDocument.Descendants("blogauthor")
                 .Where(e => e.Attribute("name").Value.ToLower() == AuthorName.ToLower())
                 .FirstOrDefault();
@@ -149,7 +149,7 @@ namespace Branodex
 
         public static BlogAuthor LoadAuthor(Guid AuthorGuid)
         {
-            XDocument xDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+            XDocument xDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogauthors.xml"));
             // Only active authors are found; an inactive or unknown guid both yield an empty
             // BlogAuthor. A missing active attribute throws on the bool cast.
             XElement BlogAuthorXML = xDocument.Descendants("blogauthor")
@@ -165,7 +165,7 @@ namespace Branodex
 
         public static BlogAuthor LoadActiveAuthorByName(string AuthorName)
         {
-            XDocument xDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+            XDocument xDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogauthors.xml"));
             XElement BlogAuthorXML = xDocument.Descendants("blogauthor")
                 .Where(e => e.Attribute("name").Value.ToLower() == AuthorName.ToLower() && (bool)e.Attribute("active"))
                 .FirstOrDefault();
@@ -197,7 +197,7 @@ namespace Branodex
 
         public static IEnumerable<BlogAuthor> LoadAuthors()
         {
-            XDocument xDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+            XDocument xDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogauthors.xml"));
             // The query is deferred, so the loaded document is read again on each enumeration.
             // Sorting is ordinal by the raw name value, so case affects the order.
             var authors = xDocument.Descendants("blogauthor").OrderBy(c => c.Attribute("name").Value)
@@ -214,7 +214,7 @@ namespace Branodex
 
         public static IEnumerable<BlogAuthor> LoadActiveAuthors()
         {
-            XDocument xDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+            XDocument xDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogauthors.xml"));
             // Entries lacking an active attribute are skipped here instead of throwing.
             var authors = xDocument.Descendants("blogauthor").Where(c => c.Attribute("active")!=null && (bool)c.Attribute("active")).OrderBy(c => c.Attribute("name").Value)
                     .Select(c => new BlogAuthor
@@ -230,7 +230,7 @@ namespace Branodex
 
         public static IEnumerable<BlogAuthor> LoadAllAuthors()
         {
-            XDocument xDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+            XDocument xDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogauthors.xml"));
             // Same as LoadAuthors.
             var authors = xDocument.Descendants("blogauthor").OrderBy(c => c.Attribute("name").Value)
                     .Select(c => new BlogAuthor
@@ -251,7 +251,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument blogXmldoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+                    XDocument blogXmldoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogauthors.xml"));
 
                     XElement element = blogXmldoc.Descendants("blogauthor")
                     .Where(e => (Guid)e.Attribute("guid") == Author.BlogAuthorGuid)
@@ -267,7 +267,7 @@ namespace Branodex
                         element.SetElementValue("avatar", PageUtilities.SanitizeXmlString(Author.BlogAuthorAvatar));
                     }
 
-                    blogXmldoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+                    blogXmldoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogauthors.xml"));
                 }
                 result = true;
             }
@@ -285,7 +285,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument blogXmldoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+                    XDocument blogXmldoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogauthors.xml"));
 
                     XElement element = blogXmldoc.Descendants("blogauthor")
                     .Where(e => (Guid)e.Attribute("guid") == AuthorGuid)
@@ -305,7 +305,7 @@ namespace Branodex
                         }
                     }
 
-                    blogXmldoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogauthors.xml"));
+                    blogXmldoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogauthors.xml"));
                 }
                 result = true;
             }

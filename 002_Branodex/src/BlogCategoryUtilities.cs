@@ -22,7 +22,7 @@ namespace Branodex
         /// </summary>
         public static XDocument GetCategoriesXmlDocument()
         {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
             return xdoc;
         }
 
@@ -38,7 +38,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
                     // The Boolean and int values are written through XAttribute, which stores them in
                     // XML form, for example "true" and "5". The (Boolean) and (int) casts in the
                     // readers parse that form back.
@@ -52,7 +52,7 @@ namespace Branodex
                         new XElement("image", PageUtilities.SanitizeXmlString(category.BlogCategoryImage)),
                         new XElement("icon", PageUtilities.SanitizeXmlString(category.BlogCategoryIcon))
                         ));
-                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+                    xdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
                 }
                 result = true;
             }
@@ -74,7 +74,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
                     IEnumerable<XElement> xelem1 = xdoc.Descendants("blogcategory");
                     // This is an ordinal, case-sensitive string match on the stored attribute. A guid
                     // written in different letter case or format does not match.
@@ -83,7 +83,7 @@ namespace Branodex
                     {
                         xelem2.Remove();
                     }
-                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+                    xdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
                 }
                 result = true;
             }
@@ -101,7 +101,7 @@ namespace Branodex
         /// </summary>
         public static XElement LoadSingleCategory(Guid CategoryGuid)
         {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
             XElement result = xdoc.Descendants("blogcategory")
                                 .Where(e => (Guid)e.Attribute("guid") == CategoryGuid)
                                 .FirstOrDefault();
@@ -114,7 +114,7 @@ namespace Branodex
         /// </summary>
         public static XElement LoadSingleCategory(string CategoryGuid)
         {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
             XElement result = xdoc.Descendants("blogcategory")
                                 .Where(e => (string)e.Attribute("guid") == CategoryGuid)
                                 .FirstOrDefault();
@@ -127,7 +127,7 @@ namespace Branodex
         /// </summary>
         public static XElement LoadSingleCategory(int CategoryID)
         {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
             XElement result = xdoc.Descendants("blogcategory")
                                 .Where(e => (int)e.Attribute("id") == CategoryID)
                                 .FirstOrDefault();
@@ -140,7 +140,7 @@ namespace Branodex
         /// </summary>
         public static BlogCategory LoadCategoryByBlog(string BlogName)
         {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
             XElement result = xdoc.Descendants("blogcategory")
                                 .Where(e => e.Attribute("name").Value.ToLower() == BlogName.ToLower())
                                 .FirstOrDefault();
@@ -156,7 +156,7 @@ namespace Branodex
         /// </summary>
         public static BlogCategory LoadCategoryByBlog(Guid BlogGuid)
         {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
             XElement result = xdoc.Descendants("blogcategory")
                                 .Where(e => (Guid)e.Attribute("guid") == BlogGuid)
                                 .FirstOrDefault();
@@ -168,7 +168,7 @@ namespace Branodex
 
         public static BlogCategory LoadCategoryByName(string CategoryName)
         {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
             XElement result = xdoc.Descendants("blogcategory")
                                 .Where(e => e.Attribute("name").Value.ToLower() == CategoryName.ToLower())
                                 .FirstOrDefault();
@@ -184,7 +184,7 @@ namespace Branodex
         /// </summary>
         public static BlogCategory LoadCategory(Guid CategoryGuid)
         {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
             XElement result = xdoc.Descendants("blogcategory")
                                 .Where(e => (Guid)e.Attribute("guid") == CategoryGuid && (Boolean)e.Attribute("active"))
                                 .FirstOrDefault();
@@ -200,7 +200,7 @@ namespace Branodex
         /// </summary>
         public static BlogCategory LoadCategory(string CategoryGuid)
         {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
             XElement result = xdoc.Descendants("blogcategory")
                                 .Where(e => (string)e.Attribute("guid") == CategoryGuid)
                                 .FirstOrDefault();
@@ -216,7 +216,7 @@ namespace Branodex
         /// </summary>
         public static BlogCategory LoadActiveCategoryByName(string CategoryName)
         {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
             XElement result = xdoc.Descendants("blogcategory")
                                 .Where(e => (e.Attribute("name").Value.ToLower() == CategoryName.ToLower()) && ((Boolean)e.Attribute("active")))
                                 .FirstOrDefault();
@@ -254,7 +254,7 @@ namespace Branodex
         /// </summary>
         public static IEnumerable<BlogCategory> LoadCategories()
         {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
             var result = xdoc.Descendants("blogcategory")
                                 .OrderBy(c => c.Attribute("name").Value)
                                 .Select(c =>
@@ -278,7 +278,7 @@ namespace Branodex
         /// </summary>
         public static IEnumerable<BlogCategory> LoadActiveCategories()
         {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
             var result = xdoc.Descendants("blogcategory")
                                 .Where(c => c.Attribute("active") != null && (Boolean)(c.Attribute("active")))
                                 .OrderBy(c => c.Attribute("name").Value)
@@ -304,7 +304,7 @@ namespace Branodex
         /// </summary>
         public static IEnumerable<BlogCategory> LoadActiveCategoriesByBlog(Guid BlogGuid)
         {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
             var result = LoadActiveCategories().Join(BlogInCategoryUtilities.LoadBlogsInCategoriesByBlogGuid(BlogGuid),
                                                     c => c.BlogCategoryGuid,
                                                     bic => bic.BlogCategoryGuid,
@@ -332,7 +332,7 @@ namespace Branodex
         /// </summary>
         public static IEnumerable<BlogCategory> LoadAllCategories()
         {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
             var result = xdoc.Descendants("blogcategory")
                                 .OrderBy(c => c.Attribute("name").Value)
                                 .Select(c =>
@@ -362,7 +362,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
                     IEnumerable<XElement> xelem1 = xdoc.Descendants("blogcategory");
                     XElement xelem2 = xelem1.Where(e => (Guid)e.Attribute("guid") == Category.BlogCategoryGuid).FirstOrDefault();
                     if (xelem2 != null)
@@ -377,7 +377,7 @@ namespace Branodex
                         xelem2.SetElementValue("icon", PageUtilities.SanitizeXmlString(Category.BlogCategoryIcon));
                         xelem2.SetElementValue("image", PageUtilities.SanitizeXmlString(Category.BlogCategoryImage));
                     }
-                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+                    xdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
                 }
                 result = true;
             }
@@ -399,14 +399,14 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
                     IEnumerable<XElement> xelem1 = xdoc.Descendants("blogcategory");
                     XElement xelem2 = xelem1.Where(e => (string)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
                     if (xelem2 != null)
                     {
                         xelem2.SetAttributeValue("order", CategoryOrder);
                     }
-                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+                    xdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
                 }
                 result = true;
             }
@@ -429,7 +429,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
                     IEnumerable<XElement> xelem1 = xdoc.Descendants("blogcategory");
                     XElement xelem2 = xelem1.Where(e => (string)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
                     if (xelem2 != null)
@@ -445,7 +445,7 @@ namespace Branodex
                             xelem2.SetAttributeValue("active", "true");
                         }
                     }
-                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcategories.xml"));
+                    xdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
                 }
                 result = true;
             }

@@ -24,7 +24,7 @@ namespace Branodex
         {
             // Every method here finds the store through HttpContext.Current, so it works only
             // inside a request. Outside one, Current is null and the path lookup throws.
-            XDocument xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+            XDocument xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
             return xmlDoc;
         }
 
@@ -50,7 +50,7 @@ namespace Branodex
                 lock (FileLock)
                 {
                     //Open the XML file.
-                    XDocument xmlCommentFile = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+                    XDocument xmlCommentFile = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
 
                     //Add the new comment.
                     xmlCommentFile.Element("blogcomments").Add(new XElement("blogcomment",
@@ -65,7 +65,7 @@ namespace Branodex
                         ));
 
                     //Save the file.
-                    xmlCommentFile.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+                    xmlCommentFile.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
                 }
                 // Set only after Save returns, so true means the file on disk now holds the new
                 // element.
@@ -98,7 +98,7 @@ namespace Branodex
                 lock (FileLock)
                 {
                     //Load the Data Document.
-                    XDocument xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+                    XDocument xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
 
                     //Select the from the document.
                     XElement comment = xmlDoc.Descendants("blogcomment").Where(e => (Guid)e.Attribute("guid") == CommentGuid).FirstOrDefault();
@@ -111,7 +111,7 @@ namespace Branodex
                     }
 
                     //Save the document.
-                    xmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+                    xmlDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
                 }
                 // Reached even when no element matched, so the document is saved unchanged.
                 success = true;
@@ -144,7 +144,7 @@ namespace Branodex
                 lock (FileLock)
                 {
                     //Load the Data Document.
-                    XDocument xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+                    XDocument xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
 
                     //Load the comments from the specified blog.
                     IEnumerable<BlogComment> comments = LoadAllBlogComments(BlogGuid);
@@ -164,7 +164,7 @@ namespace Branodex
                     }
 
                     //Save the document.
-                    xmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+                    xmlDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
                 }
                 // Every matched comment is removed from the in-memory document before this single
                 // save, so the file is written once per call.
@@ -187,7 +187,7 @@ namespace Branodex
         {
             // This overload compares the attribute as raw text. The caller's string must match the
             // stored form character for character, so casing or brace differences give no match.
-            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
             XElement comment = (from c in xmlCommentsFile.Descendants("blogcomment")
                                 where (string)c.Attribute("guid") == CommentGuid
                                 select c).FirstOrDefault();
@@ -211,7 +211,7 @@ namespace Branodex
         {
             // This overload casts each guid attribute, so one element with a missing or malformed
             // guid throws before a match is found.
-            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
             XElement comment = (from c in xmlCommentsFile.Descendants("blogcomment")
                                 where (Guid)c.Attribute("guid") == CommentGuid
                                 select c).FirstOrDefault();
@@ -266,7 +266,7 @@ namespace Branodex
             // The query below is deferred. The file is read now, but filtering, sorting, casting
             // and Take run only when the caller enumerates. Any cast exception surfaces at that
             // point, outside this method.
-            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
 
             // The sort key is the raw date text, not a parsed DateTime. Order follows the
             // character order of the stored strings, which matches time order only when every date
@@ -302,7 +302,7 @@ namespace Branodex
             // The inner join drops any comment whose blogguid matches no blog returned by
             // LoadAllBlogs. A comment with no blogguid attribute throws at the cast when
             // enumerated.
-            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
 
             //Load join the comments with the blogs list.
             var comments = (from c in xmlCommentsFile.Descendants("blogcomment")
@@ -337,7 +337,7 @@ namespace Branodex
         {
             // Same join as above with no active filter. Comments for blogs that LoadAllBlogs does
             // not return are still left out.
-            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
 
             //Ye, this is fun...let's love some Link baby!
             var comments = (from c in xmlCommentsFile.Descendants("blogcomment")
@@ -370,7 +370,7 @@ namespace Branodex
             // Only comments whose active attribute reads false are kept, and the same join drops
             // comments with no matching blog. The (bool) cast throws on a comment with no active
             // attribute.
-            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
 
             //Ye, this is fun...let's love some Link baby!
             var comments = (from c in xmlCommentsFile.Descendants("blogcomment")
@@ -403,7 +403,7 @@ namespace Branodex
         {
             // No null guards here. Any blogcomment missing guid, blogguid or active throws during
             // enumeration.
-            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
 
             var comments = (from c in xmlCommentsFile.Descendants("blogcomment")
                             orderby c.Element("date").Value descending
@@ -431,7 +431,7 @@ namespace Branodex
         {
             // Only active comments are counted. The null checks come first so the && short-circuit
             // skips the casts on incomplete elements instead of throwing.
-            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
 
             var comments = from c in xmlCommentsFile.Descendants("blogcomment")
                            where c.Attribute("blogguid") != null && (Guid)c.Attribute("blogguid") == BlogGuid
@@ -449,7 +449,7 @@ namespace Branodex
         {
             // The blogguid null check guards only that cast. An element missing guid or active
             // still throws in the projection. DeleteBlogComments relies on this list.
-            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
 
             var comments = (from c in xmlCommentsFile.Descendants("blogcomment")
                             where c.Attribute("blogguid") != null && (Guid)c.Attribute("blogguid") == BlogGuid
@@ -478,7 +478,7 @@ namespace Branodex
             // Unlike the other lists, this sorts on a DateTime cast of the date element. That cast
             // uses XML date parsing and throws if any included comment's date text is not in that
             // format, or if the date element is absent.
-            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
 
             var comments = (from c in xmlCommentsFile.Descendants("blogcomment")
                             where c.Attribute("active") != null && (bool)c.Attribute("active") == false
@@ -505,7 +505,7 @@ namespace Branodex
         {
             // The active null check skips incomplete elements for the filter only. The projection
             // still casts guid and blogguid.
-            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
 
             var comments = (from c in xmlCommentsFile.Descendants("blogcomment")
                             where c.Attribute("active") != null && (bool)c.Attribute("active") == true
@@ -533,7 +533,7 @@ namespace Branodex
         {
             // Both attributes are null-checked before their casts, so comments from other blogs or
             // incomplete ones are filtered out before the projection.
-            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+            XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
 
             var comments = (from c in xmlCommentsFile.Descendants("blogcomment")
                             where c.Attribute("active") != null && (bool)c.Attribute("active") == true
@@ -564,7 +564,7 @@ namespace Branodex
             // not caught here and reach the caller.
             lock (FileLock)
             {
-                XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+                XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
                 XElement comment = xmlCommentsFile.Descendants("blogcomment").Where(e => (Guid)e.Attribute("guid") == CommentGuid).FirstOrDefault();
 
                 if (comment != null)
@@ -583,7 +583,7 @@ namespace Branodex
                     }
 
                     //Save the file.
-                    xmlCommentsFile.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+                    xmlCommentsFile.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
                     // True means the flipped value was saved. False means no comment had this guid,
                     // and the file was not written.
                     return true;
@@ -618,7 +618,7 @@ namespace Branodex
             lock (FileLock)
             {
                 //Load the XML document.
-                XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+                XDocument xmlCommentsFile = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
 
                 //This is where we will save the data.
                 XElement comment = xmlCommentsFile.Descendants("blogcomment").Where(e => (Guid)e.Attribute("guid") == Comment.BlogCommentGuid).FirstOrDefault();
@@ -640,7 +640,7 @@ namespace Branodex
                     comment.SetElementValue("website", PageUtilities.SanitizeXmlString(PageUtilities.CheckForBadness(Comment.BlogCommentWebsite)));
 
                     //Save the file.
-                    xmlCommentsFile.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogcomments.xml"));
+                    xmlCommentsFile.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
                     // Every field on the element is replaced from Comment. Values the caller did not
                     // fill in overwrite the stored ones.
                     return true;

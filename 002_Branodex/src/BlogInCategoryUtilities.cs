@@ -28,9 +28,9 @@ namespace Branodex
         #region XDocument
         public static XDocument GetBlogInCategoryXmlDocument()
         {
-            // The path is built from the application path, so it resolves the same way whether the
+            // The path starts at the application root ("~"), so it resolves the same way whether the
             // site runs at the root or in a virtual directory.
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogincategories.xml"));
 
             return doc;
         }
@@ -51,7 +51,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
+                    XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogincategories.xml"));
                     // The root element must be "blogincategories". If it is missing, Element returns
                     // null, the Add throws, and the catch makes the method return false. No check is
                     // made for an existing identical blog/category pair, so duplicates can be stored.
@@ -61,7 +61,7 @@ namespace Branodex
                         new XAttribute("blogcategoryguid", blogincategory.BlogCategoryGuid),
                         new XAttribute("blogguid", blogincategory.BlogGuid)));
                     // The whole document is written back, replacing the file.
-                    blogincategoriesdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
+                    blogincategoriesdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogincategories.xml"));
                 }
                 retval = true;
             }
@@ -85,7 +85,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
+                    XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogincategories.xml"));
                     // The (Guid) cast throws on an element with no readable guid attribute, and the
                     // method then returns false.
                     XElement blogincategory = blogincategoriesdoc.Descendants("blogincategory")
@@ -96,7 +96,7 @@ namespace Branodex
                     }
                     // The file is saved and true is returned even when no element matched. So true
                     // means "no such link remains", not "a link was deleted".
-                    blogincategoriesdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
+                    blogincategoriesdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogincategories.xml"));
                 }
                 retval = true;
             }
@@ -113,7 +113,7 @@ namespace Branodex
         /// </summary>
         public static XElement LoadSingleBlogInCategory(Guid BlogInCategoryGuid)
         {
-            XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
+            XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogincategories.xml"));
             var q = from BIC in blogincategoriesdoc.Descendants("blogincategory")
                     where (Guid)BIC.Attribute("guid") == BlogInCategoryGuid
                     select BIC;
@@ -128,7 +128,7 @@ namespace Branodex
         /// </summary>
         public static IEnumerable<BlogInCategory> LoadBlogsInCategoriesByBlogGuid(Guid BlogGuid)
         {
-            XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
+            XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogincategories.xml"));
             var q = from BIC in blogincategoriesdoc.Descendants("blogincategory")
                     where (Guid)BIC.Attribute("blogguid") == BlogGuid
                     select new BlogInCategory()
@@ -148,7 +148,7 @@ namespace Branodex
         /// </summary>
         public static IEnumerable<BlogInCategory> LoadBlogsInCategories()
         {
-            XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
+            XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogincategories.xml"));
             var q = from BIC in blogincategoriesdoc.Descendants("blogincategory")
                     select new BlogInCategory()
                     {
@@ -169,7 +169,7 @@ namespace Branodex
         public static bool CheckBlogInCategory(Guid CategoryGuid, Guid BlogGuid)
         {
             bool retval = false;
-            XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
+            XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogincategories.xml"));
             XElement blogincategory = blogincategoriesdoc.Descendants("blogincategory")
                 .Where(e =>
                      (Guid)e.Attribute("blogguid") == BlogGuid
@@ -189,7 +189,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
+                    XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogincategories.xml"));
                     // The links are listed from a second, separate load of the file. Removing elements
                     // from blogincategoriesdoc therefore does not disturb this enumeration.
                     IEnumerable<BlogInCategory> bicl = LoadBlogsInCategoriesByBlogGuid(BlogGuid);
@@ -206,7 +206,7 @@ namespace Branodex
                         }
                     }
                     // The file is saved even when the blog had no links, and true is still returned.
-                    blogincategoriesdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
+                    blogincategoriesdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogincategories.xml"));
                 }
                 retval = true;
             }
@@ -222,7 +222,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
+                    XDocument blogincategoriesdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogincategories.xml"));
                     // Only the first matching link is removed. If the pair was added twice,
                     // CheckBlogInCategory still returns true afterwards.
                     XElement blogincategory = blogincategoriesdoc.Descendants("blogincategory")
@@ -232,7 +232,7 @@ namespace Branodex
                     {
                         blogincategory.Remove();
                     }
-                    blogincategoriesdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogincategories.xml"));
+                    blogincategoriesdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogincategories.xml"));
                 }
                 retval = true;
             }

@@ -18,7 +18,7 @@ namespace Branodex
 
         public static XDocument GetBlogXmlDocument()
         {
-            var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+            var xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogs.xml"));
             return xml;
         }
 
@@ -34,7 +34,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                    var xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogs.xml"));
 
                     // XAttribute and XElement write bool, int, Guid and DateTime in XML form. This is
                     // what lets the explicit casts in the Load methods read the values back.
@@ -55,7 +55,7 @@ namespace Branodex
                                 new XElement("metakeywords", PageUtilities.SanitizeXmlString(blog.BlogMetaKeywords ?? ""))
                             ));
 
-                    xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                    xml.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogs.xml"));
                 }
                 isSuccess = true;
             }
@@ -78,7 +78,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                    var xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogs.xml"));
 
                     var blog = xml.Descendants("blog").Where(e => (Guid)e.Attribute("guid") == BlogGuid).FirstOrDefault();
                     if (blog != null)
@@ -88,7 +88,7 @@ namespace Branodex
 
                     // The file is saved even when no blog has the given guid, so an unknown guid still
                     // returns true.
-                    xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                    xml.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogs.xml"));
                 }
                 isSuccess = true;
             }
@@ -141,7 +141,7 @@ namespace Branodex
             // false.
             lock (FileLock)
             {
-                var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                var xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogs.xml"));
 
                 var blog = xml.Descendants("blog").Where(e => (Guid)e.Attribute("guid") == BlogGuid).FirstOrDefault();
 
@@ -157,7 +157,7 @@ namespace Branodex
                         {
                             blog.SetElementValue("views", views + 1);
 
-                            xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                            xml.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogs.xml"));
                             isSuccess = true;
                         }
                     }
@@ -179,7 +179,7 @@ namespace Branodex
             // attribute itself is never rewritten.
             lock (FileLock)
             {
-                var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                var xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogs.xml"));
 
                 var b = xml.Descendants("blog").Where(e => (Guid)e.Attribute("guid") == blog.BlogGuid).FirstOrDefault();
                 if (b != null)
@@ -201,7 +201,7 @@ namespace Branodex
                         b.SetElementValue("metadescription", PageUtilities.SanitizeXmlString(blog.BlogMetaDescription));
                         b.SetElementValue("metakeywords", PageUtilities.SanitizeXmlString(blog.BlogMetaKeywords));
 
-                        xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                        xml.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogs.xml"));
                         isSuccess = true;
                     }
                     catch (Exception ex)
@@ -220,7 +220,7 @@ namespace Branodex
 
             lock (FileLock)
             {
-                var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                var xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogs.xml"));
 
                 var blog = xml.Descendants("blog").Where(e => (Guid)e.Attribute("guid") == BlogGuid).FirstOrDefault();
                 if (blog != null)
@@ -229,7 +229,7 @@ namespace Branodex
                     {
                         blog.SetAttributeValue("active", BlogActive);
 
-                        xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                        xml.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogs.xml"));
                         isSuccess = true;
                     }
                     catch (Exception ex)
@@ -250,7 +250,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                    var xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogs.xml"));
 
                     var blog = xml.Descendants("blog").Where(e => (Guid)e.Attribute("guid") == BlogGuid).FirstOrDefault();
                     if (blog != null)
@@ -259,7 +259,7 @@ namespace Branodex
                     }
 
                     // As in DeleteBlog, an unknown guid still saves the file and returns true.
-                    xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                    xml.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogs.xml"));
                 }
                 isSuccess = true;
             }
@@ -277,7 +277,7 @@ namespace Branodex
 
             lock (FileLock)
             {
-                var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                var xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogs.xml"));
 
                 var blog = xml.Descendants("blog").Where(e => (Guid)e.Attribute("guid") == BlogGuid).FirstOrDefault();
                 if (blog != null)
@@ -295,7 +295,7 @@ namespace Branodex
                             blog.SetAttributeValue("active", true);
                         }
 
-                        xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+                        xml.Save(HttpContext.Current.Server.MapPath("~/App_Data/blogs.xml"));
                         isSuccess = true;
                     }
                     catch (Exception ex)
@@ -314,7 +314,7 @@ namespace Branodex
         /// </summary>
         public static XElement LoadSingleBlogXElement(Guid BlogGuid)
         {
-            var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+            var xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogs.xml"));
 
             var blog = xml.Descendants("blog").Where(e => (Guid)e.Attribute("guid") == BlogGuid).FirstOrDefault();
 
@@ -326,7 +326,7 @@ namespace Branodex
         /// </summary>
         public static Blog LoadSingleBlog(Guid BlogGuid)
         {
-            var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+            var xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogs.xml"));
 
             // Casts to Guid, int, bool and DateTime throw when the node is missing or its text is
             // not in XML format. Casts to string give null for a missing element.
@@ -356,7 +356,7 @@ namespace Branodex
 
         public static Blog LoadSingleBlog(string BlogTitle)
         {
-            var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+            var xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogs.xml"));
 
             var blog = (from b in xml.Descendants("blog")
                         where b.Element("title").Value.ToLower() == BlogTitle.ToLower()
@@ -383,7 +383,7 @@ namespace Branodex
 
         public static IEnumerable<Blog> LoadAllBlogs()
         {
-            var xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/blogs.xml"));
+            var xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogs.xml"));
 
             // The query is deferred, but the file is loaded eagerly above. Each enumeration
             // re-runs the projection over the same in-memory document. Distinct compares Blog

@@ -20,7 +20,7 @@ namespace Branodex
         {
             // The path is built from the current request, so this only works while an HttpContext
             // exists.
-            XDocument xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+            XDocument xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/events.xml"));
             return xmlDoc;
         }
 
@@ -35,7 +35,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xEvent = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+                    XDocument xEvent = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/events.xml"));
                     // Text fields are sanitized first, and only then is the html wrapped in CDATA, so
                     // the wrapping is not altered by the sanitizing.
                     xEvent.Element("events").Add(new XElement("event",
@@ -50,7 +50,7 @@ namespace Branodex
                                     new XElement("time", PageUtilities.SanitizeXmlString(eventitem.EventTime))
                                     ));
 
-                    xEvent.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+                    xEvent.Save(HttpContext.Current.Server.MapPath("~/App_Data/events.xml"));
                 }
                 success = true;
             }
@@ -72,7 +72,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+                    XDocument xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/events.xml"));
                     // The Guid cast throws if an event has no guid attribute, and the catch turns that
                     // into false.
                     XElement itemR = xmlDoc.Descendants("event").Where(e => (Guid)e.Attribute("guid") == EventGuid).FirstOrDefault();
@@ -81,7 +81,7 @@ namespace Branodex
                     {
                         itemR.Remove();
                     }
-                    xmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+                    xmlDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/events.xml"));
                 }
                 IsDeleted = true;
             }
@@ -98,7 +98,7 @@ namespace Branodex
         /// </summary>
         public static Events LoadSingleEventItem(Guid EventGuid)
         {
-            XDocument xmlEvents = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+            XDocument xmlEvents = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/events.xml"));
 
             XElement itemR = xmlEvents.Descendants("event").Where(e => (Guid)e.Attribute("guid") == EventGuid).FirstOrDefault();
 
@@ -112,7 +112,7 @@ namespace Branodex
 
         public static Events LoadSingleEventItem(string EventName)
         {
-            XDocument xmlEvents = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+            XDocument xmlEvents = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/events.xml"));
 
             // The name match ignores case by lowercasing both sides. It goes through
             // LoadAllEvents, so when names repeat, the latest start date wins.
@@ -128,7 +128,7 @@ namespace Branodex
 
         public static Events LoadSingleEventItem(DateTime EventDate)
         {
-            XDocument xmlEvents = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+            XDocument xmlEvents = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/events.xml"));
 
             // Only the calendar day is compared, through the short date strings, so the time of
             // day is ignored. The first match in document order is returned.
@@ -164,7 +164,7 @@ namespace Branodex
 
         public static IEnumerable<Events> LoadAllEvents()
         {
-            XDocument xmlEvents = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+            XDocument xmlEvents = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/events.xml"));
             // The query is lazy. It runs against the loaded document each time the result is
             // enumerated, and every start date is parsed again. Results are newest start date
             // first.
@@ -186,7 +186,7 @@ namespace Branodex
 
         public static IEnumerable<Events> LoadAllActiveEvents()
         {
-            XDocument xmlEvents = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+            XDocument xmlEvents = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/events.xml"));
             // Events with no active attribute are skipped here instead of throwing.
             IEnumerable<Events> allEvents = xmlEvents.Descendants("event").Where(ev => (ev.Attribute("active") != null) && (bool)ev.Attribute("active")).OrderByDescending(ev => GetDate(ev.Element("startdate").Value)).Select(ev => new Events
             {
@@ -206,7 +206,7 @@ namespace Branodex
 
         public static IEnumerable<Events> LoadAllActiveEvents(DateTime EventDate, Guid EventTypeGuid)
         {
-            XDocument xmlEvents = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+            XDocument xmlEvents = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/events.xml"));
             // An event of the running type EventTypeGuid matches if it starts no earlier than one
             // day before EventDate and ends no later than one day after it, or if it starts exactly
             // at EventDate. Example:
@@ -229,7 +229,7 @@ namespace Branodex
 
         public static IEnumerable<Events> LoadAllActiveEvents(DateTime EventDate)
         {
-            XDocument xmlEvents = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+            XDocument xmlEvents = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/events.xml"));
             // This widens the event to whole days, from midnight on its start day to 23:59:59 on
             // its end day. Example: an event from 3 Mar 14:00 to 5 Mar 10:00 includes EventDate 5
             // Mar 18:00 and 3 Mar 08:00.
@@ -257,7 +257,7 @@ namespace Branodex
         {
             lock (FileLock)
             {
-                XDocument xmlEvents = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+                XDocument xmlEvents = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/events.xml"));
                 XElement itemR = xmlEvents.Descendants("event").Where(e => (Guid)e.Attribute("guid") == EventGuid).FirstOrDefault();
 
                 if (itemR != null)
@@ -273,7 +273,7 @@ namespace Branodex
                     {
                         itemR.SetAttributeValue("active", true.ToString());
                     }
-                    xmlEvents.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+                    xmlEvents.Save(HttpContext.Current.Server.MapPath("~/App_Data/events.xml"));
                 }
             }
 
@@ -297,7 +297,7 @@ namespace Branodex
         {
             lock (FileLock)
             {
-                XDocument xEvent = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+                XDocument xEvent = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/events.xml"));
                 XElement itemR = xEvent.Descendants("event").Where(e => (Guid)e.Attribute("guid") == EventItem.EventGuid).FirstOrDefault();
 
                 if (itemR != null)
@@ -312,7 +312,7 @@ namespace Branodex
                     itemR.SetElementValue("startdate", EventItem.EventStartDateTime);
                     itemR.SetElementValue("enddate", EventItem.EventEndDateTime);
                     itemR.SetElementValue("html", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(EventItem.EventHtml)));
-                    xEvent.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/events.xml"));
+                    xEvent.Save(HttpContext.Current.Server.MapPath("~/App_Data/events.xml"));
                 }
             }
         }

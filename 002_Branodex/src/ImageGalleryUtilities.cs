@@ -27,7 +27,7 @@ namespace Branodex
             {
                 // The path is resolved from the application root on every call, so this needs a
                 // live HttpContext.
-                XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
 
                 // Each gallery must have guid, name, active and title attributes, or Value throws
                 // and only the error text is returned.
@@ -53,7 +53,7 @@ namespace Branodex
         {
             // Changes made here are not written back, because nothing in this class saves the
             // returned document.
-            XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+            XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
             return xDocument;
         }
 
@@ -66,13 +66,13 @@ namespace Branodex
 
                 lock (FileLock)
                 {
-                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
                     Guid newGuid = Guid.NewGuid();
 
                     // New galleries start with order 1000 and primary false, so adding one never
                     // changes which gallery is primary.
                     xDocument.Element("galleries").Add(new XElement("gallery", new XAttribute("guid", newGuid.ToString()), new XAttribute("name", GalleryName), new XAttribute("active", GalleryActive), new XAttribute("order", "1000"), new XAttribute("primary", "false"), new XAttribute("title", GalleryTitle), new XElement("description", GalleryDescription)));
-                    xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    xDocument.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
                 }
 
                 result = true;
@@ -95,7 +95,7 @@ namespace Branodex
 
                 lock (FileLock)
                 {
-                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
 
                     // The string cast yields null for a gallery without a guid attribute, so such
                     // elements are skipped instead of throwing.
@@ -111,7 +111,7 @@ namespace Branodex
 
                     // The file is saved and true is returned even when no gallery matched the guid, so
                     // true does not mean a gallery was changed.
-                    xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    xDocument.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
                 }
 
                 result = true;
@@ -134,7 +134,7 @@ namespace Branodex
 
                 lock (FileLock)
                 {
-                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
 
                     XElement xElement = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
 
@@ -153,7 +153,7 @@ namespace Branodex
                         }
                     }
 
-                    xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    xDocument.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
                 }
 
                 result = true;
@@ -176,7 +176,7 @@ namespace Branodex
 
                 lock (FileLock)
                 {
-                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
 
                     XElement xElement = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
 
@@ -187,7 +187,7 @@ namespace Branodex
                         xElement.SetAttributeValue("order", GalleryOrder.ToString());
                     }
 
-                    xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    xDocument.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
                 }
 
                 result = true;
@@ -210,7 +210,7 @@ namespace Branodex
 
                 lock (FileLock)
                 {
-                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
 
                     XElement xElement = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
 
@@ -234,7 +234,7 @@ namespace Branodex
                         xElement.SetAttributeValue("primary", "true");
                     }
 
-                    xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    xDocument.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
                 }
 
                 result = true;
@@ -257,7 +257,7 @@ namespace Branodex
 
                 lock (FileLock)
                 {
-                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
 
                     XElement xElement = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
 
@@ -268,7 +268,7 @@ namespace Branodex
                         xElement.Remove();
                     }
 
-                    xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    xDocument.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
                 }
 
                 result = true;
@@ -284,7 +284,7 @@ namespace Branodex
 
         public static XElement LoadSingleGallery(string GalleryGuid)
         {
-            XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+            XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
             // Returns null when no gallery has this guid, and callers must check for that.
             XElement xElement = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
 
@@ -293,7 +293,7 @@ namespace Branodex
 
         public static XElement LoadSingleGalleryByName(string GalleryName)
         {
-            XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+            XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
             // Matching ignores case and maps the URL form back to the stored name: dashes become
             // spaces first, then underscores become dashes. For example "Summer-Trip_2" is
             // compared as "summer trip-2". Swapping the two Replace calls would turn every
@@ -305,7 +305,7 @@ namespace Branodex
 
         public static XElement LoadPrimaryGallery()
         {
-            XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+            XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
             // Returns the first gallery marked primary in document order, or null if none is.
             XElement xElement = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("primary") == "true").FirstOrDefault();
 
@@ -321,7 +321,7 @@ namespace Branodex
 
                 lock (FileLock)
                 {
-                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
 
                     XElement xElement = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
 
@@ -337,7 +337,7 @@ namespace Branodex
                                             new XElement("description", ImageDescription),
                                             new XAttribute("primary", "false")));
 
-                    xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    xDocument.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
                 }
 
                 result = true;
@@ -360,7 +360,7 @@ namespace Branodex
 
                 lock (FileLock)
                 {
-                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
 
                     XElement xElementGallery = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
                     // A gallery guid with no match throws here and ends in false. An image that is not
@@ -377,7 +377,7 @@ namespace Branodex
 
                         // The save runs only after the image is found, so a false result means the
                         // file was not rewritten.
-                        xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                        xDocument.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
 
                         result = true;
                     }
@@ -401,7 +401,7 @@ namespace Branodex
 
                 lock (FileLock)
                 {
-                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
 
                     XElement xElementGallery = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
                     if (xElementGallery != null)
@@ -421,7 +421,7 @@ namespace Branodex
                                 xElementImage.SetAttributeValue("active", "true");
                             }
 
-                            xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                            xDocument.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
 
                             result = true;
                         }
@@ -446,7 +446,7 @@ namespace Branodex
 
                 lock (FileLock)
                 {
-                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
 
                     XElement xElementGallery = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
                     if (xElementGallery != null)
@@ -459,7 +459,7 @@ namespace Branodex
                             // given.
                             xElementImage.SetAttributeValue("order", ImageOrder.ToString());
 
-                            xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                            xDocument.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
 
                             result = true;
                         }
@@ -484,7 +484,7 @@ namespace Branodex
 
                 lock (FileLock)
                 {
-                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
 
                     XElement xElementGallery = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
 
@@ -513,7 +513,7 @@ namespace Branodex
 
                                 // The save happens only when the image is found. An unknown image guid
                                 // leaves the file untouched, with every flag still in memory only.
-                                xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                                xDocument.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
 
                                 result = true;
                             }
@@ -539,7 +539,7 @@ namespace Branodex
 
                 lock (FileLock)
                 {
-                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                    XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
 
                     XElement xElementGallery = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
                     if (xElementGallery != null)
@@ -552,7 +552,7 @@ namespace Branodex
                             // values.
                             xElementImage.Remove();
 
-                            xDocument.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+                            xDocument.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
 
                             result = true;
                         }
@@ -570,7 +570,7 @@ namespace Branodex
 
         public static XElement LoadSingleImage(string GalleryGuid, string ImageGuid)
         {
-            XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+            XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
 
             XElement xElementGallery = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
             // An unknown gallery guid throws here. An unknown image guid returns null.
@@ -581,7 +581,7 @@ namespace Branodex
 
         public static XElement LoadPrimaryImage(string GalleryGuid)
         {
-            XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/gallery.xml"));
+            XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
             XElement xElementGallery = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
 
             // The image is looked up among the gallery's descendants flagged primary, taking the

@@ -24,7 +24,7 @@ namespace Branodex {
 
             try {
 
-                XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
+                XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/links.xml"));
 
                 // The query runs lazily inside the foreach, so a link lacking any listed attribute
                 // or element throws there and lands in the catch, keeping whatever text was built
@@ -55,7 +55,7 @@ namespace Branodex {
         /// Unlike the other loaders, errors from loading or parsing propagate to the caller.
         /// </summary>
         public static XDocument GetLinkXmlDocument() {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
+            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/links.xml"));
             return xdoc;
         }
 
@@ -69,7 +69,7 @@ namespace Branodex {
             try {
 
                 lock (FileLock) {
-                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
+                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/links.xml"));
 
                     // Requires a root element named links; if it is missing, Element returns null and
                     // Add throws, so nothing is saved.
@@ -85,7 +85,7 @@ namespace Branodex {
                         new XElement("rel", LinkRel.Replace(">", "&gt;").Replace("<", "&lt;"))
                         ));
                 
-                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
+                    xdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/links.xml"));
                 }
 
                 ret = true;
@@ -105,7 +105,7 @@ namespace Branodex {
 
             try { 
                 lock (FileLock) {
-                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
+                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/links.xml"));
 
                     // Only the first link with the matching guid is touched if duplicates exist.
                     XElement link = xdoc.Descendants("link").Where(e => ((string)e.Attribute("guid")) == LinkGuid).FirstOrDefault();
@@ -122,7 +122,7 @@ namespace Branodex {
                         link.SetElementValue("target", LinkTarget.Replace(">", "&gt;").Replace("<", "&lt;"));
                     }
 
-                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
+                    xdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/links.xml"));
                 }
                 ret = true;
 
@@ -141,7 +141,7 @@ namespace Branodex {
 
             try {
                 lock (FileLock) {
-                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
+                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/links.xml"));
 
                     XElement link = xdoc.Descendants("link").Where(e => ((string)e.Attribute("guid")) == LinkGuid).FirstOrDefault();
 
@@ -149,7 +149,7 @@ namespace Branodex {
                         link.SetElementValue("active", LinkActive);
                     }
 
-                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
+                    xdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/links.xml"));
                 }
                 ret = true;
 
@@ -165,7 +165,7 @@ namespace Branodex {
 
             try {
                 lock (FileLock) {
-                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
+                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/links.xml"));
 
                     XElement link = xdoc.Descendants("link").Where(e => ((string)e.Attribute("guid")) == LinkGuid).FirstOrDefault();
 
@@ -173,7 +173,7 @@ namespace Branodex {
                         link.SetElementValue("order", LinkOrder.ToString());
                     }
 
-                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
+                    xdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/links.xml"));
                 }
                 ret = true;
 
@@ -192,7 +192,7 @@ namespace Branodex {
 
             try {
                 lock (FileLock) {
-                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
+                    XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/links.xml"));
 
                     XElement link = xdoc.Descendants("link").Where(e => ((string)e.Attribute("guid")) == LinkGuid).FirstOrDefault();
 
@@ -200,7 +200,7 @@ namespace Branodex {
                         link.Remove();
                     }
 
-                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
+                    xdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/links.xml"));
                 }
                 ret = true;
 
@@ -215,7 +215,7 @@ namespace Branodex {
         /// Returns null when no link carries the guid; load errors propagate.
         /// </summary>
         public static XElement LoadSingleLink(String LinkGuid) {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/links.xml"));
+            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/links.xml"));
 
             XElement link = xdoc.Descendants("link").Where(e => ((string)e.Attribute("guid")) == LinkGuid).FirstOrDefault();
 

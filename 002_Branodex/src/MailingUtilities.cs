@@ -24,7 +24,7 @@ namespace Branodex
             try
             {
 
-                XDocument mailingreqests = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+                XDocument mailingreqests = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/mailingrequests.xml"));
                 var mailingrequest =
                     from style in mailingreqests.Descendants("mailingrequest")
                     select new
@@ -51,7 +51,7 @@ namespace Branodex
 
         public static XDocument GetMailingRequestXmlDocument()
         {
-            XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+            XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/mailingrequests.xml"));
 
             return mailingrequests;
         }
@@ -64,7 +64,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+                    XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/mailingrequests.xml"));
                     mailingrequests.Element("mailingrequests").Add(new XElement("mailingrequest",
                          new XAttribute("guid", Guid.NewGuid().ToString()),
                          new XElement("name", MailingName),
@@ -74,7 +74,7 @@ namespace Branodex
                          new XElement("read", "false"),
                          new XElement("message", new XAttribute("date", MailingMessageDate), MailingMessage),
                          new XElement("response", new XAttribute("date", MailingResponseDate), MailingResponse)));
-                    mailingrequests.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+                    mailingrequests.Save(HttpContext.Current.Server.MapPath("~/App_Data/mailingrequests.xml"));
                 }
                 result = true;
             }
@@ -94,7 +94,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+                    XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/mailingrequests.xml"));
                     XElement OldMailingElement = mailingrequests.Descendants("mailingrequest").Where(e => (string)e.Attribute("guid") == MailingGuid).FirstOrDefault();
 
                     if (OldMailingElement != null)
@@ -118,7 +118,7 @@ namespace Branodex
                     }
 
                     // The file is saved and true is returned even when no request matched the guid.
-                    mailingrequests.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+                    mailingrequests.Save(HttpContext.Current.Server.MapPath("~/App_Data/mailingrequests.xml"));
                 }
                 result = true;
             }
@@ -141,7 +141,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+                    XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/mailingrequests.xml"));
                     XElement OldMailingElement = mailingrequests.Descendants("mailingrequest").Where(e => (string)e.Attribute("guid") == MailingGuid).FirstOrDefault();
 
                     if (OldMailingElement != null)
@@ -149,7 +149,7 @@ namespace Branodex
                         OldMailingElement.SetElementValue("read", MailingRead);
                     }
 
-                    mailingrequests.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+                    mailingrequests.Save(HttpContext.Current.Server.MapPath("~/App_Data/mailingrequests.xml"));
                 }
                 result = true;
             }
@@ -172,7 +172,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+                    XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/mailingrequests.xml"));
                     XElement MailingToDelete = mailingrequests.Descendants("mailingrequest").Where(e => (string)e.Attribute("guid") == MailingGuid).FirstOrDefault();
 
                     if (MailingToDelete != null)
@@ -180,7 +180,7 @@ namespace Branodex
                         MailingToDelete.Remove();
                     }
 
-                    mailingrequests.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+                    mailingrequests.Save(HttpContext.Current.Server.MapPath("~/App_Data/mailingrequests.xml"));
                 }
                 result = true;
             }
@@ -197,7 +197,7 @@ namespace Branodex
         /// </summary>
         public static XElement LoadSingleMailingRequest(string MailingGuid)
         {
-            XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/mailingrequests.xml"));
+            XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/mailingrequests.xml"));
             XElement mailingrequest = mailingrequests.Descendants("mailingrequest")
                 .Where(e => (string)e.Attribute("guid") == MailingGuid)
                 .FirstOrDefault();

@@ -24,7 +24,7 @@ namespace Branodex
             try
             {
                 //get the multigallery xml document to get all the galleries 
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
                 //get select all the galleries
                 var gallerys = from style in priXML.Descendants("gallery")
@@ -64,7 +64,7 @@ namespace Branodex
         {
 
                 // No try/catch here, so a missing or malformed file throws to the caller.
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
                 return priXML;
 
@@ -81,7 +81,7 @@ namespace Branodex
             try {
                 lock (FileLock)
                 {
-                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
                     Guid g = Guid.NewGuid();
 
@@ -99,7 +99,7 @@ namespace Branodex
                     );
 
                     //save the file
-                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    priXML.Save(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
                 }
 
                 rtn = true;
@@ -123,7 +123,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
 
                     var gall = (from e in priXML.Descendants("gallery")
@@ -147,7 +147,7 @@ namespace Branodex
                     }
 
                     //save the file
-                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    priXML.Save(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
                 }
 
                 rtn = true;
@@ -171,7 +171,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
                     var gall = (from e in priXML.Descendants("gallery")
                                 where (string)e.Attribute("guid") == GalleryGuid
                                 select e).FirstOrDefault();
@@ -191,7 +191,7 @@ namespace Branodex
                     }
 
                     //save the file
-                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    priXML.Save(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
                 }
 
                 rtn = true;
@@ -215,7 +215,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
                     var gall = (from e in priXML.Descendants("gallery")
                                 where (string)e.Attribute("guid") == GalleryGuid
                                 select e).FirstOrDefault();
@@ -229,7 +229,7 @@ namespace Branodex
                     }
 
                     //save the file
-                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    priXML.Save(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
                 }
 
                 rtn = true;
@@ -253,7 +253,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
                     var gall = (from e in priXML.Descendants("gallery")
                                 where (string)e.Attribute("guid") == GalleryGuid
                                 select e).FirstOrDefault();
@@ -279,7 +279,7 @@ namespace Branodex
                     }
 
                     //save the file
-                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    priXML.Save(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
                 }
 
                 rtn = true;
@@ -304,7 +304,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
 
                     var gall = (from e in priXML.Descendants("gallery")
@@ -319,7 +319,7 @@ namespace Branodex
                     }
 
                     //save the file
-                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    priXML.Save(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
                 }
 
                 rtn = true;
@@ -337,7 +337,7 @@ namespace Branodex
         //loads a single gallery
         public static XElement LoadSingleGallery(String GalleryGuid) {
 
-            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
             // The (string) cast makes galleries without a guid attribute compare as null instead
             // of throwing. A null GalleryGuid would therefore match the first gallery that has no
@@ -355,7 +355,7 @@ namespace Branodex
         public static XElement LoadSingleGalleryByName(String GalleryName)
         {
 
-            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
             // Matching lowercases both sides, so it ignores case. Hyphens in the requested name
             // become spaces first, then underscores become hyphens, so an underscore stands for a
@@ -375,7 +375,7 @@ namespace Branodex
         public static XElement LoadPrimaryGallery()
         {
 
-            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
             // Returns the first gallery whose primary attribute is exactly "true", or null if none
             // is. Casting a missing attribute to string gives null rather than throwing.
@@ -399,7 +399,7 @@ namespace Branodex
 
                 lock (FileLock)
                 {
-                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
 
                     // If the gallery guid is not found, gall is null and the Add below throws. The
@@ -424,7 +424,7 @@ namespace Branodex
 
 
                     //save the file
-                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    priXML.Save(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
                 }
 
                 rtn = true;
@@ -451,7 +451,7 @@ namespace Branodex
 
                 lock (FileLock)
                 {
-                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
 
                     var gall = (from e in priXML.Descendants("subgallery")
@@ -472,7 +472,7 @@ namespace Branodex
                     }
 
                     //save the file
-                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    priXML.Save(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
                 }
 
                 rtn = true;
@@ -496,7 +496,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
                     var gall = (from e in priXML.Descendants("subgallery")
                                 where (string)e.Attribute("guid") == SubGalleryGuid
                                 select e).FirstOrDefault();
@@ -518,7 +518,7 @@ namespace Branodex
                     }
 
                     //save the file
-                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    priXML.Save(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
                 }
 
                 rtn = true;
@@ -542,7 +542,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
                     var gall = (from e in priXML.Descendants("subgallery")
                                 where (string)e.Attribute("guid") == SubGalleryGuid
                                 select e).FirstOrDefault();
@@ -554,7 +554,7 @@ namespace Branodex
                     }
 
                     //save the file
-                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    priXML.Save(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
                 }
 
                 rtn = true;
@@ -578,7 +578,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
 
                     //get the gallery
@@ -612,7 +612,7 @@ namespace Branodex
                     }
 
                     //save the file
-                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    priXML.Save(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
                 }
 
                 rtn = true;
@@ -637,7 +637,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
 
                     var gall = (from e in priXML.Descendants("subgallery")
@@ -652,7 +652,7 @@ namespace Branodex
                     }
 
                     //save the file
-                    priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    priXML.Save(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
                 }
 
                 rtn = true;
@@ -671,7 +671,7 @@ namespace Branodex
         public static XElement LoadSingleSubGallery(String SubGalleryGuid)
         {
 
-            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
             XElement gall = ((from e in priXML.Descendants("subgallery")
                               where (string)e.Attribute("guid") == SubGalleryGuid
@@ -686,7 +686,7 @@ namespace Branodex
         public static XElement LoadSingleSubGalleryByName(String SubGalleryName)
         {
 
-            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
             // Same name rule as the gallery lookup: "-" becomes a space, then "_" becomes "-",
             // compared in lower case. For example, "Old-Town_East" matches a stored name of "old
@@ -704,7 +704,7 @@ namespace Branodex
         public static XElement LoadPrimarySubGallery(String GalleryGuid)
         {
 
-            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
             XElement gall = ((from e in priXML.Descendants("gallery")
                               where (string)e.Attribute("guid") == GalleryGuid
@@ -732,7 +732,7 @@ namespace Branodex
 
                 lock (FileLock)
                 {
-                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
                     XElement gall = (from e in priXML.Descendants("gallery")
                                         where (string)e.Attribute("guid") == GalleryGuid
@@ -767,7 +767,7 @@ namespace Branodex
 
 
                         //save the file
-                        priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                        priXML.Save(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
 
 
@@ -798,7 +798,7 @@ namespace Branodex
 
                 lock (FileLock)
                 {
-                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
                     XElement gall = (from e in priXML.Descendants("gallery")
                                      where (string)e.Attribute("guid") == GalleryGuid
@@ -828,7 +828,7 @@ namespace Branodex
                         imag.SetElementValue("location", ImageLocation);
 
                         //save the file
-                        priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                        priXML.Save(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
                         rtn = true;
                     }
@@ -854,7 +854,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
 
                     XElement gall = (from e in priXML.Descendants("gallery")
@@ -884,7 +884,7 @@ namespace Branodex
 
 
                             //save the file
-                            priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                            priXML.Save(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
                             rtn = true;
                         }
@@ -911,7 +911,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
                     XElement gall = (from e in priXML.Descendants("gallery")
                                      where (string)e.Attribute("guid") == GalleryGuid
@@ -932,7 +932,7 @@ namespace Branodex
                             imag.SetAttributeValue("order", ImageOrder.ToString());
 
                             //save the file
-                            priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                            priXML.Save(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
                             rtn = true;
 
@@ -959,7 +959,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
 
                     XElement gall = (from e in priXML.Descendants("gallery")
@@ -994,7 +994,7 @@ namespace Branodex
                             {
                                 eimag.SetAttributeValue("primary", "true");
                                 //save the file
-                                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                                priXML.Save(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
                                 rtn = true;
                             }
@@ -1021,7 +1021,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
 
                     XElement gall = (from e in priXML.Descendants("subgallery")
@@ -1055,7 +1055,7 @@ namespace Branodex
                             {
                                 eimag.SetAttributeValue("primary", "true");
                                 //save the file
-                                priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                                priXML.Save(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
                                 rtn = true;
                             }
@@ -1084,7 +1084,7 @@ namespace Branodex
 
                 lock (FileLock)
                 {
-                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                    XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
 
                     XElement gall = (from e in priXML.Descendants("gallery")
@@ -1105,7 +1105,7 @@ namespace Branodex
                             imag.Remove();
 
                             //save the file
-                            priXML.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+                            priXML.Save(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
                             rtn = true;
                         }
@@ -1126,7 +1126,7 @@ namespace Branodex
         public static XElement LoadSingleImage(String GalleryGuid, String ImageGuid)
         {
 
-            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
             XElement gall = ((from e in priXML.Descendants("gallery")
                               where (string)e.Attribute("guid") == GalleryGuid
@@ -1146,7 +1146,7 @@ namespace Branodex
         public static XElement LoadPrimaryImage(String GalleryGuid)
         {
 
-            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
             XElement gall = ((from e in priXML.Descendants("gallery")
                               where (string)e.Attribute("guid") == GalleryGuid
@@ -1167,7 +1167,7 @@ namespace Branodex
         public static XElement LoadPrimarySubGalleryImage(String GalleryGuid)
         {
 
-            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/multigallery.xml"));
+            XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
             // This reads multigallery.xml and searches subgalleries at any depth.
             XElement gall = ((from e in priXML.Descendants("subgallery")

@@ -24,9 +24,9 @@ namespace Branodex
         //returns xmldocument read from navigation.xml
         public static XDocument GetNavigationXmlDocument()
         {
-            // Each call reads the file fresh from App_Data under the application path, so no
+            // Each call reads the file fresh from App_Data under the application root, so no
             // document is cached between requests. This requires an active HttpContext.
-            XDocument xDoc = System.Xml.Linq.XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+            XDocument xDoc = System.Xml.Linq.XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
             return xDoc;
         }
 
@@ -43,7 +43,7 @@ namespace Branodex
                 {
                     // Each write method loads, changes and saves the whole file, one request at a
                     // time.
-                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                     //new navigation category
                     xDoc.Element("navigation").Add(new XElement("navcategory",
@@ -52,7 +52,7 @@ namespace Branodex
                         new XAttribute("active", NavCategoryActive)
                         ));
 
-                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    xDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
                 }
 
                 success = true;
@@ -74,7 +74,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                 
                     //navcategory element
@@ -101,7 +101,7 @@ namespace Branodex
                             ));
 
 
-                        xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                        xDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                         success = true;
                     }
@@ -124,7 +124,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                     //navparent element
                     XElement cat = xDoc.Descendants("navcategory").Where(e => (string)e.Attribute("guid") == NavCategoryGuid).Descendants("navparent").Where(e => (string)e.Attribute("guid") == NavParentGuid).FirstOrDefault();
@@ -148,7 +148,7 @@ namespace Branodex
                             ));
 
 
-                        xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                        xDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                         success = true;
                     }
@@ -171,7 +171,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                     //navcategory element
                     XElement cat = xDoc.Descendants("navcategory").Where(e => (string)e.Attribute("guid") == NavCategoryGuid).FirstOrDefault();
@@ -184,7 +184,7 @@ namespace Branodex
 
                     // Saves and reports success even when no category matched the guid. A true result
                     // therefore does not prove anything was removed.
-                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    xDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
                 }
 
                 success = true;
@@ -206,7 +206,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                     //navparent element
                     XElement parent = xDoc.Descendants("navcategory").Descendants("navparent").Where(e => (string)e.Attribute("guid") == NavParentGuid).FirstOrDefault();
@@ -218,7 +218,7 @@ namespace Branodex
                     }
 
                     // Saves and reports success even when no parent matched the guid.
-                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    xDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
                 }
 
                 success = true;
@@ -240,7 +240,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                     //navchild element
                     XElement child = xDoc.Descendants("navcategory").Descendants("navparent").Descendants("navchild").Where(e => (string)e.Attribute("guid") == NavChildGuid).FirstOrDefault();
@@ -251,7 +251,7 @@ namespace Branodex
                     }
 
                     // Saves and reports success even when no child matched the guid.
-                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    xDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
                 }
 
                 success = true;
@@ -273,7 +273,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                     //navcategory element
                     XElement cat = xDoc.Descendants("navcategory").Where(e => (string)e.Attribute("guid") == NavCategoryGuid).FirstOrDefault();
@@ -291,7 +291,7 @@ namespace Branodex
 
                     // Success is reported even when no category matched, because the save happens
                     // outside the null check.
-                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    xDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
                 }
 
                 success = true;
@@ -313,7 +313,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                     //navparent element
                     XElement parent = xDoc.Descendants("navcategory").Descendants("navparent").Where(e => (string)e.Attribute("guid") == NavParentGuid).FirstOrDefault();
@@ -340,7 +340,7 @@ namespace Branodex
 
                     // Success is reported even when no parent matched, because the save runs outside
                     // the null check.
-                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    xDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
                 }
 
                 success = true;
@@ -362,7 +362,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                     //navchild element
                     XElement child = xDoc.Descendants("navcategory").Descendants("navparent").Descendants("navchild").Where(e => (string)e.Attribute("guid") == NavChildGuid).FirstOrDefault();
@@ -385,7 +385,7 @@ namespace Branodex
 
                     // Success is reported even when no child matched, because the save runs outside
                     // the null check.
-                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    xDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
                 }
 
                 success = true;
@@ -407,7 +407,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                     //navcategory element
                     XElement cat = xDoc.Descendants("navcategory").Where(e => (string)e.Attribute("guid") == NavCategoryGuid).FirstOrDefault();
@@ -426,7 +426,7 @@ namespace Branodex
                             cat.SetAttributeValue("active", "true");
                         }
 
-                        xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                        xDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                         success = true;
                     }
@@ -450,7 +450,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                     //navparent element
                     XElement parent = xDoc.Descendants("navcategory").Descendants("navparent").Where(e => (string)e.Attribute("guid") == NavParentGuid).FirstOrDefault();
@@ -468,7 +468,7 @@ namespace Branodex
                             parent.SetAttributeValue("active", "true");
                         }
 
-                        xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                        xDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                         success = true;
                     }
@@ -492,7 +492,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                     //navchild element
                     XElement child = xDoc.Descendants("navcategory").Descendants("navparent").Descendants("navchild").Where(e => (string)e.Attribute("guid") == NavChildGuid).FirstOrDefault();
@@ -510,7 +510,7 @@ namespace Branodex
                             child.SetAttributeValue("active", "true");
                         }
 
-                        xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                        xDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                         success = true;
                     }
@@ -534,7 +534,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                     //navcategory element
                     XElement cat = xDoc.Descendants("navcategory").Where(e => (string)e.Attribute("guid") == NavCategoryGuid).FirstOrDefault();
@@ -546,7 +546,7 @@ namespace Branodex
                         // before "5".
                         cat.SetAttributeValue("order", NavCategoryOrder.ToString());
 
-                        xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                        xDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                         success = true;
                     }
@@ -570,7 +570,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                     //navparent element
                     XElement parent = xDoc.Descendants("navcategory").Descendants("navparent").Where(e => (string)e.Attribute("guid") == NavParentGuid).FirstOrDefault();
@@ -580,7 +580,7 @@ namespace Branodex
                         // Stored as a decimal string; new parents hold "1000" until changed here.
                         parent.SetAttributeValue("order", NavParentOrder.ToString());
 
-                        xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                        xDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                         success = true;
                     }
@@ -604,7 +604,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                    XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                     //navchild element
                     XElement child = xDoc.Descendants("navcategory").Descendants("navparent").Descendants("navchild").Where(e => (string)e.Attribute("guid") == NavChildGuid).FirstOrDefault();
@@ -614,7 +614,7 @@ namespace Branodex
                         // Stored as a decimal string; new children hold "1000" until changed here.
                         child.SetAttributeValue("order", NavChildOrder.ToString());
 
-                        xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+                        xDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                         success = true;
                     }
@@ -633,7 +633,7 @@ namespace Branodex
         //gets single navcategory xml element by guid or name
         public static XElement LoadSingleNavCategory(string NavCategoryGuidOrName)
         {
-            XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+            XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
             // Matches either the exact guid or the name ignoring case. A category whose name
             // happens to equal another category's guid string is returned if it comes first in the
@@ -648,7 +648,7 @@ namespace Branodex
             // Searches only navparent elements nested under a navcategory. The guid must match
             // exactly, while the name is compared without regard to case. The first match in
             // document order wins, so a name shared by two parents always returns the earlier one.
-            XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+            XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
             XElement SingleParent = xDoc.Descendants("navcategory").Descendants("navparent").Where(e => (string)e.Attribute("guid") == NavParentGuidOrName || e.Attribute("name").Value.ToLower() == NavParentGuidOrName.ToLower()).FirstOrDefault();
 
@@ -659,7 +659,7 @@ namespace Branodex
         {
             // Searches only children nested under a parent that is itself under a category. The
             // guid must match exactly, the name ignoring case, and the first match wins.
-            XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/navigation.xml"));
+            XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
             XElement SingleChild = xDoc.Descendants("navcategory").Descendants("navparent").Descendants("navchild").Where(e => (string)e.Attribute("guid") == NavChildGuidOrName || e.Attribute("name").Value.ToLower() == NavChildGuidOrName.ToLower()).FirstOrDefault();
 

@@ -74,7 +74,7 @@ namespace Branodex
             try
             {
 
-                XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+                XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/redirects.xml"));
                 var redirectList =
                     from redirect in redirects.Descendants("redirect")
                     select new
@@ -103,7 +103,7 @@ namespace Branodex
 
         public static XDocument GetRedirectXmlDocument()
         {
-            XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+            XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/redirects.xml"));
 
             return redirects;
         }
@@ -121,7 +121,7 @@ namespace Branodex
                 lock (FileLock)
                 {
                     // Every call reads and rewrites the whole file, one request at a time.
-                    XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+                    XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/redirects.xml"));
                     redirects.Element("redirects").Add(new XElement("redirect",
                          new XAttribute("guid", Guid.NewGuid().ToString()),
                          new XAttribute("active", RedirectActive),
@@ -129,7 +129,7 @@ namespace Branodex
                          new XElement("newlocation", RedirectNew),
                          new XElement("description", RedirectDescription),
                          new XElement("code", RedirectCode)));
-                    redirects.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+                    redirects.Save(HttpContext.Current.Server.MapPath("~/App_Data/redirects.xml"));
                 }
                 result = true;
             }
@@ -149,7 +149,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+                    XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/redirects.xml"));
                     XElement OldRedirectElement = redirects.Descendants("redirect").Where(e => (string)e.Attribute("guid") == RedirectGuid).FirstOrDefault();
 
                     if (OldRedirectElement != null)
@@ -165,7 +165,7 @@ namespace Branodex
 
                     // The file is saved and true is returned even when no redirect had the given
                     // guid, so true does not mean a record was changed.
-                    redirects.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+                    redirects.Save(HttpContext.Current.Server.MapPath("~/App_Data/redirects.xml"));
                 }
                 result = true;
             }
@@ -185,7 +185,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+                    XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/redirects.xml"));
                     XElement OldRedirectElement = redirects.Descendants("redirect").Where(e => (string)e.Attribute("guid") == RedirectGuid).FirstOrDefault();
 
                     if (OldRedirectElement != null)
@@ -194,7 +194,7 @@ namespace Branodex
                     }
 
 
-                    redirects.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+                    redirects.Save(HttpContext.Current.Server.MapPath("~/App_Data/redirects.xml"));
                 }
                 result = true;
             }
@@ -218,7 +218,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+                    XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/redirects.xml"));
                     XElement OldRedirectElement = redirects.Descendants("redirect").Where(e => (string)e.Attribute("guid") == RedirectGuid).FirstOrDefault();
 
                     if (OldRedirectElement != null)
@@ -236,7 +236,7 @@ namespace Branodex
                     }
 
 
-                    redirects.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+                    redirects.Save(HttpContext.Current.Server.MapPath("~/App_Data/redirects.xml"));
                 }
                 result = true;
             }
@@ -256,7 +256,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+                    XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/redirects.xml"));
                     XElement RedirectToDelete = redirects.Descendants("redirect").Where(e => (string)e.Attribute("guid") == RedirectGuid).FirstOrDefault();
 
                     if (RedirectToDelete != null)
@@ -264,7 +264,7 @@ namespace Branodex
                         RedirectToDelete.Remove();
                     }
           
-                    redirects.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+                    redirects.Save(HttpContext.Current.Server.MapPath("~/App_Data/redirects.xml"));
                 }
                 result = true;
             }
@@ -281,7 +281,7 @@ namespace Branodex
         /// </summary>
         public static XElement LoadSingleRedirect(string RedirectGuid)
         {
-            XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+            XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/redirects.xml"));
             XElement redirect = redirects.Descendants("redirect")
                 .Where(e => (string)e.Attribute("guid") == RedirectGuid)
                 .FirstOrDefault();
@@ -298,7 +298,7 @@ namespace Branodex
         {
             bool redirectActive = false;
 
-            XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+            XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/redirects.xml"));
 
             // Only the first active match counts, so with duplicate old locations the one earliest
             // in document order wins. Element("oldlocation").Value throws if any redirect lacks
@@ -326,7 +326,7 @@ namespace Branodex
         {
             Redirect redirect = new Redirect();
 
-            XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/redirects.xml"));
+            XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/redirects.xml"));
 
             XElement ActiveRedirect = redirects.Descendants("redirect")
                 .Where(e => e.Element("oldlocation").Value == RedirectOld && e.Attribute("active").Value.ToLower() == "true")

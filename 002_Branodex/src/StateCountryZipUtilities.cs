@@ -19,7 +19,7 @@ namespace Branodex {
         private static readonly object FileLock = new object();
 
         public static XDocument GetCountriesXmlDocument() {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/countries.xml"));
+            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/countries.xml"));
             return xdoc;
         }
 
@@ -31,8 +31,8 @@ namespace Branodex {
         public static void ReorderCountries() {
 
             lock (FileLock) {
-                XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/countries.xml"));
-                XDocument xdoc2 = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/orderedcountries.xml"));
+                XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/countries.xml"));
+                XDocument xdoc2 = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/orderedcountries.xml"));
 
                 // Countries without a name attribute are filtered out here, so the orderby cannot hit
                 // a null.
@@ -52,7 +52,7 @@ namespace Branodex {
 
                 }
 
-                xdoc2.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/orderedcountries.xml"));
+                xdoc2.Save(HttpContext.Current.Server.MapPath("~/App_Data/orderedcountries.xml"));
             }
 
         }
@@ -63,7 +63,7 @@ namespace Branodex {
         /// </summary>
         public static IEnumerable<String> LoadCountries() {
 
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/countries.xml"));
+            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/countries.xml"));
 
             var ddloptions = from country in xdoc.Descendants("country")
                              orderby country.Attribute("name").Value
@@ -75,7 +75,7 @@ namespace Branodex {
         }
 
         public static IEnumerable<String> LoadRegions(string CountryName) {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/countries.xml"));
+            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/countries.xml"));
 
             // Matching is exact and case-sensitive; an empty CountryName returns nothing because
             // of the second filter.
@@ -94,7 +94,7 @@ namespace Branodex {
         /// during enumeration.
         /// </summary>
         public static IEnumerable<String> LoadCities(string CountryName, string RegionName) {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/countries.xml"));
+            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/countries.xml"));
 
             var ddloptions = from country in xdoc.Descendants("country")
                              where country.Attribute("name").Value == CountryName

@@ -23,7 +23,7 @@ namespace Branodex
             string RetVal = "";
             try
             {
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/styles.xml"));
+                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/styles.xml"));
                 // Every style must carry a name attribute and a styledata element; one missing
                 // either throws and ends the listing.
                 var styles = from style in doc.Descendants("style")
@@ -53,7 +53,7 @@ namespace Branodex
         }
         public static XDocument GetStyleXmlDocument()
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/styles.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/styles.xml"));
             return doc;
         }
         public static bool AddStyle(string StyleData, string StyleName)
@@ -64,14 +64,14 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/styles.xml"));
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/styles.xml"));
                     // Needs a root "styles" element; without it this throws and the method returns
                     // false.
                     doc.Element("styles").Add(new XElement("style",
                         new XAttribute("guid", Guid.NewGuid().ToString()),
                         new XAttribute("name", StyleName),
                         new XElement("styledata", StyleData)));
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/styles.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/styles.xml"));
                 }
                 RetVal = true;
             }
@@ -89,7 +89,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/styles.xml"));
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/styles.xml"));
                     // Styles with no guid attribute compare as null and never match a non-null
                     // identifier.
                     XElement style = doc.Descendants("style").Where(e => (string)e.Attribute("guid") == StyleGuid).FirstOrDefault();
@@ -99,7 +99,7 @@ namespace Branodex
                         style.SetAttributeValue("name", StyleName);
                     }
                     // Saves even when no style matched, so an unknown identifier still returns true.
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/styles.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/styles.xml"));
                 }
                 RetVal = true;
             }
@@ -117,7 +117,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/styles.xml"));
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/styles.xml"));
                     XElement style = doc.Descendants("style").Where(e => (string)e.Attribute("guid") == StyleGuid).FirstOrDefault();
                     if (style != null)
                     {
@@ -125,7 +125,7 @@ namespace Branodex
                     }
                     // As with update, returns true whether or not a style with that identifier
                     // existed.
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/styles.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/styles.xml"));
                 }
                 RetVal = true;
             }
@@ -139,7 +139,7 @@ namespace Branodex
         }
         public static XElement LoadSingleStyle(string StyleGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/styles.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/styles.xml"));
             // Returns null when no style has that identifier; load errors are not caught here.
             XElement style = doc.Descendants("style").Where(e => (string)e.Attribute("guid") == StyleGuid).FirstOrDefault();
             return style;

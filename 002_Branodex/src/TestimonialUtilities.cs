@@ -23,7 +23,7 @@ namespace Branodex
             string Testimonials = "";
             try
             {
-                XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
+                XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/testimonials.xml"));
 
                 var All_Testimonials = from testimonial in testimonialsDoc.Descendants("testimonial")
                                        select new
@@ -55,7 +55,7 @@ namespace Branodex
         /// </summary>
         public static XDocument GetTestimonialXmlDocument()
         {
-            XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
+            XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/testimonials.xml"));
             return testimonialsDoc;
         }
         /// <summary>
@@ -71,7 +71,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
+                    XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/testimonials.xml"));
                     // Here order is a child element, not an attribute as in videos.xml, and new
                     // entries start at "100".
                     testimonialsDoc.Element("testimonials").Add(
@@ -87,7 +87,7 @@ namespace Branodex
                             new XElement("avatar", TestimonialAvatar.Replace(">", "&gt;").Replace("<", "&lt;")),
                             new XElement("order", "100")
                     ));
-                    testimonialsDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
+                    testimonialsDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/testimonials.xml"));
                 }
                 IsSaved = true;
             }
@@ -110,7 +110,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
+                    XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/testimonials.xml"));
                     var testimonial = testimonialsDoc.Descendants("testimonial").Where(e => (string)e.Attribute("guid") == TestimonialGuid).FirstOrDefault();
 
                     if (testimonial != null)
@@ -128,7 +128,7 @@ namespace Branodex
 			            testimonial.SetElementValue("approved", TestimonialApproved.Replace(">", "&gt;").Replace("<", "&lt;"));
 			            testimonial.SetElementValue("avatar", TestimonialAvatar.Replace(">", "&gt;").Replace("<", "&lt;"));
                     }
-                    testimonialsDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
+                    testimonialsDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/testimonials.xml"));
                 }
                 IsSaved = true;
             }
@@ -149,14 +149,14 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
+                    XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/testimonials.xml"));
                     var testimonial = testimonialsDoc.Descendants("testimonial").Where(e => (string)e.Attribute("guid") == TestimonialGuid).FirstOrDefault();
 
                     if (testimonial != null)
                     {
                         testimonial.SetElementValue("approved", TestimonialApproved);
                     }
-                    testimonialsDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
+                    testimonialsDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/testimonials.xml"));
                 }
                 IsSaved = true;
             }
@@ -175,13 +175,13 @@ namespace Branodex
             try{
                 lock (FileLock)
                 {
-                    XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
+                    XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/testimonials.xml"));
                     var testimonial = testimonialsDoc.Descendants("testimonial").Where(e => (string)e.Attribute("guid") == TestimonialGuid).FirstOrDefault();
 
                     if (testimonial != null){
                         testimonial.SetElementValue("order", TestimonialOrder.ToString());
                     }
-                    testimonialsDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
+                    testimonialsDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/testimonials.xml"));
                 }
                 IsSaved = true;
             }
@@ -201,14 +201,14 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
+                    XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/testimonials.xml"));
                     var testimonial = testimonialsDoc.Descendants("testimonial").Where(e => (string)e.Attribute("guid") == TestimonialGuid).FirstOrDefault();
 
                     if (testimonial != null)
                     {
                         testimonial.Remove();
                     }
-                    testimonialsDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
+                    testimonialsDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/testimonials.xml"));
                 }
                 IsDeleted = true;
             }
@@ -224,7 +224,7 @@ namespace Branodex
         /// </summary>
         public static XElement LoadSingleTestimonial(string TestimonialGuid)
         {
-            XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/testimonials.xml"));
+            XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/testimonials.xml"));
             XElement testimonial = testimonialsDoc.Descendants("testimonial").Where(e => (string)e.Attribute("guid") == TestimonialGuid).FirstOrDefault();
             return testimonial;
         }

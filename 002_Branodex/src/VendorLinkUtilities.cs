@@ -19,9 +19,9 @@ namespace Branodex
 
             try
             {
-                // The path is built from the request's application path, so this needs a live
+                // The path is mapped through the request's context, so this needs a live
                 // HttpContext and fails outside a request.
-                XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+                XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/vendorlinks.xml"));
 
                 var vendorlinks = from vendorlink in xDoc.Descendants("vendorlink")
                                   select new
@@ -57,7 +57,7 @@ namespace Branodex
         public static XDocument GetVendorLinkXmlDocument()
         {
             // There is no catch here, so load errors reach the caller.
-            XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+            XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/vendorlinks.xml"));
             return xDoc;
         }
         
@@ -73,7 +73,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+                    XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/vendorlinks.xml"));
 
                     // The root element must be named vendorlinks. Otherwise Element returns null, the
                     // call throws, and the method returns false without saving.
@@ -90,7 +90,7 @@ namespace Branodex
                         ));
 
                     // Each call loads, changes and saves the whole file, one request at a time.
-                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+                    xDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/vendorlinks.xml"));
                 }
                 bolRes = true;
             }
@@ -110,7 +110,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+                    XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/vendorlinks.xml"));
 
                     // Only the first vendorlink whose guid matches is changed. A missing guid
                     // attribute casts to null and never matches a non-null id.
@@ -136,7 +136,7 @@ namespace Branodex
                         element.SetElementValue("target", VendorLinkTarget.Replace(">", "&gt;").Replace("<", "&lt;"));
                     }
 
-                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+                    xDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/vendorlinks.xml"));
                 }
                 bolRes = true;
             }
@@ -156,7 +156,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+                    XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/vendorlinks.xml"));
 
                     XElement element = xDoc.Descendants("vendorlink")
                                       .Where(e => (String)e.Attribute("guid") == VendorLinkGuid)
@@ -169,7 +169,7 @@ namespace Branodex
                         element.SetElementValue("active", VendorLinkActive);
                     }
 
-                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+                    xDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/vendorlinks.xml"));
                 }
                 bolRes = true;
             }
@@ -189,7 +189,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+                    XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/vendorlinks.xml"));
 
                     XElement element = xDoc.Descendants("vendorlink")
                                         .Where(e => (String)e.Attribute("guid") == VendorLinkGuid)
@@ -203,7 +203,7 @@ namespace Branodex
                     }
 
 
-                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+                    xDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/vendorlinks.xml"));
                 }
                 bolRes = true;
             }
@@ -223,7 +223,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+                    XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/vendorlinks.xml"));
 
                     XElement element = xDoc.Descendants("vendorlink")
                                         .Where(e => (String)e.Attribute("guid") == VendorLinkGuid)
@@ -236,7 +236,7 @@ namespace Branodex
                         element.Remove();
                     }
 
-                    xDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+                    xDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/vendorlinks.xml"));
                 }
                 bolRes = true;
             }
@@ -257,7 +257,7 @@ namespace Branodex
         /// </summary>
         public static XElement LoadSingleVendorLink(string VendorLinkGuid)
         {
-            XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/vendorlinks.xml"));
+            XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/vendorlinks.xml"));
 
             var vendorlink = xDoc.Descendants("vendorlink").Where(e => (String)e.Attribute("guid") == VendorLinkGuid).FirstOrDefault();
 

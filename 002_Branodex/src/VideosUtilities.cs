@@ -22,7 +22,7 @@ namespace Branodex
             string Videos = "";
             try
             {
-                XDocument videoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                XDocument videoDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/videos.xml"));
 
                 // The query runs lazily during the loop, so a video missing any attribute or
                 // element fails partway through. Lines already added for earlier videos are kept,
@@ -58,7 +58,7 @@ namespace Branodex
         /// </summary>
         public static XDocument GetVideoXmlDocument()
         {
-            XDocument videoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+            XDocument videoDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/videos.xml"));
             return videoDoc;
         }
         /// <summary>
@@ -72,7 +72,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                    XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/videos.xml"));
                     // New videos always start with order 1000 and main "false". The active value is
                     // stored exactly as passed, without the lowercasing the update methods apply.
                     VideoDoc.Element("videos").Add(
@@ -86,7 +86,7 @@ namespace Branodex
                             new XElement("videoid", VideoID),
                             new XElement("image", VideoImage)
                     ));
-                    VideoDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                    VideoDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/videos.xml"));
                 }
                 IsSaved = true;
             }
@@ -108,7 +108,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                    XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/videos.xml"));
                     var Video = VideoDoc.Descendants("video").Where(e => (string)e.Attribute("guid") == VideoGuid).FirstOrDefault();
 
                     if (Video != null)
@@ -126,7 +126,7 @@ namespace Branodex
                             Video.SetElementValue("image", VideoImage);
                         }
                     }
-                    VideoDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                    VideoDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/videos.xml"));
                 }
                 IsSaved = true;
             }
@@ -143,14 +143,14 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                    XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/videos.xml"));
                     var Video = VideoDoc.Descendants("video").Where(e => (string)e.Attribute("guid") == VideoGuid).FirstOrDefault();
 
                     if (Video != null)
                     {
                         Video.SetAttributeValue("active", VideoActive.ToLower());
                     }
-                    VideoDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                    VideoDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/videos.xml"));
                 }
                 IsSaved = true;
             }
@@ -172,7 +172,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                    XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/videos.xml"));
                     var Video = VideoDoc.Descendants("video").Where(e => (string)e.Attribute("guid") == VideoGuid).FirstOrDefault();
 
                     if (Video != null)
@@ -188,7 +188,7 @@ namespace Branodex
                             Video.SetAttributeValue("active", "true");
                         }
                     }
-                    VideoDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                    VideoDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/videos.xml"));
                 }
                 IsSaved = true;
             }
@@ -209,14 +209,14 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                    XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/videos.xml"));
                     var Video = VideoDoc.Descendants("video").Where(e => (string)e.Attribute("guid") == VideoGuid).FirstOrDefault();
 
                     if (Video != null)
                     {
                         Video.SetAttributeValue("order", VideoOrder.ToString());
                     }
-                    VideoDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                    VideoDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/videos.xml"));
                 }
                 IsSaved = true;
             }
@@ -233,14 +233,14 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                    XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/videos.xml"));
                     var Video = VideoDoc.Descendants("video").Where(e => (string)e.Attribute("guid") == VideoGuid).FirstOrDefault();
 
                     if (Video != null)
                     {
                         Video.Remove();
                     }
-                    VideoDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                    VideoDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/videos.xml"));
                 }
                 IsDeleted = true;
             }
@@ -255,13 +255,13 @@ namespace Branodex
         /// </summary>
         public static XElement LoadSingleVideo(string VideoGuid)
         {
-            XDocument videoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+            XDocument videoDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/videos.xml"));
             XElement Video = videoDoc.Descendants("video").Where(e => (string)e.Attribute("guid") == VideoGuid).FirstOrDefault();
             return Video;
         }
         public static XElement LoadSingleVideoByTitle(string VideoTitle)
         {
-            XDocument videoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+            XDocument videoDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/videos.xml"));
             // Title match ignores case and surrounding spaces and returns the first match in
             // document order. A video without a title element throws here.
             XElement Video = videoDoc.Descendants("video").Where(n => n.Element("title").Value.Trim().ToLower() == VideoTitle.Trim().ToLower()).FirstOrDefault();
@@ -277,7 +277,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                    XDocument VideoDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/videos.xml"));
                     var Video = VideoDoc.Descendants("video").Where(e => (string)e.Attribute("guid") == VideoGuid).FirstOrDefault();
 
                     if (Video != null)
@@ -294,7 +294,7 @@ namespace Branodex
                         if (Video != null)
                         {
                             Video.SetAttributeValue("main", "true");
-                            VideoDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/videos.xml"));
+                            VideoDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/videos.xml"));
                             IsSaved = true;
                         }
                     }

@@ -30,7 +30,7 @@ namespace Branodex
 
             try
             {
-                var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pages.xml"));
                 // The query is lazy, so a page missing any listed attribute or element throws
                 // inside the foreach below. That exception is caught there, not here.
                 var xmlPages = from page in xmlDocument.Descendants("page")
@@ -73,7 +73,7 @@ namespace Branodex
         {
             // Unlike the update methods, load and parse errors are not caught here and reach the
             // caller.
-            XDocument xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+            XDocument xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pages.xml"));
             return xmlDocument;
         }
 
@@ -101,7 +101,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                    var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pages.xml"));
 
                     xmlDocument
                     .Element("pages")
@@ -127,7 +127,7 @@ namespace Branodex
                         )
                     );
 
-                    xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                    xmlDocument.Save(HttpContext.Current.Server.MapPath("~/App_Data/pages.xml"));
                 }
                 result = true;
             }
@@ -164,7 +164,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                    var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pages.xml"));
 
                     // Only the first page with this id is changed.
                     var element = xmlDocument.Descendants("page").Where(e => (string)e.Attribute("guid") == PageGuid).FirstOrDefault();
@@ -192,7 +192,7 @@ namespace Branodex
                     }
 
                     // The file is saved and true is returned even when no page has this id.
-                    xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                    xmlDocument.Save(HttpContext.Current.Server.MapPath("~/App_Data/pages.xml"));
                 }
                 result = true;
             }
@@ -214,7 +214,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                    var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pages.xml"));
 
                     // Only the first page with this id is changed.
                     var element = xmlDocument.Descendants("page").Where(e => (string)e.Attribute("guid") == PageGuid).FirstOrDefault();
@@ -225,7 +225,7 @@ namespace Branodex
                      }
 
                     // The save and the true result also happen when no page matches.
-                    xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                    xmlDocument.Save(HttpContext.Current.Server.MapPath("~/App_Data/pages.xml"));
                 }
                 result = true;
             }
@@ -246,7 +246,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                    var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pages.xml"));
 
                     // Only the first page with this id is changed.
                     var element = xmlDocument.Descendants("page").Where(e => (string)e.Attribute("guid") == PageGuid).FirstOrDefault();
@@ -268,7 +268,7 @@ namespace Branodex
                     }
 
                     // The save and the true result also happen when no page matches.
-                    xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                    xmlDocument.Save(HttpContext.Current.Server.MapPath("~/App_Data/pages.xml"));
                 }
                 result = true;
             }
@@ -291,7 +291,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                    var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pages.xml"));
 
                     // Only the first page with this id is changed.
                     var element = xmlDocument.Descendants("page").Where(e => (string)e.Attribute("guid") == PageGuid).FirstOrDefault();
@@ -304,7 +304,7 @@ namespace Branodex
                     }
 
                     // The save and the true result also happen when no page matches.
-                    xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                    xmlDocument.Save(HttpContext.Current.Server.MapPath("~/App_Data/pages.xml"));
                 }
                 result = true;
             }
@@ -324,7 +324,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                    var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pages.xml"));
 
                     // Only the first page with this id is removed, along with its whole element.
                     var element = xmlDocument.Descendants("page").Where(e => (string)e.Attribute("guid") == PageGuid).FirstOrDefault();
@@ -335,7 +335,7 @@ namespace Branodex
                     }
 
                     // The save and the true result also happen when no page matches.
-                    xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+                    xmlDocument.Save(HttpContext.Current.Server.MapPath("~/App_Data/pages.xml"));
                 }
                 result = true;
             }
@@ -352,7 +352,7 @@ namespace Branodex
         /// </summary>
         public static XElement LoadSinglePage(Guid PageGuid)
         {
-            var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+            var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pages.xml"));
 
             // Guid.ToString() gives the lowercase hyphenated form, the same form AddPage writes.
             var element = xmlDocument.Descendants("page").Where(e => (string)e.Attribute("guid") == PageGuid.ToString()).FirstOrDefault();
@@ -368,7 +368,7 @@ namespace Branodex
         /// </summary>
         public static XElement LoadSinglePage(string PageName)
         {
-            var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pages.xml"));
+            var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pages.xml"));
 
             // The argument is trimmed, and both names are compared lowercased. Pages without a
             // name attribute are skipped.

@@ -28,7 +28,7 @@ namespace Branodex
             string StyleString = "";
             try
             {
-                XDocument StyleXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
+                XDocument StyleXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/contactrequests.xml"));
                 var StyleResult = from style in StyleXmlDoc.Descendants("contactrequest")
                                     select new {
                                         name = style.Element("name").Value,
@@ -50,7 +50,7 @@ namespace Branodex
 
         public static XDocument GetContactRequestXmlDocument()
         {
-            var StyleXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
+            var StyleXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/contactrequests.xml"));
             return StyleXmlDoc;
         }
                 
@@ -66,7 +66,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument ContactXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
+                    XDocument ContactXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/contactrequests.xml"));
                     XElement ContactXElement = ContactXmlDoc.Element("contactrequests");
 
 
@@ -84,7 +84,7 @@ namespace Branodex
                             new XElement("response", new XAttribute("date", ContactResponseDate), ContactResponse)
                             ));
 
-                    ContactXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
+                    ContactXmlDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/contactrequests.xml"));
                 }
                 ContactRequestAdded = true;
 
@@ -106,7 +106,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument ContactXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
+                    XDocument ContactXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/contactrequests.xml"));
                     XElement ContactXmlElement = ContactXmlDoc.Descendants("contactrequest").Where(e => (string)e.Attribute("guid") == ContactGuid).FirstOrDefault();
                     if (ContactXmlElement != null)
                     {
@@ -126,7 +126,7 @@ namespace Branodex
                         ContactXmlElement.SetElementValue("response", ContactResponse);
                         ContactXmlElement.Element("response").SetAttributeValue("date", ContactResponseDate);
                     }
-                    ContactXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
+                    ContactXmlDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/contactrequests.xml"));
                 }
                 ContactRequestUpdated = true;
             }
@@ -147,13 +147,13 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument ContactXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
+                    XDocument ContactXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/contactrequests.xml"));
                     XElement ContactXmlElement = ContactXmlDoc.Descendants("contactrequest").Where(e => (string)e.Attribute("guid") == ContactGuid).FirstOrDefault();
                     if (ContactXmlElement != null)
                     {
                         ContactXmlElement.SetElementValue("read", ContactRead);
                     }
-                    ContactXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
+                    ContactXmlDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/contactrequests.xml"));
                 }
                 ContactUpdated = true;
             }
@@ -174,13 +174,13 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument ContactXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
+                    XDocument ContactXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/contactrequests.xml"));
                     XElement ContactXmlElement = ContactXmlDoc.Descendants("contactrequest").Where(e => (string)e.Attribute("guid") == ContactGuid).FirstOrDefault();
                     if (ContactXmlElement != null)
                     {
                         ContactXmlElement.Remove();
                     }
-                    ContactXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"));
+                    ContactXmlDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/contactrequests.xml"));
                 }
                 ContactUpdated = true;
             }
@@ -197,7 +197,7 @@ namespace Branodex
         public static XElement LoadSingleContactRequest(string ContactGuid)
         {
             XElement ContactXmlElement =
-                    XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/contactrequests.xml"))
+                    XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/contactrequests.xml"))
                         .Descendants("contactrequest").Where(e => (string)e.Attribute("guid") == ContactGuid).FirstOrDefault();
 
             return ContactXmlElement;

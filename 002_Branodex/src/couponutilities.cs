@@ -29,7 +29,7 @@ namespace Branodex
             try
             {
                 // Open XML document               
-                XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+                XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/coupons.xml"));
 
                 // Select coupons              
 
@@ -70,7 +70,7 @@ namespace Branodex
         {
             // Unlike the other loaders, this one has no catch, so a missing or malformed file
             // throws to the caller.
-            XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+            XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/coupons.xml"));
 
             return document;
         }
@@ -91,7 +91,7 @@ namespace Branodex
                 // Open XML document    
                 lock (FileLock)
                 {
-                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/coupons.xml"));
 
                     // Add new coupon to end of coupons
                     document.Element("coupons").Add(
@@ -108,7 +108,7 @@ namespace Branodex
                     ); //last
 
                     // save xml file
-                    document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+                    document.Save(HttpContext.Current.Server.MapPath("~/App_Data/coupons.xml"));
                 }
 
                 // success
@@ -140,7 +140,7 @@ namespace Branodex
                 // Open XML document    
                 lock (FileLock)
                 {
-                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/coupons.xml"));
 
                     // Update Data
                     XElement CouponElement = document.Descendants("coupon").Where(e => (string)e.Attribute("guid") == CouponGuid).FirstOrDefault();
@@ -166,7 +166,7 @@ namespace Branodex
                     }
 
                     // save xml file
-                    document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+                    document.Save(HttpContext.Current.Server.MapPath("~/App_Data/coupons.xml"));
                 }
 
                 // success
@@ -198,7 +198,7 @@ namespace Branodex
                 // Open XML document    
                 lock (FileLock)
                 {
-                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/coupons.xml"));
 
                     // Update Status
                     XElement CouponElement = document.Descendants("coupon").Where(e => (string)e.Attribute("guid") == CouponGuid).FirstOrDefault();
@@ -211,7 +211,7 @@ namespace Branodex
                     }
 
                     // save xml file
-                    document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+                    document.Save(HttpContext.Current.Server.MapPath("~/App_Data/coupons.xml"));
                 }
 
                 // success
@@ -243,7 +243,7 @@ namespace Branodex
                 // Open XML document    
                 lock (FileLock)
                 {
-                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/coupons.xml"));
 
 
                     // Update Order
@@ -258,7 +258,7 @@ namespace Branodex
                     }
 
                     // save xml file
-                    document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+                    document.Save(HttpContext.Current.Server.MapPath("~/App_Data/coupons.xml"));
                 }
 
                 // success
@@ -289,7 +289,7 @@ namespace Branodex
                 // Open XML document    
                 lock (FileLock)
                 {
-                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/coupons.xml"));
 
                     // Remove coupon
                     XElement CouponElement = document.Descendants("coupon").Where(e => (string)e.Attribute("guid") == CouponGuid).FirstOrDefault();
@@ -303,7 +303,7 @@ namespace Branodex
                     }
 
                     // save xml file
-                    document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+                    document.Save(HttpContext.Current.Server.MapPath("~/App_Data/coupons.xml"));
                 }
 
                 // success
@@ -326,7 +326,7 @@ namespace Branodex
         public static XElement LoadSingleCoupon(string CouponGuid)
         {
             // Open XML document               
-            XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/coupons.xml"));
+            XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/coupons.xml"));
 
             // Find coupon
             XElement CouponElement = document.Descendants("coupon").Where(e => (string)e.Attribute("guid") == CouponGuid).FirstOrDefault();

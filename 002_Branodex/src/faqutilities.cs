@@ -25,7 +25,7 @@ namespace Branodex
             string FaqString = "";
             try
             {
-                XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
+                XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/faqs.xml"));
                 // Each faq element must have guid, order and active attributes and question and
                 // answer children. If one is missing, .Value throws a NullReferenceException,
                 // which the catch below turns into the error text.
@@ -58,7 +58,7 @@ namespace Branodex
         /// </summary>
         public static XDocument GetFaqXmlDocument()
         {
-            var FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));            
+            var FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/faqs.xml"));            
             return FaqXmlDoc;
         }
         
@@ -73,7 +73,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
+                    XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/faqs.xml"));
                 
 
                     // Every new entry gets order 1000, so several new entries tie on order until
@@ -87,7 +87,7 @@ namespace Branodex
                             new XElement("answer", PageUtilities.AddCDATAElements(FaqAnswer))
                             ));
 
-                    FaqXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
+                    FaqXmlDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/faqs.xml"));
                 }
                 FaqAdded = true;
 
@@ -110,7 +110,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
+                    XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/faqs.xml"));
                     XElement FaqXmlElement = FaqXmlDoc.Descendants("faq").Where(e => (string)e.Attribute("guid") == FaqGuid).FirstOrDefault();
                     if (FaqXmlElement != null)
                     {
@@ -120,7 +120,7 @@ namespace Branodex
                         FaqXmlElement.SetElementValue("question", FaqQuestion.Replace(">", "&gt;").Replace("<", "&lt;"));
                         FaqXmlElement.SetElementValue("answer", PageUtilities.AddCDATAElements(FaqAnswer));
                     }
-                    FaqXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
+                    FaqXmlDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/faqs.xml"));
                 }
                 FaqUpdated = true;
             }
@@ -138,13 +138,13 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
+                    XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/faqs.xml"));
                     XElement FaqXmlElement = FaqXmlDoc.Descendants("faq").Where(e => (string)e.Attribute("guid") == FaqGuid).FirstOrDefault();
                     if (FaqXmlElement != null)
                     {
                         FaqXmlElement.SetAttributeValue("active", FaqActive.ToLower());
                     }
-                    FaqXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
+                    FaqXmlDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/faqs.xml"));
                 }
                 FaqUpdated = true;
             }
@@ -166,7 +166,7 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
+                    XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/faqs.xml"));
                     XElement FaqXmlElement = FaqXmlDoc.Descendants("faq").Where(e => (string)e.Attribute("guid") == FaqGuid).FirstOrDefault();
                     if (FaqXmlElement != null)
                     {
@@ -181,7 +181,7 @@ namespace Branodex
                             FaqXmlElement.SetAttributeValue("active", "true");
                         }
                     }
-                    FaqXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
+                    FaqXmlDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/faqs.xml"));
                 }
                 FaqUpdated = true;
             }
@@ -203,13 +203,13 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
+                    XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/faqs.xml"));
                     XElement FaqXmlElement = FaqXmlDoc.Descendants("faq").Where(e => (string)e.Attribute("guid") == FaqGuid).FirstOrDefault();
                     if (FaqXmlElement != null)
                     {
                         FaqXmlElement.SetAttributeValue("order", FaqOrder.ToString());
                     }
-                    FaqXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
+                    FaqXmlDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/faqs.xml"));
                 }
                 FaqUpdated = true;
             }
@@ -230,13 +230,13 @@ namespace Branodex
             {
                 lock (FileLock)
                 {
-                    XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
+                    XDocument FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/faqs.xml"));
                     XElement FaqXmlElement = FaqXmlDoc.Descendants("faq").Where(e => (string)e.Attribute("guid") == FaqGuid).FirstOrDefault();
                     if (FaqXmlElement != null)
                     {
                         FaqXmlElement.Remove();
                     }
-                    FaqXmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"));
+                    FaqXmlDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/faqs.xml"));
                 }
                 FaqUpdated = true;
             }
@@ -254,7 +254,7 @@ namespace Branodex
         public static XElement LoadSingleFaq(string FaqGuid)
         {
             XElement FaqXmlElement =
-                    XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/faqs.xml"))
+                    XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/faqs.xml"))
                         .Descendants("faq").Where(e => (string)e.Attribute("guid") == FaqGuid).FirstOrDefault();
 
             return FaqXmlElement;

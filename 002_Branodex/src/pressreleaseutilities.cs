@@ -29,7 +29,7 @@ namespace Branodex
             try
             {
                 // Open XML document               
-                XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pressreleases.xml"));
 
                 // Loop through questions and answers              
 
@@ -67,7 +67,7 @@ namespace Branodex
         public static XDocument GetPressReleaseXmlDocument()
         {
             // There is no catch here, so load and parse errors reach the caller.
-            XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+            XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pressreleases.xml"));
 
             // The caller receives a fresh copy of the file, and changes to it are not saved by
             // this class.
@@ -90,7 +90,7 @@ namespace Branodex
                 // Open XML document    
                 lock (FileLock)
                 {
-                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pressreleases.xml"));
 
                     // Add new pressrelease to end of PressReleases
                     document.Element("pressreleases").Add(
@@ -107,7 +107,7 @@ namespace Branodex
                     ); //last
 
                     // save xml file
-                    document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                    document.Save(HttpContext.Current.Server.MapPath("~/App_Data/pressreleases.xml"));
                 }
 
                 // success
@@ -138,7 +138,7 @@ namespace Branodex
                 // Open XML document    
                 lock (FileLock)
                 {
-                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pressreleases.xml"));
 
                     // Update Data
                     XElement PressReleaseElement = document.Descendants("pressrelease").Where(e => (string)e.Attribute("guid") == PressReleaseGuid).FirstOrDefault();
@@ -158,7 +158,7 @@ namespace Branodex
                     }
 
                     // save xml file
-                    document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                    document.Save(HttpContext.Current.Server.MapPath("~/App_Data/pressreleases.xml"));
                 }
 
                 // success
@@ -190,7 +190,7 @@ namespace Branodex
                 // Open XML document    
                 lock (FileLock)
                 {
-                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pressreleases.xml"));
 
                     // Update Status
                     XElement PressReleaseElement = document.Descendants("pressrelease").Where(e => (string)e.Attribute("guid") == PressReleaseGuid).FirstOrDefault();
@@ -202,7 +202,7 @@ namespace Branodex
                     }
 
                     // save xml file
-                    document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                    document.Save(HttpContext.Current.Server.MapPath("~/App_Data/pressreleases.xml"));
                 }
 
                 // success
@@ -233,7 +233,7 @@ namespace Branodex
                 // Open XML document    
                 lock (FileLock)
                 {
-                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pressreleases.xml"));
 
                     // Update Status
                     XElement PressReleaseElement = document.Descendants("pressrelease").Where(e => (string)e.Attribute("guid") == PressReleaseGuid).FirstOrDefault();
@@ -255,7 +255,7 @@ namespace Branodex
                     }
 
                     // save xml file
-                    document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                    document.Save(HttpContext.Current.Server.MapPath("~/App_Data/pressreleases.xml"));
                 }
 
                 // success
@@ -286,7 +286,7 @@ namespace Branodex
                 // Open XML document    
                 lock (FileLock)
                 {
-                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pressreleases.xml"));
 
 
                     // Update Order
@@ -299,7 +299,7 @@ namespace Branodex
                     }
 
                     // save xml file
-                    document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                    document.Save(HttpContext.Current.Server.MapPath("~/App_Data/pressreleases.xml"));
                 }
 
                 // success
@@ -330,7 +330,7 @@ namespace Branodex
                 // Open XML document    
                 lock (FileLock)
                 {
-                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                    XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pressreleases.xml"));
 
                     // Remove press release
                     XElement PressReleaseElement = document.Descendants("pressrelease").Where(e => (string)e.Attribute("guid") == PressReleaseGuid).FirstOrDefault();
@@ -342,7 +342,7 @@ namespace Branodex
                     }
 
                     // save xml file
-                    document.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+                    document.Save(HttpContext.Current.Server.MapPath("~/App_Data/pressreleases.xml"));
                 }
 
                 // success
@@ -365,7 +365,7 @@ namespace Branodex
         public static XElement LoadSinglePressRelease(string PressReleaseGuid)
         {
             // Open XML document               
-            XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/pressreleases.xml"));
+            XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pressreleases.xml"));
 
             // Find press release
             XElement PressReleaseElement = document.Descendants("pressrelease").Where(e => (string)e.Attribute("guid") == PressReleaseGuid).FirstOrDefault();

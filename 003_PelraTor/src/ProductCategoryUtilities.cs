@@ -22,9 +22,9 @@ namespace PelraTor
         /// </summary>
         public static XDocument GetCategoriesXmlDocument()
         {
-            // ApplicationPath is the virtual root, "/" or "/shop" for example. MapPath turns the
-            // combined virtual path into a physical file path.
-            XDocument xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+            // "~" is the application's virtual root, "/" or "/shop" for example. MapPath turns the
+            // virtual path into a physical file path.
+            XDocument xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
             return xmlDoc;
         }
 
@@ -42,7 +42,7 @@ namespace PelraTor
                 lock (FileLock)
                 {
                     // get xml file    
-                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
 
                     // create new XMLElement called category and assign attibutes and data
                     doc.Element("categories").Add(
@@ -63,7 +63,7 @@ namespace PelraTor
 
                     // The whole document is written back. If Save throws, the file is left as it was
                     // and the method returns false.
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
                 }
 
                 success = true;
@@ -89,7 +89,7 @@ namespace PelraTor
             {
                 lock (FileLock)
                 {
-                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
                     XElement xEle = doc.Descendants("category").Where(e => (string)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
 
                     // An unknown id still leads to a save and a return of true. True therefore means
@@ -101,7 +101,7 @@ namespace PelraTor
                         xEle.Remove();
                     }
 
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
                 }
                 success = true;
 
@@ -125,7 +125,7 @@ namespace PelraTor
             {
                 lock (FileLock)
                 {
-                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
                     // The (Guid) cast throws on a missing or malformed guid attribute in any category
                     // scanned before the match. The catch turns that into false.
                     XElement xEle = doc.Descendants("category").Where(e => (Guid)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
@@ -145,7 +145,7 @@ namespace PelraTor
                         }
                     }
 
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
                 }
                 success = true;
 
@@ -169,7 +169,7 @@ namespace PelraTor
             {
                 lock (FileLock)
                 {
-                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
                     XElement xEle = doc.Descendants("category").Where(e => (Guid)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
 
                     if (xEle != null)
@@ -177,7 +177,7 @@ namespace PelraTor
                         xEle.SetAttributeValue("order", CategoryOrder);
                     }
 
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
                 }
                 success = true;
 
@@ -202,7 +202,7 @@ namespace PelraTor
             {
                 lock (FileLock)
                 {
-                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
                     XElement xEle = doc.Descendants("category").Where(e => (string)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
 
                     if (xEle != null)
@@ -210,7 +210,7 @@ namespace PelraTor
                         xEle.SetAttributeValue("order", CategoryOrder);
                     }
 
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
                 }
                 success = true;
 
@@ -236,7 +236,7 @@ namespace PelraTor
             {
                 lock (FileLock)
                 {
-                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
                     XElement xEle = doc.Descendants("category").Where(e => (string)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
 
                     if (xEle != null)
@@ -244,7 +244,7 @@ namespace PelraTor
                         xEle.SetAttributeValue("parentguid", ParentGuid);
                     }
 
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
                 }
                 success = true;
 
@@ -269,7 +269,7 @@ namespace PelraTor
             {
                 lock (FileLock)
                 {
-                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
                     XElement xEle = doc.Descendants("category").Where(e => (Guid)e.Attribute("guid") == Category.ProductCategoryGuid).FirstOrDefault();
 
                     if (xEle != null)
@@ -287,7 +287,7 @@ namespace PelraTor
                         xEle.SetElementValue("metadescription", ProductUtilities.SanitizeXmlString(Category.ProductCategoryMetaDescription));
                         xEle.SetElementValue("metakeywords", ProductUtilities.SanitizeXmlString(Category.ProductCategoryMetaKeywords));
                     }
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
                 }
                 success = true;
             }
@@ -305,7 +305,7 @@ namespace PelraTor
         /// </summary>
         public static XElement LoadSingleCategory(Guid CategoryGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
 
             XElement category = doc.Descendants("category").Where(e => (Guid)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
 
@@ -318,7 +318,7 @@ namespace PelraTor
         /// </summary>
         public static XElement LoadSingleCategory(int CategoryID)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
 
             XElement category = doc.Descendants("category").Where(e => (int)e.Attribute("id") == CategoryID).FirstOrDefault();
 
@@ -331,7 +331,7 @@ namespace PelraTor
         /// </summary>
         public static ProductCategory LoadSingleProductCategory(string CategoryGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
             XElement c = doc.Descendants("category").Where(e => e.Attribute("guid").Value.ToLower() == CategoryGuid).FirstOrDefault();
 
             // When nothing matches, an empty ProductCategory is returned instead of null. Callers
@@ -344,7 +344,7 @@ namespace PelraTor
 
         public static ProductCategory LoadSingleProductCategory(Guid CategoryGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
             XElement c = doc.Descendants("category").Where(e => (Guid)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
 
             ProductCategory category = new ProductCategory();
@@ -359,7 +359,7 @@ namespace PelraTor
         /// </summary>
         public static ProductCategory LoadCategoryByName(string CategoryName)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
             XElement c = doc.Descendants("category").Where(e => e.Attribute("name").Value.ToLower() == CategoryName.ToLower()).FirstOrDefault();
 
             ProductCategory category = new ProductCategory();
@@ -375,7 +375,7 @@ namespace PelraTor
         /// </summary>
         public static ProductCategory LoadCategoryByName(string CategoryName, string ParentCategoryName)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
             // A pair is kept only when the second element is named ParentCategoryName and its guid
             // equals the first element's parentguid. With several such pairs, the first in
             // document order wins.
@@ -396,7 +396,7 @@ namespace PelraTor
         /// </summary>
         public static ProductCategory LoadParentCategoryByName(string CategoryName, string ParentCategoryName)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
             XElement xEle = (doc.Descendants("category").Where(c => c.Attribute("name").Value.ToLower() == CategoryName.ToLower())
                                                      .SelectMany(c => doc.Descendants("category"), (c, p) => new { c, p })
                                                      .Where(c => c.p.Attribute("name").Value.ToLower() == ParentCategoryName.ToLower() && (Guid)c.p.Attribute("guid") == (Guid)c.c.Attribute("parentguid"))
@@ -416,7 +416,7 @@ namespace PelraTor
         /// ----------------------------------------------------------------------------------------------------        
         public static ProductCategory GetParentCategoryByCategory(ProductCategory Category)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
             XElement c = doc.Descendants("category").Where(e => (Guid)e.Attribute("guid") == Category.ProductParentCategoryGuid).FirstOrDefault();
 
             ProductCategory category = new ProductCategory();
@@ -455,7 +455,7 @@ namespace PelraTor
         /// ----------------------------------------------------------------------------------------------------        
         public static Guid GetParentCategoryGuid(Guid CategoryGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
             XElement category = doc.Descendants("category").Where(e => (Guid)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
 
             Guid ParentCategoryGuid = new Guid();
@@ -475,7 +475,7 @@ namespace PelraTor
         /// ----------------------------------------------------------------------------------------------------        
         public static IEnumerable<ProductCategory> LoadCategories()
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
 
             IEnumerable<ProductCategory> AllProductCategories = from c in doc.Descendants("category")
                                                                 where c.Attribute("active") != null && (bool)c.Attribute("active") && c.Attribute("parentguid").Value == "bb3c0eca-cfc1-497b-aa7a-076bbd1230d3"
@@ -507,7 +507,7 @@ namespace PelraTor
         /// </summary>
         public static IEnumerable<ProductCategory> LoadSubCategories(Guid ParentCategoryGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
 
             IEnumerable<ProductCategory> AllProductCategories = from c in doc.Descendants("category")
                                                                 where (Guid)c.Attribute("parentguid") == ParentCategoryGuid
@@ -533,7 +533,7 @@ namespace PelraTor
 
         public static IEnumerable<ProductCategory> LoadActiveSubCategories(Guid ParentCategoryGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
 
             // The null check comes first so that categories without an "active" attribute are
             // skipped instead of making the (bool) cast throw. The (Guid) cast on parentguid still
@@ -567,7 +567,7 @@ namespace PelraTor
         /// </summary>
         public static IEnumerable<ProductCategory> LoadSubCategoriesandCategory(Guid CategoryGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
 
             IEnumerable<ProductCategory> AllProductCategories = from c in doc.Descendants("category")
                                                                 where ((c.Attribute("active") != null && (bool)c.Attribute("active") && (Guid)c.Attribute("parentguid") == CategoryGuid) || (Guid)c.Attribute("guid") == CategoryGuid)
@@ -597,7 +597,7 @@ namespace PelraTor
         /// ----------------------------------------------------------------------------------------------------        
         public static IEnumerable<ProductCategory> LoadActiveCategories()
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
 
             // Grab all categories sort by ascending order and are also flagged as active.
             IEnumerable<ProductCategory> AllProductCategories = from c in doc.Descendants("category")
@@ -628,7 +628,7 @@ namespace PelraTor
         /// ----------------------------------------------------------------------------------------------------        
         public static IEnumerable<ProductCategory> LoadAllCategories()
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
 
             // Grab all categories sorted by ascending order.
             IEnumerable<ProductCategory> AllProductCategories = from c in doc.Descendants("category")
@@ -658,7 +658,7 @@ namespace PelraTor
         /// </summary>
         public static IEnumerable<ProductCategory> LoadAllParentCategories(string MainCategoryGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
 
             // Grab all categories sort by ascending order and are also flagged as active.
             IEnumerable<ProductCategory> AllProductCategories = from c in doc.Descendants("category")
@@ -689,7 +689,7 @@ namespace PelraTor
         /// </summary>
         public static IEnumerable<ProductCategory> LoadAllParentCategories()
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
 
             // Grab all top level categories sorted by ascending order.
             IEnumerable<ProductCategory> AllProductCategories = from c in doc.Descendants("category")
@@ -716,7 +716,7 @@ namespace PelraTor
 
         public static IEnumerable<ProductCategory> LoadAllActiveParentCategories()
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
 
             // Grab all categories sort by ascending order and are also flagged as active.
             IEnumerable<ProductCategory> AllProductCategories = from c in doc.Descendants("category")
@@ -747,7 +747,7 @@ namespace PelraTor
         /// ----------------------------------------------------------------------------------------------------        
         public static IEnumerable<ProductCategory> LoadCategoriesByProduct(Guid ProductGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
 
             // The join with all products keeps links only when the product itself is found by
             // LoadAllProductComplete. The second join keeps only links whose category still
@@ -766,7 +766,7 @@ namespace PelraTor
         /// ----------------------------------------------------------------------------------------------------        
         public static string GetParentCategoryName(Guid CategoryGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcategories.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
             XElement category = doc.Descendants("category").Where(e => (Guid)e.Attribute("guid") == CategoryGuid).FirstOrDefault();
 
             if (category != null)

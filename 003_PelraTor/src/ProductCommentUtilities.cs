@@ -21,7 +21,7 @@ namespace PelraTor
 
 		public static XDocument GetCommentXmlDocument()
 		{
-			XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+			XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
 			
 			return doc;
 		}
@@ -43,7 +43,7 @@ namespace PelraTor
 				lock (FileLock)
 				{
 					// Load XML Document
-					XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+					XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
 
 					// Add comment
 					doc.Element("comments").Add(
@@ -60,7 +60,7 @@ namespace PelraTor
 					);
 				
 					// Save XML Document
-					doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+					doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
 				}
 
 				success = true;
@@ -85,7 +85,7 @@ namespace PelraTor
 				lock (FileLock)
 				{
 					// Load XML Document
-					XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+					XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
 
 					// Find comment
 					XElement comment = doc.Descendants("comment").Where(e => (Guid)e.Attribute("guid") == CommentGuid).FirstOrDefault();
@@ -96,7 +96,7 @@ namespace PelraTor
 					}
 
 					// Save XML Document
-					doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+					doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
 				}
 
 				// True means the save succeeded, not that a comment was removed.
@@ -123,7 +123,7 @@ namespace PelraTor
 				lock (FileLock)
 				{
 					// Load XML Document
-					XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+					XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
 				
 					// This list comes from a separate read of the file, so removing elements from doc
 					// does not disturb the loop. The comments are matched back to doc by guid.
@@ -140,7 +140,7 @@ namespace PelraTor
 					}
 				
 					// Save XML Document
-					doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+					doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
 				}
 
 				success = true;
@@ -165,7 +165,7 @@ namespace PelraTor
 		public static ProductComment LoadSingleComment(string CommentGuid)
 		{
 			// Load XML Document
-			XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+			XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
 
 			// Find comment
 			XElement comment = doc.Descendants("comment").Where(e => (string)e.Attribute("guid") == CommentGuid).FirstOrDefault();
@@ -185,7 +185,7 @@ namespace PelraTor
 		public static ProductComment LoadSingleComment(Guid CommentGuid)
 		{
 			// Load XML Document
-			XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+			XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
 
 			// Find comment
 			XElement comment = doc.Descendants("comment").Where(e => (Guid)e.Attribute("guid") == CommentGuid).FirstOrDefault();
@@ -230,7 +230,7 @@ namespace PelraTor
 		public static IEnumerable<ProductComment> LoadAllProductComments()
 		{
 			// Load XML Document
-			XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+			XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
 
 			// Sorting uses the number of the "order" attribute. The query is deferred: the file is read here, but the casts
 			// run only when the result is enumerated. That is where a missing or malformed
@@ -255,7 +255,7 @@ namespace PelraTor
 		public static IEnumerable<ProductComment> LoadAllProductComments(Guid ProductGuid)
 		{
 			// Load XML Document
-			XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+			XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
 
 			// The null check runs first and && short-circuits, so comments without a "productguid"
 			// attribute are skipped instead of failing the Guid cast.
@@ -279,7 +279,7 @@ namespace PelraTor
 		public static IEnumerable<ProductComment> LoadAllActiveProductComments()
 		{
 			// Load XML Document
-			XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+			XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
 
 			// The null check guards the bool cast, so comments without an "active" attribute are
 			// left out rather than throwing.
@@ -303,7 +303,7 @@ namespace PelraTor
 		public static IEnumerable<ProductComment> LoadAllActiveProductComments(Guid ProductGuid)
 		{
 			// Load XML Document
-			XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+			XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
 
 			// Both attributes are null-checked before their casts. Only comments that are active
 			// and belong to ProductGuid pass. Sorting is by the order number, as in the other
@@ -339,7 +339,7 @@ namespace PelraTor
 			lock (FileLock)
 			{
 				// Load XML Document
-				XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+				XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
 
 				// Find comment
 				XElement comment = doc.Descendants("comment").Where(e => (Guid)e.Attribute("guid") == CommentGuid).FirstOrDefault();
@@ -359,7 +359,7 @@ namespace PelraTor
 					}
 
 					// Save XML Document
-					doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+					doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
 				}
 			}
 
@@ -387,7 +387,7 @@ namespace PelraTor
 			lock (FileLock)
 			{
 				// Load XML Document
-				XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+				XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
 
 				// Find comment
 				XElement comment = doc.Descendants("comment").Where(e => (Guid)e.Attribute("guid") == CommentGuid).FirstOrDefault();
@@ -398,7 +398,7 @@ namespace PelraTor
 					comment.SetAttributeValue("order", order);
 
 					// Save XML Document
-					doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+					doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
 				}
 			}
 		}
@@ -412,7 +412,7 @@ namespace PelraTor
 			lock (FileLock)
 			{
 				// Load XML Document
-				XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+				XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
 
 				// Find comment
 				XElement comment = doc.Descendants("comment").Where(e => (string)e.Attribute("guid") == CommentGuid).FirstOrDefault();
@@ -423,7 +423,7 @@ namespace PelraTor
 					comment.SetAttributeValue("order", order);
 
 					// Save XML Document
-					doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+					doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
 				}
 			}
 		}
@@ -433,7 +433,7 @@ namespace PelraTor
 			lock (FileLock)
 			{
 				// Load XML Document
-				XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+				XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
 
 				// Find comment
 				XElement comment = doc.Descendants("comment").Where(e => (Guid)e.Attribute("guid") == Comment.ProductCommentGuid).FirstOrDefault();
@@ -453,7 +453,7 @@ namespace PelraTor
 					comment.SetElementValue("date", Comment.ProductCommentDate);
 				
 					// Save XML Document
-					doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productcomments.xml"));
+					doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
 				}
 			}
 		}

@@ -25,8 +25,7 @@ namespace PelraTor
         public static XDocument GetCrossSellXmlDocument()
         {
             XDocument content =
-                XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                   "/App_Data/productcrosssells.xml"));
+                XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcrosssells.xml"));
             return content;
         }
 
@@ -50,8 +49,7 @@ namespace PelraTor
                 lock (FileLock)
                 {
                     XDocument xdoc =
-                        XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                           "/App_Data/productcrosssells.xml"));
+                        XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcrosssells.xml"));
                     // Element returns null when the root has another name, and the Add below then
                     // throws, which the catch turns into false.
                     XElement xmlroot = xdoc.Element("crosssells");
@@ -60,8 +58,7 @@ namespace PelraTor
                                         new XAttribute("productguid", ProductGuid),
                                         new XAttribute("crossproductguid", CrossSellProductGuid)
                                         ));
-                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                             "/App_Data/productcrosssells.xml"));
+                    xdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productcrosssells.xml"));
                 }
                 add = true;
             }
@@ -85,16 +82,14 @@ namespace PelraTor
                 lock (FileLock)
                 {
                     XDocument xdoc =
-                        XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                           "/App_Data/productcrosssells.xml"));
+                        XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcrosssells.xml"));
                     XElement xmlroot = xdoc.Element("crosssells");
                     xmlroot.Add(new XElement("crosssell",
                                         new XAttribute("guid", crosssell.CrossSellGuid),
                                         new XAttribute("productguid", crosssell.ProductGuid),
                                         new XAttribute("crossproductguid", crosssell.ProductCrossSellGuid)
                                         ));
-                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                             "/App_Data/productcrosssells.xml"));
+                    xdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productcrosssells.xml"));
                 }
                 add = true;
             }
@@ -121,8 +116,7 @@ namespace PelraTor
                 lock (FileLock)
                 {
                     XDocument xdoc =
-                        XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                           "/App_Data/productcrosssells.xml"));
+                        XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcrosssells.xml"));
 
                     XElement xmltodelete = (from e in xdoc.Descendants("crosssell")
                                             where (string)e.Attribute("guid") == CrossSellGuid
@@ -137,8 +131,7 @@ namespace PelraTor
 
                     // The file is saved and true returned even when nothing matched, so true does not
                     // mean an entry was removed.
-                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                             "/App_Data/productcrosssells.xml"));
+                    xdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productcrosssells.xml"));
                 }
                 delete = true;
             }
@@ -165,8 +158,7 @@ namespace PelraTor
                 lock (FileLock)
                 {
                     XDocument xdoc =
-                        XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                           "/App_Data/productcrosssells.xml"));
+                        XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcrosssells.xml"));
 
                     XElement xmltodelete = (from e in xdoc.Descendants("crosssell")
                                             where (Guid)e.Attribute("guid") == CrossSellGuid
@@ -177,8 +169,7 @@ namespace PelraTor
                         xmltodelete.Remove();
                     }
 
-                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                             "/App_Data/productcrosssells.xml"));
+                    xdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productcrosssells.xml"));
                 }
                 delete = true;
             }
@@ -197,8 +188,7 @@ namespace PelraTor
         public static ProductCrossSell LoadSingleCrossSell(Guid CrossSellProductGuid, Guid ProductGuid)
         {
             XDocument xdoc =
-                XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                   "/App_Data/productcrosssells.xml"));
+                XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcrosssells.xml"));
 
             ProductCrossSell productcrosssell = (from c in xdoc.Descendants("crosssell")
                                                  where (Guid)c.Attribute("crossproductguid") == CrossSellProductGuid &&
@@ -220,8 +210,7 @@ namespace PelraTor
         public static ProductCrossSell LoadSingleCrossSell(string CrossSellProductGuid, string ProductGuid)
         {
             XDocument xdoc =
-                XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                   "/App_Data/productcrosssells.xml"));
+                XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcrosssells.xml"));
 
             ProductCrossSell productcrosssell = (from c in xdoc.Descendants("crosssell")
                                                  where (string)c.Attribute("crossproductguid") == CrossSellProductGuid &&
@@ -241,8 +230,7 @@ namespace PelraTor
         public static ProductCrossSell LoadSingleCrossSell(string CrossSellGuid)
         {
             XDocument xdoc =
-                XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                   "/App_Data/productcrosssells.xml"));
+                XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcrosssells.xml"));
 
             ProductCrossSell productcrosssell = (from c in xdoc.Descendants("crosssell")
                                                  where (string)c.Attribute("guid") == CrossSellGuid
@@ -261,8 +249,7 @@ namespace PelraTor
         public static ProductCrossSell LoadSingleCrossSell(Guid CrossSellGuid)
         {
             XDocument xdoc =
-                XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                   "/App_Data/productcrosssells.xml"));
+                XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcrosssells.xml"));
 
             ProductCrossSell productcrosssell = (from c in xdoc.Descendants("crosssell")
                                                  where (Guid)c.Attribute("guid") == CrossSellGuid
@@ -284,8 +271,7 @@ namespace PelraTor
         public static IEnumerable<ProductCrossSell> LoadAllCrossSellsForASingleProduct(Guid ProductGuid)
         {
             XDocument xdoc =
-                XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                   "/App_Data/productcrosssells.xml"));
+                XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcrosssells.xml"));
 
             // The query is deferred: the file is read now, but LoadAllProducts,
             // LoadProductPrimaryImages and the productguid filter run each time the result is
@@ -319,8 +305,7 @@ namespace PelraTor
         public static IEnumerable<ProductCrossSell> LoadAllCrossSells()
         {
             XDocument xdoc =
-                XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                   "/App_Data/productcrosssells.xml"));
+                XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcrosssells.xml"));
 
             IEnumerable<ProductCrossSell> productcrosssell = from c in xdoc.Descendants("crosssell")
                                                              select new ProductCrossSell()

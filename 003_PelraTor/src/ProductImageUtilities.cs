@@ -19,7 +19,7 @@ namespace PelraTor
             // The path is built from the application root, so every method reads and writes the
             // same single file regardless of which page calls it. HttpContext.Current must be
             // non-null, so these methods only work inside a request.
-            XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+            XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( "~/App_Data/productimages.xml" ) );
 
            
             return d;
@@ -39,7 +39,7 @@ namespace PelraTor
             {
                 lock (FileLock)
                 {
-                    XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+                    XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( "~/App_Data/productimages.xml" ) );
 
                     d.Element( "productimages" ).Add(
                         new XElement( "productimage",
@@ -54,7 +54,7 @@ namespace PelraTor
                         );
 
                     //Save the file
-                    d.Save( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+                    d.Save( HttpContext.Current.Server.MapPath( "~/App_Data/productimages.xml" ) );
                 }
 
                 success = true;
@@ -80,7 +80,7 @@ namespace PelraTor
             {
                 lock (FileLock)
                 {
-                    XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+                    XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( "~/App_Data/productimages.xml" ) );
 
                     // The comparison is a string comparison, so a guid written in a different format
                     // than the one stored will not match.
@@ -92,7 +92,7 @@ namespace PelraTor
                     }
 
                     //Save the file
-                    d.Save( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+                    d.Save( HttpContext.Current.Server.MapPath( "~/App_Data/productimages.xml" ) );
                 }
 
                 success = true;
@@ -111,7 +111,7 @@ namespace PelraTor
         /// </summary>
         public static XElement LoadSingleProductImageXElement( Guid ProductImageGuid )
         {
-            XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+            XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( "~/App_Data/productimages.xml" ) );
             
             //Get specified product image from the XML document
             XElement element = d.Descendants( "productimage" ).Where( e => ( Guid ) e.Attribute( "guid" ) == ProductImageGuid ).FirstOrDefault( );
@@ -126,7 +126,7 @@ namespace PelraTor
         /// </summary>
         public static ProductImage LoadSingleProductImage( Guid ProductImageGuid )
         {
-            XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+            XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( "~/App_Data/productimages.xml" ) );
 
             //Return specified product image if exists
             ProductImage image = d.Descendants( "productimage" ).Where( i => ( Guid ) i.Attribute( "guid" ) == ProductImageGuid )
@@ -154,7 +154,7 @@ namespace PelraTor
         /// </summary>
         public static IEnumerable<ProductImage> LoadActiveProductImages( Guid ProductGuid )
         {
-            XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+            XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( "~/App_Data/productimages.xml" ) );
 
             //Get active images and sort images by order
             IEnumerable<ProductImage> images = d.Descendants( "productimage" ).Where( i => i.Attribute( "active" ) != null && ( Boolean ) i.Attribute( "active" ) && ( Guid ) i.Attribute( "productguid" ) == ProductGuid )
@@ -179,7 +179,7 @@ namespace PelraTor
         /// </summary>
         public static IEnumerable<ProductImage> LoadProductImages( Guid ProductGuid )
         {
-            XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+            XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( "~/App_Data/productimages.xml" ) );
 
             //Get all images of the product and sort images by order
             IEnumerable<ProductImage> images = d.Descendants( "productimage" ).Where( i =>  ( Guid ) i.Attribute( "productguid" ) == ProductGuid )
@@ -205,7 +205,7 @@ namespace PelraTor
         /// </summary>
         public static IEnumerable<ProductImage> LoadProductImages( )
         {
-            XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+            XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( "~/App_Data/productimages.xml" ) );
 
             //Get active images and sort images by order
             IEnumerable<ProductImage> images = d.Descendants( "productimage" ).Where( i => i.Attribute( "active" ) != null && ( Boolean ) i.Attribute( "active" ) )
@@ -229,7 +229,7 @@ namespace PelraTor
         /// </summary>
         public static IEnumerable<ProductImage> LoadProductPrimaryImages( )
         {
-            XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+            XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( "~/App_Data/productimages.xml" ) );
 
             //Get active primary images and sort images by order
             IEnumerable<ProductImage> images = d.Descendants( "productimage" ).Where( i => i.Attribute( "active" ) != null && ( Boolean ) i.Attribute( "active" ) && i.Attribute( "primary" ) != null && ( Boolean ) i.Attribute( "primary" ) )
@@ -254,7 +254,7 @@ namespace PelraTor
         /// </summary>
         public static ProductImage LoadPrimaryProductImage( Guid ProductGuid )
         {
-            XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+            XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( "~/App_Data/productimages.xml" ) );
 
             //Return current primary product image if exists
             ProductImage image = d.Descendants( "productimage" ).Where( i => i.Attribute( "active" ) != null && ( Boolean ) i.Attribute( "active" ) && i.Attribute( "primary" ) != null && ( Boolean ) i.Attribute( "primary" ) && ( Guid ) i.Attribute( "productguid" ) == ProductGuid ).OrderBy( i => ( int ) i.Attribute( "order" ) )
@@ -279,7 +279,7 @@ namespace PelraTor
         /// </summary>
         public static XElement LoadPrimaryProductImageXElement( Guid ProductGuid  )
         {
-            XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+            XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( "~/App_Data/productimages.xml" ) );
 
             //Get first product image (if exists) from the XML document
             XElement image = null;
@@ -302,7 +302,7 @@ namespace PelraTor
             lock (FileLock)
             {
                 //Load current product images
-                XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+                XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( "~/App_Data/productimages.xml" ) );
 
                 //Get all images of the product from the XML document
                 var images = d.Descendants( "productimage" ).Where( i => ( Guid ) i.Attribute( "productguid" ) == ProductGuid )
@@ -349,7 +349,7 @@ namespace PelraTor
         {
             lock (FileLock)
             {
-                XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+                XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( "~/App_Data/productimages.xml" ) );
 
                 XElement e = d.Descendants( "productimage" ).Where( i => ( Guid ) i.Attribute( "guid" ) == image.ProductImageGuid ).FirstOrDefault( );
 
@@ -368,7 +368,7 @@ namespace PelraTor
                     e.SetElementValue( "location", ProductUtilities.SanitizeXmlString( image.ProductImageLocation ) );
                     e.SetElementValue( "alt", ProductUtilities.SanitizeXmlString( image.ProductImageAlternateText ) );
 
-                    d.Save( HttpContext.Current.Server.MapPath( HttpContext.Current.Request.ApplicationPath + "/App_Data/productimages.xml" ) );
+                    d.Save( HttpContext.Current.Server.MapPath( "~/App_Data/productimages.xml" ) );
                 }
             }
         }

@@ -21,7 +21,7 @@ namespace PelraTor
 		/// </summary>
 		public static XDocument GetProductInCategoryXmlDocument()
 		{
-			var doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productincategories.xml"));
+			var doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productincategories.xml"));
 
 			return doc;
 		}
@@ -34,7 +34,7 @@ namespace PelraTor
 			{
 				lock (FileLock)
 				{
-					var doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productincategories.xml"));
+					var doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productincategories.xml"));
 	                // Throws if the root element is not named productsincategories, so false is
 	                // returned and nothing is written.
 	                doc.Element("productsincategories").Add(new XElement("productincategory",
@@ -42,7 +42,7 @@ namespace PelraTor
 						new XAttribute("productcategoryguid", productincategory.ProductCategoryGuid),
 						new XAttribute("productguid", productincategory.ProductGuid)
 						));
-					doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productincategories.xml"));
+					doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productincategories.xml"));
 				}
 				success = true;
 			}
@@ -60,7 +60,7 @@ namespace PelraTor
 			{
 				lock (FileLock)
 				{
-					var doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productincategories.xml"));
+					var doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productincategories.xml"));
 	                var xelem = doc.Descendants("productincategory").Where(e => (Guid)e.Attribute("guid") == ProductInCategoryGuid).FirstOrDefault();
 					if (xelem != null)
 					{
@@ -68,7 +68,7 @@ namespace PelraTor
 						// true is returned.
 						xelem.Remove();
 					}
-					doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productincategories.xml"));
+					doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productincategories.xml"));
 				}
 
 				success = true;
@@ -87,7 +87,7 @@ namespace PelraTor
 		/// <param name="ProductInCategoryGuid"></param>
         public static XElement LoadSingleProductInCategory(Guid ProductInCategoryGuid)
 		{
-            var xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productincategories.xml"));
+            var xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productincategories.xml"));
             // Returns null when no link has this guid.
             var result = xdoc.Descendants("productincategory").Where(e => (Guid)e.Attribute("guid") == ProductInCategoryGuid).FirstOrDefault();
             return result;
@@ -99,7 +99,7 @@ namespace PelraTor
         /// <param name="ProductGuid"></param>
         public static IEnumerable<ProductInCategory> LoadProductsInCategoriesByProductGuid(Guid ProductGuid)
         {
-            var xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productincategories.xml"));
+            var xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productincategories.xml"));
 
             // Deferred query, so matching runs only when the result is enumerated, against the
             // document loaded here. An element lacking a productguid attribute gives a null Guid?
@@ -119,7 +119,7 @@ namespace PelraTor
         /// </summary>
         public static IEnumerable<ProductInCategory> LoadProductsInCategories()
         {
-            var xdoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productincategories.xml"));
+            var xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productincategories.xml"));
 
             // Casting a missing attribute to Guid throws, but only once the caller enumerates,
             // outside this method.
@@ -144,7 +144,7 @@ namespace PelraTor
 			{
 				lock (FileLock)
 				{
-	                var doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productincategories.xml"));
+	                var doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productincategories.xml"));
 	                // Only the guid of each link is used here, to find its element again in doc.
 	                // Deleting from doc does not disturb this enumeration, which walks a separate copy
 	                // of the file.
@@ -160,7 +160,7 @@ namespace PelraTor
 	                        xelem.Remove();
 	                    }
 	                }
-					doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productincategories.xml"));
+					doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productincategories.xml"));
 				}
 
 				success = true;

@@ -15,7 +15,7 @@ namespace PelraTor {
         private static readonly object FileLock = new object();
 
         public static XDocument GetPriceTypesXmlDocument() {
-            XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productpricetypes.xml"));
+            XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productpricetypes.xml"));
             return xDoc;
         }
        public static bool AddPriceType(ProductPriceType pricetype){
@@ -26,7 +26,7 @@ namespace PelraTor {
                 // requests doing this at once both keep their change.
                 lock (FileLock)
                 {
-                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productpricetypes.xml"));
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productpricetypes.xml"));
                     doc.Element("pricetypes").Add(
                         new XElement("pricetype",
                         new XAttribute("guid", Guid.NewGuid().ToString()),
@@ -35,7 +35,7 @@ namespace PelraTor {
                         new XElement("description", ProductUtilities.SanitizeXmlString(pricetype.ProductPriceTypeDescription))
                         )
                         );
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productpricetypes.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productpricetypes.xml"));
                 }
                 Success = true;
             }
@@ -54,14 +54,14 @@ namespace PelraTor {
            {
                lock (FileLock)
                {
-                   XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productpricetypes.xml"));
+                   XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productpricetypes.xml"));
                    // Guids are compared as strings here, so case or formatting that differs from the
                    // stored value finds nothing.
                    XElement elem = doc.Descendants("pricetype").Where(e => (string)e.Attribute("guid") == PriceTypeGuid).FirstOrDefault();
                    // A missing Guid still saves the file and reports success, so true does not mean a
                    // record was removed.
                    if (elem != null) { elem.Remove(); }
-                   doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productpricetypes.xml"));
+                   doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productpricetypes.xml"));
                }
                Success = true;
 
@@ -74,7 +74,7 @@ namespace PelraTor {
         }
        public static XElement LoadSinglePriceType(System.Guid PriceTypeGuid)
        {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productpricetypes.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productpricetypes.xml"));
             // The explicit Guid cast throws if an element lacks a guid attribute or holds a
             // malformed one, so one bad record makes every lookup by Guid fail.
             XElement elem = doc.Descendants("pricetype").Where(e => (Guid)e.Attribute("guid") == PriceTypeGuid).FirstOrDefault();
@@ -83,7 +83,7 @@ namespace PelraTor {
 
        public static XElement LoadSinglePriceType(int PriceTypeID)
        {
-           XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productpricetypes.xml"));
+           XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productpricetypes.xml"));
             // The int cast throws when a pricetype has no id attribute or a non-numeric one; if
             // two records share an id, the first in document order wins.
             XElement elem = doc.Descendants("pricetype").Where(e => (int)e.Attribute("id") == PriceTypeID).FirstOrDefault();
@@ -92,7 +92,7 @@ namespace PelraTor {
         
        public static string LoadPriceTypeDescription(int PriceTypeID)
        {
-           XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productpricetypes.xml"));
+           XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productpricetypes.xml"));
             XElement elem = doc.Descendants("pricetype").Where(e => (int)e.Attribute("id") == PriceTypeID).FirstOrDefault();
             string PriceTypeDescription = "";
             if (elem != null)
@@ -108,7 +108,7 @@ namespace PelraTor {
 
        public static IEnumerable<ProductPriceType> LoadPriceTypes()
        {
-           XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productpricetypes.xml"));
+           XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productpricetypes.xml"));
            var PriceTypes = 
                from c in doc.Descendants("pricetype").OrderBy(c => c.Attribute("name").Value)
 

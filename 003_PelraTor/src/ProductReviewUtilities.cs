@@ -24,7 +24,7 @@ namespace PelraTor
         /// </summary>
         public static XDocument GetReviewXmlDocument()
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
             return doc;
         }
 
@@ -41,7 +41,7 @@ namespace PelraTor
             {
                 lock (FileLock)
                 {
-                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
                     var element = doc.Element("reviews");
                     // Name and text are passed through SanitizeXmlString before storage, and text is
                     // also wrapped by AddCDATAElements; the loaders undo the wrapping with
@@ -56,7 +56,7 @@ namespace PelraTor
                                                        new XElement("text", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(review.ProductReviewText))),
                                                        new XElement("date", review.ProductReviewDate)));
 
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
                 }
 
                 result = true;
@@ -81,7 +81,7 @@ namespace PelraTor
             {
                 lock (FileLock)
                 {
-                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
                     // The explicit Guid cast throws if a review has no guid attribute or an unparsable
                     // one, which makes the whole delete return false.
                     var element = doc.Descendants("review").Where(e => (Guid)e.Attribute("guid") == ReviewGuid).FirstOrDefault();
@@ -90,7 +90,7 @@ namespace PelraTor
                         element.Remove();
                     }
 
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
                 }
                 result = true;
             }
@@ -113,7 +113,7 @@ namespace PelraTor
             {
                 lock (FileLock)
                 {
-                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
                     // This second load runs lazily inside the loop, against its own copy of the file,
                     // so only guids are taken from it and removal happens on doc.
                     IEnumerable<ProductReview> reviews = LoadAllProductReviews(ProductGuid);
@@ -125,7 +125,7 @@ namespace PelraTor
                             element.Remove();
                         }
                     }
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
                 }
 
                 result = true;
@@ -145,7 +145,7 @@ namespace PelraTor
         /// </summary>
         public static ProductReview LoadSingleReview(string ReviewGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
             XElement Review = doc.Descendants("review").Where(e => (string)e.Attribute("guid") == ReviewGuid).FirstOrDefault();
 
             if (Review != null)
@@ -162,7 +162,7 @@ namespace PelraTor
         /// </summary>
         public static ProductReview LoadSingleReview(Guid ReviewGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
             XElement Review = doc.Descendants("review").Where(e => (Guid)e.Attribute("guid") == ReviewGuid).FirstOrDefault();
 
             if (Review != null)
@@ -200,7 +200,7 @@ namespace PelraTor
         /// </summary>
         public static IEnumerable<ProductReview> LoadAllProductReviews()
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
 
             var reviews = from c in doc.Descendants("review")
                           orderby (int)c.Attribute("order")
@@ -223,7 +223,7 @@ namespace PelraTor
 
         public static IEnumerable<ProductReview> LoadAllProductReviews(Guid ProductGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
 
             // Reviews with no productguid are skipped here rather than throwing during the cast.
             var reviews = from c in doc.Descendants("review").Where(c => c.Attribute("productguid") != null && (Guid)c.Attribute("productguid") == ProductGuid)
@@ -247,7 +247,7 @@ namespace PelraTor
 
         public static IEnumerable<ProductReview> LoadAllActiveProductReviews()
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
 
             // Reviews with no active attribute are treated as inactive and skipped.
             var reviews = from c in doc.Descendants("review").Where(c => c.Attribute("active") != null && (bool)c.Attribute("active") == true)
@@ -270,7 +270,7 @@ namespace PelraTor
 
         public static IEnumerable<ProductReview> LoadAllActiveProductReviews(Guid ProductGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
 
             var reviews = from c in doc.Descendants("review").Where(c => c.Attribute("active") != null && (bool)c.Attribute("active") == true && c.Attribute("productguid") != null && (Guid)c.Attribute("productguid") == ProductGuid)
                           orderby (int)c.Attribute("order")
@@ -299,7 +299,7 @@ namespace PelraTor
         {
             lock (FileLock)
             {
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
                 XElement element = doc.Descendants("review").Where(e => (Guid)e.Attribute("guid") == ReviewGuid).FirstOrDefault();
 
                 if (element != null)
@@ -314,7 +314,7 @@ namespace PelraTor
                         element.SetAttributeValue("active", true.ToString());
                     }
 
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
                 }
             }
         }
@@ -340,13 +340,13 @@ namespace PelraTor
         {
             lock (FileLock)
             {
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
                 XElement Review = doc.Descendants("review").Where(e => (Guid)e.Attribute("guid") == ReviewGuid).FirstOrDefault();
 
                 if (Review != null)
                 {
                     Review.SetAttributeValue("order", order);
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
                 }
             }
         }
@@ -358,13 +358,13 @@ namespace PelraTor
         {
             lock (FileLock)
             {
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
                 XElement Review = doc.Descendants("review").Where(e => (string)e.Attribute("guid") == ReviewGuid).FirstOrDefault();
 
                 if (Review != null)
                 {
                     Review.SetAttributeValue("order", order);
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
                 }
             }
         }
@@ -377,7 +377,7 @@ namespace PelraTor
         {
             lock (FileLock)
             {
-                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
                 XElement element = doc.Descendants("review").Where(el => (Guid)el.Attribute("guid") == Review.ProductReviewGuid).FirstOrDefault();
 
                 if (element != null)
@@ -392,7 +392,7 @@ namespace PelraTor
                     // back the same way.
                     element.SetElementValue("text", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(Review.ProductReviewText)));
                     element.SetElementValue("date", Review.ProductReviewDate);
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productreviews.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
                 }
             }
         }

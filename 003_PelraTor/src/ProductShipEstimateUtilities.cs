@@ -15,7 +15,7 @@ namespace PelraTor
       {
         XDocument myXmlDoc;
         // Needs HttpContext.Current, so it can only be called during a web request.
-        myXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipestimates.xml"));
+        myXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshipestimates.xml"));
         return myXmlDoc;
       }
 
@@ -30,7 +30,7 @@ namespace PelraTor
           lock (FileLock)
           {
             XDocument xmlDoc;
-            xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipestimates.xml"));
+            xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshipestimates.xml"));
 
             // set up and add the <ShipEstimate>
             xmlDoc.Element("shipestimates").Add(
@@ -44,7 +44,7 @@ namespace PelraTor
 
             // The file is loaded, changed and saved one call at a time, so parallel adds or
             // deletes keep each other's changes.
-            xmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipestimates.xml"));
+            xmlDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productshipestimates.xml"));
           }
           addResult = true;
 
@@ -65,7 +65,7 @@ namespace PelraTor
           lock (FileLock)
           {
             XDocument xmlDoc;
-            xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipestimates.xml"));
+            xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshipestimates.xml"));
 
             XElement shipEstimateElement;
             // Plain string equality, so a guid in different case or with braces finds nothing.
@@ -79,7 +79,7 @@ namespace PelraTor
               shipEstimateElement.Remove();
             }
 
-            xmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipestimates.xml"));
+            xmlDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productshipestimates.xml"));
           }
           deleteResult = true;
 
@@ -98,7 +98,7 @@ namespace PelraTor
         XElement shipEstimateElement;
 
         // load all the XML from disk
-        xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipestimates.xml"));
+        xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshipestimates.xml"));
         // The (Guid) cast throws on any shipestimate whose guid attribute is missing or malformed.
         shipEstimateElement = (from c in xmlDoc.Descendants("shipestimate")
                               where (Guid)c.Attribute("guid") == ShipEstimateGuid
@@ -114,7 +114,7 @@ namespace PelraTor
         XElement shipEstimateElement;
 
         // load all the XML from disk
-        xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipestimates.xml"));
+        xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshipestimates.xml"));
         // The (int) cast throws on a missing or non-numeric id; the first match in document order
         // wins.
         shipEstimateElement = (from c in xmlDoc.Descendants("shipestimate")
@@ -132,7 +132,7 @@ namespace PelraTor
 
 
         // load all the XML from disk & get appropriate element
-        xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipestimates.xml"));
+        xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshipestimates.xml"));
         shipEstimateElement = (from c in xmlDoc.Descendants("shipestimate")
                               where (int)c.Attribute("id") == ShipEstimateID
                               select c).FirstOrDefault();
@@ -151,7 +151,7 @@ namespace PelraTor
       {
         XDocument xmlDoc;
 
-        xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipestimates.xml"));
+        xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshipestimates.xml"));
 
         // Deferred query: sorting by name runs on each enumeration and throws there if a name
         // attribute is missing.

@@ -16,7 +16,7 @@ namespace PelraTor {
 		/// file is missing or is not valid XML.
 		/// </summary>
 		public static XDocument GetShipProvidersXmlDocument() {
-            var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipproviders.xml"));
+            var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshipproviders.xml"));
 			return xmlDocument;
         }
 		
@@ -29,7 +29,7 @@ namespace PelraTor {
 				lock (FileLock)
 				{
 	          		// Each call does a fresh load, change and save of the whole file.
-	          		var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipproviders.xml"));
+	          		var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshipproviders.xml"));
           		
 	        		// A new guid is always generated, so any ProductShipProviderGuid on the argument
 	        		// is ignored. The id may duplicate an existing one.
@@ -41,7 +41,7 @@ namespace PelraTor {
 															);
 	        		// Saving is the last step, so any earlier exception leaves the file unchanged and
 	        		// returns false.
-	        		xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipproviders.xml"));
+	        		xmlDocument.Save(HttpContext.Current.Server.MapPath("~/App_Data/productshipproviders.xml"));
 				}
 
 				result = true;
@@ -64,14 +64,14 @@ namespace PelraTor {
 			
 				lock (FileLock)
 				{
-					var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipproviders.xml"));
+					var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshipproviders.xml"));
 				
 					// The match is on exact attribute text, so a Guid written in another case or
 					// format finds nothing.
 					var node = xmlDocument.Descendants("shipprovider").Where(e=> (string)e.Attribute("guid")==ShipProviderGuid).FirstOrDefault();
 	                if (node != null) { node.Remove(); }
                 
-	                xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipproviders.xml"));
+	                xmlDocument.Save(HttpContext.Current.Server.MapPath("~/App_Data/productshipproviders.xml"));
 				}
 
 				// This is also true when no element matched and nothing was removed.
@@ -89,7 +89,7 @@ namespace PelraTor {
 
 		public static XElement LoadSingleShipProvider(System.Guid ShipProviderGuid) {
 			
-			XDocument xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipproviders.xml"));
+			XDocument xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshipproviders.xml"));
 
 			// The cast throws if any shipprovider lacks a valid guid attribute. Nothing here
 			// catches it. Returns null when there is no match.
@@ -101,7 +101,7 @@ namespace PelraTor {
 
 		public static XElement LoadSingleShipProvider(int ShipProviderID) {
 			
-			XDocument xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipproviders.xml"));
+			XDocument xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshipproviders.xml"));
 
 			// With duplicate ids, this returns the first in document order.
 			XElement xmlShipProvider = xmlDocument.Descendants("shipprovider").Where(e => (int)e.Attribute("id") == ShipProviderID).FirstOrDefault();
@@ -112,7 +112,7 @@ namespace PelraTor {
 
 		public static IEnumerable<ProductShipProvider> LoadShipProviders() {
 			
-			XDocument xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshipproviders.xml"));
+			XDocument xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshipproviders.xml"));
 
 			// The file is read now, but sorting and projection run when the result is enumerated.
 			// There, a missing name throws NullReferenceException and a missing or bad guid or id

@@ -17,9 +17,9 @@ namespace PelraTor
 
         public static XDocument GetShipTypesXmlDocument()
         {
-            // Needs a live HttpContext, because the path is resolved from the current request's
-            // application path.
-            XDocument shiptypesDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshiptypes.xml"));
+            // Needs a live HttpContext, because the path is resolved through the current
+            // request's application.
+            XDocument shiptypesDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshiptypes.xml"));
             return shiptypesDoc;
         }
 
@@ -30,7 +30,7 @@ namespace PelraTor
             {
                 lock (FileLock)
                 {
-                    XDocument shiptypesDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshiptypes.xml"));
+                    XDocument shiptypesDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshiptypes.xml"));
                     // A fresh guid is made for every add, so adding the same ship type twice gives two
                     // entries with different guids; the id is not checked for uniqueness.
                     XElement newShipType =
@@ -48,7 +48,7 @@ namespace PelraTor
 
                     // Load, change and save run one request at a time, so two requests writing at
                     // once cannot overwrite each other's change.
-                    shiptypesDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshiptypes.xml"));
+                    shiptypesDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productshiptypes.xml"));
                 }
                 ret = true;
 
@@ -70,7 +70,7 @@ namespace PelraTor
             {
                 lock (FileLock)
                 {
-                    XDocument shiptypesDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshiptypes.xml"));
+                    XDocument shiptypesDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshiptypes.xml"));
                     // The guid is compared as a string, so a guid with different case or format finds
                     // no match.
                     XElement deleteMe = (from e in shiptypesDoc.Descendants("shiptype") where (String)e.Attribute("guid") == ShipTypeGuid select e).FirstOrDefault();
@@ -81,7 +81,7 @@ namespace PelraTor
 
                     // Saves and returns true even when no element matched, so true does not mean
                     // anything was removed.
-                    shiptypesDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshiptypes.xml"));
+                    shiptypesDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productshiptypes.xml"));
                 }
                 ret = true;
 
@@ -100,7 +100,7 @@ namespace PelraTor
         //Load Single Ship Type
         public static XElement LoadSingleShipType(System.Guid ShipTypeGuid)
         {
-            XDocument shiptypesDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshiptypes.xml"));
+            XDocument shiptypesDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshiptypes.xml"));
             // The explicit Guid cast throws if an element lacks a "guid" attribute or holds an
             // invalid value.
             XElement shiptype = (from e in shiptypesDoc.Descendants("shiptype") where (System.Guid)e.Attribute("guid") == ShipTypeGuid select e).FirstOrDefault();
@@ -108,7 +108,7 @@ namespace PelraTor
         }
         public static XElement LoadSingleShipType(int ShipTypeID)
         {
-            XDocument shiptypesDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshiptypes.xml"));
+            XDocument shiptypesDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshiptypes.xml"));
             // With duplicate ids, only the first matching element in document order is returned.
             XElement shiptype = (from e in shiptypesDoc.Descendants("shiptype") where (int)e.Attribute("id") == ShipTypeID select e).FirstOrDefault();
             return shiptype;
@@ -116,7 +116,7 @@ namespace PelraTor
 
         public static IEnumerable<ProductShipType> LoadShipTypes()
         {
-            XDocument shiptypesDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/productshiptypes.xml"));
+            XDocument shiptypesDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshiptypes.xml"));
             // The query is deferred: the file is loaded here, but the elements are read only when
             // the caller enumerates, and enumerating again reads the same loaded document.
             IEnumerable<ProductShipType> shiptypes =

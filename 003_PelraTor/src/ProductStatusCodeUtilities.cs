@@ -21,8 +21,7 @@ namespace PelraTor
         public static XDocument GetStatusCodesXmlDocument()
         {
             XDocument content =
-                XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                   "/App_Data/productstatuses.xml"));
+                XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productstatuses.xml"));
             return content;
         }
 
@@ -40,8 +39,7 @@ namespace PelraTor
                 lock (FileLock)
                 {
                     XDocument xdoc =
-                        XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                           "/App_Data/productstatuses.xml"));
+                        XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productstatuses.xml"));
                     XElement xmlroot = xdoc.Element("statuscodes");
                     xmlroot.Add(new XElement("statuscode",
                                         new XAttribute("guid", Guid.NewGuid().ToString()),
@@ -50,8 +48,7 @@ namespace PelraTor
                                         new XAttribute("name", ProductUtilities.SanitizeXmlString(statuscode.ProductStatusCodeName)),
                                         new XElement("description", ProductUtilities.SanitizeXmlString(statuscode.ProductStatusCodeDescription))
                                         ));
-                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                             "/App_Data/productstatuses.xml"));
+                    xdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productstatuses.xml"));
                 }
                 add = true;
             }
@@ -77,8 +74,7 @@ namespace PelraTor
                 lock (FileLock)
                 {
                     XDocument xdoc =
-                        XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                           "/App_Data/productstatuses.xml"));
+                        XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productstatuses.xml"));
 
                     XElement xmltodelete = (from e in xdoc.Descendants("statuscode")
                                             where (string)e.Attribute("guid") == StatusCodeGuid
@@ -89,8 +85,7 @@ namespace PelraTor
                         xmltodelete.Remove();
                     }
 
-                    xdoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                             "/App_Data/productstatuses.xml"));
+                    xdoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/productstatuses.xml"));
                 }
                 delete = true;
             }
@@ -108,8 +103,7 @@ namespace PelraTor
         public static XElement LoadSingleStatusCode(Guid StatusCodeGuid)
         {
             XDocument xdoc =
-                XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                   "/App_Data/productstatuses.xml"));
+                XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productstatuses.xml"));
 
             XElement productstatuscode = (from c in xdoc.Descendants("statuscode")
                                           where (Guid)c.Attribute("guid") == StatusCodeGuid
@@ -123,8 +117,7 @@ namespace PelraTor
         public static XElement LoadSingleStatusCode(int StatusCodeID)
         {
             XDocument xdoc =
-                XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                   "/App_Data/productstatuses.xml"));
+                XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productstatuses.xml"));
 
             XElement productstatuscode = (from c in xdoc.Descendants("statuscode")
                                           where (int)c.Attribute("id") == StatusCodeID
@@ -140,8 +133,7 @@ namespace PelraTor
         public static IEnumerable<ProductStatusCode> LoadStatusCodes()
         {
             XDocument xdoc =
-                XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                   "/App_Data/productstatuses.xml"));
+                XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productstatuses.xml"));
 
             IEnumerable<ProductStatusCode> productstatuscode = from c in xdoc.Descendants("statuscode").OrderBy(c => c.Attribute("name").Value)
                                                                         select new ProductStatusCode()
@@ -172,8 +164,7 @@ namespace PelraTor
             else
             {
                 XDocument xdoc =
-                    XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                                                                       "/App_Data/productstatuses.xml"));
+                    XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productstatuses.xml"));
 
                 XElement productstatuscode = (from c in xdoc.Descendants("statuscode")
                                               where (int)c.Attribute("id") == StatusCodeID

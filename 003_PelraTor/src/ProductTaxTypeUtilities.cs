@@ -15,7 +15,7 @@ namespace PelraTor {
 		/// This works only inside a web request, and load errors propagate to the caller.
 		/// </summary>
 		public static XDocument GetTypesXmlDocument() {
-            var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttaxtypes.xml"));
+            var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/producttaxtypes.xml"));
 			return xmlDocument;
         }
 		
@@ -28,7 +28,7 @@ namespace PelraTor {
 				lock (FileLock)
 				{
 	          		// Each call does a fresh load, change and save of the whole file.
-	          		var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttaxtypes.xml"));
+	          		var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/producttaxtypes.xml"));
           		
 	        		// A new guid is always generated and the argument's guid is ignored. The id is not
 	        		// checked against existing entries.
@@ -39,7 +39,7 @@ namespace PelraTor {
 															)
 															);
 	        		// The save comes last, so a failure before it leaves the file as it was.
-	        		xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttaxtypes.xml"));
+	        		xmlDocument.Save(HttpContext.Current.Server.MapPath("~/App_Data/producttaxtypes.xml"));
 				}
 
 				result = true;
@@ -62,14 +62,14 @@ namespace PelraTor {
 			
 				lock (FileLock)
 				{
-					var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttaxtypes.xml"));
+					var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/producttaxtypes.xml"));
 				
 					// The comparison is on the attribute's exact text, so case and format must match
 					// the stored guid.
 					var node = xmlDocument.Descendants("producttaxtype").Where(e=> (string)e.Attribute("guid")==TypeGuid).FirstOrDefault();
 	                if (node != null) { node.Remove(); }
                 
-	                xmlDocument.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttaxtypes.xml"));
+	                xmlDocument.Save(HttpContext.Current.Server.MapPath("~/App_Data/producttaxtypes.xml"));
 				}
 
 				// This is true even when no element had that guid.
@@ -87,7 +87,7 @@ namespace PelraTor {
 
 		public static XElement LoadSingleProductTaxType(System.Guid TypeGuid) {
 			
-			XDocument xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttaxtypes.xml"));
+			XDocument xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/producttaxtypes.xml"));
 
 			// The Guid cast throws on any element with a missing or malformed guid, and the
 			// exception propagates. Returns null when there is no match.
@@ -99,7 +99,7 @@ namespace PelraTor {
 
 		public static XElement LoadSingleProductTaxType(int TypeID) {
 			
-			XDocument xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttaxtypes.xml"));
+			XDocument xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/producttaxtypes.xml"));
 
 			// Duplicate ids return the first match in document order.
 			XElement xmlTaxType = xmlDocument.Descendants("producttaxtype").Where(e => (int)e.Attribute("id") == TypeID).FirstOrDefault();
@@ -110,7 +110,7 @@ namespace PelraTor {
 
 		public static IEnumerable<ProductTaxType> LoadProductTaxTypes() {
 			
-			XDocument xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttaxtypes.xml"));
+			XDocument xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/producttaxtypes.xml"));
 
 			// This is deferred: a missing name attribute or a bad guid or id throws only when the
 			// caller enumerates.

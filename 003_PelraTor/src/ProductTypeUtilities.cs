@@ -16,7 +16,7 @@ namespace PelraTor
         XDocument myXmlDoc;
         // Resolves the path against the current request, so this only works while
         // HttpContext.Current is set, never from a background thread.
-        myXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttypes.xml"));       
+        myXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/producttypes.xml"));       
         return myXmlDoc;
       }
 
@@ -31,7 +31,7 @@ namespace PelraTor
           lock (FileLock)
           {
             XDocument xmlDoc;
-            xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttypes.xml"));
+            xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/producttypes.xml"));
 
             // set up and add the <Type>
             xmlDoc.Element("producttypes").Add(
@@ -44,7 +44,7 @@ namespace PelraTor
 
             // Each call reads and rewrites the whole file, one call at a time, so two requests
             // adding at once both keep their change.
-            xmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttypes.xml"));
+            xmlDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/producttypes.xml"));
           }
           addProductTypeResult = true;
 
@@ -65,7 +65,7 @@ namespace PelraTor
           lock (FileLock)
           {
             XDocument xmlDoc;
-            xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttypes.xml"));
+            xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/producttypes.xml"));
 
             XElement productTypeElement;
             // Compared as strings, so the guid must match the stored text exactly, including case
@@ -81,7 +81,7 @@ namespace PelraTor
               productTypeElement.Remove();
             }
 
-            xmlDoc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttypes.xml"));
+            xmlDoc.Save(HttpContext.Current.Server.MapPath("~/App_Data/producttypes.xml"));
           }
           deleteProductTypeResult = true;
 
@@ -100,7 +100,7 @@ namespace PelraTor
         XElement productTypeElement;
 
         // load all the XML from disk
-        electronicTypesDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttypes.xml"));
+        electronicTypesDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/producttypes.xml"));
         // The (Guid) cast throws if any producttype lacks a guid attribute or holds a malformed
         // one; there is no try block here.
         productTypeElement = (from c in electronicTypesDocument.Descendants("producttype")
@@ -117,7 +117,7 @@ namespace PelraTor
         XElement productTypeElement;
 
         // load all the XML from disk
-        xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttypes.xml"));
+        xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/producttypes.xml"));
         // The (int) cast throws for a missing or non-numeric id; when ids repeat, only the first
         // match in document order comes back.
         productTypeElement = (from c in xmlDoc.Descendants("producttype")
@@ -133,7 +133,7 @@ namespace PelraTor
       {
         XDocument xmlDoc;
          
-        xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/producttypes.xml"));
+        xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/producttypes.xml"));
 
         // Deferred query: the file is already loaded, but sorting and conversion run on each
         // enumeration, and a producttype without a name attribute throws then.

@@ -13,7 +13,7 @@ namespace PelraTor
 			// This document is loaded but never read below; the Load call still needs a current
 			// HttpContext and a readable products.xml under App_Data, and throws if either is
 			// missing.
-			XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/products.xml"));
+			XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/products.xml"));
 
 			// These are inner joins, so a product whose ship estimate, status, type, tax type,
 			// price type, ship type or primary image has no match is dropped entirely and is left

@@ -26,7 +26,7 @@ namespace PelraTor
         /// </summary>
         public static XDocument GetProductXmlDocument()
         {
-            XDocument xdDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+            XDocument xdDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/products.xml"));
             return xdDocument;
         }
         #endregion
@@ -40,7 +40,7 @@ namespace PelraTor
             {
                 lock (FileLock)
                 {
-                    XDocument products = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+                    XDocument products = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/products.xml"));
                     XElement productscount = products.Element("products");
                     // Appends the new product as the last child of the root "products" element. No
                     // check is made for an existing guid or productid, so adding the same product
@@ -93,7 +93,7 @@ namespace PelraTor
                         );
                     // The whole document is read, changed in memory and written back, one request
                     // at a time, so no save overwrites another's change.
-                    products.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+                    products.Save(HttpContext.Current.Server.MapPath("~/App_Data/products.xml"));
                 }
                 ReturnValue = true;
             }
@@ -110,7 +110,7 @@ namespace PelraTor
             bool ReturnValue = false;
             lock (FileLock)
             {
-                XDocument products = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+                XDocument products = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/products.xml"));
                 // The load and lookup sit outside the try, so a missing or unreadable file throws to
                 // the caller. Only failures during the field updates and the save turn into false.
                 XElement selectproduct =
@@ -172,7 +172,7 @@ namespace PelraTor
                         selectproduct.SetElementValue("addeddate", product.ProductAddedDate);
                         selectproduct.SetElementValue("modifieddate", product.ProductModifiedDate);
                         selectproduct.SetElementValue("deleteddate", product.ProductDeletedDate);
-                        products.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+                        products.Save(HttpContext.Current.Server.MapPath("~/App_Data/products.xml"));
                         ReturnValue = true;
                     }
                     catch (Exception ex)
@@ -192,7 +192,7 @@ namespace PelraTor
             bool ReturnValue = false;
             lock (FileLock)
             {
-                XDocument products = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+                XDocument products = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/products.xml"));
                 XElement selectproduct =
                         (
                             from xe in products.Descendants("product")
@@ -206,7 +206,7 @@ namespace PelraTor
                         // Writes the status through the same element that UpdateFullProduct and
                         // LoadSingleProduct use.
                         selectproduct.SetElementValue("statusid", ProductStatusID);
-                        products.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+                        products.Save(HttpContext.Current.Server.MapPath("~/App_Data/products.xml"));
                         ReturnValue = true;
                     }
                     catch (Exception ex)
@@ -222,7 +222,7 @@ namespace PelraTor
             bool ReturnValue = false;
             lock (FileLock)
             {
-                XDocument products = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+                XDocument products = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/products.xml"));
                 XElement selectproduct =
                         (
                             from xe in products.Descendants("product")
@@ -234,7 +234,7 @@ namespace PelraTor
                     try
                     {
                         selectproduct.SetElementValue("statusid", ProductStatusID);
-                        products.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+                        products.Save(HttpContext.Current.Server.MapPath("~/App_Data/products.xml"));
                         ReturnValue = true;
                     }
                     catch (Exception ex)
@@ -253,7 +253,7 @@ namespace PelraTor
         /// </summary>
         public static XElement LoadSingleProductXElement(Guid ProductGuid)
         {
-            XDocument xdDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+            XDocument xdDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/products.xml"));
             var single =
             (
                 from xe in xdDocument.Descendants("product")
@@ -264,7 +264,7 @@ namespace PelraTor
         }
         public static XElement LoadSingleProductXElement(Int32 ProductID)
         {
-            XDocument xdDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+            XDocument xdDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/products.xml"));
             var single =
             (
                 from xe in xdDocument.Descendants("product")
@@ -279,7 +279,7 @@ namespace PelraTor
         /// </summary>
         public static Product LoadSingleProduct(Guid ProductGuid)
         {
-            XDocument xdDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+            XDocument xdDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/products.xml"));
             // Only the first product whose guid attribute matches is used. The explicit casts
             // throw when a required element or attribute is missing or does not parse, so a partly
             // written record makes this method throw and does not come back as null.
@@ -297,7 +297,7 @@ namespace PelraTor
         /// </summary>
         public static Product LoadSingleProduct(Int32 ProductID)
         {
-            XDocument xdDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+            XDocument xdDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/products.xml"));
             return xdDocument.Descendants("product").Where(xe => (Int32)xe.Attribute("productid") == ProductID).Select(ProductFromXElement).FirstOrDefault();
         }
         /// <summary>
@@ -305,7 +305,7 @@ namespace PelraTor
         /// </summary>
         public static IEnumerable<Product> LoadAllProducts()
         {
-            XDocument xdDocument = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + @"/App_Data/products.xml"));
+            XDocument xdDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/products.xml"));
             return xdDocument.Descendants("product").Select(ProductFromXElement).ToList();
         }
         private static Product ProductFromXElement(XElement xe)

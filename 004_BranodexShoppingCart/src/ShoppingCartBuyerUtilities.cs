@@ -22,7 +22,7 @@ namespace Branodex.ShoppingCart
       
         public static XDocument GetShoppingCartBuyerXmlDocument()
         {
-            XDocument sessiondoc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+            XDocument sessiondoc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartbuyers.xml"));
             return sessiondoc;
         }
 
@@ -33,7 +33,7 @@ namespace Branodex.ShoppingCart
             {
                 lock (FileLock)
                 {
-                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartbuyers.xml"));
                     doc.Element("shoppingcartbuyers").Add(
                               new XElement("shoppingcartbuyer",
                               new XAttribute("guid", shoppingcartbuyer.ShoppingCartBuyerGuid),
@@ -65,7 +65,7 @@ namespace Branodex.ShoppingCart
                                )
                              );
                       
-                    doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+                    doc.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartbuyers.xml"));
                 }
                 isSucess = true;
             }
@@ -81,7 +81,7 @@ namespace Branodex.ShoppingCart
             Guid g = Guid.NewGuid();
             lock (FileLock)
             {
-                XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+                XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartbuyers.xml"));
                 doc.Element("shoppingcartbuyers").Add(
                           new XElement("shoppingcartbuyer",
                           new XAttribute("guid", g),
@@ -110,7 +110,7 @@ namespace Branodex.ShoppingCart
 
                           )
                          );
-                doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+                doc.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartbuyers.xml"));
             }
             WriteShoppingCartBuyerGuidToCookie(g);
             return LoadShoppingCartBuyer(g);
@@ -123,7 +123,7 @@ namespace Branodex.ShoppingCart
             {
                 lock (FileLock)
                 {
-                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartbuyers.xml"));
 
                     var vd = (from e in doc.Descendants("shoppingcartbuyer")
                               where (string)e.Attribute("guid") == ShoppingCartBuyerGuid
@@ -133,7 +133,7 @@ namespace Branodex.ShoppingCart
                     }
 
               
-                    doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+                    doc.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartbuyers.xml"));
                 }
                 isSucess = true;
             }
@@ -146,7 +146,7 @@ namespace Branodex.ShoppingCart
 
         public static XElement LoadSingleShoppingCartBuyer(Guid ShoppingCartBuyerGuid)
         {
-            XDocument sessiondoc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+            XDocument sessiondoc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartbuyers.xml"));
 
             var sd = (from e in sessiondoc.Descendants("shoppingcartbuyer")
                       where (Guid)e.Attribute("guid") == ShoppingCartBuyerGuid
@@ -155,7 +155,7 @@ namespace Branodex.ShoppingCart
         }
 
         public static ShoppingCartBuyer LoadShoppingCartBuyer(Guid ShoppingCartBuyerGuid) {
-            XDocument sessiondoc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+            XDocument sessiondoc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartbuyers.xml"));
            
             var  sd = (from e in sessiondoc.Descendants("shoppingcartbuyer")
                        where (Guid)e.Attribute("guid") == ShoppingCartBuyerGuid
@@ -211,7 +211,7 @@ namespace Branodex.ShoppingCart
 
         public static IEnumerable<ShoppingCartBuyer> LoadAllShoppingCartBuyers()
         {
-            XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+            XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartbuyers.xml"));
 
             IEnumerable<ShoppingCartBuyer> product =
                                    from b in doc.Descendants("shoppingcartbuyer").OrderByDescending(b => b.Element("billlastname").Value)
@@ -252,7 +252,7 @@ namespace Branodex.ShoppingCart
             {
                 lock (FileLock)
                 {
-                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartbuyers.xml"));
 
                     var bd = (from e in doc.Descendants("shoppingcartbuyer")
                               where (Guid)e.Attribute("guid") == ShoppingCartBuyer.ShoppingCartBuyerGuid
@@ -302,7 +302,7 @@ namespace Branodex.ShoppingCart
                                   ShoppingCartBuyer.ShoppingCartBuyerShipCompany);
                     }
 
-                    doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartbuyers.xml"));
+                    doc.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartbuyers.xml"));
                     isSucess = bd != null;
                 }
             }

@@ -18,7 +18,7 @@ namespace Branodex.ShoppingCart
         // Retrieve the credit card types XML document
         public static XDocument GetCategoriesXmlDocument()
         {
-            XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
+            XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartcreditcardtypes.xml"));
             return xd;
         }
 
@@ -31,11 +31,11 @@ namespace Branodex.ShoppingCart
             {
                 lock (FileLock)
                 {
-                    XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
+                    XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartcreditcardtypes.xml"));
                     xd.Element("shoppingcartcreditcardtypes").Add(new XElement("shoppingcartcreditcardtype",
                             new XAttribute("guid", shoppingcartcreditcardtype.ShoppingCartCreditCardTypeGuid),
                             new XAttribute("description", PageUtilities.SanitizeXmlString(shoppingcartcreditcardtype.ShoppingCartCreditCardTypeDescription))));
-                    xd.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
+                    xd.Save(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartcreditcardtypes.xml"));
                 }
                 success = true;
             }
@@ -56,7 +56,7 @@ namespace Branodex.ShoppingCart
             {
                 lock (FileLock)
                 {
-                    XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
+                    XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartcreditcardtypes.xml"));
                     // The guid is matched as a string here, so a caller's string must match the stored
                     // attribute text exactly, letter case and braces included.
                     XElement ShoppingCartCreditCardTypes = xd.Descendants("shoppingcartcreditcardtype").Where(e => (string)e.Attribute("guid") == ShoppingCartCreditCardTypeGuid).FirstOrDefault();
@@ -67,7 +67,7 @@ namespace Branodex.ShoppingCart
 
                     // The file is saved and true returned even when no element matched, so true does
                     // not mean anything was deleted.
-                    xd.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
+                    xd.Save(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartcreditcardtypes.xml"));
                 }
                 success = true;
             }
@@ -82,7 +82,7 @@ namespace Branodex.ShoppingCart
         // Load a specific Shopping Cart Credit CardType
         public static XElement LoadSingleShoppingCartCreditCardTypes(Guid ShoppingCartCreditCardTypeGuid)
         {
-            XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
+            XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartcreditcardtypes.xml"));
 
             // Returns null when no card type has that guid.
             XElement ShoppingCartCreditCardType = xd.Descendants("shoppingcartcreditcardtype").Where(e => (Guid)e.Attribute("guid") == ShoppingCartCreditCardTypeGuid).FirstOrDefault();
@@ -93,7 +93,7 @@ namespace Branodex.ShoppingCart
         // Return a ShoppingCartCreditCardType class for a specific Shopping Cart Credit CardType
         public static ShoppingCartCreditCardTypes LoadShoppingCartCreditCardTypes(Guid ShoppingCartCreditCardTypeGuid)
         {
-            XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
+            XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartcreditcardtypes.xml"));
 
             XElement ShoppingCartCreditCardType = xd.Descendants("shoppingcartcreditcardtype").Where(e => (Guid)e.Attribute("guid") == ShoppingCartCreditCardTypeGuid).FirstOrDefault();
 
@@ -118,7 +118,7 @@ namespace Branodex.ShoppingCart
         // Load the description of a specific Shopping Cart Credit CardType
         public static string GetShoppingCartCreditCardTypes(Guid ShoppingCartCreditCardTypeGuid)
         {
-            XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
+            XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartcreditcardtypes.xml"));
 
             XElement ShoppingCartCreditCardType = xd.Descendants("shoppingcartcreditcardtype").Where(e => (Guid)e.Attribute("guid") == ShoppingCartCreditCardTypeGuid).FirstOrDefault();
 
@@ -132,7 +132,7 @@ namespace Branodex.ShoppingCart
         // Return a generic list of ShoppingCartCreditCardTypes classes
         public static IEnumerable<ShoppingCartCreditCardTypes> LoadAllShoppingCartCreditCardTypes()
         {
-            XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
+            XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartcreditcardtypes.xml"));
 
             // The query is lazy: elements are read and sorted only when the result is enumerated,
             // and the description Value throws there if an element lacks that attribute.
@@ -155,7 +155,7 @@ namespace Branodex.ShoppingCart
             {
                 lock (FileLock)
                 {
-                    XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
+                    XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartcreditcardtypes.xml"));
 
                     XElement ShoppingCartCreditCardTypes = xd.Descendants("shoppingcartcreditcardtype").Where(e => (Guid)e.Attribute("guid") == ShoppingCartCreditCardType.ShoppingCartCreditCardTypeGuid).FirstOrDefault();
                     if (ShoppingCartCreditCardTypes != null)
@@ -168,7 +168,7 @@ namespace Branodex.ShoppingCart
 
                     // As with delete, the file is saved even when no card type matched the guid;
                     // true only when one did.
-                    xd.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartcreditcardtypes.xml"));
+                    xd.Save(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartcreditcardtypes.xml"));
                     success = ShoppingCartCreditCardTypes != null;
                 }
             }

@@ -25,7 +25,7 @@ namespace Branodex.ShoppingCart
         /// </summary>
         public static XDocument GetShoppingCartItemXmlDocument()
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
 
             return doc;
         }
@@ -81,7 +81,7 @@ namespace Branodex.ShoppingCart
             {
                 lock (FileLock)
                 {
-                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
                     // Throws, and so returns false, if the file has no "shoppingcartitems" root
                     // element.
                     doc.Element("shoppingcartitems").Add(
@@ -91,7 +91,7 @@ namespace Branodex.ShoppingCart
                           new XAttribute("userguid", ShoppingCartItem.ShoppingCartUserGuid),
                           new XAttribute("cartguid", ShoppingCartItem.ShoppingCartGuid),
                           new XAttribute("quantity", ShoppingCartItem.Quantity)));
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
                 }
                 result = true;
             }
@@ -115,7 +115,7 @@ namespace Branodex.ShoppingCart
             {
                 lock (FileLock)
                 {
-                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
                     // The (Guid) cast throws if any line before the match lacks a guid attribute or
                     // holds an invalid one, which makes the method return false.
                     var shoppingcartitem = doc.Descendants("shoppingcartitem")
@@ -129,7 +129,7 @@ namespace Branodex.ShoppingCart
                         shoppingcartitem.SetAttributeValue("productguid", ShoppingCartItem.ProductGuid);
                         shoppingcartitem.SetAttributeValue("userguid", ShoppingCartItem.ShoppingCartUserGuid);
 
-                        doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                        doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
 
                         result = true;
                     }
@@ -154,7 +154,7 @@ namespace Branodex.ShoppingCart
             {
                 lock (FileLock)
                 {
-                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
                     var shoppingcartitem = doc.Descendants("shoppingcartitem")
                             .Where(e => (Guid)e.Attribute("guid") == ShoppingCartItemGuid)
                             .FirstOrDefault();
@@ -163,7 +163,7 @@ namespace Branodex.ShoppingCart
                     {
                         shoppingcartitem.SetAttributeValue("quantity", Quantity);
 
-                        doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                        doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
 
                         result = true;
                     }
@@ -188,7 +188,7 @@ namespace Branodex.ShoppingCart
             {
                 lock (FileLock)
                 {
-                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
                     var shoppingcartitem = doc.Descendants("shoppingcartitem")
                             .Where(e => (Guid)e.Attribute("guid") == ShoppingCartItemGuid)
                             .FirstOrDefault();
@@ -198,7 +198,7 @@ namespace Branodex.ShoppingCart
                         shoppingcartitem.Remove();
                     }
 
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
                 }
 
                 result = true;
@@ -222,7 +222,7 @@ namespace Branodex.ShoppingCart
             {
                 lock (FileLock)
                 {
-                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                    XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
                     var shoppingcartitem = doc.Descendants("shoppingcartitem")
                             .Where(e => (Guid)e.Attribute("productguid") == ProductGuid && (Guid)e.Attribute("userguid") == UserGuid)
                             .FirstOrDefault();
@@ -232,7 +232,7 @@ namespace Branodex.ShoppingCart
                         shoppingcartitem.Remove();
                     }
 
-                    doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                    doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
                 }
 
                 result = true;
@@ -251,7 +251,7 @@ namespace Branodex.ShoppingCart
         /// </summary>
         public static ShoppingCartItem LoadSingleShoppingCartItem(Guid ShoppingCartItemGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
             var shoppingcartitem = doc.Descendants("shoppingcartitem")
                                     .Where(e => (Guid)e.Attribute("guid") == ShoppingCartItemGuid)
                                     .FirstOrDefault();
@@ -272,7 +272,7 @@ namespace Branodex.ShoppingCart
          /// </summary>
          public static XElement LoadSingleShoppingCartXmlItem(Guid ShoppingCartItemGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
             var shoppingcartitem = doc.Descendants("shoppingcartitem")
                                     .Where(e => (Guid)e.Attribute("guid") == ShoppingCartItemGuid)
                                     .FirstOrDefault();
@@ -286,7 +286,7 @@ namespace Branodex.ShoppingCart
         /// </summary>
         public static ShoppingCartItem LoadShoppingCartItemByShoppingCartGuidandProductGuid(Guid ShoppingCartGuid, Guid ProductGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
             var shoppingcartitem = doc.Descendants("shoppingcartitem")
                                     .Where(sci => (Guid)sci.Attribute("cartguid") == ShoppingCartGuid && (Guid)sci.Attribute("productguid") == ProductGuid)
                                         .Select(sci => new ShoppingCartItem()
@@ -309,7 +309,7 @@ namespace Branodex.ShoppingCart
         /// </summary>
         public static IEnumerable<ShoppingCartItem> LoadShoppingCartItemsByShoppingCartGuid(Guid ShoppingCartGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
             var shoppingcartitems = doc.Descendants("shoppingcartitem")
                                     .Where(sci => (Guid)sci.Attribute("cartguid") == ShoppingCartGuid)
                                         .Select(sci => new ShoppingCartItem()
@@ -329,7 +329,7 @@ namespace Branodex.ShoppingCart
         /// </summary>
         public static IEnumerable<ShoppingCartItem> LoadShoppingCartItemsByUserGuid(Guid UserGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
             var shoppingcartitems = doc.Descendants("shoppingcartitem")
                                     .Where(sci => (Guid)sci.Attribute("userguid") == UserGuid)
                                         .Select(sci => new ShoppingCartItem()
@@ -346,7 +346,7 @@ namespace Branodex.ShoppingCart
 
         public static IEnumerable<ShoppingCartItem> LoadShoppingCartItems()
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
             var shoppingcartitems = doc.Descendants("shoppingcartitem")
                                         .Select(sci => new ShoppingCartItem()
                                         {
@@ -367,7 +367,7 @@ namespace Branodex.ShoppingCart
         /// </summary>
         public static IEnumerable<ShoppingCartDetailedItem> LoadShoppingCartDetailedItemsByShoppingCartGuid(Guid ShoppingCartGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
 
             var shoppingcartitems = doc.Descendants("shoppingcartitem")
                                     .Join(ProductUtilities.LoadAllProductComplete(),
@@ -414,7 +414,7 @@ namespace Branodex.ShoppingCart
         /// </summary>
         public static IEnumerable<ShoppingCartDetailedItem> LoadShoppingCartDetailedItemsByUserGuid(Guid UserGuid)
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
 
             var shoppingcartitems = doc.Descendants("shoppingcartitem")
                                     .Join(ProductUtilities.LoadAllProductComplete(),
@@ -460,7 +460,7 @@ namespace Branodex.ShoppingCart
         /// </summary>
         public static IEnumerable<ShoppingCartDetailedItem> LoadShoppingCartDetailedItems()
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
 
             var shoppingcartitems = doc.Descendants("shoppingcartitem")
                                     .Join(ProductUtilities.LoadAllProductComplete(),
@@ -518,7 +518,7 @@ namespace Branodex.ShoppingCart
                 {
                     lock (FileLock)
                     {
-                        XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                        XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
                         // The deferred sequence reads a separate document loaded inside the called
                         // method. Removing elements from doc therefore does not disturb the
                         // enumeration.
@@ -537,7 +537,7 @@ namespace Branodex.ShoppingCart
 
                         }
                         // A single save after all removals, so the file is written once per call.
-                        doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                        doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
                     }
 
                     result = true;
@@ -559,7 +559,7 @@ namespace Branodex.ShoppingCart
                 {
                     lock (FileLock)
                     {
-                        XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                        XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
                         var shoppingcartitems = LoadShoppingCartItemsByUserGuid(UserGuid);
 
                         foreach (ShoppingCartItem sci in shoppingcartitems)
@@ -574,7 +574,7 @@ namespace Branodex.ShoppingCart
                             }
 
                         }
-                        doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                        doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
                     }
 
                     result = true;
@@ -594,7 +594,7 @@ namespace Branodex.ShoppingCart
                 {
                     lock (FileLock)
                     {
-                        XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                        XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
                         // Enumerates a separately loaded document, for the same reason as in the user
                         // version.
                         var shoppingcartitems = LoadShoppingCartItemsByShoppingCartGuid(ShoppingCartGuid);
@@ -611,7 +611,7 @@ namespace Branodex.ShoppingCart
                             }
 
                         }
-                        doc.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+                        doc.Save(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
                     }
 
                     result = true;
@@ -644,7 +644,7 @@ namespace Branodex.ShoppingCart
         public static Int32 GetShoppingCartItemCount(Guid ShoppingCartGuid)
         {
             Int32 result = 0;
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartitems.xml"));
+            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
 
             var shoppingcartitems = doc.Descendants("shoppingcartitem")
                                    .Where(sci => (Guid)sci.Attribute("cartguid") == ShoppingCartGuid)

@@ -15,8 +15,7 @@ namespace Branodex.ShoppingCart
 
     public static XDocument GetCategoriesXmlDocument()
 		{
-			XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-				"/App_Data/shoppingcartordercomplete.xml"));
+			XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartordercomplete.xml"));
 			return xml;
     }
 
@@ -27,8 +26,7 @@ namespace Branodex.ShoppingCart
       {
         lock (FileLock)
         {
-          XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-            "/App_Data/shoppingcartordercomplete.xml"));
+          XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartordercomplete.xml"));
           xml.Element("shoppingcartordercomplete")
             .Add(new XElement("order",
             new XAttribute("guid", shoppingcartordercomplete.ShoppingCartOrderCompleteGuid),
@@ -79,8 +77,7 @@ namespace Branodex.ShoppingCart
             new XElement("shiptypedescription", shoppingcartordercomplete.ShoppingCartOrderCompleteShipTypeDescription)
             )
             );
-          xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-            "/App_Data/shoppingcartordercomplete.xml"));
+          xml.Save(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartordercomplete.xml"));
         }
         added = true;
       }
@@ -100,8 +97,7 @@ namespace Branodex.ShoppingCart
       {
         lock (FileLock)
         {
-          XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-            "/App_Data/shoppingcartordercomplete.xml"));
+          XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartordercomplete.xml"));
           XElement xe =
             xml.Descendants("order")
             .Where(e => (string)e.Attribute("guid") == ShoppingCartOrderCompleteGuid)
@@ -112,8 +108,7 @@ namespace Branodex.ShoppingCart
             xe.Remove();
           }
 
-          xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-          "/App_Data/shoppingcartordercomplete.xml"));
+          xml.Save(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartordercomplete.xml"));
         }
 
         deleted = true;
@@ -129,8 +124,7 @@ namespace Branodex.ShoppingCart
     public static XElement LoadSingleShoppingCartOrderComplete(Guid ShoppingCartOrderCompleteGuid)
     {
 
-      XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-        "/App_Data/shoppingcartordercomplete.xml"));
+      XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartordercomplete.xml"));
       XElement xe =
           xml.Descendants("order")
               .Where(e => (Guid)e.Attribute("guid") == ShoppingCartOrderCompleteGuid)
@@ -141,8 +135,7 @@ namespace Branodex.ShoppingCart
 
     public static ShoppingCartOrderComplete LoadShoppingCartOrderComplete(Guid ShoppingCartOrderCompleteGuid)
     {
-      XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-       "/App_Data/shoppingcartordercomplete.xml"));
+      XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartordercomplete.xml"));
       XElement xe =
           xml.Descendants("order")
               .Where(e => (Guid)e.Attribute("guid") == ShoppingCartOrderCompleteGuid)
@@ -228,8 +221,7 @@ namespace Branodex.ShoppingCart
 
     public static IEnumerable<ShoppingCartOrderComplete> LoadAllShoppingCartOrderCompletes()
     {
-      XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-      "/App_Data/shoppingcartordercomplete.xml"));
+      XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartordercomplete.xml"));
 
       var shoppingcartordercomplete = from o in xml.Descendants("order")
                                       select new ShoppingCartOrderComplete()
@@ -292,8 +284,7 @@ namespace Branodex.ShoppingCart
       {
         lock (FileLock)
         {
-          XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-            "/App_Data/shoppingcartordercomplete.xml"));
+          XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartordercomplete.xml"));
           XElement xe =
             xml.Descendants("order")
                 .Where(e => (Guid)e.Attribute("guid") == ShoppingCartOrderComplete.ShoppingCartOrderCompleteGuid)
@@ -348,8 +339,7 @@ namespace Branodex.ShoppingCart
             xe.SetElementValue("notes", PageUtilities.AddCDATAElements(PageUtilities.SanitizeXmlString(ShoppingCartOrderComplete.ShoppingCartOrderCompleteNotes)));
           }
 
-          xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-              "/App_Data/shoppingcartordercomplete.xml"));
+          xml.Save(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartordercomplete.xml"));
 
           updated = xe != null;
         }
@@ -369,8 +359,7 @@ namespace Branodex.ShoppingCart
       {
         lock (FileLock)
         {
-          XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-            "/App_Data/shoppingcartordercomplete.xml"));
+          XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartordercomplete.xml"));
           XElement xe =
             xml.Descendants("order")
             .Where(e => (Guid)e.Attribute("guid") == ShoppingCartOrderCompleteGuid)
@@ -385,8 +374,7 @@ namespace Branodex.ShoppingCart
             new XAttribute("productname", ProductName)));
           }
 
-          xml.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-            "/App_Data/shoppingcartordercomplete.xml"));
+          xml.Save(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartordercomplete.xml"));
           added = xe != null;
         }
 
@@ -401,8 +389,7 @@ namespace Branodex.ShoppingCart
 
     public static IEnumerable<ShoppingCartOrderComplete> LoadShoppingCartOrderCompleteByGuid(Guid OrderCompleteGuid)
     {
-      XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath +
-                      "/App_Data/shoppingcartordercomplete.xml"));
+      XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartordercomplete.xml"));
 
       var shoppingcartordercomplete = from o in xml.Descendants("order")
                                       where (Guid)o.Attribute("guid") == OrderCompleteGuid

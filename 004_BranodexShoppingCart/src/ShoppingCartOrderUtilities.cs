@@ -8,7 +8,7 @@ namespace Branodex.ShoppingCart {
 
         #region XML UTILITIES
         public static XDocument GetCategoriesXmlDocument() {
-            XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+            XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
 
             return doc;
         }
@@ -24,7 +24,7 @@ namespace Branodex.ShoppingCart {
 
             try {
                 lock (FileLock) {
-                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
 
                     doc.Element("shoppingcartorders").Add(new XElement("shoppingcartorder",
                         new XAttribute("guid", shoppingcartorder.ShoppingCartOrderGuid),
@@ -51,7 +51,7 @@ namespace Branodex.ShoppingCart {
                         new XElement("paymentstatusid", shoppingcartorder.ShoppingCartOrderPaymentStatusID)
                     ));
 
-                    doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                    doc.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
                 }
                 bError = true;
             } catch (System.Exception) {
@@ -66,7 +66,7 @@ namespace Branodex.ShoppingCart {
 
             try {
                 lock (FileLock) {
-                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
 
                     XElement ShoppingCartOrder = doc.Descendants("shoppingcartorder").Where(e => (string)e.Attribute("guid") == ShoppingCartOrderGuid).FirstOrDefault();
 
@@ -74,7 +74,7 @@ namespace Branodex.ShoppingCart {
                         ShoppingCartOrder.Remove();
                     }
 
-                    doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                    doc.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
                 }
                 bError = true;
             } catch (System.Exception) {
@@ -85,7 +85,7 @@ namespace Branodex.ShoppingCart {
         }
 
         public static XElement LoadSingleShoppingCartOrder(System.Guid ShoppingCartOrderGuid) {
-            XDocument shoppingcartordersdoc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+            XDocument shoppingcartordersdoc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
             
             //Use LINQ to XML to pull out our specific shoppingcartorder
             XElement shoppingcartorder = shoppingcartordersdoc.Descendants("shoppingcartorder").Where(e => (System.Guid)e.Attribute("guid") == ShoppingCartOrderGuid).FirstOrDefault();
@@ -94,7 +94,7 @@ namespace Branodex.ShoppingCart {
         }
 
         public static ShoppingCartOrder LoadShoppingCartOrder(System.Guid ShoppingCartOrderGuid) {
-            XDocument shoppingcartordersdoc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+            XDocument shoppingcartordersdoc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
 
             //Use LINQ to XML to pull out our specific shoppingcartorder
             XElement shoppingcartorder = shoppingcartordersdoc.Descendants("shoppingcartorder").Where(e => (System.Guid)e.Attribute("guid") == ShoppingCartOrderGuid).FirstOrDefault();
@@ -137,7 +137,7 @@ namespace Branodex.ShoppingCart {
         }
 
         public static System.Collections.Generic.IEnumerable<ShoppingCartOrder> LoadAllShoppingCartOrders() {
-            XDocument shoppingcartordersdoc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+            XDocument shoppingcartordersdoc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
             System.Collections.Generic.IEnumerable<ShoppingCartOrder> ShoppingCartOrders = from o in shoppingcartordersdoc.Descendants("shoppingcartorder").OrderByDescending(e => e.Element("date").Value)
                                                                     select new ShoppingCartOrder {
                                                                         ShoppingCartOrderGuid = (System.Guid)o.Attribute("guid"),
@@ -172,7 +172,7 @@ namespace Branodex.ShoppingCart {
 
             try {
                 lock (FileLock) {
-                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
 
                     XElement xShoppingCartOrder = doc.Descendants("shoppingcartorder").Where(e => (System.Guid)e.Attribute("guid") == ShoppingCartOrder.ShoppingCartOrderGuid).FirstOrDefault();
 
@@ -200,7 +200,7 @@ namespace Branodex.ShoppingCart {
                         xShoppingCartOrder.SetElementValue("paymentstatusid", ShoppingCartOrder.ShoppingCartOrderPaymentStatusID);
                     }
 
-                    doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                    doc.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
                     bError = xShoppingCartOrder != null;
                 }
             } catch (System.Exception) {
@@ -215,7 +215,7 @@ namespace Branodex.ShoppingCart {
 
             try {
                 lock (FileLock) {
-                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
 
                     XElement shoppingcartorder = doc.Descendants("shoppingcartorder").Where(e => (System.Guid)e.Attribute("guid") == ShoppingCartOrderGuid).FirstOrDefault();
 
@@ -223,7 +223,7 @@ namespace Branodex.ShoppingCart {
                         shoppingcartorder.SetElementValue("paymenttypeid", PaymentTypeID);
                     }
 
-                    doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                    doc.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
                     bError = shoppingcartorder != null;
                 }
             } catch (System.Exception) {
@@ -238,7 +238,7 @@ namespace Branodex.ShoppingCart {
 
             try {
                 lock (FileLock) {
-                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
 
                     XElement shoppingcartorder = doc.Descendants("shoppingcartorder").Where(e => (System.Guid)e.Attribute("guid") == ShoppingCartOrderGuid).FirstOrDefault();
 
@@ -246,7 +246,7 @@ namespace Branodex.ShoppingCart {
                         shoppingcartorder.SetElementValue("paymentstatusid", PaymentStatusID);
                     }
 
-                    doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                    doc.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
                     bError = shoppingcartorder != null;
                 }
             } catch (System.Exception) {
@@ -261,7 +261,7 @@ namespace Branodex.ShoppingCart {
 
             try {
                 lock (FileLock) {
-                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                    XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
 
                     XElement shoppingcartorder = doc.Descendants("shoppingcartorder").Where(e => (System.Guid)e.Attribute("guid") == ShoppingCartOrderGuid).FirstOrDefault();
 
@@ -269,7 +269,7 @@ namespace Branodex.ShoppingCart {
                         shoppingcartorder.SetElementValue("statusid", StatusID);
                     }
 
-                    doc.Save(System.Web.HttpContext.Current.Server.MapPath(System.Web.HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcartorders.xml"));
+                    doc.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
                     bError = shoppingcartorder != null;
                 }
             } catch (System.Exception) {

@@ -28,7 +28,7 @@ namespace Branodex.ShoppingCart
                 // time, so that none saves a copy missing another's cart.
                 lock (FileLock)
                 {
-                    XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcarts.xml"));
+                    XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcarts.xml"));
                     // The root element must be named shoppingcarts; if it is missing, Element returns
                     // null and the Add throws, which the catch turns into false.
                     xd.Element("shoppingcarts").Add(new XElement("shoppingcart",
@@ -37,7 +37,7 @@ namespace Branodex.ShoppingCart
                             new XAttribute("completed", ShoppingCart.ShoppingCartOrderCompleted),
                             new XElement("datecreated", ShoppingCart.ShoppingCartDateCreated),
                             new XElement("datemodified", ShoppingCart.ShoppingCartDateModified)));
-                    xd.Save(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcarts.xml"));
+                    xd.Save(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcarts.xml"));
                 }
                 success = true;
             }
@@ -250,7 +250,7 @@ namespace Branodex.ShoppingCart
         public static ShoppingCart LoadShoppingCart(Guid ShoppingCartGuid)
         {
             // Retrieve the ShoppingCarts XML.
-            XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcarts.xml"));
+            XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcarts.xml"));
 
             // Each cart element must have a guid attribute, since the cast throws on a missing or
             // malformed one while scanning.
@@ -272,7 +272,7 @@ namespace Branodex.ShoppingCart
         public static ShoppingCart LoadShoppingCartByShoppingCartUserGuid(Guid ShoppingCartUserGuid)
         {
             // Retrieve the XML.
-            XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcarts.xml"));
+            XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcarts.xml"));
 
             // Only the first cart for the user is taken, whether or not its order is completed;
             // any later carts for the same user are never returned.
@@ -294,7 +294,7 @@ namespace Branodex.ShoppingCart
         public static ShoppingCartDetailed LoadShoppingCartDetailed(Guid ShoppingCartGuid)
         {
             // Retrieve the ShoppingCarts XML.
-            XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcarts.xml"));
+            XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcarts.xml"));
 
             XElement ShoppingCart = xd.Descendants("shoppingcart").Where(e => (Guid)e.Attribute("guid") == ShoppingCartGuid).FirstOrDefault();
 
@@ -312,7 +312,7 @@ namespace Branodex.ShoppingCart
         public static ShoppingCartDetailed LoadShoppingCartDetailedByShoppingCartUserGuid(Guid ShoppingCartUserGuid)
         {
             // Retrieve the XML.
-            XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcarts.xml"));
+            XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcarts.xml"));
 
             XElement ShoppingCart = xd.Descendants("shoppingcart").Where(e => (Guid)e.Attribute("userguid") == ShoppingCartUserGuid).FirstOrDefault();
 
@@ -333,7 +333,7 @@ namespace Branodex.ShoppingCart
         public static Guid LoadShoppingCartGuidByUserGuid(Guid ShoppingCartUserGuid)
         {
             // Retrieve the ShoppingCarts XML.
-            XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/App_Data/shoppingcarts.xml"));
+            XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcarts.xml"));
 
             XElement ShoppingCartItem = xd.Descendants("shoppingcart").Where(e => (Guid)e.Attribute("userguid") == ShoppingCartUserGuid).FirstOrDefault();
 
