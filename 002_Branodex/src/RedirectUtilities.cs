@@ -163,11 +163,11 @@ namespace Branodex
                         OldRedirectElement.SetElementValue("description", RedirectDescription);
                     }
 
-                    // The file is saved and true is returned even when no redirect had the given
-                    // guid, so true does not mean a record was changed.
+                    // The file is saved even when no redirect had the given guid; true only when
+                    // one had.
                     redirects.Save(HttpContext.Current.Server.MapPath("~/App_Data/redirects.xml"));
+                    result = OldRedirectElement != null;
                 }
-                result = true;
             }
             catch (Exception)
             {
@@ -195,8 +195,8 @@ namespace Branodex
 
 
                     redirects.Save(HttpContext.Current.Server.MapPath("~/App_Data/redirects.xml"));
+                    result = OldRedirectElement != null;
                 }
-                result = true;
             }
             catch (Exception)
             {
