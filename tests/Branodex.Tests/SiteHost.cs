@@ -61,14 +61,16 @@ namespace Branodex.Tests
         }
 
         /// <summary>
-        /// Runs the call in several requests at once, each on its own thread, as requests of many
-        /// visitors reach the site together.
+        /// Runs the call in several requests, as requests of many visitors reach the site together:
+        /// the first alone, the others at once, each on its own thread. Mono crashes when several
+        /// threads load the same assembly reference at once, so the first loads what the call needs.
         /// </summary>
         public void RunAtOnce(int requests, Action call)
         {
             string cookies = Cookies;
             var failures = new string[requests];
-            var threads = Enumerable.Range(0, requests).Select(i => new Thread(() => host.Execute(call, cookies, out failures[i]))).ToList();
+            host.Execute(call, cookies, out failures[0]);
+            var threads = Enumerable.Range(1, requests - 1).Select(i => new Thread(() => host.Execute(call, cookies, out failures[i]))).ToList();
             threads.ForEach(t => t.Start());
             threads.ForEach(t => t.Join());
             if (failures.Any(f => f != null))
