@@ -25,33 +25,32 @@ namespace Branodex
         /// </summary>
         public static string LoadAllContactRequests()
         {
-            string StyleString = "";
+            string ContactString = "";
             try
             {
-                XDocument StyleXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/contactrequests.xml"));
-                var StyleResult = from style in StyleXmlDoc.Descendants("contactrequest")
+                XDocument ContactXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/contactrequests.xml"));
+                var ContactResult = from contactrequest in ContactXmlDoc.Descendants("contactrequest")
                                     select new {
-                                        name = style.Element("name").Value,
-                                        styledata = style.Element("message").Value
+                                        name = contactrequest.Element("name").Value,
+                                        message = contactrequest.Element("message").Value
                                     };
 
-                foreach (var item in StyleResult)
+                foreach (var item in ContactResult)
                 {
-                    StyleString += "/*" + item.name + "*/" + Environment.NewLine + item.styledata + Environment.NewLine;
+                    ContactString += "/*" + item.name + "*/" + Environment.NewLine + item.message + Environment.NewLine;
                 }
             }
             catch (Exception)
             {
-                StyleString += "style load error";
+                ContactString += "style load error";
             }
 
-            return StyleString;
+            return ContactString;
         }
 
         public static XDocument GetContactRequestXmlDocument()
         {
-            var StyleXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/contactrequests.xml"));
-            return StyleXmlDoc;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/contactrequests.xml"));
         }
                 
         /// <summary>
