@@ -36,13 +36,13 @@ public class ArticleUtilities
                                    id = articleitem.Attribute("guid").Value,
                                    order = articleitem.Attribute("order").Value,
                                    active = articleitem.Attribute("active").Value,
-                                   question = articleitem.Element("title").Value,
-                                   answer = articleitem.Element("html").Value
+                                   title = articleitem.Element("title").Value,
+                                   html = articleitem.Element("html").Value
                                };
 
             foreach (var i in articleitems)
             {
-                sb = sb + "/*" + i.question + "*/" + Environment.NewLine + PageUtilities.RemoveCDATAElements(i.answer) + Environment.NewLine;
+                sb = sb + "/*" + i.title + "*/" + Environment.NewLine + PageUtilities.RemoveCDATAElements(i.html) + Environment.NewLine;
             }
         }
         catch (Exception)
