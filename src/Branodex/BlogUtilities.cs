@@ -153,7 +153,7 @@ namespace Branodex
                         // If the stored views value does not parse as an int, the file is not saved
                         // and false is returned. A missing views element throws a
                         // NullReferenceException, which is caught.
-                        if (int.TryParse(blog.Element("views").Value.ToString(), out views))
+                        if (int.TryParse(blog.Element("views").Value, out views))
                         {
                             blog.SetElementValue("views", views + 1);
 
