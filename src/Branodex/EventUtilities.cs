@@ -400,7 +400,7 @@ namespace Branodex
             {
                 returnDate = parsedDate;
             }
-            return Convert.ToDateTime(returnDate);
+            return returnDate;
         }
 
         /// <summary>
