@@ -61,9 +61,7 @@ public class ArticleUtilities
     /// </summary>
     public static XDocument GetArticleItemXmlDocument()
     {
-        XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/articles.xml"));
-
-        return xml;
+        return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/articles.xml"));
     }
 
     /// <summary>

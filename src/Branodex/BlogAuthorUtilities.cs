@@ -18,8 +18,7 @@ namespace Branodex
         {
             // Every method reloads the file from disk on each call, so nothing is cached between
             // requests and each result reflects the file as last saved.
-            XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogauthors.xml"));
-            return xDoc;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogauthors.xml"));
         }
 
         public static bool AddAuthor(BlogAuthor author)

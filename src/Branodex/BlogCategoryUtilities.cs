@@ -22,8 +22,7 @@ namespace Branodex
         /// </summary>
         public static XDocument GetCategoriesXmlDocument()
         {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
-            return xdoc;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
         }
 
         /// <summary>

@@ -24,8 +24,7 @@ namespace Branodex
         {
             // Every method here finds the store through HttpContext.Current, so it works only
             // inside a request. Outside one, Current is null and the path lookup throws.
-            XDocument xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
-            return xmlDoc;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcomments.xml"));
         }
 
         /// <summary>

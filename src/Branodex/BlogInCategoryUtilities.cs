@@ -30,9 +30,7 @@ namespace Branodex
         {
             // The path starts at the application root ("~"), so it resolves the same way whether the
             // site runs at the root or in a virtual directory.
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogincategories.xml"));
-
-            return doc;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogincategories.xml"));
         }
 
         

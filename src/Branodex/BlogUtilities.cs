@@ -18,8 +18,7 @@ namespace Branodex
 
         public static XDocument GetBlogXmlDocument()
         {
-            var xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogs.xml"));
-            return xml;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogs.xml"));
         }
 
         /// <summary>

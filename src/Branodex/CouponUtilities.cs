@@ -70,9 +70,7 @@ namespace Branodex
         {
             // Unlike the other loaders, this one has no catch, so a missing or malformed file
             // throws to the caller.
-            XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/coupons.xml"));
-
-            return document;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/coupons.xml"));
         }
 
 

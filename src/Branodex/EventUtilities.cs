@@ -20,8 +20,7 @@ namespace Branodex
         {
             // The path is built from the current request, so this only works while an HttpContext
             // exists.
-            XDocument xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/events.xml"));
-            return xmlDoc;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/events.xml"));
         }
 
         /// <summary>
