@@ -236,9 +236,7 @@ namespace Branodex
          {
             XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/ads.xml"));
 
-            XElement objxe = xdoc.Descendants("ad").Where(e => (string)e.Attribute("guid") == AdGuid).FirstOrDefault();
-
-                 return objxe;
+            return xdoc.Descendants("ad").Where(e => (string)e.Attribute("guid") == AdGuid).FirstOrDefault();
          }
 
     }

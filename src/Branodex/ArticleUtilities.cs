@@ -308,12 +308,9 @@ public class ArticleUtilities
     public static XElement LoadSingleArticleItem(string ArticleItemGuid)
     {
         XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/articles.xml"));
-        var query = xml.Descendants("articleitem")
+        return xml.Descendants("articleitem")
                              .Where(e => (string)e.Attribute("guid") == ArticleItemGuid)
                              .FirstOrDefault();
-
-
-        return query;
     }
 
     public static XElement LoadSingleArticleItemByTitle(string ArticleItemTitle)
@@ -322,12 +319,9 @@ public class ArticleUtilities
         // Matches titles ignoring case and surrounding whitespace, and returns the first match.
         // Stored titles carry the "&lt;"/"&gt;" escaping, so a title containing < or > won't match
         // its raw form. An entry without a "title" element throws here.
-        var query = xml.Descendants("articleitem")
+        return xml.Descendants("articleitem")
                              .Where(n => n.Element("title").Value.Trim().ToLower() == ArticleItemTitle.Trim().ToLower())
                              .FirstOrDefault();
-
-
-        return query;
     }
 
 

@@ -93,11 +93,9 @@ namespace Branodex
         public static XElement LoadSingleAuthor(Guid AuthorGuid)
         {
             XDocument xDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogauthors.xml"));
-            XElement author = xDocument.Descendants("blogauthor")
+            return xDocument.Descendants("blogauthor")
                                 .Where(e => (Guid)e.Attribute("guid") == AuthorGuid)
                                 .FirstOrDefault();
-
-            return author;
         }
 
         public static BlogAuthor LoadAuthorByBlog(string BlogName)

@@ -101,10 +101,9 @@ namespace Branodex
         public static XElement LoadSingleCategory(Guid CategoryGuid)
         {
             XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
-            XElement result = xdoc.Descendants("blogcategory")
+            return xdoc.Descendants("blogcategory")
                                 .Where(e => (Guid)e.Attribute("guid") == CategoryGuid)
                                 .FirstOrDefault();
-            return result;
         }
 
         /// <summary>
@@ -114,10 +113,9 @@ namespace Branodex
         public static XElement LoadSingleCategory(string CategoryGuid)
         {
             XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
-            XElement result = xdoc.Descendants("blogcategory")
+            return xdoc.Descendants("blogcategory")
                                 .Where(e => (string)e.Attribute("guid") == CategoryGuid)
                                 .FirstOrDefault();
-            return result;
         }
 
         /// <summary>
@@ -127,10 +125,9 @@ namespace Branodex
         public static XElement LoadSingleCategory(int CategoryID)
         {
             XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
-            XElement result = xdoc.Descendants("blogcategory")
+            return xdoc.Descendants("blogcategory")
                                 .Where(e => (int)e.Attribute("id") == CategoryID)
                                 .FirstOrDefault();
-            return result;
         }
         /// <summary>
         /// Despite the parameter name, this matches the category name, ignoring case through

@@ -115,8 +115,7 @@ namespace Branodex
             var q = from BIC in blogincategoriesdoc.Descendants("blogincategory")
                     where (Guid)BIC.Attribute("guid") == BlogInCategoryGuid
                     select BIC;
-            XElement retval = q.FirstOrDefault();
-            return retval;
+            return q.FirstOrDefault();
         }
 
         /// <summary>

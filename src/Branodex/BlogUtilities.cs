@@ -315,9 +315,7 @@ namespace Branodex
         {
             var xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogs.xml"));
 
-            var blog = xml.Descendants("blog").Where(e => (Guid)e.Attribute("guid") == BlogGuid).FirstOrDefault();
-
-            return blog;
+            return xml.Descendants("blog").Where(e => (Guid)e.Attribute("guid") == BlogGuid).FirstOrDefault();
         }
 
         /// <summary>

@@ -195,11 +195,8 @@ namespace Branodex
         /// </summary>
         public static XElement LoadSingleContactRequest(string ContactGuid)
         {
-            XElement ContactXmlElement =
-                    XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/contactrequests.xml"))
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/contactrequests.xml"))
                         .Descendants("contactrequest").Where(e => (string)e.Attribute("guid") == ContactGuid).FirstOrDefault();
-
-            return ContactXmlElement;
         }
         
 
