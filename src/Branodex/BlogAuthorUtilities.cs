@@ -180,7 +180,7 @@ namespace Branodex
         /// <param name="Author">The author element from the xml file.</param>
         private static BlogAuthor FillBlogAuthor(XElement Author)
         {
-            BlogAuthor stuff = new BlogAuthor
+            return new BlogAuthor
             {
                 BlogAuthorGuid = (Guid)Author.Attribute("guid"),
                 BlogAuthorName = (string)Author.Attribute("name"),
@@ -188,8 +188,6 @@ namespace Branodex
                 BlogAuthorAvatar = (string)Author.Element("avatar"),
                 BlogAuthorDescription = PageUtilities.RemoveCDATAElements((string)Author.Element("description"))
             };
-
-            return stuff;
         }
 
         public static IEnumerable<BlogAuthor> LoadAuthors()

@@ -229,7 +229,7 @@ namespace Branodex
         /// </summary>
         private static BlogCategory FillBlogCategory(XElement Category)
         {
-            BlogCategory category = new BlogCategory()
+            return new BlogCategory()
             {
                 BlogCategoryGuid = (Guid)Category.Attribute("guid"),
                 BlogCategoryName = (string)Category.Attribute("name"),
@@ -240,7 +240,6 @@ namespace Branodex
                 BlogCategoryLongDescription = PageUtilities.RemoveCDATAElements((string)Category.Element("longdescription")),
                 BlogCategoryShortDescription = PageUtilities.RemoveCDATAElements((string)Category.Element("shortdescription"))
             };
-            return category;
         }
 
         /// <summary>
