@@ -417,8 +417,7 @@ namespace Branodex
         /// </summary>
         public static DateTime GetAMDate(DateTime datetime)
         {
-            DateTime returnDate = new DateTime(datetime.Year, datetime.Month, datetime.Day, 00, 00, 00);
-            return returnDate;
+            return new DateTime(datetime.Year, datetime.Month, datetime.Day, 00, 00, 00);
         }
 
         /// <summary>
@@ -427,8 +426,7 @@ namespace Branodex
         /// </summary>
         public static DateTime GetPMDate(DateTime datetime)
         {
-            DateTime returnDate = new DateTime(datetime.Year, datetime.Month, datetime.Day, 23, 59, 59);
-            return returnDate;
+            return new DateTime(datetime.Year, datetime.Month, datetime.Day, 23, 59, 59);
         }
     }
 }
