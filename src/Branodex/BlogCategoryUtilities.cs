@@ -299,7 +299,6 @@ namespace Branodex
         /// </summary>
         public static IEnumerable<BlogCategory> LoadActiveCategoriesByBlog(Guid BlogGuid)
         {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/blogcategories.xml"));
             var result = LoadActiveCategories().Join(BlogInCategoryUtilities.LoadBlogsInCategoriesByBlogGuid(BlogGuid),
                                                     c => c.BlogCategoryGuid,
                                                     bic => bic.BlogCategoryGuid,

@@ -111,8 +111,6 @@ namespace Branodex
 
         public static Events LoadSingleEventItem(string EventName)
         {
-            XDocument xmlEvents = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/events.xml"));
-
             // The name match ignores case by lowercasing both sides. It goes through
             // LoadAllEvents, so when names repeat, the latest start date wins.
             Events itemR = LoadAllEvents().Where(ev => ev.EventName.ToLower() == EventName.ToLower()).FirstOrDefault();
