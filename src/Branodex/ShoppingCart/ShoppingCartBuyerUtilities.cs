@@ -28,7 +28,7 @@ namespace Branodex.ShoppingCart
 
         public static bool AddShoppingCartBuyer(ShoppingCartBuyer shoppingcartbuyer)
         {
-            bool isSucess = false;
+            bool isSuccess = false;
             try
             {
                 lock (FileLock)
@@ -67,13 +67,13 @@ namespace Branodex.ShoppingCart
                       
                     doc.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartbuyers.xml"));
                 }
-                isSucess = true;
+                isSuccess = true;
             }
             catch (Exception e)
             {
-                isSucess = false;
+                isSuccess = false;
             }
-            return isSucess;
+            return isSuccess;
         }
 
         public static ShoppingCartBuyer CreateEmptyBuyer(Guid UserGuid)
@@ -118,7 +118,7 @@ namespace Branodex.ShoppingCart
 
         public static bool DeleteShoppingCartBuyer(String ShoppingCartBuyerGuid)
         {
-            bool isSucess = false;
+            bool isSuccess = false;
             try
             {
                 lock (FileLock)
@@ -135,13 +135,13 @@ namespace Branodex.ShoppingCart
               
                     doc.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartbuyers.xml"));
                 }
-                isSucess = true;
+                isSuccess = true;
             }
             catch (Exception e)
             {
-                isSucess = false;
+                isSuccess = false;
             }
-            return isSucess;
+            return isSuccess;
         }
 
         public static XElement LoadSingleShoppingCartBuyer(Guid ShoppingCartBuyerGuid)
@@ -247,7 +247,7 @@ namespace Branodex.ShoppingCart
 
         public static bool UpdateShoppingCartBuyer(ShoppingCartBuyer ShoppingCartBuyer)
         {
-            bool isSucess = false;
+            bool isSuccess = false;
             try
             {
                 lock (FileLock)
@@ -303,14 +303,14 @@ namespace Branodex.ShoppingCart
                     }
 
                     doc.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartbuyers.xml"));
-                    isSucess = bd != null;
+                    isSuccess = bd != null;
                 }
             }
             catch (Exception e)
             {
-                isSucess = false;
+                isSuccess = false;
             }
-            return isSucess;
+            return isSuccess;
         }
 
         
