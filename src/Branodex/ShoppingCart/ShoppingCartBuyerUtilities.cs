@@ -336,13 +336,13 @@ namespace Branodex.ShoppingCart
             else
 
             {
-                Guid cartGuid = Guid.NewGuid();
-                cartCookie["buyerguid"] = cartGuid.ToString();
+                Guid buyerGuid = Guid.NewGuid();
+                cartCookie["buyerguid"] = buyerGuid.ToString();
                 cartCookie["cartcookieexpires"] = DateTime.Now.AddDays(365).ToString();
                 cartCookie.Expires = DateTime.Now.AddDays(365);
                 HttpContext.Current.Response.Cookies.Remove("joopkcart");
                 HttpContext.Current.Response.Cookies.Add(cartCookie);
-                HttpContext.Current.Session["BuyerGuid"] = cartGuid;
+                HttpContext.Current.Session["BuyerGuid"] = buyerGuid;
             }
             
         }
