@@ -376,7 +376,7 @@ namespace Branodex.ShoppingCart
             HttpCookie cartCookie = HttpContext.Current.Request.Cookies["joopkcart"];
             if ( cartCookie != null   ) {
                 if (  cartCookie["buyerguid"] != null )
-                Guid.TryParse(cartCookie["buyerguid"].ToString(), out BuyerGuid);
+                Guid.TryParse(cartCookie["buyerguid"], out BuyerGuid);
             }
             return BuyerGuid;
          }

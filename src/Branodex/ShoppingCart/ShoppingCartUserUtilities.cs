@@ -15,7 +15,7 @@ namespace Branodex.ShoppingCart
                 // A cookie with no cartuserguid value leaves the session untouched and is not
                 // reissued.
                 if (CartCookie["cartuserguid"] != null)
-                    HttpContext.Current.Session["UserGuid"] = new Guid(CartCookie["cartuserguid"].ToString());
+                    HttpContext.Current.Session["UserGuid"] = new Guid(CartCookie["cartuserguid"]);
 
             }
             else
