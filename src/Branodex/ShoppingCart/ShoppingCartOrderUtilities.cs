@@ -20,7 +20,7 @@ namespace Branodex.ShoppingCart {
 
         public static bool AddShoppingCartOrder(ShoppingCartOrder shoppingcartorder) {
 
-            bool bError = false;
+            bool bSuccess = false;
 
             try {
                 lock (FileLock) {
@@ -53,16 +53,16 @@ namespace Branodex.ShoppingCart {
 
                     doc.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
                 }
-                bError = true;
+                bSuccess = true;
             } catch (System.Exception) {
-                bError = false;
+                bSuccess = false;
             }
 
-            return bError;
+            return bSuccess;
         }
 
         public static bool DeleteShoppingCartOrder(string ShoppingCartOrderGuid) {
-            bool bError = false;
+            bool bSuccess = false;
 
             try {
                 lock (FileLock) {
@@ -76,12 +76,12 @@ namespace Branodex.ShoppingCart {
 
                     doc.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
                 }
-                bError = true;
+                bSuccess = true;
             } catch (System.Exception) {
-                bError = false;
+                bSuccess = false;
             }
 
-            return bError;
+            return bSuccess;
         }
 
         public static XElement LoadSingleShoppingCartOrder(System.Guid ShoppingCartOrderGuid) {
@@ -168,7 +168,7 @@ namespace Branodex.ShoppingCart {
         }
 
         public static bool UpdateShoppingCartOrder(ShoppingCartOrder ShoppingCartOrder) {
-            bool bError = false;
+            bool bSuccess = false;
 
             try {
                 lock (FileLock) {
@@ -201,17 +201,17 @@ namespace Branodex.ShoppingCart {
                     }
 
                     doc.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
-                    bError = xShoppingCartOrder != null;
+                    bSuccess = xShoppingCartOrder != null;
                 }
             } catch (System.Exception) {
-                bError = false;
+                bSuccess = false;
             }
 
-            return bError;
+            return bSuccess;
         }
 
         public static bool UpdateShoppingCartOrderPaymentType(System.Guid ShoppingCartOrderGuid, int PaymentTypeID) {
-            bool bError = false;
+            bool bSuccess = false;
 
             try {
                 lock (FileLock) {
@@ -224,17 +224,17 @@ namespace Branodex.ShoppingCart {
                     }
 
                     doc.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
-                    bError = shoppingcartorder != null;
+                    bSuccess = shoppingcartorder != null;
                 }
             } catch (System.Exception) {
-                bError = false;
+                bSuccess = false;
             }
 
-            return bError;
+            return bSuccess;
         }
 
         public static bool UpdateShoppingCartOrderPaymentStatus(System.Guid ShoppingCartOrderGuid, int PaymentStatusID) {
-            bool bError = false;
+            bool bSuccess = false;
 
             try {
                 lock (FileLock) {
@@ -247,17 +247,17 @@ namespace Branodex.ShoppingCart {
                     }
 
                     doc.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
-                    bError = shoppingcartorder != null;
+                    bSuccess = shoppingcartorder != null;
                 }
             } catch (System.Exception) {
-                bError = false;
+                bSuccess = false;
             }
 
-            return bError;
+            return bSuccess;
         }
 
         public static bool UpdateShoppingCartOrderStatus(System.Guid ShoppingCartOrderGuid, int StatusID) {
-            bool bError = false;
+            bool bSuccess = false;
 
             try {
                 lock (FileLock) {
@@ -270,13 +270,13 @@ namespace Branodex.ShoppingCart {
                     }
 
                     doc.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
-                    bError = shoppingcartorder != null;
+                    bSuccess = shoppingcartorder != null;
                 }
             } catch (System.Exception) {
-                bError = false;
+                bSuccess = false;
             }
 
-            return bError;
+            return bSuccess;
         }
         #endregion
     }
