@@ -22,8 +22,7 @@ namespace Branodex.ShoppingCart
       
         public static XDocument GetShoppingCartBuyerXmlDocument()
         {
-            XDocument sessiondoc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartbuyers.xml"));
-            return sessiondoc;
+            return XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartbuyers.xml"));
         }
 
         public static bool AddShoppingCartBuyer(ShoppingCartBuyer shoppingcartbuyer)
@@ -146,18 +145,17 @@ namespace Branodex.ShoppingCart
 
         public static XElement LoadSingleShoppingCartBuyer(Guid ShoppingCartBuyerGuid)
         {
-            XDocument sessiondoc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartbuyers.xml"));
+            XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartbuyers.xml"));
 
-            var sd = (from e in sessiondoc.Descendants("shoppingcartbuyer")
+            return (from e in doc.Descendants("shoppingcartbuyer")
                       where (Guid)e.Attribute("guid") == ShoppingCartBuyerGuid
                       select e).FirstOrDefault();
-            return sd;
         }
 
         public static ShoppingCartBuyer LoadShoppingCartBuyer(Guid ShoppingCartBuyerGuid) {
-            XDocument sessiondoc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartbuyers.xml"));
+            XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartbuyers.xml"));
            
-            var  sd = (from e in sessiondoc.Descendants("shoppingcartbuyer")
+            var  sd = (from e in doc.Descendants("shoppingcartbuyer")
                        where (Guid)e.Attribute("guid") == ShoppingCartBuyerGuid
                        select e).FirstOrDefault();
             ShoppingCartBuyer scart = new ShoppingCartBuyer();
@@ -176,7 +174,7 @@ namespace Branodex.ShoppingCart
 
         private static ShoppingCartBuyer FillShoppingCartBuyer(XElement ShoppingCartBuyer)
         {
-                  ShoppingCartBuyer scartbuyer = new ShoppingCartBuyer
+                  return new ShoppingCartBuyer
                                 {
 
                                     ShoppingCartBuyerGuid = (Guid)ShoppingCartBuyer.Attribute("guid"),
@@ -206,15 +204,13 @@ namespace Branodex.ShoppingCart
 
 
                                 };
-            return scartbuyer;
         }
 
         public static IEnumerable<ShoppingCartBuyer> LoadAllShoppingCartBuyers()
         {
             XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartbuyers.xml"));
 
-            IEnumerable<ShoppingCartBuyer> product =
-                                   from b in doc.Descendants("shoppingcartbuyer").OrderByDescending(b => b.Element("billlastname").Value)
+            return from b in doc.Descendants("shoppingcartbuyer").OrderByDescending(b => b.Element("billlastname").Value)
                                    select new ShoppingCartBuyer
                                    {
                                        ShoppingCartBuyerGuid = (Guid)b.Attribute("guid"),
@@ -242,7 +238,6 @@ namespace Branodex.ShoppingCart
                                        ShoppingCartBuyerShipCountry = (string)b.Element("shipcountry"),
                                        ShoppingCartBuyerShipCompany = (string)b.Element("shipcompany")
                                    };
-            return product;
         }
 
         public static bool UpdateShoppingCartBuyer(ShoppingCartBuyer ShoppingCartBuyer)
