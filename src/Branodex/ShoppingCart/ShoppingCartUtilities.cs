@@ -254,11 +254,11 @@ namespace Branodex.ShoppingCart
 
             // Each cart element must have a guid attribute, since the cast throws on a missing or
             // malformed one while scanning.
-            XElement ShoppingCartItem = xd.Descendants("shoppingcart").Where(e => (Guid)e.Attribute("guid") == ShoppingCartGuid).FirstOrDefault();
+            XElement ShoppingCart = xd.Descendants("shoppingcart").Where(e => (Guid)e.Attribute("guid") == ShoppingCartGuid).FirstOrDefault();
 
-            if (ShoppingCartItem != null)
+            if (ShoppingCart != null)
             {
-                return FillShoppingCart(ShoppingCartItem);
+                return FillShoppingCart(ShoppingCart);
             }
             else
             {
@@ -335,13 +335,13 @@ namespace Branodex.ShoppingCart
             // Retrieve the ShoppingCarts XML.
             XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcarts.xml"));
 
-            XElement ShoppingCartItem = xd.Descendants("shoppingcart").Where(e => (Guid)e.Attribute("userguid") == ShoppingCartUserGuid).FirstOrDefault();
+            XElement ShoppingCart = xd.Descendants("shoppingcart").Where(e => (Guid)e.Attribute("userguid") == ShoppingCartUserGuid).FirstOrDefault();
 
 
-            if (ShoppingCartItem != null)
+            if (ShoppingCart != null)
             {
                 // Return guid.
-                return (Guid)ShoppingCartItem.Attribute("guid");
+                return (Guid)ShoppingCart.Attribute("guid");
             }
 
             else
