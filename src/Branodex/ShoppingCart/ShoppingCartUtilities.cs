@@ -164,9 +164,7 @@ namespace Branodex.ShoppingCart
         // Retrieve the cart total for the current user
         public static decimal GetCartTotal()
         {
-            decimal TotalDecimal = GetCartTotal(GetCurrentUserGuid());
-
-            return TotalDecimal;
+            return GetCartTotal(GetCurrentUserGuid());
 
         }
 
