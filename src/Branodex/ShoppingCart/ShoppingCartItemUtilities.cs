@@ -554,13 +554,12 @@ namespace Branodex.ShoppingCart
         public static Boolean RemoveAllShoppingCartItemsForUser(Guid ShoppingCartUserGuid)
         {
             Boolean result = false;
-                Guid UserGuid = ShoppingCartUserGuid;
                 try
                 {
                     lock (FileLock)
                     {
                         XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
-                        var shoppingcartitems = LoadShoppingCartItemsByUserGuid(UserGuid);
+                        var shoppingcartitems = LoadShoppingCartItemsByUserGuid(ShoppingCartUserGuid);
 
                         foreach (ShoppingCartItem sci in shoppingcartitems)
                         {
