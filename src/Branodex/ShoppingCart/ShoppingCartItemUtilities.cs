@@ -25,9 +25,7 @@ namespace Branodex.ShoppingCart
         /// </summary>
         public static XDocument GetShoppingCartItemXmlDocument()
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
-
-            return doc;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
         }
 
         /// <summary>
@@ -273,11 +271,9 @@ namespace Branodex.ShoppingCart
          public static XElement LoadSingleShoppingCartXmlItem(Guid ShoppingCartItemGuid)
         {
             XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
-            var shoppingcartitem = doc.Descendants("shoppingcartitem")
+            return doc.Descendants("shoppingcartitem")
                                     .Where(e => (Guid)e.Attribute("guid") == ShoppingCartItemGuid)
                                     .FirstOrDefault();
-
-            return shoppingcartitem;
         }
 
         /// <summary>
@@ -287,7 +283,7 @@ namespace Branodex.ShoppingCart
         public static ShoppingCartItem LoadShoppingCartItemByShoppingCartGuidandProductGuid(Guid ShoppingCartGuid, Guid ProductGuid)
         {
             XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
-            var shoppingcartitem = doc.Descendants("shoppingcartitem")
+            return doc.Descendants("shoppingcartitem")
                                     .Where(sci => (Guid)sci.Attribute("cartguid") == ShoppingCartGuid && (Guid)sci.Attribute("productguid") == ProductGuid)
                                         .Select(sci => new ShoppingCartItem()
                                         {
@@ -298,8 +294,6 @@ namespace Branodex.ShoppingCart
                                             Quantity = (Int32)sci.Attribute("quantity")
                                         })
                                     .FirstOrDefault();
-
-            return shoppingcartitem;
         }
 
         /// <summary>
@@ -310,7 +304,7 @@ namespace Branodex.ShoppingCart
         public static IEnumerable<ShoppingCartItem> LoadShoppingCartItemsByShoppingCartGuid(Guid ShoppingCartGuid)
         {
             XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
-            var shoppingcartitems = doc.Descendants("shoppingcartitem")
+            return doc.Descendants("shoppingcartitem")
                                     .Where(sci => (Guid)sci.Attribute("cartguid") == ShoppingCartGuid)
                                         .Select(sci => new ShoppingCartItem()
                                         {
@@ -320,8 +314,6 @@ namespace Branodex.ShoppingCart
                                             ShoppingCartUserGuid = (Guid)sci.Attribute("userguid"),
                                             Quantity = (Int32)sci.Attribute("quantity")
                                         });
-
-            return shoppingcartitems;
         }
 
         /// <summary>
@@ -330,7 +322,7 @@ namespace Branodex.ShoppingCart
         public static IEnumerable<ShoppingCartItem> LoadShoppingCartItemsByUserGuid(Guid UserGuid)
         {
             XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
-            var shoppingcartitems = doc.Descendants("shoppingcartitem")
+            return doc.Descendants("shoppingcartitem")
                                     .Where(sci => (Guid)sci.Attribute("userguid") == UserGuid)
                                         .Select(sci => new ShoppingCartItem()
                                         {
@@ -340,14 +332,12 @@ namespace Branodex.ShoppingCart
                                             ShoppingCartUserGuid = (Guid)sci.Attribute("userguid"),
                                             Quantity = (Int32)sci.Attribute("quantity")
                                         });
-
-            return shoppingcartitems;
         }
 
         public static IEnumerable<ShoppingCartItem> LoadShoppingCartItems()
         {
             XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
-            var shoppingcartitems = doc.Descendants("shoppingcartitem")
+            return doc.Descendants("shoppingcartitem")
                                         .Select(sci => new ShoppingCartItem()
                                         {
                                             ShoppingCartItemGuid = (Guid)sci.Attribute("guid"),
@@ -356,8 +346,6 @@ namespace Branodex.ShoppingCart
                                             ShoppingCartUserGuid = (Guid)sci.Attribute("userguid"),
                                             Quantity = (Int32)sci.Attribute("quantity")
                                         });
-
-            return shoppingcartitems;
         }
 
         /// <summary>
@@ -369,7 +357,7 @@ namespace Branodex.ShoppingCart
         {
             XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
 
-            var shoppingcartitems = doc.Descendants("shoppingcartitem")
+            return doc.Descendants("shoppingcartitem")
                                     .Join(ProductUtilities.LoadAllProductComplete(),
                                         sci => (Guid)sci.Attribute("productguid"),
                                         p => p.ProductGuid,
@@ -405,8 +393,6 @@ namespace Branodex.ShoppingCart
                                             ProductTaxTypeDescription = b.p.ProductTaxTypeDescription,
                                             ProductTypeDescription = b.p.ProductTypeDescription
                                         });
-
-            return shoppingcartitems;
         }
         /// <summary>
         /// Same join and projection as the cart version, filtered by user instead of cart, so lines
@@ -416,7 +402,7 @@ namespace Branodex.ShoppingCart
         {
             XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
 
-            var shoppingcartitems = doc.Descendants("shoppingcartitem")
+            return doc.Descendants("shoppingcartitem")
                                     .Join(ProductUtilities.LoadAllProductComplete(),
                                         sci => (Guid)sci.Attribute("productguid"),
                                         p => p.ProductGuid,
@@ -452,8 +438,6 @@ namespace Branodex.ShoppingCart
                                             ProductTaxTypeDescription = b.p.ProductTaxTypeDescription,
                                             ProductTypeDescription = b.p.ProductTypeDescription
                                         });
-
-            return shoppingcartitems;
         }
         /// <summary>
         /// Every line in the file that has a matching product, for all carts and users.
@@ -462,7 +446,7 @@ namespace Branodex.ShoppingCart
         {
             XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartitems.xml"));
 
-            var shoppingcartitems = doc.Descendants("shoppingcartitem")
+            return doc.Descendants("shoppingcartitem")
                                     .Join(ProductUtilities.LoadAllProductComplete(),
                                         sci => (Guid)sci.Attribute("productguid"),
                                         p => p.ProductGuid,
@@ -496,8 +480,6 @@ namespace Branodex.ShoppingCart
                                             ProductTaxTypeDescription = p.ProductTaxTypeDescription,
                                             ProductTypeDescription = p.ProductTypeDescription
                                         });
-
-            return shoppingcartitems;
         }
 
         /// <summary>
