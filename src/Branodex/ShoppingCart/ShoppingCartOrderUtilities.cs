@@ -8,9 +8,7 @@ namespace Branodex.ShoppingCart {
 
         #region XML UTILITIES
         public static XDocument GetCategoriesXmlDocument() {
-            XDocument doc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
-
-            return doc;
+            return XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
         }
 
         // Only the last four digits of a card number are stored, and never its security code.
@@ -88,9 +86,7 @@ namespace Branodex.ShoppingCart {
             XDocument shoppingcartordersdoc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
             
             //Use LINQ to XML to pull out our specific shoppingcartorder
-            XElement shoppingcartorder = shoppingcartordersdoc.Descendants("shoppingcartorder").Where(e => (System.Guid)e.Attribute("guid") == ShoppingCartOrderGuid).FirstOrDefault();
-
-            return shoppingcartorder;
+            return shoppingcartordersdoc.Descendants("shoppingcartorder").Where(e => (System.Guid)e.Attribute("guid") == ShoppingCartOrderGuid).FirstOrDefault();
         }
 
         public static ShoppingCartOrder LoadShoppingCartOrder(System.Guid ShoppingCartOrderGuid) {
@@ -138,7 +134,7 @@ namespace Branodex.ShoppingCart {
 
         public static System.Collections.Generic.IEnumerable<ShoppingCartOrder> LoadAllShoppingCartOrders() {
             XDocument shoppingcartordersdoc = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartorders.xml"));
-            System.Collections.Generic.IEnumerable<ShoppingCartOrder> ShoppingCartOrders = from o in shoppingcartordersdoc.Descendants("shoppingcartorder").OrderByDescending(e => e.Element("date").Value)
+            return from o in shoppingcartordersdoc.Descendants("shoppingcartorder").OrderByDescending(e => e.Element("date").Value)
                                                                     select new ShoppingCartOrder {
                                                                         ShoppingCartOrderGuid = (System.Guid)o.Attribute("guid"),
                                                                         CartGuid = (System.Guid)o.Attribute("cartguid"),
@@ -163,8 +159,6 @@ namespace Branodex.ShoppingCart {
                                                                         ShoppingCartOrderStatusID = (int)o.Element("statusid"),
                                                                         ShoppingCartOrderPaymentStatusID = (int)o.Element("paymentstatusid")
                                                                     };
-            
-            return ShoppingCartOrders;
         }
 
         public static bool UpdateShoppingCartOrder(ShoppingCartOrder ShoppingCartOrder) {
