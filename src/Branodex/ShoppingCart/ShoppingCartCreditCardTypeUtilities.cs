@@ -18,8 +18,7 @@ namespace Branodex.ShoppingCart
         // Retrieve the credit card types XML document
         public static XDocument GetCategoriesXmlDocument()
         {
-            XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartcreditcardtypes.xml"));
-            return xd;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartcreditcardtypes.xml"));
         }
 
         // Add a new Shopping Cart Credit CardType
@@ -85,9 +84,7 @@ namespace Branodex.ShoppingCart
             XDocument xd = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartcreditcardtypes.xml"));
 
             // Returns null when no card type has that guid.
-            XElement ShoppingCartCreditCardType = xd.Descendants("shoppingcartcreditcardtype").Where(e => (Guid)e.Attribute("guid") == ShoppingCartCreditCardTypeGuid).FirstOrDefault();
-
-            return ShoppingCartCreditCardType;
+            return xd.Descendants("shoppingcartcreditcardtype").Where(e => (Guid)e.Attribute("guid") == ShoppingCartCreditCardTypeGuid).FirstOrDefault();
         }
 
         // Return a ShoppingCartCreditCardType class for a specific Shopping Cart Credit CardType
@@ -136,14 +133,12 @@ namespace Branodex.ShoppingCart
 
             // The query is lazy: elements are read and sorted only when the result is enumerated,
             // and the description Value throws there if an element lacks that attribute.
-            IEnumerable<Branodex.ShoppingCart.ShoppingCartCreditCardTypes> ShoppingCartCreditCardTypes = from n in xd.Descendants("shoppingcartcreditcardtype").OrderBy(b => b.Attribute("description").Value)
+            return from n in xd.Descendants("shoppingcartcreditcardtype").OrderBy(b => b.Attribute("description").Value)
                                                                                    select new Branodex.ShoppingCart.ShoppingCartCreditCardTypes
                                                                                    {
                                                                                        ShoppingCartCreditCardTypeGuid = (Guid)n.Attribute("guid"),
                                                                                        ShoppingCartCreditCardTypeDescription = (string)n.Attribute("description")
                                                                                    };
-
-            return ShoppingCartCreditCardTypes;
         }
 
         // Update an existing Shopping Cart Credit CardType
