@@ -15,8 +15,7 @@ namespace Branodex.ShoppingCart
 
     public static XDocument GetCategoriesXmlDocument()
 		{
-			XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartordercomplete.xml"));
-			return xml;
+			return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartordercomplete.xml"));
     }
 
     public static bool AddShoppingCartOrderComplete(ShoppingCartOrderComplete shoppingcartordercomplete)
@@ -125,12 +124,9 @@ namespace Branodex.ShoppingCart
     {
 
       XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartordercomplete.xml"));
-      XElement xe =
-          xml.Descendants("order")
+      return xml.Descendants("order")
               .Where(e => (Guid)e.Attribute("guid") == ShoppingCartOrderCompleteGuid)
               .FirstOrDefault();
-
-      return xe;
     }
 
     public static ShoppingCartOrderComplete LoadShoppingCartOrderComplete(Guid ShoppingCartOrderCompleteGuid)
@@ -141,11 +137,9 @@ namespace Branodex.ShoppingCart
               .Where(e => (Guid)e.Attribute("guid") == ShoppingCartOrderCompleteGuid)
               .FirstOrDefault();
 
-      ShoppingCartOrderComplete shoppingcartordercomplete = new ShoppingCartOrderComplete();
       if (xe != null)
       {
-        shoppingcartordercomplete = FillShoppingCartOrderComplete(xe);
-        return shoppingcartordercomplete;
+        return FillShoppingCartOrderComplete(xe);
       }
       else
       {
@@ -157,7 +151,7 @@ namespace Branodex.ShoppingCart
     private static ShoppingCartOrderComplete FillShoppingCartOrderComplete(XElement ShoppingCartOrderComplete)
     {
 
-      var shoppingcartordercomplete = new ShoppingCartOrderComplete()
+      return new ShoppingCartOrderComplete()
       {
         ShoppingCartOrderCompleteGuid = (Guid)ShoppingCartOrderComplete.Attribute("guid"),
         ShoppingCartBuyerGuid = (Guid)ShoppingCartOrderComplete.Attribute("buyerguid"),
@@ -216,14 +210,13 @@ namespace Branodex.ShoppingCart
                              ProductName = (string)oi.Attribute("productname")
                            }
       };
-      return shoppingcartordercomplete;
     }
 
     public static IEnumerable<ShoppingCartOrderComplete> LoadAllShoppingCartOrderCompletes()
     {
       XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartordercomplete.xml"));
 
-      var shoppingcartordercomplete = from o in xml.Descendants("order")
+      return from o in xml.Descendants("order")
                                       select new ShoppingCartOrderComplete()
                                       {
                                         ShoppingCartOrderCompleteGuid = (Guid)o.Attribute("guid"),
@@ -274,7 +267,6 @@ namespace Branodex.ShoppingCart
                                         ShoppingCartOrderCompleteShipTypeDescription = (string)o.Element("shiptypedescription"),
                                         ShoppingCartOrderCompleteNotes = PageUtilities.RemoveCDATAElements((string)o.Element("notes"))
                                       };
-      return shoppingcartordercomplete;
     }
 
     public static bool UpdateShoppingCartOrderComplete(ShoppingCartOrderComplete ShoppingCartOrderComplete)
@@ -391,7 +383,7 @@ namespace Branodex.ShoppingCart
     {
       XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/shoppingcartordercomplete.xml"));
 
-      var shoppingcartordercomplete = from o in xml.Descendants("order")
+      return from o in xml.Descendants("order")
                                       where (Guid)o.Attribute("guid") == OrderCompleteGuid
                                       select new ShoppingCartOrderComplete()
                                       {
@@ -452,7 +444,6 @@ namespace Branodex.ShoppingCart
                                             ProductName = (string)oi.Attribute("productname")
                                           }
                                       };
-      return shoppingcartordercomplete;
 
 
     }
