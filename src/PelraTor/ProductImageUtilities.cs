@@ -5,7 +5,6 @@ using System.Linq;
 using System.Web;
 using System.Xml.Linq;
 using PelraTor;
-using PelraTor;
 
 namespace PelraTor
 {
