@@ -155,9 +155,9 @@ namespace PelraTor
         {
             bool retValue = true;
 
-            if(StatusCodeID == 5 ||
-                StatusCodeID == 2 ||
-                StatusCodeID == 3)
+            if(StatusCodeID == (int)ProductStatusCode.ProductStatusCodes.COMINGSOON ||
+                StatusCodeID == (int)ProductStatusCode.ProductStatusCodes.INACTIVE ||
+                StatusCodeID == (int)ProductStatusCode.ProductStatusCodes.DISCONTINUED)
             {
                 retValue = false;
             }

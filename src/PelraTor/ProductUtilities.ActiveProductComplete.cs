@@ -27,7 +27,7 @@ namespace PelraTor {
                                              join ppt in ProductPriceTypeUtilities.LoadPriceTypes() on product.ProductPriceTypeID equals ppt.ProductPriceTypeID
                                              join pst in ProductShipTypeUtilities.LoadShipTypes() on product.ProductShipTypeID equals pst.ProductShipTypeID
                                              join pi in ProductImageUtilities.LoadProductPrimaryImages() on product.ProductGuid equals pi.ProductGuid
-                                             where product.ProductStatusID != 7 && product.ProductStatusID != 3 && !(product.ProductStatusID == 2)
+                                             where product.ProductStatusID != (int)ProductStatusCode.ProductStatusCodes.DELETED && product.ProductStatusID != (int)ProductStatusCode.ProductStatusCodes.DISCONTINUED && product.ProductStatusID != (int)ProductStatusCode.ProductStatusCodes.INACTIVE
                                              orderby product.ProductOrder
                                              select new ProductComplete() {
                 ProductGuid = product.ProductGuid,

@@ -26,7 +26,7 @@ namespace PelraTor
 						   join ppt in ProductPriceTypeUtilities.LoadPriceTypes() on p.ProductPriceTypeID equals ppt.ProductPriceTypeID
 						   join pst in ProductShipTypeUtilities.LoadShipTypes() on p.ProductShipTypeID equals pst.ProductShipTypeID
 						   join pi in ProductImageUtilities.LoadProductPrimaryImages() on p.ProductGuid equals pi.ProductGuid
-						   where p.ProductStatusID != 7 && p.ProductStatusID != 3 && p.ProductStatusID != 2
+						   where p.ProductStatusID != (int)ProductStatusCode.ProductStatusCodes.DELETED && p.ProductStatusID != (int)ProductStatusCode.ProductStatusCodes.DISCONTINUED && p.ProductStatusID != (int)ProductStatusCode.ProductStatusCodes.INACTIVE
 						   orderby p.ProductOrder
 						   select new ProductComplete
 						   {
