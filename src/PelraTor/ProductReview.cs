@@ -15,7 +15,7 @@ namespace PelraTor {
 		private string productreviewtext;
 		private DateTime productreviewdate;
 		private int productreviewrating;
-		private int productreviewrater;
+		private int productrevieworder;
 
 		public Guid ProductReviewGuid {
 			get { return productreviewguid; }
@@ -55,12 +55,9 @@ namespace PelraTor {
 			set { productreviewdate = value; }
 		}
 	
-		/// <summary>
-		/// Reads and writes the productreviewrater field, not a field named for order.
-		/// </summary>
 		public int ProductReviewOrder {
-			get { return productreviewrater; }
-			set { productreviewrater  = value; }
+			get { return productrevieworder; }
+			set { productrevieworder  = value; }
 		}
 
 		/// <summary>
