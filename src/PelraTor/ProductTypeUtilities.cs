@@ -96,14 +96,14 @@ namespace PelraTor
       // load a single Type =============================================================
       public static XElement LoadSingleProductType(Guid TypeGuid)
       {
-        XDocument electronicTypesDocument;        
+        XDocument xmlDoc;        
         XElement productTypeElement;
 
         // load all the XML from disk
-        electronicTypesDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/producttypes.xml"));
+        xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/producttypes.xml"));
         // The (Guid) cast throws if any producttype lacks a guid attribute or holds a malformed
         // one; there is no try block here.
-        productTypeElement = (from c in electronicTypesDocument.Descendants("producttype")
+        productTypeElement = (from c in xmlDoc.Descendants("producttype")
                           where (Guid)c.Attribute("guid") == TypeGuid
                           select c).FirstOrDefault();
 
