@@ -165,7 +165,7 @@ namespace PelraTor {
             // of an entry in CatList. CatList is re-enumerated for every product, so if
             // LoadSubCategories returns a deferred query it may run once per product. Results keep
             // the ProductOrder order of LoadActiveProductComplete, since this query only filters it.
-            IEnumerable<ProductComplete> p = from c in LoadActiveProductComplete().Where(c => c.CategoryIDs.Contains(CategoryGuid.ToString()) || CatList.Any(catList => c.CategoryIDs.Contains(catList.ProductCategoryGuid.ToString()))) select new ProductComplete() {
+            IEnumerable<ProductComplete> p = from c in LoadActiveProductComplete().Where(c => c.CategoryIDs.Contains(CategoryGuid.ToString()) || CatList.Any(cat => c.CategoryIDs.Contains(cat.ProductCategoryGuid.ToString()))) select new ProductComplete() {
                 ProductGuid = c.ProductGuid,
                 ProductID = c.ProductID,
                 ProductStatusID = c.ProductStatusID,
