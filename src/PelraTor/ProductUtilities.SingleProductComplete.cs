@@ -80,7 +80,7 @@ namespace PelraTor
                         ProductModifiedDate = p.ProductModifiedDate,
                         ProductDeletedDate = p.ProductDeletedDate,
                         ProductPrimaryImageLocation = pi.ProductImageLocation
-                    }).AsEnumerable<ProductComplete>().FirstOrDefault<ProductComplete>();
+                    }).FirstOrDefault();
         }
 
         /// <summary>
@@ -155,7 +155,7 @@ namespace PelraTor
                         ProductModifiedDate = p.ProductModifiedDate,
                         ProductDeletedDate = p.ProductDeletedDate,
                         ProductPrimaryImageLocation = "/images/productimages/noimage.jpg"
-                    }).AsEnumerable<ProductComplete>().FirstOrDefault<ProductComplete>();
+                    }).FirstOrDefault();
         }
     }
 }
