@@ -24,8 +24,7 @@ namespace PelraTor
         {
             // "~" is the application's virtual root, "/" or "/shop" for example. MapPath turns the
             // virtual path into a physical file path.
-            XDocument xmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
-            return xmlDoc;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcategories.xml"));
         }
 
         /// <summary>

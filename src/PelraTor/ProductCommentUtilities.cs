@@ -21,9 +21,7 @@ namespace PelraTor
 
 		public static XDocument GetCommentXmlDocument()
 		{
-			XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
-			
-			return doc;
+			return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcomments.xml"));
 		}
 
 		#endregion

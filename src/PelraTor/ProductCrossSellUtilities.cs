@@ -24,9 +24,7 @@ namespace PelraTor
         /// </summary>
         public static XDocument GetCrossSellXmlDocument()
         {
-            XDocument content =
-                XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcrosssells.xml"));
-            return content;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productcrosssells.xml"));
         }
 
         /// <summary>

@@ -18,10 +18,7 @@ namespace PelraTor
             // The path is built from the application root, so every method reads and writes the
             // same single file regardless of which page calls it. HttpContext.Current must be
             // non-null, so these methods only work inside a request.
-            XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( "~/App_Data/productimages.xml" ) );
-
-           
-            return d;
+            return XDocument.Load( HttpContext.Current.Server.MapPath( "~/App_Data/productimages.xml" ) );
 
         }
 

@@ -21,9 +21,7 @@ namespace PelraTor
 		/// </summary>
 		public static XDocument GetProductInCategoryXmlDocument()
 		{
-			var doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productincategories.xml"));
-
-			return doc;
+			return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productincategories.xml"));
 		}
 		
 		/// <param name="productincategory"></param>

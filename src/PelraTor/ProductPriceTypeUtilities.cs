@@ -15,8 +15,7 @@ namespace PelraTor {
         private static readonly object FileLock = new object();
 
         public static XDocument GetPriceTypesXmlDocument() {
-            XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productpricetypes.xml"));
-            return xDoc;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productpricetypes.xml"));
         }
        public static bool AddPriceType(ProductPriceType pricetype){
            bool Success=false;

@@ -24,8 +24,7 @@ namespace PelraTor
         /// </summary>
         public static XDocument GetReviewXmlDocument()
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
-            return doc;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productreviews.xml"));
         }
 
         /// <summary>

@@ -13,10 +13,8 @@ namespace PelraTor
 
       public static XDocument GetShipEstimatesXmlDocument()
       {
-        XDocument myXmlDoc;
         // Needs HttpContext.Current, so it can only be called during a web request.
-        myXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshipestimates.xml"));
-        return myXmlDoc;
+        return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshipestimates.xml"));
       }
 
       // add a shipestimate ========================================================

@@ -16,8 +16,7 @@ namespace PelraTor {
 		/// file is missing or is not valid XML.
 		/// </summary>
 		public static XDocument GetShipProvidersXmlDocument() {
-            var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshipproviders.xml"));
-			return xmlDocument;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshipproviders.xml"));
         }
 		
 		public static bool AddShipProvider(ProductShipProvider shipprovider) {

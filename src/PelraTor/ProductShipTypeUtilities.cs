@@ -19,8 +19,7 @@ namespace PelraTor
         {
             // Needs a live HttpContext, because the path is resolved through the current
             // request's application.
-            XDocument shiptypesDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshiptypes.xml"));
-            return shiptypesDoc;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productshiptypes.xml"));
         }
 
         public static Boolean AddShipType(ProductShipType shiptype)

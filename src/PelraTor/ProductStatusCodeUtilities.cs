@@ -20,9 +20,7 @@ namespace PelraTor
 
         public static XDocument GetStatusCodesXmlDocument()
         {
-            XDocument content =
-                XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productstatuses.xml"));
-            return content;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/productstatuses.xml"));
         }
 
         /// <summary>

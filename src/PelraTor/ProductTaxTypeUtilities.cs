@@ -15,8 +15,7 @@ namespace PelraTor {
 		/// This works only inside a web request, and load errors propagate to the caller.
 		/// </summary>
 		public static XDocument GetTypesXmlDocument() {
-            var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/producttaxtypes.xml"));
-			return xmlDocument;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/producttaxtypes.xml"));
         }
 		
 		public static bool AddProductTaxType(ProductTaxType type) {

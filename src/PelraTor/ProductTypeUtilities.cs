@@ -13,11 +13,9 @@ namespace PelraTor
 
       public static XDocument GetTypesXmlDocument()
       {
-        XDocument myXmlDoc;
         // Resolves the path against the current request, so this only works while
         // HttpContext.Current is set, never from a background thread.
-        myXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/producttypes.xml"));       
-        return myXmlDoc;
+        return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/producttypes.xml"));       
       }
 
       // add a product type =================================================

@@ -26,8 +26,7 @@ namespace PelraTor
         /// </summary>
         public static XDocument GetProductXmlDocument()
         {
-            XDocument xdDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/products.xml"));
-            return xdDocument;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/products.xml"));
         }
         #endregion
 
