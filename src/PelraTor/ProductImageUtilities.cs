@@ -278,9 +278,7 @@ namespace PelraTor
             XDocument d = XDocument.Load( HttpContext.Current.Server.MapPath( "~/App_Data/productimages.xml" ) );
 
             //Get first product image (if exists) from the XML document
-            XElement image = null;
-            
-            image = d.Descendants( "productimage" ).Where( e => ( Guid ) e.Attribute( "productguid" ) == ProductGuid ).FirstOrDefault( );
+            XElement image = d.Descendants( "productimage" ).Where( e => ( Guid ) e.Attribute( "productguid" ) == ProductGuid ).FirstOrDefault( );
 
             return image;
         }
