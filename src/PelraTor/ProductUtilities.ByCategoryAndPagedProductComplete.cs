@@ -183,19 +183,16 @@ namespace PelraTor
                         ProductPrimaryImageLocation = PI.ProductImageLocation
                     };
 
-            // Assigning the query to IEnumerable keeps the following Count, Skip and Take as LINQ
-            // to Objects operators over the joined sequence.
-            IEnumerable<ProductComplete> ProductCompleteResults = Results;
             // TotalItems counts every product that survives all the inner joins, not only the
             // returned page, so the caller can size its paging. Calling Count() runs the whole
             // query once, and the page returned below runs it again when enumerated.
-            TotalItems = ProductCompleteResults.Count();
+            TotalItems = Results.Count();
             // Skip runs before Take so that SkipAmount counts rows from the start of the joined
             // sequence. For example, SkipAmount 20 and TakeAmount 10 yields items 21 to 30. A
             // SkipAmount of zero or less skips nothing, and a SkipAmount past the end gives an
             // empty page while TotalItems still reports the full count.
-            ProductCompleteResults = ProductCompleteResults.Skip(SkipAmount);
-            return ProductCompleteResults.Take(TakeAmount);
+            Results = Results.Skip(SkipAmount);
+            return Results.Take(TakeAmount);
         }
         #endregion
     }
