@@ -22,16 +22,12 @@ namespace PelraTor {
 		}
 	
 		public Guid ProductGuid {
-			// Turning a Guid to a string and parsing it back always succeeds, so this returns the
-			// stored value, which is Guid.Empty until one is set.
-			get {	Guid guid = Guid.Empty;return (Guid.TryParse(productguid.ToString(), out guid)) ? guid : Guid.Empty;	}
+			get { return productguid; }
 			set { productguid = value; }
 		}
 	
 		public bool ProductCommentActive {
-			// The round trip through bool.TryParse always succeeds, so this returns the stored
-			// flag, which is false by default.
-			get {	bool active;return (bool.TryParse(productcommentactive.ToString(),out active)) ? active : false;	}
+			get { return productcommentactive; }
 			set { productcommentactive = value; }
 		}
 	

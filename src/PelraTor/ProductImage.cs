@@ -22,9 +22,7 @@ namespace PelraTor {
 		}
 	
 		public Guid ProductGuid {
-			// The parse of the Guid's own text always succeeds, so this returns the stored value,
-			// or Guid.Empty when none was set.
-			get {	Guid guid = Guid.Empty;return (Guid.TryParse(productguid.ToString(), out guid)) ? guid : Guid.Empty;	}
+			get { return productguid; }
 			set { productguid = value; }
 		}
 	
@@ -44,15 +42,13 @@ namespace PelraTor {
 		}
 	
 		public bool ProductImagePrimary {
-			// The round trip always succeeds and returns the stored flag. Nothing here stops
-			// several images of one product from being marked primary.
-			get {	bool primary;return (bool.TryParse(productimageprimary.ToString(),out primary)) ? primary : false;	}
+			// Nothing here stops several images of one product from being marked primary.
+			get { return productimageprimary; }
 			set { productimageprimary = value; }
 		}
 	
 		public bool ProductImageActive {
-			// This returns the stored flag unchanged, which is false by default.
-			get {	bool active;return (bool.TryParse(productimageactive.ToString(),out active)) ? active : false;	}
+			get { return productimageactive; }
 			set { productimageactive = value; }
 		}
 	

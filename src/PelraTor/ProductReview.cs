@@ -23,15 +23,12 @@ namespace PelraTor {
 		}
 	
 		public Guid ProductGuid {
-			// The Guid round trip always succeeds and returns the stored value, which is
-			// Guid.Empty by default.
-			get {	Guid guid = Guid.Empty;return (Guid.TryParse(productguid.ToString(), out guid)) ? guid : Guid.Empty;	}
+			get { return productguid; }
 			set { productguid = value; }
 		}
 	
 		public bool ProductReviewActive {
-			// The round trip through bool.TryParse returns the stored flag unchanged.
-			get {	bool active;return (bool.TryParse(productreviewactive.ToString(),out active)) ? active : false;	}
+			get { return productreviewactive; }
 			set { productreviewactive = value; }
 		}
 	
