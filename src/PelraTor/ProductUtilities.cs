@@ -40,11 +40,11 @@ namespace PelraTor
                 lock (FileLock)
                 {
                     XDocument products = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/products.xml"));
-                    XElement productscount = products.Element("products");
+                    XElement xmlroot = products.Element("products");
                     // Appends the new product as the last child of the root "products" element. No
                     // check is made for an existing guid or productid, so adding the same product
                     // twice leaves duplicates. Lookups then only ever see the first of them.
-                    productscount.Add(
+                    xmlroot.Add(
                             new XElement("product",
                                 new XAttribute("guid", product.ProductGuid),
                                 new XAttribute("productid", product.ProductID),
