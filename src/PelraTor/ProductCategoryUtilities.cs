@@ -753,7 +753,7 @@ namespace PelraTor
             // exists.
             IEnumerable<ProductCategory> AllProductCategories = (ProductInCategoryUtilities.LoadProductsInCategoriesByProductGuid(ProductGuid)
                                                                 .Join(ProductUtilities.LoadAllProductComplete(), ic => ic.ProductGuid, p => p.ProductGuid, (ic, p) => new { ic, p })
-                                                                .Join(LoadAllCategories(), c => c.ic.ProductCategoryGuid, c => c.ProductCategoryGuid, (e, c) => c)
+                                                                .Join(LoadAllCategories(), e => e.ic.ProductCategoryGuid, c => c.ProductCategoryGuid, (e, c) => c)
                                                                 );
 
             return AllProductCategories;
