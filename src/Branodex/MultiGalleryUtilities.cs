@@ -265,9 +265,9 @@ namespace Branodex
                     IEnumerable<XElement> galls = priXML.Descendants("gallery");
                     if (gall != null)
                     {
-                        foreach (XElement galle in galls)
+                        foreach (XElement gallery in galls)
                         {
-                            galle.SetAttributeValue("primary", "false");
+                            gallery.SetAttributeValue("primary", "false");
 
                         }
                     }
@@ -598,9 +598,9 @@ namespace Branodex
                     IEnumerable<XElement> subGalls = gall.Descendants("subgallery");
                     if (subGall != null)
                     {
-                        foreach (XElement subGale in subGalls)
+                        foreach (XElement subGallery in subGalls)
                         {
-                            subGale.SetAttributeValue("primary", "false");
+                            subGallery.SetAttributeValue("primary", "false");
 
                         }
                     }
@@ -972,17 +972,17 @@ namespace Branodex
                         // Every image anywhere under this gallery is cleared, including images inside
                         // its subgalleries, because Descendants searches all depths. So there is at
                         // most one primary image per gallery across all of its subgalleries.
-                        IEnumerable<XElement> imag = gall.Descendants("image");
-                        foreach (XElement ime in imag)
+                        IEnumerable<XElement> imags = gall.Descendants("image");
+                        foreach (XElement image in imags)
                         {
                             // These flags are cleared in memory before the target is looked up. If the
                             // image guid is not found, nothing is saved, so the file keeps its old
                             // primary and the method returns false.
-                            ime.SetAttributeValue("primary", "false");
+                            image.SetAttributeValue("primary", "false");
                         }
 
 
-                        XElement eimag = (from e in gall.Descendants("image")
+                        XElement imag = (from e in gall.Descendants("image")
                                           where (string)e.Attribute("guid") == ImageGuid
                                           select e).FirstOrDefault();
 
@@ -990,9 +990,9 @@ namespace Branodex
                         if (gall != null)
                         {
 
-                            if (eimag != null)
+                            if (imag != null)
                             {
-                                eimag.SetAttributeValue("primary", "true");
+                                imag.SetAttributeValue("primary", "true");
                                 //save the file
                                 priXML.Save(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
@@ -1034,14 +1034,14 @@ namespace Branodex
                         // Clears every image under this subgallery before marking the chosen one, so
                         // only one image per subgallery stays primary. If the image guid is not found,
                         // nothing is saved and false is returned.
-                        IEnumerable<XElement> imag = gall.Descendants("image");
-                        foreach (XElement ime in imag)
+                        IEnumerable<XElement> imags = gall.Descendants("image");
+                        foreach (XElement image in imags)
                         {
-                            ime.SetAttributeValue("primary", "false");
+                            image.SetAttributeValue("primary", "false");
                         }
 
 
-                        XElement eimag = (from e in gall.Descendants("image")
+                        XElement imag = (from e in gall.Descendants("image")
                                           where (string)e.Attribute("guid") == ImageGuid
                                           select e).FirstOrDefault();
 
@@ -1051,9 +1051,9 @@ namespace Branodex
                         if (gall != null)
                         {
 
-                            if (eimag != null)
+                            if (imag != null)
                             {
-                                eimag.SetAttributeValue("primary", "true");
+                                imag.SetAttributeValue("primary", "true");
                                 //save the file
                                 priXML.Save(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
