@@ -24,21 +24,21 @@ namespace Branodex
             try
             {
 
-                XDocument mailingreqests = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/mailingrequests.xml"));
-                var mailingrequest =
-                    from style in mailingreqests.Descendants("mailingrequest")
+                XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/mailingrequests.xml"));
+                var requests =
+                    from request in mailingrequests.Descendants("mailingrequest")
                     select new
                     {
                         // This expects name and message elements on each mailingrequest. If any
                         // element lacks them, the error text is appended.
-                        name = style.Element("name").Value,
-                        styledata = style.Element("message").Value
+                        name = request.Element("name").Value,
+                        message = request.Element("message").Value
 
                     };
 
-                foreach (var style in mailingrequest)
+                foreach (var request in requests)
                 {
-                    MailingRequestsList += "/*" + style.name + "*/" + Environment.NewLine + style.styledata + Environment.NewLine;
+                    MailingRequestsList += "/*" + request.name + "*/" + Environment.NewLine + request.message + Environment.NewLine;
                 }
             }
             catch (Exception)
