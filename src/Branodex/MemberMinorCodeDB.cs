@@ -50,11 +50,9 @@ namespace Branodex
             }
             set
             {
-                int? nullable = this._ClientNumber;
-                int? nullable2 = value;
                 // Treats two values as equal only when both are null, or both hold the same
-                // number; null and 0 differ even though GetValueOrDefault gives 0 for both.
-                if (!((nullable.GetValueOrDefault() == nullable2.GetValueOrDefault()) && (nullable.HasValue == nullable2.HasValue)))
+                // number; null and 0 differ.
+                if (this._ClientNumber != value)
                 {
                     this._ClientNumber = value;
                 }
