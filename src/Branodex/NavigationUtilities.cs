@@ -127,12 +127,12 @@ namespace Branodex
                     XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
                     //navparent element
-                    XElement cat = xDoc.Descendants("navcategory").Where(e => (string)e.Attribute("guid") == NavCategoryGuid).Descendants("navparent").Where(e => (string)e.Attribute("guid") == NavParentGuid).FirstOrDefault();
+                    XElement parent = xDoc.Descendants("navcategory").Where(e => (string)e.Attribute("guid") == NavCategoryGuid).Descendants("navparent").Where(e => (string)e.Attribute("guid") == NavParentGuid).FirstOrDefault();
 
-                    if (cat != null)
+                    if (parent != null)
                     {
                         //new child
-                        cat.Add(new XElement("navchild",
+                        parent.Add(new XElement("navchild",
                             new XAttribute("guid", Guid.NewGuid().ToString()),
                             new XAttribute("order", "1000"),
                             new XAttribute("active", NavChildActive),
