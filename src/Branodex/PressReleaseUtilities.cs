@@ -31,21 +31,21 @@ namespace Branodex
                 // Open XML document               
                 XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pressreleases.xml"));
 
-                // Loop through questions and answers              
+                // Loop through press releases              
 
-                var questionsanswers = document.Descendants("pressrelease").Select(pressrelease => new
+                var pressreleases = document.Descendants("pressrelease").Select(pressrelease => new
                 {
                     guid = pressrelease.Attribute("guid").Value,
                     order = pressrelease.Attribute("order").Value,
                     active = pressrelease.Attribute("active").Value,
-                    question = pressrelease.Element("title").Value,
-                    answer = pressrelease.Element("html").Value
+                    title = pressrelease.Element("title").Value,
+                    html = pressrelease.Element("html").Value
                 });
 
                 // append pressreleases
-                foreach (var pressrelease in questionsanswers)
+                foreach (var pressrelease in pressreleases)
                 {
-                    sText += "/*" + pressrelease.question + "*/" + Environment.NewLine + PageUtilities.RemoveCDATAElements(pressrelease.answer) + Environment.NewLine;
+                    sText += "/*" + pressrelease.title + "*/" + Environment.NewLine + PageUtilities.RemoveCDATAElements(pressrelease.html) + Environment.NewLine;
                 }
 
             }
