@@ -21,7 +21,7 @@ namespace Branodex
 
         public static string LoadAllGalleries()
         {
-            string CssText = "";
+            string GalleryText = "";
 
             try
             {
@@ -31,22 +31,22 @@ namespace Branodex
 
                 // Each gallery must have guid, name, active and title attributes, or Value throws
                 // and only the error text is returned.
-                var galleryQuery = from style in xDocument.Descendants("gallery") select new { guid = style.Attribute("guid").Value, name = style.Attribute("name").Value, active = style.Attribute("active").Value, title = style.Attribute("title").Value };
-                foreach (var style in galleryQuery)
+                var galleryQuery = from gallery in xDocument.Descendants("gallery") select new { guid = gallery.Attribute("guid").Value, name = gallery.Attribute("name").Value, active = gallery.Attribute("active").Value, title = gallery.Attribute("title").Value };
+                foreach (var gallery in galleryQuery)
                 {
                     // Each gallery adds its name wrapped in a comment marker, followed by its
                     // title line.
-                    CssText += @"/*" + style.name + @"*/" + Environment.NewLine;
-                    CssText += style.title + Environment.NewLine;
+                    GalleryText += @"/*" + gallery.name + @"*/" + Environment.NewLine;
+                    GalleryText += gallery.title + Environment.NewLine;
                 }
             }
             catch (Exception ex)
             {
                 // On failure the text built so far is kept, with the error marker appended.
-                CssText += "style load error";
+                GalleryText += "style load error";
             }
 
-            return CssText;
+            return GalleryText;
         }
 
         public static XDocument GetGalleryXmlDocument()

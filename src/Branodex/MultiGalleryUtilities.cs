@@ -27,20 +27,20 @@ namespace Branodex
                 XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
                 //get select all the galleries
-                var gallerys = from style in priXML.Descendants("gallery")
+                var galleries = from gallery in priXML.Descendants("gallery")
                                select new
                                {
                                    // A gallery missing any of these attributes throws inside the
                                    // loop. The catch then appends the error text after whatever
                                    // was already built.
-                                   guid = style.Attribute("guid").Value,
-                                   name = style.Attribute("name").Value,
-                                   active = style.Attribute("active").Value,
-                                   title = style.Attribute("title").Value,
+                                   guid = gallery.Attribute("guid").Value,
+                                   name = gallery.Attribute("name").Value,
+                                   active = gallery.Attribute("active").Value,
+                                   title = gallery.Attribute("title").Value,
                                };
 
                 //cycle through all the galleries
-                foreach (var gall in gallerys)
+                foreach (var gall in galleries)
                 {
 
                     rtnString += "/*" + gall.name + "*/" + System.Environment.NewLine + gall.title + System.Environment.NewLine;
