@@ -58,8 +58,7 @@ namespace Branodex
         /// </summary>
         public static XDocument GetFaqXmlDocument()
         {
-            var FaqXmlDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/faqs.xml"));            
-            return FaqXmlDoc;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/faqs.xml"));
         }
         
         /// <summary>

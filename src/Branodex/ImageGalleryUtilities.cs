@@ -53,8 +53,7 @@ namespace Branodex
         {
             // Changes made here are not written back, because nothing in this class saves the
             // returned document.
-            XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
-            return xDocument;
+            return XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
         }
 
         public static bool AddGallery(string GalleryName, string GalleryActive, string GalleryTitle, string GalleryDescription)

@@ -55,8 +55,7 @@ namespace Branodex {
         /// Unlike the other loaders, errors from loading or parsing propagate to the caller.
         /// </summary>
         public static XDocument GetLinkXmlDocument() {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/links.xml"));
-            return xdoc;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/links.xml"));
         }
 
         /// <summary>

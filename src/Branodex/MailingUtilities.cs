@@ -51,9 +51,7 @@ namespace Branodex
 
         public static XDocument GetMailingRequestXmlDocument()
         {
-            XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/mailingrequests.xml"));
-
-            return mailingrequests;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/mailingrequests.xml"));
         }
 
         public static bool AddMailingRequest(string MailingName, string MailingEmail, string MailingPhone, string MailingReach, string MailingMessageDate, string MailingMessage, string MailingResponseDate, string MailingResponse)

@@ -64,9 +64,7 @@ namespace Branodex
         {
 
                 // No try/catch here, so a missing or malformed file throws to the caller.
-                XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
-
-                return priXML;
+                return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
         }
 

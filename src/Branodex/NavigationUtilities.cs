@@ -26,8 +26,7 @@ namespace Branodex
         {
             // Each call reads the file fresh from App_Data under the application root, so no
             // document is cached between requests. This requires an active HttpContext.
-            XDocument xDoc = System.Xml.Linq.XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
-            return xDoc;
+            return System.Xml.Linq.XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
         }
 
         public static bool AddNavCategory(string NavCategoryActive, string NavCategoryName)

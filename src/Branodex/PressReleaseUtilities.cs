@@ -67,11 +67,9 @@ namespace Branodex
         public static XDocument GetPressReleaseXmlDocument()
         {
             // There is no catch here, so load and parse errors reach the caller.
-            XDocument document = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pressreleases.xml"));
-
             // The caller receives a fresh copy of the file, and changes to it are not saved by
             // this class.
-            return document;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pressreleases.xml"));
         }
 
 

@@ -103,9 +103,7 @@ namespace Branodex
 
         public static XDocument GetRedirectXmlDocument()
         {
-            XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/redirects.xml"));
-
-            return redirects;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/redirects.xml"));
         }
 
         /// <summary>

@@ -19,8 +19,7 @@ namespace Branodex {
         private static readonly object FileLock = new object();
 
         public static XDocument GetCountriesXmlDocument() {
-            XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/countries.xml"));
-            return xdoc;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/countries.xml"));
         }
 
         /// <summary>

@@ -53,8 +53,7 @@ namespace Branodex
         }
         public static XDocument GetStyleXmlDocument()
         {
-            XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/styles.xml"));
-            return doc;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/styles.xml"));
         }
         public static bool AddStyle(string StyleData, string StyleName)
         {

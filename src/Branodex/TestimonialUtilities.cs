@@ -55,8 +55,7 @@ namespace Branodex
         /// </summary>
         public static XDocument GetTestimonialXmlDocument()
         {
-            XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/testimonials.xml"));
-            return testimonialsDoc;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/testimonials.xml"));
         }
         /// <summary>
         /// All string arguments must be non-null. A null one throws inside Replace, the catch turns

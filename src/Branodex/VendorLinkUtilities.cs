@@ -57,8 +57,7 @@ namespace Branodex
         public static XDocument GetVendorLinkXmlDocument()
         {
             // There is no catch here, so load errors reach the caller.
-            XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/vendorlinks.xml"));
-            return xDoc;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/vendorlinks.xml"));
         }
         
         #endregion

@@ -58,8 +58,7 @@ namespace Branodex
         /// </summary>
         public static XDocument GetVideoXmlDocument()
         {
-            XDocument videoDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/videos.xml"));
-            return videoDoc;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/videos.xml"));
         }
         /// <summary>
         /// Returns false rather than throwing if the file fails to load, has no "videos" root, or

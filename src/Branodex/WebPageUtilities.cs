@@ -73,8 +73,7 @@ namespace Branodex
         {
             // Unlike the update methods, load and parse errors are not caught here and reach the
             // caller.
-            XDocument xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pages.xml"));
-            return xmlDocument;
+            return XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pages.xml"));
         }
 
         public static bool AddPage(
