@@ -285,9 +285,7 @@ namespace Branodex
         {
             XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
             // Returns null when no gallery has this guid, and callers must check for that.
-            XElement xElement = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
-
-            return xElement;
+            return xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
         }
 
         public static XElement LoadSingleGalleryByName(string GalleryName)
@@ -297,18 +295,14 @@ namespace Branodex
             // spaces first, then underscores become dashes. For example "Summer-Trip_2" is
             // compared as "summer trip-2". Swapping the two Replace calls would turn every
             // underscore into a space as well.
-            XElement xElement = xDocument.Descendants("gallery").Where(e => e.Attribute("name").Value.ToLower() == GalleryName.ToLower().Replace("-", " ").Replace("_", "-")).FirstOrDefault();
-
-            return xElement;
+            return xDocument.Descendants("gallery").Where(e => e.Attribute("name").Value.ToLower() == GalleryName.ToLower().Replace("-", " ").Replace("_", "-")).FirstOrDefault();
         }
 
         public static XElement LoadPrimaryGallery()
         {
             XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
             // Returns the first gallery marked primary in document order, or null if none is.
-            XElement xElement = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("primary") == "true").FirstOrDefault();
-
-            return xElement;
+            return xDocument.Descendants("gallery").Where(e => (string)e.Attribute("primary") == "true").FirstOrDefault();
         }
 
         public static bool AddImage(string GalleryGuid, string ImageName, string ImageActive, string ImageAlt, string ImageLocation, string ImageDescription)
@@ -573,9 +567,7 @@ namespace Branodex
 
             XElement xElementGallery = xDocument.Descendants("gallery").Where(e => (string)e.Attribute("guid") == GalleryGuid).FirstOrDefault();
             // An unknown gallery guid throws here. An unknown image guid returns null.
-            XElement xElementImage = xElementGallery.Descendants("image").Where(e => (string)e.Attribute("guid") == ImageGuid).FirstOrDefault();
-
-            return xElementImage;
+            return xElementGallery.Descendants("image").Where(e => (string)e.Attribute("guid") == ImageGuid).FirstOrDefault();
         }
 
         public static XElement LoadPrimaryImage(string GalleryGuid)
@@ -585,9 +577,7 @@ namespace Branodex
 
             // The image is looked up among the gallery's descendants flagged primary, taking the
             // first in document order.
-            XElement xElementImage = xElementGallery.Descendants("image").Where(e => (string)e.Attribute("primary") == "true").FirstOrDefault();
-
-            return xElementImage;
+            return xElementGallery.Descendants("image").Where(e => (string)e.Attribute("primary") == "true").FirstOrDefault();
         }
     }
 }

@@ -216,9 +216,7 @@ namespace Branodex {
         public static XElement LoadSingleLink(String LinkGuid) {
             XDocument xdoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/links.xml"));
 
-            XElement link = xdoc.Descendants("link").Where(e => ((string)e.Attribute("guid")) == LinkGuid).FirstOrDefault();
-
-            return link;
+            return xdoc.Descendants("link").Where(e => ((string)e.Attribute("guid")) == LinkGuid).FirstOrDefault();
         }
     }
 }

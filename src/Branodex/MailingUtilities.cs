@@ -196,11 +196,9 @@ namespace Branodex
         public static XElement LoadSingleMailingRequest(string MailingGuid)
         {
             XDocument mailingrequests = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/mailingrequests.xml"));
-            XElement mailingrequest = mailingrequests.Descendants("mailingrequest")
+            return mailingrequests.Descendants("mailingrequest")
                 .Where(e => (string)e.Attribute("guid") == MailingGuid)
                 .FirstOrDefault();
-
-            return mailingrequest;
         }
     }
 }

@@ -637,9 +637,7 @@ namespace Branodex
             // Matches either the exact guid or the name ignoring case. A category whose name
             // happens to equal another category's guid string is returned if it comes first in the
             // file. Any navcategory without a name attribute makes Value throw during the scan.
-            XElement SingleCategory = xDoc.Descendants("navcategory").Where(e => (string)e.Attribute("guid") == NavCategoryGuidOrName || e.Attribute("name").Value.ToLower() == NavCategoryGuidOrName.ToLower()).FirstOrDefault();
-
-            return SingleCategory;
+            return xDoc.Descendants("navcategory").Where(e => (string)e.Attribute("guid") == NavCategoryGuidOrName || e.Attribute("name").Value.ToLower() == NavCategoryGuidOrName.ToLower()).FirstOrDefault();
         }
 
         public static XElement LoadSingleNavParent(string NavParentGuidOrName)
@@ -649,9 +647,7 @@ namespace Branodex
             // document order wins, so a name shared by two parents always returns the earlier one.
             XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
-            XElement SingleParent = xDoc.Descendants("navcategory").Descendants("navparent").Where(e => (string)e.Attribute("guid") == NavParentGuidOrName || e.Attribute("name").Value.ToLower() == NavParentGuidOrName.ToLower()).FirstOrDefault();
-
-            return SingleParent;
+            return xDoc.Descendants("navcategory").Descendants("navparent").Where(e => (string)e.Attribute("guid") == NavParentGuidOrName || e.Attribute("name").Value.ToLower() == NavParentGuidOrName.ToLower()).FirstOrDefault();
         }
 
         public static XElement LoadSingleNavChild(string NavChildGuidOrName)
@@ -660,9 +656,7 @@ namespace Branodex
             // guid must match exactly, the name ignoring case, and the first match wins.
             XDocument xDoc = System.Xml.Linq.XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/navigation.xml"));
 
-            XElement SingleChild = xDoc.Descendants("navcategory").Descendants("navparent").Descendants("navchild").Where(e => (string)e.Attribute("guid") == NavChildGuidOrName || e.Attribute("name").Value.ToLower() == NavChildGuidOrName.ToLower()).FirstOrDefault();
-
-            return SingleChild;
+            return xDoc.Descendants("navcategory").Descendants("navparent").Descendants("navchild").Where(e => (string)e.Attribute("guid") == NavChildGuidOrName || e.Attribute("name").Value.ToLower() == NavChildGuidOrName.ToLower()).FirstOrDefault();
         }
 
         //create setup categories if they dont exist

@@ -280,11 +280,9 @@ namespace Branodex
         public static XElement LoadSingleRedirect(string RedirectGuid)
         {
             XDocument redirects = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/redirects.xml"));
-            XElement redirect = redirects.Descendants("redirect")
+            return redirects.Descendants("redirect")
                 .Where(e => (string)e.Attribute("guid") == RedirectGuid)
                 .FirstOrDefault();
- 
-            return redirect;
         }
 
         /// <summary>

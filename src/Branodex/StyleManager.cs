@@ -140,8 +140,7 @@ namespace Branodex
         {
             XDocument doc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/styles.xml"));
             // Returns null when no style has that identifier; load errors are not caught here.
-            XElement style = doc.Descendants("style").Where(e => (string)e.Attribute("guid") == StyleGuid).FirstOrDefault();
-            return style;
+            return doc.Descendants("style").Where(e => (string)e.Attribute("guid") == StyleGuid).FirstOrDefault();
         }
     }
 }

@@ -224,8 +224,7 @@ namespace Branodex
         public static XElement LoadSingleTestimonial(string TestimonialGuid)
         {
             XDocument testimonialsDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/testimonials.xml"));
-            XElement testimonial = testimonialsDoc.Descendants("testimonial").Where(e => (string)e.Attribute("guid") == TestimonialGuid).FirstOrDefault();
-            return testimonial;
+            return testimonialsDoc.Descendants("testimonial").Where(e => (string)e.Attribute("guid") == TestimonialGuid).FirstOrDefault();
         }
     }
 }

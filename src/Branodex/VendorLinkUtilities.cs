@@ -258,9 +258,7 @@ namespace Branodex
         {
             XDocument xDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/vendorlinks.xml"));
 
-            var vendorlink = xDoc.Descendants("vendorlink").Where(e => (String)e.Attribute("guid") == VendorLinkGuid).FirstOrDefault();
-
-            return vendorlink;
+            return xDoc.Descendants("vendorlink").Where(e => (String)e.Attribute("guid") == VendorLinkGuid).FirstOrDefault();
         }
 
         #endregion

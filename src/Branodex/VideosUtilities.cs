@@ -255,16 +255,14 @@ namespace Branodex
         public static XElement LoadSingleVideo(string VideoGuid)
         {
             XDocument videoDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/videos.xml"));
-            XElement Video = videoDoc.Descendants("video").Where(e => (string)e.Attribute("guid") == VideoGuid).FirstOrDefault();
-            return Video;
+            return videoDoc.Descendants("video").Where(e => (string)e.Attribute("guid") == VideoGuid).FirstOrDefault();
         }
         public static XElement LoadSingleVideoByTitle(string VideoTitle)
         {
             XDocument videoDoc = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/videos.xml"));
             // Title match ignores case and surrounding spaces and returns the first match in
             // document order. A video without a title element throws here.
-            XElement Video = videoDoc.Descendants("video").Where(n => n.Element("title").Value.Trim().ToLower() == VideoTitle.Trim().ToLower()).FirstOrDefault();
-            return Video;
+            return videoDoc.Descendants("video").Where(n => n.Element("title").Value.Trim().ToLower() == VideoTitle.Trim().ToLower()).FirstOrDefault();
         }
         /// <summary>
         /// Makes this video the only one with main "true".

@@ -354,10 +354,7 @@ namespace Branodex
             var xmlDocument = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/pages.xml"));
 
             // Guid.ToString() gives the lowercase hyphenated form, the same form AddPage writes.
-            var element = xmlDocument.Descendants("page").Where(e => (string)e.Attribute("guid") == PageGuid.ToString()).FirstOrDefault();
-
-
-            return element;
+            return xmlDocument.Descendants("page").Where(e => (string)e.Attribute("guid") == PageGuid.ToString()).FirstOrDefault();
         }
 
 
@@ -371,10 +368,7 @@ namespace Branodex
 
             // The argument is trimmed, and both names are compared lowercased. Pages without a
             // name attribute are skipped.
-            var element = xmlDocument.Descendants("page").Where(n => n.Attribute("name") != null && n.Attribute("name").Value.ToLower() == PageName.Trim().ToLower() ).FirstOrDefault();
-
-
-            return element;
+            return xmlDocument.Descendants("page").Where(n => n.Attribute("name") != null && n.Attribute("name").Value.ToLower() == PageName.Trim().ToLower() ).FirstOrDefault();
         }
 
         public static int GetElementCount()
