@@ -66,11 +66,10 @@ namespace Branodex
                 lock (FileLock)
                 {
                     XDocument xDocument = XDocument.Load(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
-                    Guid newGuid = Guid.NewGuid();
 
                     // New galleries start with order 1000 and primary false, so adding one never
                     // changes which gallery is primary.
-                    xDocument.Element("galleries").Add(new XElement("gallery", new XAttribute("guid", newGuid.ToString()), new XAttribute("name", GalleryName), new XAttribute("active", GalleryActive), new XAttribute("order", "1000"), new XAttribute("primary", "false"), new XAttribute("title", GalleryTitle), new XElement("description", GalleryDescription)));
+                    xDocument.Element("galleries").Add(new XElement("gallery", new XAttribute("guid", Guid.NewGuid().ToString()), new XAttribute("name", GalleryName), new XAttribute("active", GalleryActive), new XAttribute("order", "1000"), new XAttribute("primary", "false"), new XAttribute("title", GalleryTitle), new XElement("description", GalleryDescription)));
                     xDocument.Save(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/gallery.xml"));
                 }
 

@@ -81,12 +81,10 @@ namespace Branodex
                 {
                     XDocument priXML = XDocument.Load(HttpContext.Current.Server.MapPath("~/App_Data/multigallery.xml"));
 
-                    Guid g = Guid.NewGuid();
-
                     // Throws if the root element is not "galleries". The catch turns that into false,
                     // and nothing is saved.
                     priXML.Element("galleries").Add(new XElement("gallery",
-                            new XAttribute("guid", g.ToString() ),
+                            new XAttribute("guid", Guid.NewGuid().ToString() ),
                             new XAttribute("name", GalleryName ),
                             new XAttribute("active", GalleryActive ),
                             new XAttribute("order", "1000" ),
@@ -407,10 +405,8 @@ namespace Branodex
                                 select e).FirstOrDefault();
 
 
-                    Guid g = Guid.NewGuid();
-
                     gall.Add(new XElement("subgallery",
-                            new XAttribute("guid", g.ToString()),
+                            new XAttribute("guid", Guid.NewGuid().ToString()),
                             new XAttribute("name", SubGalleryName),
                             new XAttribute("active", SubGalleryActive),
                             new XAttribute("order", "1000"),
