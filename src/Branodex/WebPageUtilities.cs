@@ -373,14 +373,9 @@ namespace Branodex
 
         public static int GetElementCount()
         {
-            int result = 0;
-
             var xmlDocument = GetPageXmlDocument();
             // This counts every page element, active or not.
-            result = xmlDocument.Descendants("page").Count();
-            
-
-            return result;
+            return xmlDocument.Descendants("page").Count();
         }
 
         /// <summary>
