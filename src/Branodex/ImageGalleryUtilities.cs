@@ -220,9 +220,9 @@ namespace Branodex
                     {
                         // Descendants finds galleries at any depth, not only direct children of the
                         // galleries root.
-                        foreach (XElement ex in xElements)
+                        foreach (XElement gallery in xElements)
                         {
-                            ex.SetAttributeValue("primary", "false");
+                            gallery.SetAttributeValue("primary", "false");
                         }
                     }
 
