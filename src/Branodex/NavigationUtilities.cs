@@ -31,8 +31,7 @@ namespace Branodex
 
         public static bool AddNavCategory(string NavCategoryActive, string NavCategoryName)
         {
-            bool success;
-            success = false;
+            bool success = false;
 
             // Every failure, including a missing or malformed file or a failed save, is turned
             // into a false result, and the exception is discarded.
@@ -66,8 +65,7 @@ namespace Branodex
 
         public static bool AddNavParent(string NavCategoryGuid, string NavParentActive, string NavParentName, string NavParentClass, string NavParentTitle, string NavParentTarget, string NavParentText, string NavParentUrl, string NavParentImage, string NavParentImageClass)
         {
-            bool success;
-            success = false;
+            bool success = false;
 
             try
             {
@@ -116,8 +114,7 @@ namespace Branodex
 
         public static bool AddNavChild(string NavCategoryGuid, string NavParentGuid, string NavChildActive, string NavChildName, string NavChildClass, string NavChildTitle, string NavChildTarget, string NavChildText, string NavChildUrl, string NavChildImage, string NavChildImageClass)
         {
-            bool success;
-            success = false;
+            bool success = false;
 
             try
             {
@@ -163,8 +160,7 @@ namespace Branodex
         
         public static bool DeleteNavCategory(string NavCategoryGuid)
         {
-            bool success;
-            success = false;
+            bool success = false;
 
             try
             {
@@ -198,8 +194,7 @@ namespace Branodex
         
         public static bool DeleteNavParent(string NavParentGuid)
         {
-            bool success;
-            success = false;
+            bool success = false;
 
             try
             {
@@ -232,8 +227,7 @@ namespace Branodex
 
         public static bool DeleteNavChild(string NavChildGuid)
         {
-            bool success;
-            success = false;
+            bool success = false;
 
             try
             {
@@ -265,8 +259,7 @@ namespace Branodex
 
         public static bool UpdateNavCategory(string NavCategoryGuid, string NavCategoryActive, string NavCategoryName)
         {
-            bool success;
-            success = false;
+            bool success = false;
 
             try
             {
@@ -305,8 +298,7 @@ namespace Branodex
         
         public static bool UpdateNavParent(string NavParentGuid, string NavParentActive, string NavParentName, string NavParentClass, string NavParentTitle, string NavParentTarget, string NavParentText, string NavParentUrl, string NavParentImage, string NavParentImageClass)
         {
-            bool success;
-            success = false;
+            bool success = false;
 
             try
             {
@@ -354,8 +346,7 @@ namespace Branodex
 
         public static bool UpdateNavChild(string NavChildGuid, string NavChildActive, string NavChildName, string NavChildClass, string NavChildTitle, string NavChildTarget, string NavChildText, string NavChildUrl, string NavChildImage, string NavChildImageClass)
         {
-            bool success;
-            success = false;
+            bool success = false;
 
             try
             {
@@ -399,8 +390,7 @@ namespace Branodex
 
         public static bool UpdateCategoryActiveState(string NavCategoryGuid)
         {
-            bool success;
-            success = false;
+            bool success = false;
 
             try
             {
@@ -442,8 +432,7 @@ namespace Branodex
 
         public static bool UpdateParentActiveState(string NavParentGuid)
         {
-            bool success;
-            success = false;
+            bool success = false;
 
             try
             {
@@ -484,8 +473,7 @@ namespace Branodex
 
         public static bool UpdateChildActiveState(string NavChildGuid)
         {
-            bool success;
-            success = false;
+            bool success = false;
 
             try
             {
@@ -526,8 +514,7 @@ namespace Branodex
 
         public static bool UpdateCategoryOrder(string NavCategoryGuid, int NavCategoryOrder)
         {
-            bool success;
-            success = false;
+            bool success = false;
 
             try
             {
@@ -562,8 +549,7 @@ namespace Branodex
 
         public static bool UpdateParentOrder(string NavParentGuid, int NavParentOrder)
         {
-            bool success;
-            success = false;
+            bool success = false;
 
             try
             {
@@ -596,8 +582,7 @@ namespace Branodex
 
         public static bool UpdateChildOrder(string NavChildGuid, int NavChildOrder)
         {
-            bool success;
-            success = false;
+            bool success = false;
 
             try
             {
@@ -695,8 +680,7 @@ namespace Branodex
         //determine whether a navcategory exists by name or GUID
         public static bool DoesNavCategoryExist(string NavCategoryNameOrGuid)
         {
-            bool exists;
-            exists = false;
+            bool exists = false;
 
             // Both name and guid are compared in lower case here, unlike LoadSingleNavCategory,
             // which compares guids exactly. A guid written in upper case is therefore found by
@@ -714,8 +698,7 @@ namespace Branodex
         //determine whether a navparent exists by name or GUID
         public static bool DoesNavParentExist(string NavParentNameOrGuid)
         {
-            bool exists;
-            exists = false;
+            bool exists = false;
 
             // Same matching rule as DoesNavCategoryExist, applied to navparent elements under any
             // category. A parent with a given name in one category makes the name count as
@@ -733,8 +716,7 @@ namespace Branodex
         //determine whether a navchild exists by name or GUID
         public static bool DoesNavChildExist(string NavChildNameOrGuid)
         {
-            bool exists;
-            exists = false;
+            bool exists = false;
 
             // The search runs across all categories and parents. A navchild name is reported as
             // existing if any child anywhere in the file uses it.
@@ -751,8 +733,7 @@ namespace Branodex
         //determine whether navparent has children by name or GUID
         public static bool HasChildren(string NavParentNameOrGuid)
         {
-            bool exists;
-            exists = false;
+            bool exists = false;
 
             // Only the first parent matching the name or guid is checked. A second parent with the
             // same name but with children is not considered.
