@@ -966,8 +966,8 @@ namespace Branodex
                         // Every image anywhere under this gallery is cleared, including images inside
                         // its subgalleries, because Descendants searches all depths. So there is at
                         // most one primary image per gallery across all of its subgalleries.
-                        IEnumerable<XElement> imags = gall.Descendants("image");
-                        foreach (XElement image in imags)
+                        IEnumerable<XElement> images = gall.Descendants("image");
+                        foreach (XElement image in images)
                         {
                             // These flags are cleared in memory before the target is looked up. If the
                             // image guid is not found, nothing is saved, so the file keeps its old
@@ -1028,8 +1028,8 @@ namespace Branodex
                         // Clears every image under this subgallery before marking the chosen one, so
                         // only one image per subgallery stays primary. If the image guid is not found,
                         // nothing is saved and false is returned.
-                        IEnumerable<XElement> imags = gall.Descendants("image");
-                        foreach (XElement image in imags)
+                        IEnumerable<XElement> images = gall.Descendants("image");
+                        foreach (XElement image in images)
                         {
                             image.SetAttributeValue("primary", "false");
                         }
