@@ -224,11 +224,8 @@ namespace Branodex
                         {
                             gallery.SetAttributeValue("primary", "false");
                         }
-                    }
 
-                    //set the appropriate gallery to primary
-                    if (xElement != null)
-                    {
+                        //set the appropriate gallery to primary
                         xElement.SetAttributeValue("primary", "true");
                     }
 

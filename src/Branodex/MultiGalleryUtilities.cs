@@ -266,11 +266,7 @@ namespace Branodex
                             gallery.SetAttributeValue("primary", "false");
 
                         }
-                    }
 
-
-                    if (gall != null)
-                    {
                         gall.SetAttributeValue("primary", "true");
                     }
 
@@ -597,11 +593,7 @@ namespace Branodex
                             subGallery.SetAttributeValue("primary", "false");
 
                         }
-                    }
 
-
-                    if (subGall != null)
-                    {
                         subGall.SetAttributeValue("primary", "true");
                     }
 
