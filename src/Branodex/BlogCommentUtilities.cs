@@ -245,13 +245,7 @@ namespace Branodex
 
             // The date is parsed with DateTime.TryParse under the current culture, so the stored
             // text must be readable in that culture to keep its value.
-            DateTime commentDate = new DateTime(1977, 7, 15);
-            DateTime parsedDate;
-            if (DateTime.TryParse((string)Comment.Element("date"), out parsedDate))
-            {
-                commentDate = parsedDate;
-            }
-            bc.BlogCommentDate = commentDate;
+            bc.BlogCommentDate = GetDate((string)Comment.Element("date"));
 
             return bc;
         }
