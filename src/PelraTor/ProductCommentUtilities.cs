@@ -212,11 +212,7 @@ namespace PelraTor
 			// The text is stored with CDATA wrapping by AddCDATAElements, so the wrapping is taken
 			// off on the way back.
 			comment.ProductCommentText = ProductUtilities.RemoveCDATAElements((string)Comment.Element("text"));
-			DateTime date = new DateTime(1977, 7, 15);
-			// TryParse always overwrites its out argument, so on failure date becomes
-			// DateTime.MinValue, not the value set above.
-			DateTime.TryParse((string)Comment.Element("date"), out date);
-			comment.ProductCommentDate = date;
+			comment.ProductCommentDate = GetDate((string)Comment.Element("date"));
 
 			return comment;
 		}
@@ -365,10 +361,10 @@ namespace PelraTor
 
 		public static DateTime GetDate(string Date)
 		{
-			DateTime parsedDate = new DateTime(1977, 7, 15);
-			// The out argument is always overwritten, so an unparseable or null string yields
-			// DateTime.MinValue, not the initial value.
-			DateTime.TryParse(Date, out parsedDate);
+			// An unparseable or null string gives 15 July 1977, as in ProductReviewUtilities.
+			DateTime parsedDate;
+			if (!DateTime.TryParse(Date, out parsedDate))
+				parsedDate = new DateTime(1977, 7, 15);
 			return parsedDate;
 		}
 
